@@ -1,0 +1,200 @@
+using System.Collections.Generic;
+using UnityEngine;
+using XX;
+
+/// <summary>
+/// Static pool of pending drop items, one fixed array per object type; every member works on the
+/// shared Ostack, so init must run before any other call.
+/// </summary>
+public class StageMaker
+{
+	public StageMaker()
+	{
+	}
+	/// <summary>
+	/// Fills the pool for a stage: norma + miss stars, bombs split into slow and fast by
+	/// fastbombrate, then one slot per gitems entry.
+	/// </summary>
+	public static void init(StageInfo SInfo)
+	{
+		StageMaker.Ostack = new Dictionary<GM.OBJ, DropItem[]>();
+		StageMaker.stackAppend(GM.OBJ.STAR, SInfo.norma + SInfo.miss);
+		// Fast bombs are taken out of the bomb total, e.g. bomb 10 and fastbombrate 0.25 give
+		// RoundToInt(2.5) = 2 fast and 8 slow (Mathf rounds halves to even).
+		int num = Mathf.RoundToInt((float)SInfo.bomb * SInfo.fastbombrate);
+		StageMaker.stackAppend(GM.OBJ.BOMB, SInfo.bomb - num);
+		StageMaker.stackAppend(GM.OBJ.FASTBOMB, num);
+		for (int i = 0; i < SInfo.gitems.Length; i++)
+		{
+			// Types from gitems get keys 1000 + index, so index 0 maps to (GM.OBJ)1000.
+			StageMaker.stackAppend((GM.OBJ)(1000 + i), SInfo.gitems[i]);
+		}
+	}
+	/// <summary>
+	/// With objtype DEF and a count other than -1000, nothing is moved.
+	/// </summary>
+	public static void getByObjType(DropItem[] Aret, GM.OBJ objtype = GM.OBJ.DEF, int count = -1000, bool unshift = false)
+	{
+		if (objtype != GM.OBJ.DEF)
+		{
+			Dictionary<GM.OBJ, int> dictionary = new Dictionary<GM.OBJ, int>();
+			dictionary[objtype] = count;
+			StageMaker.getByObjType(Aret, objtype, dictionary, unshift);
+			return;
+		}
+		if (count == -1000)
+		{
+			StageMaker.getByObjType(Aret, objtype, null, unshift);
+			return;
+		}
+	}
+	/// <summary>
+	/// Moves items of one type, or of every type when objtype is DEF, into Aret; unshift puts them
+	/// at the front instead of the back.
+	/// </summary>
+	public static void getByObjType(DropItem[] Aret, GM.OBJ objtype, Dictionary<GM.OBJ, int> OCnt, bool unshift = false)
+	{
+		List<GM.OBJ> list = new List<GM.OBJ>(StageMaker.Ostack.Keys);
+		foreach (GM.OBJ nLv in list)
+		{
+			DropItem[] array = StageMaker.Ostack[nLv];
+			if (array != null && (nLv == objtype || objtype == GM.OBJ.DEF))
+			{
+				// The count is always read under objtype, so with DEF a non-null OCnt has to hold
+				// a DEF key or the lookup throws.
+				int num = ((OCnt == null) ? -1000 : OCnt[objtype]);
+				if (num != -1000)
+				{
+					// A negative count means "all but that many": with 7 left and -2, 5 are moved;
+					// with 2 left, none are.
+					if (num < 0)
+					{
+						num = X.countNotEmpty<DropItem>(StageMaker.Ostack[nLv]) + num;
+						if (num <= 0)
+						{
+							continue;
+						}
+					}
+					if (unshift)
+					{
+						// The moved items are copies of array[0], so every slot of one type is
+						// taken to hold the same item.
+						DropItem[] array2 = X.makeEmptyArray<DropItem>(X.Mn<int>(X.countNotEmpty<DropItem>(array), num), array[0], null);
+						X.unshiftToEmptyA<DropItem>(Aret, array2);
+					}
+					else
+					{
+						X.pushToEmptyA<DropItem>(Aret, X.makeEmptyArray<DropItem>(X.Mn<int>(X.countNotEmpty<DropItem>(array), num), array[0], null));
+					}
+					X.shiftEmpty<DropItem>(array, num, 0);
+					StageMaker.Ostack[nLv] = array;
+				}
+				else
+				{
+					if (unshift)
+					{
+						X.unshiftToEmptyA<DropItem>(Aret, array);
+					}
+					else
+					{
+						X.pushToEmptyA<DropItem>(Aret, array);
+					}
+					// With no count the whole array goes to Aret and the slot becomes null;
+					// stackAppend makes a new array for that type later.
+					StageMaker.Ostack[nLv] = null;
+				}
+			}
+		}
+	}
+	public static void removeByObjType(GM.OBJ objtype)
+	{
+		List<GM.OBJ> list = new List<GM.OBJ>(StageMaker.Ostack.Keys);
+		using (List<GM.OBJ>.Enumerator enumerator = list.GetEnumerator())
+		{
+			while (enumerator.MoveNext())
+			{
+				GM.OBJ key = enumerator.Current;
+				DropItem[] array = StageMaker.Ostack[key];
+				if (array != null && (key == objtype || objtype == GM.OBJ.DEF))
+				{
+					StageMaker.Ostack[key] = null;
+				}
+			}
+		}
+	}
+	private void restoreByObjType(GM.OBJ objtype)
+	{
+	}
+	public static int get_rest_item(GM.OBJ objtype = GM.OBJ.DEF)
+	{
+		int num = 0;
+		foreach (KeyValuePair<GM.OBJ, DropItem[]> keyValuePair in StageMaker.Ostack)
+		{
+			GM.OBJ key = keyValuePair.Key;
+			DropItem[] value = keyValuePair.Value;
+			if (value != null && (key == objtype || objtype == GM.OBJ.DEF))
+			{
+				num += X.countNotEmpty<DropItem>(value);
+			}
+		}
+		return num;
+	}
+	public static bool exists_rest_item()
+	{
+		foreach (KeyValuePair<GM.OBJ, DropItem[]> keyValuePair in StageMaker.Ostack)
+		{
+			_ = keyValuePair.Key;
+			DropItem[] value = keyValuePair.Value;
+			// Items are packed from index 0, so a null first slot means the type is empty.
+			if (value != null && value.Length != 0 && value[0] != null)
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+	public static void stackAppend(GM.OBJ objtype, int kaisu = 1)
+	{
+		DropItem[] array = (StageMaker.Ostack.ContainsKey(objtype) ? StageMaker.Ostack[objtype] : null);
+		if (array == null)
+		{
+			// New arrays hold 1000 slots; appends past that depend on X.pushToEmpty.
+			DropItem[] array2 = new DropItem[1000];
+			array = array2;
+			StageMaker.Ostack[objtype] = array2;
+		}
+		DropItem dropItem = new DropItem(objtype);
+		if (objtype == GM.OBJ.FASTBOMB)
+		{
+			dropItem.fast = true;
+		}
+		X.pushToEmpty<DropItem>(array, dropItem, kaisu);
+	}
+	public static string printStack(DropItem[] _array = null)
+	{
+		if (_array == null)
+		{
+			return string.Empty;
+		}
+		string text = "[";
+		for (int i = 0; i < _array.Length; i++)
+		{
+			string text2 = text;
+			GM.OBJ objtype = _array[i].objtype;
+			text = text2 + objtype.ToString() + ", ";
+		}
+		return text + " /]";
+	}
+	public static string printStackAll()
+	{
+		string text = string.Empty;
+		foreach (KeyValuePair<GM.OBJ, DropItem[]> keyValuePair in StageMaker.Ostack)
+		{
+			string text2 = text;
+			// Throws on a type whose array was set to null by getByObjType or removeByObjType.
+			text = text2 + ((text == string.Empty) ? string.Empty : ", ") + keyValuePair.Key.ToString() + "::" + keyValuePair.Value.Length.ToString();
+		}
+		return text;
+	}
+	private static Dictionary<GM.OBJ, DropItem[]> Ostack;
+}

@@ -1,0 +1,645 @@
+using System;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using UnityEngine.Audio;
+
+namespace XX
+{
+	public class BGM
+	{
+		private static Dictionary<string, BGMData> OBgmData;
+
+		private static Dictionary<string, BGMItem> OMusic;
+
+		private static Dictionary<string, BGMItem> OMusicFading;
+
+		private static AudioMixerGroup OutputChannel0;
+
+		private static AudioMixerGroup OutputChannel1;
+
+		private static AudioSource Source0;
+
+		private static AudioSource Source1;
+
+		private static BGMItem BGMForLoop;
+
+		private static int cur_channel;
+
+		public static float volume01 = 1f;
+
+		private static BGMItem CurMusic;
+
+		public static float cur_bpm = 150f;
+
+		public static float nextbeattiming;
+
+		public static float beatt;
+
+		public static int beatcount;
+
+		private static int beatpos_remind_i;
+
+		private static int beatpos_remind_max;
+
+		private static uint[] ABeatPos;
+
+		public static Flagger Half;
+
+		public const int fadingTimeDefault = 120;
+
+		private const float halfBgmLevel = 0.65f;
+
+		private static readonly float harfBgmLevel = 0.35f;
+
+		private static int volume_ = 80;
+
+		private static string cur_bgm = string.Empty;
+
+		private static string next_bgm = string.Empty;
+
+		private static FnFlaggerCall cd;
+
+		private static FnFlaggerCall ce;
+
+		public static void initBgm()
+		{
+			OBgmData = new Dictionary<string, BGMData>();
+			OMusic = new Dictionary<string, BGMItem>();
+			OMusicFading = new Dictionary<string, BGMItem>();
+			ABeatPos = new uint[0];
+			// The same handler runs on both flag changes, so toggling half mode fades the current
+			// track to the new level over 90 frames.
+			Half = new Flagger(FnFineHalf, FnFineHalf);
+			bgmDataInit(Resources.Load<TextAsset>("Basic/Data/_bgm"));
+			AudioMixer obj = Resources.Load("MainAudioMixer") as AudioMixer;
+			OutputChannel0 = obj.FindMatchingGroups("Music0")[0];
+			OutputChannel1 = obj.FindMatchingGroups("Music1")[0];
+			// Two sources, one per mixer group, allow cross-fading and seamless loops by switching
+			// between them.
+			for (int i = 0; i < 2; i++)
+			{
+				GameObject gameObject = new GameObject("BGM-Source" + i);
+				gameObject.transform.SetParent(IN._stage.transform);
+				gameObject.isStatic = true;
+				AudioSource audioSource = gameObject.AddComponent<AudioSource>();
+				audioSource.playOnAwake = false;
+				audioSource.outputAudioMixerGroup = ((i == 0) ? OutputChannel0 : OutputChannel1);
+				if (i == 0)
+				{
+					Source0 = audioSource;
+				}
+				else
+				{
+					Source1 = audioSource;
+				}
+			}
+			volume = volume_;
+		}
+
+		public static void bgmDataInit(TextAsset _LT)
+		{
+			CsvReader csvReader = new CsvReader(_LT.text, CsvReader.RegSpace, true);
+			int num = 0;
+			Regex regex = new Regex("^\\w+$");
+			BGMData bGMData = null;
+			string text = string.Empty;
+			while (csvReader.read())
+			{
+				if (csvReader.cmd == "/*" || csvReader.cmd == "/*___")
+				{
+					text = csvReader.getIndex(csvReader.cmd == "/*" ? 2 : 1);
+					if (!regex.Match(text).Success)
+					{
+						continue;
+					}
+					if (!OBgmData.ContainsKey(text))
+					{
+						// Numbering counts unique tracks in file order. Repeated headers add
+						// values to the existing entry.
+						OBgmData[text] = (bGMData = new BGMData(text, num++));
+					}
+					else
+					{
+						bGMData = OBgmData[text];
+					}
+				}
+				else if (bGMData != null)
+				{
+					bGMData.setValue(csvReader.cmd, csvReader.slice_join(1, " ", string.Empty));
+				}
+			}
+			text = string.Empty;
+		}
+
+		public static BGMItem load(string name)
+		{
+			if (X.DEBUGNOSND)
+			{
+				return null;
+			}
+			if (!OBgmData.ContainsKey(name))
+			{
+				X.de("BGMがありません " + name);
+				return null;
+			}
+			BGMData dat = OBgmData[name];
+			BGMItem bGMItem;
+			if (!OMusic.ContainsKey(name))
+			{
+				AudioClip audioClip = Resources.Load<AudioClip>("Music/" + name);
+				if (audioClip == null)
+				{
+					X.de("BGMファイルがありません Music/" + name);
+					return null;
+				}
+				OMusic[name] = (bGMItem = new BGMItem(dat, audioClip));
+			}
+			else
+			{
+				bGMItem = OMusic[name];
+				// A reused item drops any fade in progress and comes back at full level.
+				bGMItem.clearFade(1f);
+			}
+			// Only one track is kept pending. The earlier pending track is dropped unless it is
+			// the one currently playing.
+			if (name != next_bgm)
+			{
+				if (next_bgm != string.Empty && next_bgm != cur_bgm)
+				{
+					UnloadBgm(next_bgm);
+				}
+				next_bgm = name;
+			}
+			return bGMItem;
+		}
+
+		public static void replace(int fadeoutTime = 1, int fadeinTime = -1, bool _unload = true)
+		{
+			// Fade-out is at least one frame. A fade-in of zero or less reuses the fade-out time.
+			fadeoutTime = X.Mx(fadeoutTime, 1);
+			fadeinTime = ((fadeinTime <= 0) ? fadeoutTime : fadeinTime);
+			// When the same track is requested again, it is faded back in instead of being
+			// restarted.
+			if (next_bgm == cur_bgm)
+			{
+				X.dl("replase BGM: next_bgm is same");
+			}
+			else
+			{
+				if (cur_bgm != string.Empty)
+				{
+					fadeout(cur_bgm, fadeoutTime, 0f, _unload);
+				}
+				cur_bgm = next_bgm;
+				if (next_bgm == string.Empty)
+				{
+					X.dl("replase BGM: next_bgm is empty");
+					return;
+				}
+			}
+			fadein(cur_bgm, fadeinTime, 1f);
+		}
+
+		public static void stop(string __bgm = "", bool pos_reset = true, bool unload = true, bool do_not_remove_from_fading = false)
+		{
+			if (__bgm == null)
+			{
+				__bgm = cur_bgm;
+			}
+			if (!OMusic.ContainsKey(__bgm))
+			{
+				return;
+			}
+			BGMItem bGMItem = OMusic[__bgm];
+			if (next_bgm == __bgm)
+			{
+				next_bgm = string.Empty;
+			}
+			if (pos_reset)
+			{
+				bGMItem.Stop();
+			}
+			else
+			{
+				bGMItem.PlayPause();
+			}
+			if (BGMForLoop == bGMItem)
+			{
+				BGMForLoop = null;
+			}
+			if (!do_not_remove_from_fading)
+			{
+				if (unload)
+				{
+					UnloadBgm(__bgm);
+				}
+				else
+				{
+					OMusicFading.Remove(__bgm);
+				}
+			}
+		}
+
+		private static void playBgmInner(string __bgm = "", float starting_second = 0f, float fadeoutTo = 1f)
+		{
+			if (__bgm == null)
+			{
+				__bgm = cur_bgm;
+			}
+			BGMItem value;
+			if (!OMusic.ContainsKey(__bgm))
+			{
+				value = load(__bgm);
+				if (value == null)
+				{
+					// Without audio, the bpm is still taken, so the fallback beat timing keeps
+					// going.
+					if (OBgmData.ContainsKey(__bgm))
+					{
+						cur_bpm = OBgmData[__bgm].bpm;
+					}
+					next_bgm = string.Empty;
+					return;
+				}
+			}
+			else
+			{
+				value = OMusic[__bgm];
+			}
+			try
+			{
+				BGMData bGMData = OBgmData[__bgm];
+				value.fadeouting = fadeoutTo;
+				value.fadeunload = false;
+				// The item uses the free channel, then cur_channel flips, so the next track can
+				// cross-fade on the other mixer group.
+				value.setOutputGroup((cur_channel == 0) ? Source0 : Source1);
+				value.fineVolume();
+				BGMForLoop = null;
+				cur_channel = 1 - cur_channel;
+				// A positive value seeks to that time. Zero restarts from the beginning. A
+				// negative value resumes from where the item was paused.
+				if (starting_second > 0f)
+				{
+					value.setPlayingHead(starting_second);
+				}
+				else
+				{
+					if (starting_second == 0f)
+					{
+						value.Stop();
+					}
+					value.UnPauseOrPlay();
+				}
+				cur_bgm = __bgm;
+				cur_bpm = bGMData.bpm;
+				next_bgm = string.Empty;
+				CurMusic = value;
+				if (bGMData.check_beat)
+				{
+					// Forces beatCheck on the next frame to realign with the audio position.
+					// beatRefine with false skips the immediate check.
+					nextbeattiming = 1f;
+					beatcount = 0;
+					beatRefine(false);
+				}
+			}
+			catch
+			{
+				X.dl("start BGM - ERROR! (bgmId:" + __bgm + ") ");
+			}
+		}
+
+		public static void fadein(string __bgm = "", int fadeoutTime = -1, float dep = 1f, float set_play_start_time = -1f)
+		{
+			__bgm = (TX.noe(__bgm) ? cur_bgm : __bgm);
+			if (!OMusic.ContainsKey(__bgm))
+			{
+				return;
+			}
+			BGMItem bGMItem = OMusic[__bgm];
+			fadeoutTime = ((fadeoutTime < 0) ? 120 : fadeoutTime);
+			bGMItem.fadeunload = false;
+			if (!bGMItem.isPlaying())
+			{
+				// A near-instant fade starts at the target level, with the half-volume factor
+				// applied. A longer one starts at 0.1 of the target and fades up from there.
+				playBgmInner(__bgm, (set_play_start_time < 0f) ? (-1f) : set_play_start_time, (fadeoutTime <= 1) ? (dep * (Half.isActive() ? 0.65f : 1f)) : (dep * 0.1f));
+			}
+			fadeout(__bgm, fadeoutTime, dep, false);
+		}
+
+		public static void fadeout(string __bgm = "", int fadeoutTime = -1, float dep = 0f, bool _unload = true)
+		{
+			__bgm = (TX.noe(__bgm) ? cur_bgm : __bgm);
+			if (!OMusic.ContainsKey(__bgm))
+			{
+				return;
+			}
+			BGMItem bGMItem = OMusic[__bgm];
+			fadeoutTime = ((fadeoutTime < 0) ? 120 : fadeoutTime);
+			dep *= ((Half.isActive() ? 0.65f : 1f));
+			if (bGMItem.isPlaying())
+			{
+				bGMItem.fadef = 0;
+				bGMItem.fadedep = dep;
+				// Zero time applies the target level at once and never enters OMusicFading.
+				if (fadeoutTime == 0)
+				{
+					bGMItem.fadeouting = bGMItem.fadedep;
+					bGMItem.fineVolume();
+				}
+				else
+				{
+					bGMItem.fademaxt = X.Mx(fadeoutTime, 1);
+					// A NaN fadeouting has no defined level, so the fade starts from silence.
+					bGMItem.fadestart = ((!float.IsNaN(bGMItem.fadeouting)) ? bGMItem.fadeouting : 0f);
+					OMusicFading[bGMItem.key] = bGMItem;
+				}
+			}
+			else
+			{
+				// An item that is not playing just takes the target level, so it starts there when
+				// it plays.
+				bGMItem.fadeouting = (bGMItem.fadedep = dep);
+			}
+			if (_unload)
+			{
+				bGMItem.fadeunload = true;
+			}
+		}
+
+		public static void startFading(BGMItem S)
+		{
+			OMusicFading[S.key] = S;
+		}
+
+		public static void UnloadBgm(string __bgm = "")
+		{
+			if (__bgm == null)
+			{
+				__bgm = cur_bgm;
+			}
+			if (!OMusic.ContainsKey(__bgm))
+			{
+				return;
+			}
+			BGMItem bGMItem = OMusic[__bgm];
+			if (next_bgm == __bgm)
+			{
+				next_bgm = string.Empty;
+			}
+			if (cur_bgm == __bgm)
+			{
+				cur_bgm = string.Empty;
+				CurMusic = null;
+			}
+			if (BGMForLoop == bGMItem)
+			{
+				BGMForLoop = null;
+			}
+			bGMItem.Unload();
+			OMusic.Remove(__bgm);
+			OMusicFading.Remove(__bgm);
+		}
+
+		public static void FnFineHalf(Flagger Flg)
+		{
+			fadeout(cur_bgm, 90, 1f, _unload: false);
+		}
+
+		public static int getPos()
+		{
+			if (CurMusic == null)
+			{
+				return 0;
+			}
+			return CurMusic.getPos();
+		}
+
+		public static int volume
+		{
+			get
+			{
+				return volume_;
+			}
+			set
+			{
+				volume_ = value;
+				// volume runs from 0 to 100. X.ZSINV reshapes the linear fraction into volume01.
+				volume01 = X.ZSINV((float)volume_ / 100f);
+				if (CurMusic != null)
+				{
+					CurMusic.fineVolume();
+				}
+			}
+		}
+
+		public static void fineVolume()
+		{
+			foreach (KeyValuePair<string, BGMItem> oMusic in OMusic)
+			{
+				BGMItem value = oMusic.Value;
+				if (value.isPlaying())
+				{
+					value.fineVolume();
+				}
+			}
+		}
+
+		public static void runBGM()
+		{
+			if (CurMusic == null || CurMusic.Data.check_beat)
+			{
+				beatCheck(-1, 1);
+			}
+			// Fades advance only every fourth frame. That is why fadef grows by 4 below, and fade
+			// times are still counted in frames.
+			if ((IN.totalframe & 3) != 0)
+			{
+				return;
+			}
+			string[] array = null;
+			foreach (KeyValuePair<string, BGMItem> oMusicFading in OMusicFading)
+			{
+				string key = oMusicFading.Key;
+				BGMItem value = oMusicFading.Value;
+				value.fadef += 4;
+				// Linear step from fadestart to fadedep. For example, fadestart 0, fadedep 1,
+				// fademaxt 120 and fadef 60 give 0.5.
+				value.fadeouting = value.fadestart + X.ZLINE(value.fadef, value.fademaxt) * (value.fadedep - value.fadestart);
+				if (value.isFadeFinished())
+				{
+					if (array == null)
+					{
+						array = new string[1] { key };
+					}
+					else
+					{
+						X.push(ref array, key);
+					}
+					if (value.fadedep <= 0f)
+					{
+						// Runs with do_not_remove_from_fading, because removing from OMusicFading
+						// here would change the dictionary while it is being iterated. Removal
+						// happens in the second pass.
+						stop(value.key, value.fadeunload, value.fadeunload, do_not_remove_from_fading: true);
+						continue;
+					}
+					value.clearFade(value.fadeouting);
+				}
+				value.fineVolume();
+			}
+			if (array != null)
+			{
+				int num = array.Length;
+				for (int i = 0; i < num; i++)
+				{
+					BGMItem bGMItem = OMusic[array[i]];
+					// Checks again, because stop or an earlier unload in this pass may have
+					// changed the item.
+					if (bGMItem.isFadeFinished())
+					{
+						if (bGMItem.fadedep <= 0f && bGMItem.fadeunload)
+						{
+							UnloadBgm(array[i]);
+						}
+						else
+						{
+							bGMItem.fadeunload = false;
+							OMusicFading.Remove(array[i]);
+						}
+					}
+				}
+			}
+			if (CurMusic != null)
+			{
+				CurMusic.loopCheck(BGMForLoop == CurMusic);
+			}
+		}
+
+		public static void LoopInit(BGMItem B, float fade_second)
+		{
+			// cur_channel points at the source not in use. The loop copy is scheduled there, but
+			// only if that source is idle.
+			AudioSource audioSource = ((cur_channel != 0) ? Source1 : Source0);
+			if (!audioSource.isPlaying)
+			{
+				B.PlayDelayedAnotherForLoop(fade_second, audioSource);
+				BGMForLoop = B;
+				// With no overlap, the channel swap happens at once.
+				if (fade_second <= 0f)
+				{
+					LoopFinalize(B);
+				}
+			}
+		}
+
+		public static void LoopFinalize(BGMItem B)
+		{
+			if (BGMForLoop == B)
+			{
+				BGMForLoop = null;
+				B.LoopFinalize((cur_channel == 0) ? Source0 : Source1);
+				cur_channel = 1 - cur_channel;
+			}
+		}
+
+		public static bool isLoopStacked(BGMItem B)
+		{
+			return BGMForLoop == B;
+		}
+
+		public static AudioSource getAnotherSource(AudioSource Source)
+		{
+			return (Source == Source0) ? Source1 : Source0;
+		}
+
+		public static bool beatRefine(bool execution = true)
+		{
+			beatt = nextbeattiming;
+			beatpos_remind_i = beatpos_remind_max;
+			return execution ? beatCheck(-1) : true;
+		}
+
+		public static bool beatCheck(int nextRefine = -4, int plusaf = 1)
+		{
+			beatt += (float)plusaf;
+			if (beatt >= nextbeattiming)
+			{
+				beatcount++;
+				if (beatpos_remind_i < beatpos_remind_max)
+				{
+					// Subtracting beatt keeps the leftover frames from the last tick, so the error
+					// does not build up across the queued beats.
+					nextbeattiming += (0f - beatt) + (float)ABeatPos[beatpos_remind_i++];
+				}
+				else if (CurMusic != null && CurMusic.isPlaying())
+				{
+					int num = getPos() + CurMusic.Data.shift;
+					if (num >= 0)
+					{
+						float num2 = 60000f / cur_bpm;
+						int num3 = (int)num2;
+						// Rounds the position to the nearest beat, so the offset falls in about
+						// -half to +half a beat. With 150 bpm the beat is 400 ms; a position of
+						// 1150 gives (1150+200)%400-200 = -50, so 450 ms remain until the next
+						// beat.
+						int num4 = (num + num3 / 2) % num3 - num3 / 2;
+						float num5 = num2 - (float)num4;
+						// Turns milliseconds into frames at 60 per second: 450 ms becomes 27
+						// frames.
+						nextbeattiming = num5 * 60f / 1000f;
+						beatcount = X.IntR((float)num / num2);
+						if (nextRefine < -1)
+						{
+							beatpos_remind_i = 0;
+							int num6 = 0;
+							num += (int)num5;
+							// A nextRefine of -4 queues 3 beats. The loop fills ABeatPos with
+							// frame gaps between beat positions (start plus n beats).
+							nextRefine = -nextRefine - 1;
+							int num7 = num;
+							beatpos_remind_max = 0;
+							if (ABeatPos.Length < nextRefine)
+							{
+								System.Array.Resize(ref ABeatPos, nextRefine);
+							}
+							while (--nextRefine >= 0)
+							{
+								num7 += num3;
+								// Rounding the total from the start each time, then taking the
+								// difference, keeps the queued gaps from drifting. At 400 ms, 60
+								// fps, the gaps are 24 frames each.
+								int num8 = (num7 - num) * 60 / 1000;
+								int num9 = num8 - num6;
+								ABeatPos[beatpos_remind_max] = (uint)num9;
+								num6 += num9;
+								beatpos_remind_max++;
+							}
+						}
+					}
+					else
+					{
+						// Used when there is no audio position to align to. It spaces beats from
+						// the frame time and bpm; at 1/60 s and 150 bpm this gives 24 frames.
+						nextbeattiming = Time.deltaTime * 60f * 60f * 60f / cur_bpm;
+					}
+				}
+				else
+				{
+					nextbeattiming = Time.deltaTime * 60f * 60f * 60f / cur_bpm;
+				}
+				beatt = 0f;
+				return true;
+			}
+			return false;
+		}
+
+		public static float getBeatLevel()
+		{
+			return beatt / nextbeattiming;
+		}
+	}
+}
