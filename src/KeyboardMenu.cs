@@ -1079,8 +1079,8 @@ public class SpineViewer : MonoBehaviour
 	public void FineBox()
 	{
 		float modelScale = 1f;
-		// Animations at or after NO_AURA0 are shown at full size, the rest at 0.45.
-		if (anm_id >= CSPIC.ANM.NO_AURA0)
+		// The viewer's own skeletons (V_NORMAL and after) are shown at full size, the rest at 0.45.
+		if (anm_id >= CSPIC.ANM.V_NORMAL)
 		{
 			modelScale *= 1f;
 		}

@@ -193,7 +193,7 @@ public class ResultViewer
 		this.Tf = new TransFader(TFKEY.SD, 80, IN.w, IN.h, 1f);
 		this.Tf.resetAnim(TFANIM.T2B, false, 0f, 0);
 		this.draw_flag = true;
-		BGM.fadeout(string.Empty, 180f, 0f, true);
+		BGM.fadeout(string.Empty, 180, 0f, true);
 	}
 
 	private void staffrollInit()
@@ -209,7 +209,7 @@ public class ResultViewer
 		this.Tf = new TransFader(TFKEY.SD, 80, IN.w, IN.h, 1f);
 		this.Tf.resetAnim(TFANIM.EXPAND, false, 0f, 0);
 		this.draw_flag = true;
-		BGM.fadeout(string.Empty, 180f, 0f, true);
+		BGM.fadeout(string.Empty, 180, 0f, true);
 	}
 
 	public void runDraw()

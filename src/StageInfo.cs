@@ -1,7 +1,5 @@
 using XX;
 using UnityEngine;
-public delegate DropItem[] FnStageMake (StageStt Stage);
-public delegate void FnStarFall (MeshDrawer Md, float uvx, float uvy, float uvr, float y, float alpha);
 public class StageInfo {
 	private static int[] stageMisses = new int[] { 4, 6, 2, 3, 5, 9, 1, 32, 0 };
 	/// <summary>
@@ -631,7 +629,7 @@ public class StageInfo {
 
 	public bool isStageCleared () {
 		// The target must be met before the clock value reaches 1.
-		return (GM.getStarGotten () >= this.norma) && GM.getClockValue () < 1f;
+		return (GM.getStarGotten () >= this.norma) && GM.getClockValue (false) < 1f;
 	}
 
 	public int calcAllTime () {

@@ -147,7 +147,7 @@ public class OPT : MonoBehaviour
 		{
 			SND.volume_int = (int)post;
 			// Plays a sample so the new SE volume is heard at once.
-			SND.play("talk_progress", false);
+			SND.play("talk_progress");
 		}
 		if (B.title == "Bgm volume")
 		{

@@ -126,7 +126,7 @@ public class RankDescShower : MonoBehaviour
 
 	public void deactivate()
 	{
-		SND.play("cancel", false);
+		SND.play("cancel");
 		this.MdB.clear(false);
 		this.t = -1;
 	}

@@ -1,7 +1,7 @@
 using PixelLiner;
+using UnityEngine;
 
-
-namespace JALTEVIO
+namespace XX
 {
 	public class ButtonSkinNormalHilighted : ButtonSkinNormal
 	{

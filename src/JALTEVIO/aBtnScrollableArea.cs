@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace JALTEVIO {
+namespace XX {
 
     /// <summary>
     /// O部品をパース可能な領域を確保する (ドラッグ,スワイプ,ホイールにより、座標が変化する)

@@ -3,6 +3,7 @@ using UnityEngine;
 using PixelLiner;
 using PixelLiner.PixelLinerLib;
 
+using XX;
 namespace PixelLiner {
     public class PxlSequence {
         public PxlCharacter pChar;

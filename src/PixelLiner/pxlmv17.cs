@@ -6,6 +6,7 @@ using System.Text.RegularExpressions;
 using PixelLiner.PixelLinerLib;
 using System.Runtime.CompilerServices;
 
+using XX;
 namespace PixelLiner
 {
     // ------------------------------------------------ 

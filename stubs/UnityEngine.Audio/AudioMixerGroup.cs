@@ -1,0 +1,12 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.RegularExpressions;
+using UnityEngine;
+namespace UnityEngine.Audio
+{
+	public class AudioMixerGroup : Object
+	{
+	}
+}

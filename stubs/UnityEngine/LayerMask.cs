@@ -1,0 +1,13 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.RegularExpressions;
+using UnityEngine;
+namespace UnityEngine
+{
+	public struct LayerMask
+	{
+		public static int NameToLayer(string layerName) { throw new NotImplementedException(); }
+	}
+}

@@ -1,0 +1,13 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.RegularExpressions;
+using UnityEngine;
+namespace UnityEngine
+{
+	public static class Random
+	{
+		public static int Range(int minInclusive, int maxExclusive) { throw new NotImplementedException(); }
+	}
+}
