@@ -1,5 +1,7 @@
 using System;
 using UnityEngine;
+using XX;
+using static Player.SceneKit;
 
 namespace Player
 {
@@ -8,7 +10,62 @@ namespace Player
 	{
 		public static void Build(string name)
 		{
-			throw new NotImplementedException(name);
+			switch (name)
+			{
+			case "Title": Title(); break;
+			case "GameMain": GameMainScene.Build(); break;
+			case "Staffroll": Staffroll(); break;
+			case "SandAnnounce": Sandbox<SandAnnounce>(name); break;
+			case "SandButtonViewer": Sandbox<SandButtonViewer>(name); break;
+			case "SandDrawTexture": SandDrawTexture(); break;
+			case "SandRankStar": Sandbox<SandRankStar>(name); break;
+			case "SandStripedCircle": Sandbox<SandStripedCircle>(name); break;
+			case "GUITest": GUITest(); break;
+			case "GUICamera": GUICameraScene(); break;
+			default: throw new ArgumentException("unknown scene " + name, nameof(name));
+			}
+		}
+
+		private static void Title()
+		{
+			Stage();
+			MainCamera();
+			GameObject cr = Asset("Copyright");
+			cr.AddComponent<Effect>();
+			cr.AddComponent<CopyRight>();
+			Obj("TitleMain").AddComponent<TitleMain>().Set("PrefabCopyright", cr);
+		}
+
+		private static void Staffroll()
+		{
+			Stage();
+			MainCamera();
+			Obj("StaffRoll").AddComponent<StaffRoll>();
+		}
+
+		private static T Sandbox<T>(string name) where T : Component
+		{
+			Stage();
+			MainCamera();
+			return Obj(name).AddComponent<T>();
+		}
+
+		private static void SandDrawTexture()
+		{
+			Sandbox<SandDrawTexture>("SandDrawTexture");
+			Obj("DTX").AddComponent<DTX>();
+			Cam("DTXCamera").gameObject.AddComponent<DTXCamera>();
+		}
+
+		private static void GUITest()
+		{
+			Sandbox<GUITest>("GUITest").texture = Resources.Load<Texture2D>("Basic/stella_logo_l");
+		}
+
+		private static void GUICameraScene()
+		{
+			Stage();
+			MainCamera().gameObject.AddComponent<GUICamera>();
 		}
 	}
 }

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Reflection.Emit;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 
 namespace Player
@@ -148,15 +150,23 @@ namespace Player
 
 		private static string FindResources()
 		{
-			for (DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
+			foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory(), SourceFolder() })
 			{
-				string p = Path.Combine(d.FullName, "src", "Resources");
-				if (Directory.Exists(p))
+				for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
 				{
-					return p;
+					string p = Path.Combine(d.FullName, "src", "Resources");
+					if (Directory.Exists(p))
+					{
+						return p;
+					}
 				}
 			}
 			throw new DirectoryNotFoundException("src/Resources");
+		}
+
+		private static string SourceFolder([CallerFilePath] string file = "")
+		{
+			return Path.GetDirectoryName(file);
 		}
 
 		// The game keeps its state in statics, as a Unity game that runs once may: a new session
@@ -176,7 +186,15 @@ namespace Player
 						fi.SetValue(null, fi.FieldType.IsValueType ? Activator.CreateInstance(fi.FieldType) : null);
 					}
 				}
-				t.TypeInitializer?.Invoke(null, null);
+				if (t.TypeInitializer != null)
+				{
+					// TypeInitializer.Invoke does not run a static constructor a second time; a call does.
+					DynamicMethod rerun = new DynamicMethod("cctor", null, Type.EmptyTypes, t.Module, true);
+					ILGenerator il = rerun.GetILGenerator();
+					il.Emit(OpCodes.Call, t.TypeInitializer);
+					il.Emit(OpCodes.Ret);
+					rerun.Invoke(null, null);
+				}
 			}
 		}
 	}

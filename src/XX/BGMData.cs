@@ -1,21 +1,36 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
-using UnityEngine;
-using UnityEngine.Audio;
-using Unity.Collections;
-using XX;
-using PixelLiner;
 namespace XX
 {
+	/// <summary>
+	/// One track of Basic/Data/_bgm: its key, its order in the file, and the values of its rows.
+	/// </summary>
 	public class BGMData
 	{
-		public BGMData(string key, int index) { }
+		public readonly string key;
+		public readonly int index;
+		public float bpm = 150f;
 		public bool check_beat;
-		public float bpm;
 		public int shift;
-		public void setValue(string key, string value) { throw new NotImplementedException(); }
+
+		public BGMData(string key, int index)
+		{
+			this.key = key;
+			this.index = index;
+		}
+
+		public void setValue(string key, string value)
+		{
+			switch (key)
+			{
+			case "bpm":
+				this.bpm = X.Nm(value, this.bpm);
+				break;
+			case "check_beat":
+				this.check_beat = X.Nm(value, 0f) != 0f;
+				break;
+			case "shift":
+				this.shift = (int)X.Nm(value, (float)this.shift);
+				break;
+			}
+		}
 	}
 }

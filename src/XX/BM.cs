@@ -1,20 +1,92 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
 using UnityEngine;
-using UnityEngine.Audio;
-using Unity.Collections;
-using XX;
-using PixelLiner;
+
 namespace XX
 {
-	public class BM
+	/// <summary>
+	/// A w x h Color32 bitmap over a pointer, row 0 at the bottom.
+	/// </summary>
+	public unsafe class BM
 	{
-		public static unsafe void blendPixel(Color32* P, Color32 C, bool f) { throw new NotImplementedException(); }
-		public unsafe BM setPointer(Color32* P, int w, int h) { throw new NotImplementedException(); }
-		public void drawGradationC(GRD grd, int a1, int x, int y, int w, int h, Color32 C0, Color32 C1, GRDSHT sht) { throw new NotImplementedException(); }
-		public void colorShift255(float a0, float a1, float a2, float a3, float a4, float a5, float a6, float a7) { throw new NotImplementedException(); }
+		private Color32* P;
+		private int w;
+		private int h;
+
+		/// <summary>
+		/// Blends C over the pixel at P by its alpha (added instead when f).
+		/// </summary>
+		public static unsafe void blendPixel(Color32* P, Color32 C, bool f)
+		{
+			int a = C.a;
+			if (f)
+			{
+				P->r = (byte)Math.Min(255, P->r + C.r * a / 255);
+				P->g = (byte)Math.Min(255, P->g + C.g * a / 255);
+				P->b = (byte)Math.Min(255, P->b + C.b * a / 255);
+				P->a = (byte)Math.Min(255, P->a + a);
+				return;
+			}
+			int ia = 255 - a;
+			P->r = (byte)((C.r * a + P->r * ia) / 255);
+			P->g = (byte)((C.g * a + P->g * ia) / 255);
+			P->b = (byte)((C.b * a + P->b * ia) / 255);
+			P->a = (byte)(a + P->a * ia / 255);
+		}
+
+		public unsafe BM setPointer(Color32* P, int w, int h)
+		{
+			this.P = P;
+			this.w = w;
+			this.h = h;
+			return this;
+		}
+
+		/// <summary>
+		/// Fills the rect x, y, w, h with a gradation from C0 to C1 over a1 rows (TOP2BOTTOM: C0 on
+		/// the top row).
+		/// </summary>
+		public void drawGradationC(GRD grd, int a1, int x, int y, int w, int h, Color32 C0, Color32 C1, GRDSHT sht)
+		{
+			int x0 = Math.Max(0, x), x1 = Math.Min(this.w, x + w);
+			int y0 = Math.Max(0, y), y1 = Math.Min(this.h, y + h);
+			int top = y + h - 1;
+			for (int j = y0; j < y1; j++)
+			{
+				float lv = (a1 > 1) ? Math.Min(1f, (float)(top - j) / (float)(a1 - 1)) : 0f;
+				Color32 C = new Color32(
+					(byte)Math.Round(C0.r + (C1.r - C0.r) * lv),
+					(byte)Math.Round(C0.g + (C1.g - C0.g) * lv),
+					(byte)Math.Round(C0.b + (C1.b - C0.b) * lv),
+					(byte)Math.Round(C0.a + (C1.a - C0.a) * lv));
+				Color32* Q = this.P + j * this.w + x0;
+				for (int i = x0; i < x1; i++)
+				{
+					*Q = C;
+					Q++;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Every pixel becomes channel * a0..a3 / 255 + a4..a7 (r, g, b, a), clamped to 0..255.
+		/// </summary>
+		public void colorShift255(float a0, float a1, float a2, float a3, float a4, float a5, float a6, float a7)
+		{
+			int n = this.w * this.h;
+			Color32* Q = this.P;
+			for (int i = 0; i < n; i++)
+			{
+				Q->r = BM.clamp255(Q->r * a0 / 255f + a4);
+				Q->g = BM.clamp255(Q->g * a1 / 255f + a5);
+				Q->b = BM.clamp255(Q->b * a2 / 255f + a6);
+				Q->a = BM.clamp255(Q->a * a3 / 255f + a7);
+				Q++;
+			}
+		}
+
+		private static byte clamp255(float v)
+		{
+			return (byte)((v <= 0f) ? 0 : ((v >= 255f) ? 255 : (int)v));
+		}
 	}
 }

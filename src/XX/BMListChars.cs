@@ -1,29 +1,217 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
 using UnityEngine;
-using UnityEngine.Audio;
-using Unity.Collections;
-using XX;
-using PixelLiner;
+
 namespace XX
 {
+	/// <summary>
+	/// Bitmap font: one sprite per character, cells a0 x a1 pixels. Every character advances the
+	/// cursor by the cell width times frexible plus marginw; one the font lacks draws nothing.
+	/// </summary>
 	public class BMListChars
 	{
-		public BMListChars(int a0, int a1) { }
+		public BMListChars(int a0, int a1)
+		{
+			this.cw = (float)a0;
+			this.ch = (float)a1;
+		}
+
 		public Texture2D texture;
+		private float cw;
 		public float ch;
+		// cursor of the character being drawn (pixels, bottom-left of its cell) and its height
+		// scale; the per-character callback may change them
 		public float curx;
 		public float cury;
-		public float curscaley;
-		public float frexible;
+		public float curscaley = 1f;
+		public float frexible = 1f;
 		public int marginw;
-		public Sprite getChar(char c) { throw new NotImplementedException(); }
-		public void addResourceA(string a0, string a1) { throw new NotImplementedException(); }
-		public float DrawStringTo(MeshDrawer Md, string str, float x, float y, ALIGN align, ALIGNY aligny, bool a6, float a7, float a8, fnDrawOneCharacterMd fnDraw) { throw new NotImplementedException(); }
-		public float DrawScaleStringTo(MeshDrawer Md, string str, float x, float y, float sx, float sy, ALIGN align, ALIGNY aligny, bool a8 = false, float a9 = 0, float a10 = 0, fnDrawOneCharacterMd fnDraw = null) { throw new NotImplementedException(); }
+		private Dictionary<char, Sprite> OChar = new Dictionary<char, Sprite>();
+
+		// palette of the markup C0..C9
+		private static readonly uint[] Apalette = new uint[]
+		{
+			0xFFFFFFFFu, 0xFF000000u, 0xFFFF4C4Cu, 0xFF5C7CFFu, 0xFF5CE06Cu,
+			0xFFFFE85Cu, 0xFF8CE4FFu, 0xFFC77CFFu, 0xFF9A9A9Au, 0xFFFFA040u
+		};
+
+		public Sprite getChar(char c)
+		{
+			Sprite Img;
+			return this.OChar.TryGetValue(c, out Img) ? Img : null;
+		}
+
+		/// <summary>
+		/// Maps the sprites of the sheet at a0, in order, to the characters of a1.
+		/// </summary>
+		public BMListChars addResourceA(string a0, string a1)
+		{
+			Sprite[] AImg = Resources.LoadAll<Sprite>(a0);
+			if (AImg == null)
+			{
+				return this;
+			}
+			int n = Math.Min(AImg.Length, a1.Length);
+			for (int i = 0; i < n; i++)
+			{
+				this.OChar[a1[i]] = AImg[i];
+			}
+			if (this.texture == null && AImg.Length > 0)
+			{
+				this.texture = AImg[0].texture;
+			}
+			return this;
+		}
+
+		private float advance
+		{
+			get { return this.cw * this.frexible + (float)this.marginw; }
+		}
+
+		public float DrawStringTo(MeshDrawer Md, string str, float x, float y, ALIGN align, ALIGNY aligny, bool a6, float a7, float a8, fnDrawOneCharacterMd fnDraw)
+		{
+			return this.DrawScaleStringTo(Md, str, x, y, 1f, 1f, align, aligny, a6, a7, a8, fnDraw);
+		}
+
+		/// <summary>
+		/// Draws str into Md at sx, sy times the font size, or only measures it when Md is null;
+		/// returns the unscaled width of its widest line. a8: read the colour markup (C0..C9,
+		/// C{AARRGGBB}; text between two '\' is taken as it is). a9, a10: the block's unscaled width
+		/// and height for the alignment when known (0: measured). fnDraw may move the cursor, give
+		/// another MeshDrawer to draw the character in, or return null to skip it.
+		/// </summary>
+		public float DrawScaleStringTo(MeshDrawer Md, string str, float x, float y, float sx, float sy, ALIGN align, ALIGNY aligny, bool a8 = false, float a9 = 0, float a10 = 0, fnDrawOneCharacterMd fnDraw = null)
+		{
+			if (str == null)
+			{
+				str = string.Empty;
+			}
+			float adv = this.advance;
+			// measure
+			int line_cnt = 1;
+			float width = 0f;
+			int line_chars = 0;
+			bool literal = false;
+			for (int i = 0; i < str.Length; i++)
+			{
+				int skip = this.markupLength(str, i, a8, ref literal);
+				if (skip > 0)
+				{
+					i += skip - 1;
+					continue;
+				}
+				if (str[i] == '\n')
+				{
+					width = Math.Max(width, this.lineWidth(line_chars, adv));
+					line_chars = 0;
+					line_cnt++;
+					continue;
+				}
+				line_chars++;
+			}
+			width = Math.Max(width, this.lineWidth(line_chars, adv));
+			if (Md == null)
+			{
+				return width;
+			}
+			float bw = ((a9 > 0f) ? a9 : width) * sx;
+			float bh = ((a10 > 0f) ? a10 : (this.ch * (float)line_cnt)) * sy;
+			float left = (align == ALIGN.LEFT) ? x : ((align == ALIGN.CENTER) ? (x - bw / 2f) : (x - bw));
+			float top = (aligny == ALIGNY.TOP) ? y : ((aligny == ALIGNY.MIDDLE) ? (y + bh / 2f) : (y + bh));
+			// draw
+			Color32 ColBase = Md.Col;
+			float cx = left;
+			float cy = top - this.ch * sy;
+			int index = 0;
+			int line_index = 0;
+			literal = false;
+			for (int i = 0; i < str.Length; i++)
+			{
+				int skip = this.markupLength(str, i, a8, ref literal);
+				if (skip > 0)
+				{
+					if (skip > 1)
+					{
+						Md.Col = BMListChars.mulAlpha(BMListChars.markupColor(str, i, skip), ColBase.a);
+					}
+					i += skip - 1;
+					continue;
+				}
+				char c = str[i];
+				if (c == '\n')
+				{
+					cx = left;
+					cy -= this.ch * sy;
+					line_index++;
+					continue;
+				}
+				this.curx = cx;
+				this.cury = cy;
+				this.curscaley = sy;
+				MeshDrawer MdUse = (fnDraw != null) ? fnDraw(Md, this, c, index, line_index, line_cnt) : Md;
+				Sprite Img = this.getChar(c);
+				if (MdUse != null && Img != null)
+				{
+					Rect R = Img.rect;
+					float h = R.height * this.curscaley;
+					MdUse.initForImg(Img.texture, R.x, R.y, R.width, R.height);
+					MdUse.RectBL(this.curx, this.cury + (this.ch * sy - this.ch * this.curscaley) / 2f, R.width * sx, h, false);
+				}
+				cx += adv * sx;
+				index++;
+			}
+			Md.Col = ColBase;
+			return width;
+		}
+
+		// length of the colour markup starting at i (0: none); toggles literal on '\'
+		private int markupLength(string str, int i, bool use_color, ref bool literal)
+		{
+			if (!use_color)
+			{
+				return 0;
+			}
+			char c = str[i];
+			if (c == '\\')
+			{
+				literal = !literal;
+				return 1;
+			}
+			if (literal || c != 'C' || i + 1 >= str.Length)
+			{
+				return 0;
+			}
+			char c1 = str[i + 1];
+			if (c1 >= '0' && c1 <= '9')
+			{
+				return 2;
+			}
+			int close = (c1 == '{') ? str.IndexOf('}', i + 2) : -1;
+			return (close > 0) ? (close - i + 1) : 0;
+		}
+
+		private static Color32 markupColor(string str, int i, int len)
+		{
+			if (len == 2)
+			{
+				return C32.codeToColor32(BMListChars.Apalette[str[i + 1] - '0']);
+			}
+			uint code;
+			uint.TryParse(str.Substring(i + 2, len - 3), System.Globalization.NumberStyles.HexNumber, null, out code);
+			return C32.codeToColor32(code);
+		}
+
+		private float lineWidth(int chars, float adv)
+		{
+			return (chars == 0) ? 0f : (adv * (float)chars - (float)this.marginw);
+		}
+
+		private static Color32 mulAlpha(Color32 C, byte a)
+		{
+			C.a = (byte)(C.a * a / 255);
+			return C;
+		}
 	}
+
 	public delegate MeshDrawer fnDrawOneCharacterMd(MeshDrawer Md, BMListChars Chr, char the_char, int index, int line_index, int line_cnt);
 }

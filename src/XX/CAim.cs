@@ -1,17 +1,14 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
-using UnityEngine;
-using UnityEngine.Audio;
-using Unity.Collections;
-using XX;
 using PixelLiner;
 namespace XX
 {
 	public static class CAim
 	{
-		public static bool valid(int aim) { throw new NotImplementedException(); }
+		/// <summary>
+		/// True for the eight directions a pose can hold (AIM.L to AIM.RB).
+		/// </summary>
+		public static bool valid(int aim)
+		{
+			return aim >= 0 && aim < (int)PxlPose.AIM_MAX;
+		}
 	}
 }

@@ -1,17 +1,22 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
-using UnityEngine;
-using UnityEngine.Audio;
-using Unity.Collections;
-using XX;
-using PixelLiner;
 namespace XX
 {
+	/// <summary>
+	/// A CsvReader for comma separated rows, each field trimmed.
+	/// </summary>
 	public class CsvReaderA : CsvReader
 	{
-		public CsvReaderA(string text, bool a1) : base(text, null, a1) { }
+		public CsvReaderA(string text, bool trim) : base(text, null, trim)
+		{
+		}
+
+		protected override string[] splitLine(string line)
+		{
+			string[] array = REG.RegComma.Split(line);
+			for (int i = 0; i < array.Length; i++)
+			{
+				array[i] = array[i].Trim();
+			}
+			return array;
+		}
 	}
 }

@@ -10,6 +10,9 @@ using XX;
 using PixelLiner;
 namespace XX
 {
+	/// <summary>
+	/// An Effect that draws into a Color32 bitmap (the background of GBG) instead of meshes.
+	/// </summary>
 	public class EffectGbg : Effect
 	{
 		public BM BmBuffer;
@@ -19,8 +22,69 @@ namespace XX
 		public float ppu;
 		public int bmw;
 		public int bmh;
-		public bool isActive() { throw new NotImplementedException(); }
-		public EffectItem setEGbg(string etype, float x, float y, float z, int time, int saf, bool convert_pos) { throw new NotImplementedException(); }
-		public unsafe void runDrawPointer(Color32* P, int progress) { throw new NotImplementedException(); }
+		private unsafe Color32* Pt;
+		public override void initEffect(Camera Cam)
+		{
+			base.initEffect(Cam);
+			this.BmBuffer = new BM();
+		}
+		public bool isActive()
+		{
+			return this.AItem.Count > 0;
+		}
+		/// <summary>
+		/// With convert_pos, x and y are world units turned into bitmap pixels from base_pos.
+		/// </summary>
+		public EffectItem setEGbg(string etype, float x, float y, float z, int time, int saf, bool convert_pos)
+		{
+			EffectItem.Def def = EffectItemGbg.getDef(etype);
+			if (def == null)
+			{
+				return null;
+			}
+			if (convert_pos)
+			{
+				x = (x - this.base_pos_x) * this.ppu;
+				y = (y - this.base_pos_y) * this.ppu;
+			}
+			return base.addItem(new EffectItem(this, etype, def.Fn, x, y, z, time, saf, (def.maxt < 0) ? time : def.maxt));
+		}
+		/// <summary>
+		/// Draws every item into the bmw x bmh bitmap at P (row 0 at the bottom), advancing them by
+		/// progress frames; auto_clear empties the bitmap first.
+		/// </summary>
+		public unsafe void runDrawPointer(Color32* P, int progress)
+		{
+			this.BmBuffer.setPointer(P, this.bmw, this.bmh);
+			this.Pt = P;
+			if (this.auto_clear)
+			{
+				int num = this.bmw * this.bmh;
+				for (int i = 0; i < num; i++)
+				{
+					P[i] = default(Color32);
+				}
+			}
+			base.runItems((float)progress);
+		}
+		/// <summary>
+		/// Lays C over one pixel (outside the bitmap nothing happens).
+		/// </summary>
+		public unsafe void Dot(int x, int y, Color32 C)
+		{
+			if (x < 0 || y < 0 || x >= this.bmw || y >= this.bmh || C.a == 0)
+			{
+				return;
+			}
+			Color32* ptr = this.Pt + (y * this.bmw + x);
+			Color32 color = *ptr;
+			int a = (int)C.a;
+			int num = (int)color.a * (255 - a) / 255;
+			int num2 = a + num;
+			ptr->r = (byte)(((int)C.r * a + (int)color.r * num) / num2);
+			ptr->g = (byte)(((int)C.g * a + (int)color.g * num) / num2);
+			ptr->b = (byte)(((int)C.b * a + (int)color.b * num) / num2);
+			ptr->a = (byte)num2;
+		}
 	}
 }

@@ -1,22 +1,72 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
 using UnityEngine;
-using UnityEngine.Audio;
-using Unity.Collections;
-using XX;
-using PixelLiner;
+
 namespace XX
 {
+	/// <summary>
+	/// Frame made of a corner sprite (BL, mirrored for the other corners), a horizontal piece
+	/// stretched along the lower and upper edges and a vertical piece along the left and right ones.
+	/// </summary>
 	public class FrameDrawer
 	{
-		public FrameDrawer(Texture2D Tx) { }
+		public FrameDrawer(Texture2D Tx)
+		{
+			this.texture = Tx;
+		}
+
 		public Texture2D texture;
-		public FrameDrawer BL(Sprite Img) { throw new NotImplementedException(); }
-		public FrameDrawer H(Sprite Img) { throw new NotImplementedException(); }
-		public void V(Sprite Img) { throw new NotImplementedException(); }
-		public void DrawTo(MeshDrawer Md, int x, int y, float w, float h) { throw new NotImplementedException(); }
+		private Sprite ImgBL;
+		private Sprite ImgH;
+		private Sprite ImgV;
+
+		public FrameDrawer BL(Sprite Img)
+		{
+			this.ImgBL = Img;
+			return this;
+		}
+
+		public FrameDrawer H(Sprite Img)
+		{
+			this.ImgH = Img;
+			return this;
+		}
+
+		public void V(Sprite Img)
+		{
+			this.ImgV = Img;
+		}
+
+		/// <summary>
+		/// Draws the frame of a w x h rect centred on x, y (pixels) into Md.
+		/// </summary>
+		public void DrawTo(MeshDrawer Md, int x, int y, float w, float h)
+		{
+			float l = x - w / 2f, b = y - h / 2f, r = x + w / 2f, t = y + h / 2f;
+			float cw = 0f, chh = 0f;
+			if (this.ImgBL != null)
+			{
+				cw = Math.Min(this.ImgBL.rect.width, w / 2f);
+				chh = Math.Min(this.ImgBL.rect.height, h / 2f);
+				Md.initForImg(this.ImgBL);
+				Md.RectBLFlip(l, b, cw, chh, false, false);
+				Md.RectBLFlip(r - cw, b, cw, chh, true, false);
+				Md.RectBLFlip(l, t - chh, cw, chh, false, true);
+				Md.RectBLFlip(r - cw, t - chh, cw, chh, true, true);
+			}
+			if (this.ImgH != null && w - cw * 2f > 0f)
+			{
+				float hh = this.ImgH.rect.height;
+				Md.initForImg(this.ImgH);
+				Md.RectBLFlip(l + cw, b, w - cw * 2f, hh, false, false);
+				Md.RectBLFlip(l + cw, t - hh, w - cw * 2f, hh, false, true);
+			}
+			if (this.ImgV != null && h - chh * 2f > 0f)
+			{
+				float vw = this.ImgV.rect.width;
+				Md.initForImg(this.ImgV);
+				Md.RectBLFlip(l, b + chh, vw, h - chh * 2f, false, false);
+				Md.RectBLFlip(r - vw, b + chh, vw, h - chh * 2f, true, false);
+			}
+		}
 	}
 }

@@ -1,21 +1,62 @@
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
 using UnityEngine;
-using UnityEngine.Audio;
-using Unity.Collections;
-using XX;
-using PixelLiner;
+
 namespace XX
 {
+	/// <summary>
+	/// A group of things paused and resumed together: behaviours are disabled, a GameObject's
+	/// MeshRenderer is hidden, a MultiMeshRenderer is deactivated.
+	/// </summary>
 	public class PauseMemContainer
 	{
-		public void Add(MonoBehaviour Mb) { throw new NotImplementedException(); }
-		public void AddM(GameObject Gob) { throw new NotImplementedException(); }
-		public void AddM(MultiMeshRenderer Mmrd) { throw new NotImplementedException(); }
-		public void Pause() { throw new NotImplementedException(); }
-		public void Resume() { throw new NotImplementedException(); }
+		private class PauseMemItemMultiMeshRenderer : PauseMemItem
+		{
+			private MultiMeshRenderer Mmrd;
+			public PauseMemItemMultiMeshRenderer(MultiMeshRenderer _Mmrd)
+			{
+				this.Mmrd = _Mmrd;
+			}
+			public override void Pause()
+			{
+				this.Mmrd.deactivate();
+			}
+			public override void Resume()
+			{
+				this.Mmrd.activate();
+			}
+		}
+
+		private readonly List<PauseMemItem> AItem = new List<PauseMemItem>();
+
+		public void Add(MonoBehaviour Mb)
+		{
+			this.AItem.Add(new PauseMemItemMonoBehaviour(Mb));
+		}
+
+		public void AddM(GameObject Gob)
+		{
+			this.AItem.Add(new PauseMemItemMeshRenderer(Gob.GetComponent<MeshRenderer>()));
+		}
+
+		public void AddM(MultiMeshRenderer Mmrd)
+		{
+			this.AItem.Add(new PauseMemItemMultiMeshRenderer(Mmrd));
+		}
+
+		public void Pause()
+		{
+			for (int i = 0; i < this.AItem.Count; i++)
+			{
+				this.AItem[i].Pause();
+			}
+		}
+
+		public void Resume()
+		{
+			for (int i = 0; i < this.AItem.Count; i++)
+			{
+				this.AItem[i].Resume();
+			}
+		}
 	}
 }

@@ -1,24 +1,126 @@
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
 using UnityEngine;
-using UnityEngine.Audio;
-using Unity.Collections;
-using XX;
-using PixelLiner;
+
 namespace XX
 {
+	/// <summary>
+	/// Screen shake: each Vib or SinV adds a shake of a level in pixels that lasts time frames,
+	/// weakening linearly to its end level. run moves the attached Transform by the summed offset
+	/// (x, y, in units) and takes the previous offset back first.
+	/// </summary>
 	public class Quaker
 	{
-		public Quaker(Transform Tr) { }
+		private class QuakeItem
+		{
+			public bool sin;
+			public float level;
+			public float end_level;
+			public float time;
+			public float t;
+			public float delay;
+		}
+
+		private const float SINV_PERIOD = 20f;
+
+		private Transform Tr;
+		private readonly List<QuakeItem> AItem = new List<QuakeItem>();
 		public float x;
 		public float y;
-		public void AttachTransform(Transform Tr) { throw new NotImplementedException(); }
-		public void clear() { throw new NotImplementedException(); }
-		public void run(int fcnt = 1) { throw new NotImplementedException(); }
-		public Quaker Vib(float level, float time, float a2 = -1, int a3 = 0) { throw new NotImplementedException(); }
-		public void SinV(float level, int time, float a2, int a3) { throw new NotImplementedException(); }
+
+		public Quaker(Transform Tr)
+		{
+			this.Tr = Tr;
+		}
+
+		public void AttachTransform(Transform Tr)
+		{
+			this.applyOffset(-this.x, -this.y);
+			this.Tr = Tr;
+			this.applyOffset(this.x, this.y);
+		}
+
+		private void applyOffset(float dx, float dy)
+		{
+			if (this.Tr == null || (dx == 0f && dy == 0f))
+			{
+				return;
+			}
+			Vector3 localPosition = this.Tr.localPosition;
+			localPosition.x += dx;
+			localPosition.y += dy;
+			this.Tr.localPosition = localPosition;
+		}
+
+		public void clear()
+		{
+			this.AItem.Clear();
+			this.applyOffset(-this.x, -this.y);
+			this.x = 0f;
+			this.y = 0f;
+		}
+
+		public void run(int fcnt = 1)
+		{
+			float num = 0f;
+			float num2 = 0f;
+			for (int i = this.AItem.Count - 1; i >= 0; i--)
+			{
+				QuakeItem quakeItem = this.AItem[i];
+				if (quakeItem.delay > 0f)
+				{
+					quakeItem.delay -= (float)fcnt;
+					continue;
+				}
+				quakeItem.t += (float)fcnt;
+				if (quakeItem.t >= quakeItem.time)
+				{
+					this.AItem.RemoveAt(i);
+					continue;
+				}
+				float num3 = X.NAIBUN_I(quakeItem.level, quakeItem.end_level, X.ZLINE(quakeItem.t, quakeItem.time)) / IN.ppu;
+				if (quakeItem.sin)
+				{
+					num2 += num3 * X.SINI(quakeItem.t, SINV_PERIOD);
+				}
+				else
+				{
+					num += num3 * X.XORSPS();
+					num2 += num3 * X.XORSPS();
+				}
+			}
+			this.applyOffset(num - this.x, num2 - this.y);
+			this.x = num;
+			this.y = num2;
+		}
+
+		private Quaker add(bool sin, float level, float time, float a2, int a3)
+		{
+			this.AItem.Add(new QuakeItem
+			{
+				sin = sin,
+				level = level,
+				end_level = ((a2 < 0f) ? 0f : a2),
+				time = time,
+				delay = (float)a3
+			});
+			return this;
+		}
+
+		/// <summary>
+		/// A random shake of level pixels for time frames, weakening to a2 (0 when negative), after
+		/// a3 frames of delay.
+		/// </summary>
+		public Quaker Vib(float level, float time, float a2 = -1, int a3 = 0)
+		{
+			return this.add(false, level, time, a2, a3);
+		}
+
+		/// <summary>
+		/// A vertical sine swing, otherwise as Vib.
+		/// </summary>
+		public void SinV(float level, int time, float a2, int a3)
+		{
+			this.add(true, level, (float)time, a2, a3);
+		}
 	}
 }

@@ -1,17 +1,26 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
 using System.Text.RegularExpressions;
-using UnityEngine;
-using UnityEngine.Audio;
-using Unity.Collections;
-using XX;
-using PixelLiner;
+
 namespace XX
 {
+	/// <summary>
+	/// The shared regular expressions of the text readers.
+	/// </summary>
 	public static class REG
 	{
-		public static void initReg() { throw new NotImplementedException(); }
+		internal static Regex RegSpace;
+		internal static Regex RegComma;
+		internal static Regex RegLine;
+
+		static REG()
+		{
+			REG.initReg();
+		}
+
+		public static void initReg()
+		{
+			REG.RegSpace = new Regex("[ \\t\\u3000]+");
+			REG.RegComma = new Regex(",");
+			REG.RegLine = new Regex("\\r\\n|\\r|\\n");
+		}
 	}
 }

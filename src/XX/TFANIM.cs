@@ -1,15 +1,8 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
-using UnityEngine;
-using UnityEngine.Audio;
-using Unity.Collections;
-using XX;
-using PixelLiner;
 namespace XX
 {
+	/// <summary>
+	/// Order in which a TransFader covers the screen.
+	/// </summary>
 	public enum TFANIM
 	{
 		L2R, R2L, T2B, EXPAND, WHOLE, ARROW_R, NANAMEDOOR_TR_BL

@@ -1,15 +1,9 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
-using UnityEngine;
-using UnityEngine.Audio;
-using Unity.Collections;
-using XX;
-using PixelLiner;
 namespace XX
 {
+	/// <summary>
+	/// Shapes of a TransFader: SD a sliding wipe, SD2 the same with a half-transparent leading band,
+	/// RECT56 growing squares, SC_STARDROP falling stars, MOVE_BLIND_2 blinds.
+	/// </summary>
 	public enum TFKEY
 	{
 		SD, SD2, RECT56, SC_STARDROP, MOVE_BLIND_2

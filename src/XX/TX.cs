@@ -1,23 +1,87 @@
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
-using UnityEngine;
-using UnityEngine.Audio;
-using Unity.Collections;
-using XX;
-using PixelLiner;
+
 namespace XX
 {
 	public static class TX
 	{
-		public static void initTx() { throw new NotImplementedException(); }
-		public static bool noe(string s) { throw new NotImplementedException(); }
-		public static int countLine(string s) { throw new NotImplementedException(); }
-		public static string join(string glue, int[] A) { throw new NotImplementedException(); }
-		public static string slice(string s, int start, int end = -1) { throw new NotImplementedException(); }
-		public static void addListenerEval(FnTxListener Fn) { throw new NotImplementedException(); }
-		public static void InputE(int a0) { throw new NotImplementedException(); }
+		private static List<FnTxListener> AListenerEval = new List<FnTxListener>();
+		private static float eval_value;
+		private static bool eval_inputted;
+
+		public static void initTx()
+		{
+			TX.AListenerEval = new List<FnTxListener>();
+			TX.eval_value = 0f;
+			TX.eval_inputted = false;
+		}
+
+		public static bool noe(string s)
+		{
+			return string.IsNullOrEmpty(s);
+		}
+
+		public static int countLine(string s)
+		{
+			if (TX.noe(s))
+			{
+				return 0;
+			}
+			return REG.RegLine.Split(s).Length;
+		}
+
+		public static string join(string glue, int[] A)
+		{
+			return string.Join(glue, A);
+		}
+
+		/// <summary>
+		/// Characters from start up to (not including) end; a negative end means the end of s.
+		/// </summary>
+		public static string slice(string s, int start, int end = -1)
+		{
+			int length = s.Length;
+			if (end < 0 || end > length)
+			{
+				end = length;
+			}
+			start = X.MMX(0, start, end);
+			return s.Substring(start, end - start);
+		}
+
+		/// <summary>
+		/// A listener is asked for the value of a name the evaluator does not know; it answers
+		/// through InputE and returns true, or returns false to let the next listener try.
+		/// </summary>
+		public static void addListenerEval(FnTxListener Fn)
+		{
+			if (!TX.AListenerEval.Contains(Fn))
+			{
+				TX.AListenerEval.Add(Fn);
+			}
+		}
+
+		public static void InputE(int a0)
+		{
+			TX.eval_value = (float)a0;
+			TX.eval_inputted = true;
+		}
+
+		/// <summary>
+		/// Asks the eval listeners for the value of key; def when none answers.
+		/// </summary>
+		public static float evalListener(string key, float def = 0f)
+		{
+			for (int i = 0; i < TX.AListenerEval.Count; i++)
+			{
+				TX.eval_inputted = false;
+				if (TX.AListenerEval[i](key) && TX.eval_inputted)
+				{
+					TX.eval_inputted = false;
+					return TX.eval_value;
+				}
+			}
+			TX.eval_inputted = false;
+			return def;
+		}
 	}
 }

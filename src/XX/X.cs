@@ -1,96 +1,626 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
+using System.Globalization;
 using UnityEngine;
-using UnityEngine.Audio;
-using Unity.Collections;
-using XX;
-using PixelLiner;
+
 namespace XX
 {
 	public static class X
 	{
-		public static bool D;
+		public static bool D = true;
 		public static bool DEBUG;
 		public static bool DEBUG_PLAYER;
 		public static bool DEBUGNOSND;
-		public static int AF;
-		public static float PI;
-		public static float PI2;
+		public static int AF = 1;
+		public static float PI = 3.1415927f;
+		public static float PI2 = 6.2831855f;
 		public static IN _stage;
-		public static void init1() { throw new NotImplementedException(); }
-		public static void de(string s, object o = null) { throw new NotImplementedException(); }
-		public static void dl(string s, bool b = false) { throw new NotImplementedException(); }
-		public static float Abs(float v) { throw new NotImplementedException(); }
-		public static float absmin(float v, float max) { throw new NotImplementedException(); }
-		public static int Int(float v) { throw new NotImplementedException(); }
-		public static int IntC(float v) { throw new NotImplementedException(); }
-		public static int IntR(float v) { throw new NotImplementedException(); }
-		public static T Mn<T>(T a, T b) { throw new NotImplementedException(); }
-		public static T Mx<T>(T a, T b) { throw new NotImplementedException(); }
-		public static T MMX<T>(T min, T v, T max) { throw new NotImplementedException(); }
-		public static bool BTW(float min, float v, float max) { throw new NotImplementedException(); }
-		public static bool BTWW(float min, float v, float max) { throw new NotImplementedException(); }
-		public static bool isCovering(int a0, int a1, int b0, int b1, float extend) { throw new NotImplementedException(); }
-		public static bool isContaining(int a0, int a1, int b0, int b1, float extend) { throw new NotImplementedException(); }
-		public static float MPF(bool f) { throw new NotImplementedException(); }
-		public static float Pow(float v, int n) { throw new NotImplementedException(); }
-		public static float Nm(string s, float def) { throw new NotImplementedException(); }
-		public static float Nm(int v, float def) { throw new NotImplementedException(); }
-		public static float NI(int n, float a, float t) { throw new NotImplementedException(); }
-		public static float NAIBUN_I(float a, float b, float t) { throw new NotImplementedException(); }
-		public static float BEZIER_I(float a, float b, float c, float d, float t) { throw new NotImplementedException(); }
-		public static float VALWALK(float v, float dep, float spd) { throw new NotImplementedException(); }
-		public static float GA01(float a, float b, float c, float d) { throw new NotImplementedException(); }
-		public static float Sin(float r) { throw new NotImplementedException(); }
-		public static float Cos(float r) { throw new NotImplementedException(); }
-		public static float Cos0(float r) { throw new NotImplementedException(); }
-		public static float SINI(float t, float period) { throw new NotImplementedException(); }
-		public static float COSI(float t, float period) { throw new NotImplementedException(); }
-		public static int ANM(int t, int frames, float speed) { throw new NotImplementedException(); }
-		public static float ANMP(float t, int period, float max) { throw new NotImplementedException(); }
-		public static Vector2 ROTV2e(Vector2 v, float r) { throw new NotImplementedException(); }
-		public static Vector3 ROTV3e(Vector3 v, float r) { throw new NotImplementedException(); }
-		public static float Z0(float t) { throw new NotImplementedException(); }
-		public static float ZSINV(float t) { throw new NotImplementedException(); }
-		public static float ZSINV(float t, float max) { throw new NotImplementedException(); }
-		public static float ZSIN(float t, float max = 1) { throw new NotImplementedException(); }
-		public static float ZSIN2(float t, float max = 1) { throw new NotImplementedException(); }
-		public static float ZSIN3(float t, float max) { throw new NotImplementedException(); }
-		public static float ZCOS(float t, float max = 1) { throw new NotImplementedException(); }
-		public static float ZLINE(float t, float max = 1) { throw new NotImplementedException(); }
-		public static float ZPOW(float t, float max = 1) { throw new NotImplementedException(); }
-		public static uint xors() { throw new NotImplementedException(); }
-		public static float XORSP() { throw new NotImplementedException(); }
-		public static float XORSPS() { throw new NotImplementedException(); }
-		public static uint GETRAN2(int a, int b) { throw new NotImplementedException(); }
-		public static float RAN(uint ran, int seed) { throw new NotImplementedException(); }
-		public static float ranNm(float a, float b) { throw new NotImplementedException(); }
-		public static string spr0(int v, int digits, char fill) { throw new NotImplementedException(); }
-		public static string spr_after(float v, int digits) { throw new NotImplementedException(); }
-		public static int FnSortIntager(int a, int b) { throw new NotImplementedException(); }
-		public static float getArrayRealNum(float[] A, float level) { throw new NotImplementedException(); }
-		public static float getArrayRealNum(int[] A, float level) { throw new NotImplementedException(); }
-		public static int sum(int[] A) { throw new NotImplementedException(); }
-		public static void ALLM1(int[] A) { throw new NotImplementedException(); }
-		public static int[] makeCountUpArray(int len, int start, int step) { throw new NotImplementedException(); }
-		public static T[] makeEmptyArray<T>(int len, T a, T fill) { throw new NotImplementedException(); }
-		public static int countNotEmpty<T>(T[] A) { throw new NotImplementedException(); }
-		public static int isin<T>(T[] A, T v) { throw new NotImplementedException(); }
-		public static void push<T>(ref T[] A, T v) { throw new NotImplementedException(); }
-		public static void pushToEmpty<T>(T[] A, T v, int start) { throw new NotImplementedException(); }
-		public static void pushToEmptyA<T>(T[] A, T[] B) { throw new NotImplementedException(); }
-		public static void shift<T>(ref T[] A, int k) { throw new NotImplementedException(); }
-		public static void shiftEmpty<T>(T[] A, int k, int start = 0) { throw new NotImplementedException(); }
-		public static void shiftNotInput<T>(T[] A, int k, int start) { throw new NotImplementedException(); }
-		public static void shuffle<T>(T[] A, int len) { throw new NotImplementedException(); }
-		public static void shuffleEmpty<T>(T[] A) { throw new NotImplementedException(); }
-		public static void splice<T>(ref T[] A, int start, int count) { throw new NotImplementedException(); }
-		public static void unshift<T>(ref T[] A, T v) { throw new NotImplementedException(); }
-		public static void unshiftEmpty<T>(T[] A, T v, int i) { throw new NotImplementedException(); }
-		public static void unshiftToEmptyA<T>(T[] A, T[] B) { throw new NotImplementedException(); }
-		public static void setSpriteAlpha(SpriteRenderer Spr, float alpha) { throw new NotImplementedException(); }
+
+		private static uint xs_x;
+		private static uint xs_y;
+		private static uint xs_z;
+		private static uint xs_w;
+
+		static X()
+		{
+			X.initXors();
+		}
+
+		public static void init1()
+		{
+			X.D = true;
+			X.AF = 1;
+			X.PI = 3.1415927f;
+			X.PI2 = 6.2831855f;
+			X.initXors();
+		}
+
+		private static void initXors()
+		{
+			X.xs_x = 123456789U;
+			X.xs_y = 362436069U;
+			X.xs_z = 521288629U;
+			X.xs_w = 88675123U;
+		}
+
+		public static void de(string s, object o = null)
+		{
+			Debug.Log((o == null) ? s : (s + " " + o.ToString()));
+		}
+
+		public static void dl(string s, bool b = false)
+		{
+			Debug.Log(s);
+		}
+
+		// numbers
+		public static float Abs(float v)
+		{
+			return (v < 0f) ? (-v) : v;
+		}
+
+		public static float absmin(float v, float max)
+		{
+			if (v > max)
+			{
+				return max;
+			}
+			if (v < -max)
+			{
+				return -max;
+			}
+			return v;
+		}
+
+		public static int Int(float v)
+		{
+			return (int)Math.Floor((double)v);
+		}
+
+		public static int IntC(float v)
+		{
+			return (int)Math.Ceiling((double)v);
+		}
+
+		public static int IntR(float v)
+		{
+			return (int)Math.Floor((double)v + 0.5);
+		}
+
+		public static T Mn<T>(T a, T b)
+		{
+			return (Comparer<T>.Default.Compare(b, a) < 0) ? b : a;
+		}
+
+		public static T Mx<T>(T a, T b)
+		{
+			return (Comparer<T>.Default.Compare(b, a) > 0) ? b : a;
+		}
+
+		public static T MMX<T>(T min, T v, T max)
+		{
+			return X.Mn(X.Mx(min, v), max);
+		}
+
+		public static bool BTW(float min, float v, float max)
+		{
+			return min <= v && v < max;
+		}
+
+		public static bool BTWW(float min, float v, float max)
+		{
+			return min <= v && v <= max;
+		}
+
+		public static bool isCovering(int a0, int a1, int b0, int b1, float extend)
+		{
+			return (float)a0 - extend < (float)b1 && (float)b0 < (float)a1 + extend;
+		}
+
+		public static bool isContaining(int a0, int a1, int b0, int b1, float extend)
+		{
+			return (float)a0 - extend <= (float)b0 && (float)b1 <= (float)a1 + extend;
+		}
+
+		public static float MPF(bool f)
+		{
+			return f ? 1f : (-1f);
+		}
+
+		public static float Pow(float v, int n)
+		{
+			float num = 1f;
+			for (int i = (n < 0) ? (-n) : n; i > 0; i--)
+			{
+				num *= v;
+			}
+			return (n < 0) ? (1f / num) : num;
+		}
+
+		public static float Nm(string s, float def)
+		{
+			float num;
+			if (s == null || !float.TryParse(s.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out num))
+			{
+				return def;
+			}
+			return num;
+		}
+
+		public static float Nm(int v, float def)
+		{
+			return (float)v;
+		}
+
+		// interpolation
+		public static float NI(int n, float a, float t)
+		{
+			return X.NAIBUN_I((float)n, a, t);
+		}
+
+		public static float NAIBUN_I(float a, float b, float t)
+		{
+			return a + (b - a) * t;
+		}
+
+		public static float BEZIER_I(float a, float b, float c, float d, float t)
+		{
+			float num = 1f - t;
+			return num * num * num * a + 3f * num * num * t * b + 3f * num * t * t * c + t * t * t * d;
+		}
+
+		public static float VALWALK(float v, float dep, float spd)
+		{
+			if (v < dep)
+			{
+				return X.Mn(v + spd, dep);
+			}
+			return X.Mx(v - spd, dep);
+		}
+
+		public static float GA01(float a, float b, float c, float d)
+		{
+			float num = (float)Math.Atan2((double)(d - b), (double)(c - a)) / X.PI2;
+			return (num < 0f) ? (num + 1f) : num;
+		}
+
+		// trigonometry; SINI/COSI/Cos0 take the angle as a share of a period
+		public static float Sin(float r)
+		{
+			return (float)Math.Sin((double)r);
+		}
+
+		public static float Cos(float r)
+		{
+			return (float)Math.Cos((double)r);
+		}
+
+		public static float Cos0(float r)
+		{
+			return X.Cos(r * X.PI2);
+		}
+
+		public static float SINI(float t, float period)
+		{
+			return X.Sin(t / period * X.PI2);
+		}
+
+		public static float COSI(float t, float period)
+		{
+			return X.Cos(t / period * X.PI2);
+		}
+
+		public static int ANM(int t, int frames, float speed)
+		{
+			int num = X.Int((float)t / speed) % frames;
+			return (num < 0) ? (num + frames) : num;
+		}
+
+		public static float ANMP(float t, int period, float max)
+		{
+			float num = t % (float)period;
+			if (num < 0f)
+			{
+				num += (float)period;
+			}
+			return num / (float)period * max;
+		}
+
+		public static Vector2 ROTV2e(Vector2 v, float r)
+		{
+			float num = X.Cos(r);
+			float num2 = X.Sin(r);
+			return new Vector2(v.x * num - v.y * num2, v.x * num2 + v.y * num);
+		}
+
+		public static Vector3 ROTV3e(Vector3 v, float r)
+		{
+			float num = X.Cos(r);
+			float num2 = X.Sin(r);
+			return new Vector3(v.x * num - v.y * num2, v.x * num2 + v.y * num, v.z);
+		}
+
+		// easing: t / max clamped to 0..1, then shaped; each gives 0 at 0 and 1 at 1
+		private static float Z01(float t, float max)
+		{
+			float num = (max == 0f) ? ((t >= 0f) ? 1f : 0f) : (t / max);
+			return (num < 0f) ? 0f : ((num > 1f) ? 1f : num);
+		}
+
+		public static float Z0(float t)
+		{
+			return (t >= 1f) ? 1f : 0f;
+		}
+
+		public static float ZLINE(float t, float max = 1)
+		{
+			return X.Z01(t, max);
+		}
+
+		public static float ZSIN(float t, float max = 1)
+		{
+			return X.Sin(X.Z01(t, max) * X.PI * 0.5f);
+		}
+
+		public static float ZSIN2(float t, float max = 1)
+		{
+			return X.ZSIN(X.ZSIN(t, max));
+		}
+
+		public static float ZSIN3(float t, float max)
+		{
+			return X.ZSIN(X.ZSIN2(t, max));
+		}
+
+		public static float ZSINV(float t)
+		{
+			return X.ZSINV(t, 1f);
+		}
+
+		public static float ZSINV(float t, float max)
+		{
+			return 1f - X.Cos(X.Z01(t, max) * X.PI * 0.5f);
+		}
+
+		public static float ZCOS(float t, float max = 1)
+		{
+			return 0.5f - 0.5f * X.Cos(X.Z01(t, max) * X.PI);
+		}
+
+		public static float ZPOW(float t, float max = 1)
+		{
+			float num = X.Z01(t, max);
+			return num * num;
+		}
+
+		// random: xorshift128
+		public static uint xors()
+		{
+			uint num = X.xs_x ^ (X.xs_x << 11);
+			X.xs_x = X.xs_y;
+			X.xs_y = X.xs_z;
+			X.xs_z = X.xs_w;
+			X.xs_w = X.xs_w ^ (X.xs_w >> 19) ^ (num ^ (num >> 8));
+			return X.xs_w;
+		}
+
+		public static float XORSP()
+		{
+			return (float)(X.xors() & 16777215U) / 16777216f;
+		}
+
+		public static float XORSPS()
+		{
+			return X.XORSP() * 2f - 1f;
+		}
+
+		public static float ranNm(float a, float b)
+		{
+			return a + (b - a) * X.XORSP();
+		}
+
+		private static uint mix32(uint x)
+		{
+			x ^= x >> 16;
+			x *= 2146121005U;
+			x ^= x >> 15;
+			x *= 2221713035U;
+			x ^= x >> 16;
+			return x;
+		}
+
+		public static uint GETRAN2(int a, int b)
+		{
+			return X.mix32((uint)a * 2654435761U ^ X.mix32((uint)b + 1013904223U));
+		}
+
+		public static float RAN(uint ran, int seed)
+		{
+			return (float)(X.mix32(ran ^ ((uint)seed * 2246822519U)) & 16777215U) / 16777216f;
+		}
+
+		// text
+		public static string spr0(int v, int digits, char fill)
+		{
+			return v.ToString(CultureInfo.InvariantCulture).PadLeft(digits, fill);
+		}
+
+		public static string spr_after(float v, int digits)
+		{
+			return v.ToString("F" + digits.ToString(CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
+		}
+
+		public static int FnSortIntager(int a, int b)
+		{
+			return a - b;
+		}
+
+		// arrays
+		public static float getArrayRealNum(float[] A, float level)
+		{
+			int num = A.Length;
+			if (num == 0)
+			{
+				return 0f;
+			}
+			if (level <= 0f)
+			{
+				return A[0];
+			}
+			int num2 = X.Int(level);
+			if (num2 >= num - 1)
+			{
+				return A[num - 1];
+			}
+			return X.NAIBUN_I(A[num2], A[num2 + 1], level - (float)num2);
+		}
+
+		public static float getArrayRealNum(int[] A, float level)
+		{
+			int num = A.Length;
+			if (num == 0)
+			{
+				return 0f;
+			}
+			if (level <= 0f)
+			{
+				return (float)A[0];
+			}
+			int num2 = X.Int(level);
+			if (num2 >= num - 1)
+			{
+				return (float)A[num - 1];
+			}
+			return X.NAIBUN_I((float)A[num2], (float)A[num2 + 1], level - (float)num2);
+		}
+
+		public static int sum(int[] A)
+		{
+			int num = 0;
+			for (int i = 0; i < A.Length; i++)
+			{
+				num += A[i];
+			}
+			return num;
+		}
+
+		public static void ALLM1(int[] A)
+		{
+			for (int i = 0; i < A.Length; i++)
+			{
+				A[i] = -1;
+			}
+		}
+
+		public static int[] makeCountUpArray(int len, int start, int step)
+		{
+			int[] array = new int[len];
+			for (int i = 0; i < len; i++)
+			{
+				array[i] = start + step * i;
+			}
+			return array;
+		}
+
+		public static T[] makeEmptyArray<T>(int len, T a, T fill)
+		{
+			T[] array = new T[X.Mx(len, 0)];
+			for (int i = 0; i < array.Length; i++)
+			{
+				array[i] = a;
+			}
+			return array;
+		}
+
+		private static bool isEmpty<T>(T v)
+		{
+			return EqualityComparer<T>.Default.Equals(v, default(T));
+		}
+
+		// index of the first empty slot: items of an "empty" array are packed from index 0
+		private static int emptyIndex<T>(T[] A)
+		{
+			for (int i = 0; i < A.Length; i++)
+			{
+				if (X.isEmpty(A[i]))
+				{
+					return i;
+				}
+			}
+			return A.Length;
+		}
+
+		public static int countNotEmpty<T>(T[] A)
+		{
+			int num = 0;
+			for (int i = 0; i < A.Length; i++)
+			{
+				if (!X.isEmpty(A[i]))
+				{
+					num++;
+				}
+			}
+			return num;
+		}
+
+		public static int isin<T>(T[] A, T v)
+		{
+			if (A == null)
+			{
+				return -1;
+			}
+			EqualityComparer<T> @default = EqualityComparer<T>.Default;
+			for (int i = 0; i < A.Length; i++)
+			{
+				if (@default.Equals(A[i], v))
+				{
+					return i;
+				}
+			}
+			return -1;
+		}
+
+		public static void push<T>(ref T[] A, T v)
+		{
+			int num = (A == null) ? 0 : A.Length;
+			Array.Resize(ref A, num + 1);
+			A[num] = v;
+		}
+
+		public static void pushToEmpty<T>(T[] A, T v, int count)
+		{
+			int num = X.emptyIndex(A);
+			while (count-- > 0 && num < A.Length)
+			{
+				A[num++] = v;
+			}
+		}
+
+		public static void pushToEmptyA<T>(T[] A, T[] B)
+		{
+			int num = X.emptyIndex(A);
+			for (int i = 0; i < B.Length && num < A.Length; i++)
+			{
+				if (!X.isEmpty(B[i]))
+				{
+					A[num++] = B[i];
+				}
+			}
+		}
+
+		public static void shift<T>(ref T[] A, int k)
+		{
+			X.splice(ref A, 0, k);
+		}
+
+		public static void shiftEmpty<T>(T[] A, int k, int start = 0)
+		{
+			if (k <= 0)
+			{
+				return;
+			}
+			for (int i = start; i < A.Length; i++)
+			{
+				A[i] = ((i + k < A.Length) ? A[i + k] : default(T));
+			}
+		}
+
+		public static void shiftNotInput<T>(T[] A, int k, int start)
+		{
+			if (k <= 0)
+			{
+				return;
+			}
+			for (int i = start; i + k < A.Length; i++)
+			{
+				A[i] = A[i + k];
+			}
+		}
+
+		public static void shuffle<T>(T[] A, int len)
+		{
+			len = ((len < 0 || len > A.Length) ? A.Length : len);
+			for (int i = len - 1; i > 0; i--)
+			{
+				int num = X.Mn((int)(X.XORSP() * (float)(i + 1)), i);
+				T t = A[i];
+				A[i] = A[num];
+				A[num] = t;
+			}
+		}
+
+		public static void shuffleEmpty<T>(T[] A)
+		{
+			X.shuffle(A, X.emptyIndex(A));
+		}
+
+		public static void splice<T>(ref T[] A, int start, int count)
+		{
+			int num = A.Length;
+			start = X.MMX(0, start, num);
+			count = X.MMX(0, count, num - start);
+			if (count == 0)
+			{
+				return;
+			}
+			T[] array = new T[num - count];
+			Array.Copy(A, 0, array, 0, start);
+			Array.Copy(A, start + count, array, start, num - start - count);
+			A = array;
+		}
+
+		public static void unshift<T>(ref T[] A, T v)
+		{
+			int num = (A == null) ? 0 : A.Length;
+			T[] array = new T[num + 1];
+			if (num > 0)
+			{
+				Array.Copy(A, 0, array, 1, num);
+			}
+			array[0] = v;
+			A = array;
+		}
+
+		public static void unshiftEmpty<T>(T[] A, T v, int i)
+		{
+			if (A.Length == 0)
+			{
+				return;
+			}
+			int num = X.MMX(0, i, X.Mn(X.emptyIndex(A), A.Length - 1));
+			for (int j = A.Length - 1; j > num; j--)
+			{
+				A[j] = A[j - 1];
+			}
+			A[num] = v;
+		}
+
+		public static void unshiftToEmptyA<T>(T[] A, T[] B)
+		{
+			int num = X.Mn(X.countNotEmpty(B), A.Length);
+			if (num == 0)
+			{
+				return;
+			}
+			for (int i = A.Length - 1; i >= num; i--)
+			{
+				A[i] = A[i - num];
+			}
+			int num2 = 0;
+			for (int j = 0; j < B.Length && num2 < num; j++)
+			{
+				if (!X.isEmpty(B[j]))
+				{
+					A[num2++] = B[j];
+				}
+			}
+		}
+
+		public static void setSpriteAlpha(SpriteRenderer Spr, float alpha)
+		{
+			Color32 color = Spr.color;
+			color.a = (byte)X.MMX(0, X.IntR(alpha * 255f), 255);
+			Spr.color = color;
+		}
 	}
 }

@@ -1,22 +1,68 @@
+// Stand-in for the Spine runtime's SkeletonAnimation: plays its skeleton's AnimationState, advanced by its Update message once a frame.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using Spine;
-using Spine.Unity;
+
 namespace Spine.Unity
 {
 	public class SkeletonAnimation : MonoBehaviour
 	{
-		public bool loop;
-		public float timeScale;
-		public AnimationState state { get; }
 		public SkeletonDataAsset skeletonDataAsset;
 		public string initialSkinName;
-		public void ClearState() { throw new NotImplementedException(); }
-		public void Initialize(bool overwrite) { throw new NotImplementedException(); }
-		public void Update(float deltaTime) { throw new NotImplementedException(); }
+		public bool loop;
+		public float timeScale = 1f;
+
+		public Spine.AnimationState state { get; private set; }
+		public Skin Skin { get; private set; }
+
+		// Empties the tracks of the current state.
+		public void ClearState()
+		{
+			if (this.state != null)
+			{
+				this.state.ClearTracks();
+			}
+		}
+
+		// Reads the data, sets the initial skin (it must exist) and makes a new AnimationState;
+		// without overwrite, an initialised component is left as it is.
+		public void Initialize(bool overwrite)
+		{
+			if (this.state != null && !overwrite)
+			{
+				return;
+			}
+			this.state = null;
+			this.Skin = null;
+			if (this.skeletonDataAsset == null)
+			{
+				return;
+			}
+			SkeletonData data = this.skeletonDataAsset.GetSkeletonData();
+			string skinName = string.IsNullOrEmpty(this.initialSkinName) ? "default" : this.initialSkinName;
+			Skin skin = data.FindSkin(skinName);
+			if (skin == null)
+			{
+				throw new ArgumentException("Skin not found: " + skinName, "initialSkinName");
+			}
+			this.Skin = skin;
+			this.state = new Spine.AnimationState(this.skeletonDataAsset.GetAnimationStateData());
+		}
+
+		private void Update()
+		{
+			this.Update(Time.deltaTime);
+		}
+
+		// Advances the state by deltaTime x timeScale and raises its events; 0 only applies it.
+		public void Update(float deltaTime)
+		{
+			if (this.state == null)
+			{
+				return;
+			}
+			this.state.Update(deltaTime * this.timeScale);
+			this.state.Apply();
+		}
 	}
 }

@@ -1,18 +1,25 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
+// Stand-in for the Spine runtime's SpineAtlasAsset: an atlas text and the materials of its pages.
 using UnityEngine;
 using Spine;
-using Spine.Unity;
+
 namespace Spine.Unity
 {
 	public class SpineAtlasAsset : ScriptableObject
 	{
-		public Material[] materials;
 		public TextAsset atlasFile;
-		public void Clear() { throw new NotImplementedException(); }
-		public void GetAtlas() { throw new NotImplementedException(); }
+		public Material[] materials;
+		private Atlas atlas;
+
+		public void Clear()
+		{
+			this.atlas = null;
+		}
+
+		// Reads the atlas again, so that changed materials are taken.
+		public Atlas GetAtlas()
+		{
+			this.atlas = new Atlas(this.atlasFile.text, this.materials);
+			return this.atlas;
+		}
 	}
 }

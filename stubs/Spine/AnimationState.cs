@@ -1,11 +1,7 @@
+// Stand-in for the Spine runtime's AnimationState: tracks whose time advances, raising Event at each key passed and Complete at each end.
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
-using UnityEngine;
-using Spine;
-using Spine.Unity;
+
 namespace Spine
 {
 	public class AnimationState
@@ -14,8 +10,95 @@ namespace Spine
 		public delegate void TrackEntryEventDelegate(TrackEntry trackEntry, Event e);
 		public event AnimationState.TrackEntryDelegate Complete;
 		public event AnimationState.TrackEntryEventDelegate Event;
-		public TrackEntry GetCurrent(int trackIndex) { throw new NotImplementedException(); }
-		public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop) { throw new NotImplementedException(); }
-		public void ClearTrack(int trackIndex) { throw new NotImplementedException(); }
+
+		private readonly List<TrackEntry> tracks = new List<TrackEntry>();
+		private readonly List<(TrackEntry, Spine.Event)> queue = new List<(TrackEntry, Spine.Event)>();
+
+		public AnimationState(AnimationStateData data)
+		{
+			this.Data = data;
+		}
+
+		public AnimationStateData Data { get; }
+
+		public TrackEntry GetCurrent(int trackIndex)
+		{
+			return trackIndex < this.tracks.Count ? this.tracks[trackIndex] : null;
+		}
+
+		// Replaces the track's entry; the new one mixes from the old over the data's mix duration.
+		public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
+		{
+			Animation animation = this.Data.SkeletonData.FindAnimation(animationName);
+			if (animation == null)
+			{
+				throw new ArgumentException("Animation not found: " + animationName, "animationName");
+			}
+			while (this.tracks.Count <= trackIndex)
+			{
+				this.tracks.Add(null);
+			}
+			TrackEntry from = this.tracks[trackIndex];
+			TrackEntry entry = new TrackEntry(trackIndex, animation, loop);
+			entry.mixDuration = from == null ? 0f : this.Data.GetMix(from.Animation, animation);
+			this.tracks[trackIndex] = entry;
+			return entry;
+		}
+
+		public void ClearTrack(int trackIndex)
+		{
+			if (trackIndex < this.tracks.Count)
+			{
+				this.tracks[trackIndex] = null;
+			}
+		}
+
+		// Empties every track; events still waiting to be raised are dropped.
+		public void ClearTracks()
+		{
+			this.tracks.Clear();
+			this.queue.Clear();
+		}
+
+		public void Update(float delta)
+		{
+			foreach (TrackEntry entry in this.tracks)
+			{
+				if (entry == null)
+				{
+					continue;
+				}
+				entry.trackTime += delta * entry.TimeScale;
+				if (entry.MixTime < entry.mixDuration)
+				{
+					entry.MixTime = Math.Min(entry.MixTime + delta, entry.mixDuration);
+				}
+			}
+		}
+
+		// Raises the events and completions of the time passed since the last Apply.
+		public void Apply()
+		{
+			foreach (TrackEntry entry in this.tracks)
+			{
+				if (entry != null)
+				{
+					entry.QueueEvents(this.queue);
+				}
+			}
+			while (this.queue.Count > 0)
+			{
+				(TrackEntry entry, Spine.Event e) = this.queue[0];
+				this.queue.RemoveAt(0);
+				if (e == null)
+				{
+					this.Complete?.Invoke(entry);
+				}
+				else
+				{
+					this.Event?.Invoke(entry, e);
+				}
+			}
+		}
 	}
 }

@@ -1,13 +1,14 @@
+// Stand-in for Unity's NativeArrayUnsafeUtility: the address of a NativeArray's pinned memory.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
-using UnityEngine;
+using Unity.Collections;
+
 namespace Unity.Collections.LowLevel.Unsafe
 {
 	public static class NativeArrayUnsafeUtility
 	{
-		public static unsafe void* GetUnsafePtr<T>(NativeArray<T> nativeArray) where T : struct { throw new NotImplementedException(); }
+		public static unsafe void* GetUnsafePtr<T>(NativeArray<T> nativeArray) where T : struct
+		{
+			return (void*)nativeArray.handle.AddrOfPinnedObject();
+		}
 	}
 }

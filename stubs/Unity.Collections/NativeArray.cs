@@ -1,15 +1,33 @@
+// Stand-in for Unity's NativeArray: a managed array pinned in memory until Dispose.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
-using UnityEngine;
+using System.Runtime.InteropServices;
+
 namespace Unity.Collections
 {
 	public struct NativeArray<T> : IDisposable where T : struct
 	{
-		public NativeArray(int length, Allocator allocator, NativeArrayOptions options) { }
-		public T[] ToArray() { throw new NotImplementedException(); }
-		public void Dispose() { throw new NotImplementedException(); }
+		internal T[] array;
+		internal GCHandle handle;
+
+		// The memory starts cleared, whatever the options.
+		public NativeArray(int length, Allocator allocator, NativeArrayOptions options)
+		{
+			this.array = new T[length];
+			this.handle = GCHandle.Alloc(this.array, GCHandleType.Pinned);
+		}
+
+		public T[] ToArray()
+		{
+			return (T[])this.array.Clone();
+		}
+
+		public void Dispose()
+		{
+			if (this.handle.IsAllocated)
+			{
+				this.handle.Free();
+			}
+			this.array = null;
+		}
 	}
 }

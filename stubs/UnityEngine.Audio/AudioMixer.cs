@@ -1,13 +1,18 @@
+// Stand-in for Unity's AudioMixer: its groups, found by name.
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
 using UnityEngine;
+
 namespace UnityEngine.Audio
 {
 	public class AudioMixer : Object
 	{
-		public AudioMixerGroup[] FindMatchingGroups(string subPath) { throw new NotImplementedException(); }
+		internal readonly List<AudioMixerGroup> groups = new List<AudioMixerGroup>();
+
+		// The groups whose name starts with subPath.
+		public AudioMixerGroup[] FindMatchingGroups(string subPath)
+		{
+			return this.groups.FindAll(g => g.name.StartsWith(subPath, StringComparison.Ordinal)).ToArray();
+		}
 	}
 }

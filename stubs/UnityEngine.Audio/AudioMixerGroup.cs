@@ -1,9 +1,7 @@
+// Stand-in for Unity's AudioMixerGroup: a named output of a mixer.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
 using UnityEngine;
+
 namespace UnityEngine.Audio
 {
 	public class AudioMixerGroup : Object

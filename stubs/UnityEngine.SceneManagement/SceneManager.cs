@@ -1,13 +1,14 @@
+// Stand-in for Unity's SceneManager: the load happens at the end of the frame (Engine.Step).
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
 using UnityEngine;
+
 namespace UnityEngine.SceneManagement
 {
 	public static class SceneManager
 	{
-		public static void LoadScene(string sceneName) { throw new NotImplementedException(); }
+		public static void LoadScene(string sceneName)
+		{
+			Engine.pendingScene = sceneName;
+		}
 	}
 }

@@ -1,15 +1,13 @@
+// Stand-in for Unity UI's RawImage: a texture shown on a RectTransform; what is set is kept.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
 using UnityEngine;
+
 namespace UnityEngine.UI
 {
 	public class RawImage : MonoBehaviour
 	{
-		public Color color { get; set; }
-		public Rect uvRect { get; set; }
+		public Color color { get; set; } = new Color(1f, 1f, 1f, 1f);
+		public Rect uvRect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 		public Texture texture { get; set; }
 	}
 }

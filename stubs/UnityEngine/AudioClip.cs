@@ -1,12 +1,26 @@
+// Stand-in for Unity's AudioClip: a sound's name and length (read from its WAV header).
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
-using UnityEngine;
+
 namespace UnityEngine
 {
-	public class AudioClip : Object
+	public sealed class AudioClip : Object
 	{
+		internal AudioClip(string name, int samples, int frequency, int channels)
+		{
+			this.name = name;
+			this.samples = samples;
+			this.frequency = frequency;
+			this.channels = channels;
+		}
+
+		// Seconds.
+		public float length
+		{
+			get { return this.frequency == 0 ? 0f : (float)this.samples / this.frequency; }
+		}
+
+		public int samples { get; }
+		public int frequency { get; }
+		public int channels { get; }
 	}
 }

@@ -1,13 +1,17 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
-using UnityEngine;
+// Stand-in for Unity's CircleCollider2D: a circle of radius x the larger lossy scale axis.
 namespace UnityEngine
 {
-	public class CircleCollider2D : Collider2D
+	public sealed class CircleCollider2D : Collider2D
 	{
-		public float radius { get; set; }
+		public float radius { get; set; } = 0.5f;
+
+		internal override bool GetShape(out float cx, out float cy, out float hx, out float hy)
+		{
+			this.GetCenter(out cx, out cy);
+			Vector3 s = this.transform.lossyScale;
+			hx = this.radius * System.Math.Max(System.Math.Abs(s.x), System.Math.Abs(s.y));
+			hy = hx;
+			return true;
+		}
 	}
 }

@@ -1,14 +1,36 @@
+// Stand-in for Unity's Color: components from 0 to 1.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
-using UnityEngine;
+
 namespace UnityEngine
 {
 	public struct Color
 	{
-		public Color(float r, float g, float b, float a) { }
-		public static implicit operator Color32(Color c) { throw new NotImplementedException(); }
+		public float r;
+		public float g;
+		public float b;
+		public float a;
+
+		public Color(float r, float g, float b, float a)
+		{
+			this.r = r;
+			this.g = g;
+			this.b = b;
+			this.a = a;
+		}
+
+		private static byte To255(float f)
+		{
+			return (byte)Math.Round(Math.Clamp(f, 0f, 1f) * 255f);
+		}
+
+		public static implicit operator Color32(Color c)
+		{
+			return new Color32(To255(c.r), To255(c.g), To255(c.b), To255(c.a));
+		}
+
+		public override string ToString()
+		{
+			return string.Format(System.Globalization.CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", this.r, this.g, this.b, this.a);
+		}
 	}
 }

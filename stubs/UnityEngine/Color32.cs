@@ -1,9 +1,6 @@
+// Stand-in for Unity's Color32: components from 0 to 255.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
-using UnityEngine;
+
 namespace UnityEngine
 {
 	public struct Color32
@@ -12,7 +9,23 @@ namespace UnityEngine
 		public byte g;
 		public byte b;
 		public byte a;
-		public Color32(byte r, byte g, byte b, byte a) { }
-		public static implicit operator Color(Color32 c) { throw new NotImplementedException(); }
+
+		public Color32(byte r, byte g, byte b, byte a)
+		{
+			this.r = r;
+			this.g = g;
+			this.b = b;
+			this.a = a;
+		}
+
+		public static implicit operator Color(Color32 c)
+		{
+			return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
+		}
+
+		public override string ToString()
+		{
+			return "RGBA(" + this.r + ", " + this.g + ", " + this.b + ", " + this.a + ")";
+		}
 	}
 }

@@ -1,13 +1,13 @@
+// Stand-in for Unity's Debug: a log line goes to Engine.Output.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
-using UnityEngine;
+
 namespace UnityEngine
 {
 	public static class Debug
 	{
-		public static void Log(object message) { throw new NotImplementedException(); }
+		public static void Log(object message)
+		{
+			Engine.Output(message == null ? "Null" : message.ToString());
+		}
 	}
 }

@@ -1,13 +1,33 @@
+// Stand-in for Unity's Font: a name and the material its text is drawn with.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
-using UnityEngine;
+
 namespace UnityEngine
 {
-	public class Font : Object
+	public sealed class Font : Object
 	{
-		public Material material { get; set; }
+		private Material material_;
+
+		public Font()
+		{
+		}
+
+		public Font(string name)
+		{
+			this.name = name;
+		}
+
+		// A font has its own material from the start, as in Unity.
+		public Material material
+		{
+			get
+			{
+				if (this.material_ == null)
+				{
+					this.material_ = new Material(Shader.Find("GUI/Text Shader"));
+				}
+				return this.material_;
+			}
+			set { this.material_ = value; }
+		}
 	}
 }

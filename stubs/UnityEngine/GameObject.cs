@@ -1,21 +1,169 @@
+// Stand-in for Unity's GameObject: a named object with a Transform and components.
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
-using UnityEngine;
+using System.Reflection;
+
 namespace UnityEngine
 {
-	public class GameObject : Object
+	public sealed class GameObject : Object
 	{
-		public GameObject(string name) { }
-		public Transform transform { get; }
+		internal readonly List<Component> comps = new List<Component>();
+		internal bool activeSelf_ = true;
+		internal bool dontDestroy;
+		// The root of a prefab made by Engine.Prefab: it and everything under it are assets.
+		internal bool prefabRoot;
+		private Transform transform_;
+
+		public GameObject(string name) : this(name, (Type[])null)
+		{
+		}
+
+		// Unity's form that names the components at once; a RectTransform among them becomes the transform.
+		public GameObject(string name, params Type[] components)
+		{
+			this.name = name;
+			Engine.objects.Add(this);
+			bool rect = components != null && Array.IndexOf(components, typeof(RectTransform)) >= 0;
+			this.transform_ = rect ? new RectTransform() : new Transform();
+			this.Attach(this.transform_);
+			if (components != null)
+			{
+				foreach (Type t in components)
+				{
+					if (!typeof(Transform).IsAssignableFrom(t))
+					{
+						this.AddComponent(t);
+					}
+				}
+			}
+		}
+
+		public Transform transform
+		{
+			get { return this.transform_; }
+		}
+
 		public int layer { get; set; }
-		public string tag { get; set; }
+		public string tag { get; set; } = "Untagged";
 		public bool isStatic { get; set; }
-		public T AddComponent<T>() where T : Component { throw new NotImplementedException(); }
-		public T GetComponent<T>() { throw new NotImplementedException(); }
-		public void SetActive(bool value) { throw new NotImplementedException(); }
-		public static GameObject Find(string name) { throw new NotImplementedException(); }
+
+		public bool activeSelf
+		{
+			get { return this.activeSelf_; }
+		}
+
+		public bool activeInHierarchy
+		{
+			get
+			{
+				for (Transform t = this.transform_; t != null; t = t.parent_)
+				{
+					if (!t.gameObject_.activeSelf_)
+					{
+						return false;
+					}
+				}
+				return true;
+			}
+		}
+
+		// Under a prefab root: an asset, never in a scene.
+		internal bool IsAsset
+		{
+			get { return this.transform_.root.gameObject_.prefabRoot; }
+		}
+
+		internal void Attach(Component c)
+		{
+			c.gameObject_ = this;
+			this.comps.Add(c);
+			Engine.components.Add(c);
+		}
+
+		public T AddComponent<T>() where T : Component
+		{
+			return (T)this.AddComponent(typeof(T));
+		}
+
+		internal Component AddComponent(Type type)
+		{
+			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
+			{
+				foreach (Type need in new Type[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+				{
+					if (need != null && this.GetComponent(need) == null)
+					{
+						this.AddComponent(need);
+					}
+				}
+			}
+			Component c = (Component)Activator.CreateInstance(type, true);
+			this.Attach(c);
+			Engine.Wake(new List<Component> { c });
+			return c;
+		}
+
+		public T GetComponent<T>()
+		{
+			foreach (Component c in this.comps)
+			{
+				if (!c.destroyed && c is T)
+				{
+					return (T)(object)c;
+				}
+			}
+			return default(T);
+		}
+
+		internal Component GetComponent(Type type)
+		{
+			foreach (Component c in this.comps)
+			{
+				if (!c.destroyed && type.IsInstanceOfType(c))
+				{
+					return c;
+				}
+			}
+			return null;
+		}
+
+		public void SetActive(bool value)
+		{
+			if (this.activeSelf_ == value)
+			{
+				return;
+			}
+			Engine.ChangeHierarchy(this, () => this.activeSelf_ = value);
+		}
+
+		// The first active scene object of that name.
+		public static GameObject Find(string name)
+		{
+			foreach (GameObject g in Engine.objects)
+			{
+				if (g.name == name && Engine.Live(g))
+				{
+					return g;
+				}
+			}
+			return null;
+		}
+
+		// Calls the method of that name (private too, with no parameter or one that takes arg) on every
+		// MonoBehaviour of this active object.
+		public void SendMessage(string methodName, object arg)
+		{
+			if (this.destroyed || !this.activeInHierarchy)
+			{
+				return;
+			}
+			foreach (Component c in this.comps.ToArray())
+			{
+				if (c is MonoBehaviour && !c.destroyed)
+				{
+					Engine.Call(c, methodName, arg);
+				}
+			}
+		}
 	}
 }

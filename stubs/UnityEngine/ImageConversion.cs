@@ -1,13 +1,19 @@
+// Stand-in for Unity's ImageConversion: a PNG gives the texture its size (the pixels stay blank).
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
-using UnityEngine;
+
 namespace UnityEngine
 {
 	public static class ImageConversion
 	{
-		public static bool LoadImage(this Texture2D tex, byte[] data) { throw new NotImplementedException(); }
+		public static bool LoadImage(this Texture2D tex, byte[] data)
+		{
+			int w, h;
+			if (!Texture2D.PngSize(data, out w, out h))
+			{
+				return false;
+			}
+			tex.Resize(w, h);
+			return true;
+		}
 	}
 }

@@ -1,19 +1,52 @@
+// Stand-in for Unity's Input: the keys and mouse the player feeds through Engine.SetKey / SetMouse.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
-using UnityEngine;
+
 namespace UnityEngine
 {
 	public static class Input
 	{
-		public static Vector3 mousePosition { get; }
-		public static bool GetKeyDown(KeyCode key) { throw new NotImplementedException(); }
-		public static bool GetKeyUp(KeyCode key) { throw new NotImplementedException(); }
-		public static bool GetMouseButton(int button) { throw new NotImplementedException(); }
-		public static bool GetMouseButtonDown(int button) { throw new NotImplementedException(); }
-		public static bool GetMouseButtonUp(int button) { throw new NotImplementedException(); }
-		public static float GetAxis(string axisName) { throw new NotImplementedException(); }
+		// Screen pixels, origin at the bottom-left.
+		public static Vector3 mousePosition
+		{
+			get { return Engine.mousePosition; }
+		}
+
+		public static bool GetKey(KeyCode key)
+		{
+			return Engine.keysNow.Contains(key);
+		}
+
+		// The first frame the key is held.
+		public static bool GetKeyDown(KeyCode key)
+		{
+			return Engine.keysNow.Contains(key) && !Engine.keysBefore.Contains(key);
+		}
+
+		// The frame after the last held frame.
+		public static bool GetKeyUp(KeyCode key)
+		{
+			return !Engine.keysNow.Contains(key) && Engine.keysBefore.Contains(key);
+		}
+
+		public static bool GetMouseButton(int button)
+		{
+			return button == 0 && Engine.mouseNow;
+		}
+
+		public static bool GetMouseButtonDown(int button)
+		{
+			return button == 0 && Engine.mouseNow && !Engine.mouseBefore;
+		}
+
+		public static bool GetMouseButtonUp(int button)
+		{
+			return button == 0 && !Engine.mouseNow && Engine.mouseBefore;
+		}
+
+		// "Mouse ScrollWheel": the wheel turned this frame; other axes rest at 0.
+		public static float GetAxis(string axisName)
+		{
+			return axisName == "Mouse ScrollWheel" ? Engine.wheel : 0f;
+		}
 	}
 }

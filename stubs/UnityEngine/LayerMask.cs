@@ -1,13 +1,24 @@
+// Stand-in for Unity's LayerMask: Unity's built-in layers and the project's named ones.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
-using UnityEngine;
+
 namespace UnityEngine
 {
 	public struct LayerMask
 	{
-		public static int NameToLayer(string layerName) { throw new NotImplementedException(); }
+		public static int NameToLayer(string layerName)
+		{
+			switch (layerName)
+			{
+			case "Default": return 0;
+			case "TransparentFX": return 1;
+			case "Ignore Raycast": return 2;
+			case "Water": return 4;
+			case "UI": return 5;
+			case "UIG": return 8;
+			case "UIGT": return 9;
+			case "CSPIC": return 10;
+			default: return -1;
+			}
+		}
 	}
 }

@@ -1,17 +1,37 @@
+// Stand-in for Unity's Mathf.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
-using UnityEngine;
+
 namespace UnityEngine
 {
 	public static class Mathf
 	{
-		public static float Floor(float f) { throw new NotImplementedException(); }
-		public static float Ceil(float f) { throw new NotImplementedException(); }
-		public static float Sqrt(float f) { throw new NotImplementedException(); }
-		public static int Max(int a, int b) { throw new NotImplementedException(); }
-		public static int RoundToInt(float f) { throw new NotImplementedException(); }
+		public const float Deg2Rad = (float)(Math.PI / 180.0);
+		public const float Rad2Deg = (float)(180.0 / Math.PI);
+
+		public static float Floor(float f)
+		{
+			return (float)Math.Floor(f);
+		}
+
+		public static float Ceil(float f)
+		{
+			return (float)Math.Ceiling(f);
+		}
+
+		public static float Sqrt(float f)
+		{
+			return (float)Math.Sqrt(f);
+		}
+
+		public static int Max(int a, int b)
+		{
+			return a > b ? a : b;
+		}
+
+		// Halves go to the even number, as in Unity.
+		public static int RoundToInt(float f)
+		{
+			return (int)Math.Round(f);
+		}
 	}
 }

@@ -1,13 +1,24 @@
+// Stand-in for Unity's MeshFilter: the mesh of its object.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
-using UnityEngine;
+
 namespace UnityEngine
 {
-	public class MeshFilter : Component
+	public sealed class MeshFilter : Component
 	{
-		public Mesh mesh { get; set; }
+		private Mesh mesh_;
+
+		// As in Unity, reading it with none set makes a new empty mesh.
+		public Mesh mesh
+		{
+			get
+			{
+				if (this.mesh_ == null)
+				{
+					this.mesh_ = new Mesh();
+				}
+				return this.mesh_;
+			}
+			set { this.mesh_ = value; }
+		}
 	}
 }

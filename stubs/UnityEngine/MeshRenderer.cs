@@ -1,9 +1,6 @@
+// Stand-in for Unity's MeshRenderer: draws the MeshFilter's mesh in Unity; here it keeps its settings.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
-using UnityEngine;
+
 namespace UnityEngine
 {
 	public class MeshRenderer : Renderer

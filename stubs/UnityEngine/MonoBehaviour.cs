@@ -1,9 +1,6 @@
+// Stand-in for Unity's MonoBehaviour: the engine calls its messages (Awake, Start, Update ...) by name.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
-using UnityEngine;
+
 namespace UnityEngine
 {
 	public class MonoBehaviour : Behaviour

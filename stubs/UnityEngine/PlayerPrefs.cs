@@ -1,15 +1,66 @@
+// Stand-in for Unity's PlayerPrefs: strings kept in Engine.PrefsPath as "key<TAB>value" lines.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using System.Text.RegularExpressions;
-using UnityEngine;
+using System.Text;
+
 namespace UnityEngine
 {
 	public static class PlayerPrefs
 	{
-		public static string GetString(string key) { throw new NotImplementedException(); }
-		public static void SetString(string key, string value) { throw new NotImplementedException(); }
-		public static void Save() { throw new NotImplementedException(); }
+		private static Dictionary<string, string> prefs;
+
+		private static Dictionary<string, string> Prefs
+		{
+			get
+			{
+				if (prefs == null)
+				{
+					prefs = new Dictionary<string, string>();
+					if (Engine.PrefsPath != null && File.Exists(Engine.PrefsPath))
+					{
+						foreach (string line in File.ReadAllLines(Engine.PrefsPath, Encoding.UTF8))
+						{
+							int tab = line.IndexOf('\t');
+							if (tab > 0)
+							{
+								prefs[line.Substring(0, tab)] = line.Substring(tab + 1);
+							}
+						}
+					}
+				}
+				return prefs;
+			}
+		}
+
+		public static string GetString(string key)
+		{
+			string v;
+			return Prefs.TryGetValue(key, out v) ? v : "";
+		}
+
+		public static void SetString(string key, string value)
+		{
+			Prefs[key] = value;
+		}
+
+		public static void Save()
+		{
+			if (Engine.PrefsPath == null || prefs == null)
+			{
+				return;
+			}
+			StringBuilder sb = new StringBuilder();
+			foreach (KeyValuePair<string, string> kv in prefs)
+			{
+				sb.Append(kv.Key).Append('\t').Append(kv.Value).Append('\n');
+			}
+			File.WriteAllText(Engine.PrefsPath, sb.ToString(), new UTF8Encoding(false));
+		}
+
+		internal static void Forget()
+		{
+			prefs = null;
+		}
 	}
 }

@@ -1,13 +1,24 @@
+// Stand-in for Unity's Random: a seeded generator, the same sequence each run.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
-using UnityEngine;
+
 namespace UnityEngine
 {
 	public static class Random
 	{
-		public static int Range(int minInclusive, int maxExclusive) { throw new NotImplementedException(); }
+		private static System.Random rnd = new System.Random(0);
+
+		public static int Range(int minInclusive, int maxExclusive)
+		{
+			if (maxExclusive <= minInclusive)
+			{
+				return minInclusive;
+			}
+			return rnd.Next(minInclusive, maxExclusive);
+		}
+
+		internal static void Forget()
+		{
+			rnd = new System.Random(0);
+		}
 	}
 }

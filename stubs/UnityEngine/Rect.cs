@@ -1,9 +1,6 @@
+// Stand-in for Unity's Rect: x and y of the corner, width and height.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
-using UnityEngine;
+
 namespace UnityEngine
 {
 	public struct Rect
@@ -12,7 +9,26 @@ namespace UnityEngine
 		public float y { get; set; }
 		public float width { get; set; }
 		public float height { get; set; }
-		public Rect(float x, float y, float width, float height) { }
-		public void Set(float x, float y, float width, float height) { throw new NotImplementedException(); }
+
+		public Rect(float x, float y, float width, float height)
+		{
+			this.x = x;
+			this.y = y;
+			this.width = width;
+			this.height = height;
+		}
+
+		public void Set(float x, float y, float width, float height)
+		{
+			this.x = x;
+			this.y = y;
+			this.width = width;
+			this.height = height;
+		}
+
+		public override string ToString()
+		{
+			return string.Format(System.Globalization.CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", this.x, this.y, this.width, this.height);
+		}
 	}
 }

@@ -1,17 +1,36 @@
+// Stand-in for Unity's Renderer: what is set on it is kept; nothing is drawn.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
-using UnityEngine;
+
 namespace UnityEngine
 {
 	public class Renderer : Component
 	{
-		public bool enabled { get; set; }
-		public Material material { get; set; }
-		public Material[] materials { get; set; }
+		private Material[] materials_ = new Material[0];
+
+		public bool enabled { get; set; } = true;
+
+		// The first of the materials.
+		public Material material
+		{
+			get { return this.materials_.Length > 0 ? this.materials_[0] : null; }
+			set
+			{
+				if (this.materials_.Length == 0)
+				{
+					this.materials_ = new Material[1];
+				}
+				this.materials_[0] = value;
+			}
+		}
+
+		// The getter gives a new array each time, as Unity's does.
+		public Material[] materials
+		{
+			get { return (Material[])this.materials_.Clone(); }
+			set { this.materials_ = value == null ? new Material[0] : (Material[])value.Clone(); }
+		}
+
 		public int sortingOrder { get; set; }
-		public string sortingLayerName { get; set; }
+		public string sortingLayerName { get; set; } = "Default";
 	}
 }

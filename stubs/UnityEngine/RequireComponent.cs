@@ -1,13 +1,18 @@
+// Stand-in for Unity's RequireComponent: AddComponent adds the named components first.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
-using UnityEngine;
+
 namespace UnityEngine
 {
-	public class RequireComponent : Attribute
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
+	public sealed class RequireComponent : Attribute
 	{
-		public RequireComponent(Type requiredComponent) { }
+		public Type m_Type0;
+		public Type m_Type1;
+		public Type m_Type2;
+
+		public RequireComponent(Type requiredComponent)
+		{
+			this.m_Type0 = requiredComponent;
+		}
 	}
 }

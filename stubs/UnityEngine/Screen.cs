@@ -1,16 +1,26 @@
+// Stand-in for Unity's Screen: a 1120 x 540 window.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
-using UnityEngine;
+
 namespace UnityEngine
 {
 	public static class Screen
 	{
-		public static int width { get; }
-		public static int height { get; }
-		public static FullScreenMode fullScreenMode { get; set; }
-		public static void SetResolution(int width, int height, FullScreenMode fullscreenMode, int preferredRefreshRate) { throw new NotImplementedException(); }
+		public static int width
+		{
+			get { return 1120; }
+		}
+
+		public static int height
+		{
+			get { return 540; }
+		}
+
+		public static FullScreenMode fullScreenMode { get; set; } = FullScreenMode.FullScreenWindow;
+
+		// Only the mode is kept: the window stays 1120 x 540.
+		public static void SetResolution(int width, int height, FullScreenMode fullscreenMode, int preferredRefreshRate)
+		{
+			fullScreenMode = fullscreenMode;
+		}
 	}
 }

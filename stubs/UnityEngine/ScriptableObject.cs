@@ -1,13 +1,13 @@
+// Stand-in for Unity's ScriptableObject: a data object that is not part of a scene.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
-using UnityEngine;
+
 namespace UnityEngine
 {
 	public class ScriptableObject : Object
 	{
-		public static T CreateInstance<T>() where T : ScriptableObject { throw new NotImplementedException(); }
+		public static T CreateInstance<T>() where T : ScriptableObject
+		{
+			return (T)Activator.CreateInstance(typeof(T), true);
+		}
 	}
 }

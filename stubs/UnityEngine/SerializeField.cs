@@ -1,12 +1,10 @@
+// Stand-in for Unity's SerializeField: marks a private field the scene sets.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
-using UnityEngine;
+
 namespace UnityEngine
 {
-	public class SerializeField : Attribute
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class SerializeField : Attribute
 	{
 	}
 }

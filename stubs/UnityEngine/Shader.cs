@@ -1,13 +1,32 @@
+// Stand-in for Unity's Shader: a name; Find gives one Shader per name.
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
-using UnityEngine;
+
 namespace UnityEngine
 {
-	public class Shader : Object
+	public sealed class Shader : Object
 	{
-		public static Shader Find(string name) { throw new NotImplementedException(); }
+		private static readonly Dictionary<string, Shader> shaders = new Dictionary<string, Shader>();
+
+		private Shader()
+		{
+		}
+
+		public static Shader Find(string name)
+		{
+			Shader s;
+			if (!shaders.TryGetValue(name, out s))
+			{
+				s = new Shader();
+				s.name = name;
+				shaders[name] = s;
+			}
+			return s;
+		}
+
+		internal static void Forget()
+		{
+			shaders.Clear();
+		}
 	}
 }

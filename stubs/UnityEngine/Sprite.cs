@@ -1,19 +1,61 @@
+// Stand-in for Unity's Sprite: a rectangle of a texture with its pivot and pixels per unit.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
-using UnityEngine;
+
 namespace UnityEngine
 {
-	public class Sprite : Object
+	public sealed class Sprite : Object
 	{
-		public float pixelsPerUnit { get; }
-		public Rect rect { get; }
-		public Rect textureRect { get; }
-		public Texture2D texture { get; }
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) { throw new NotImplementedException(); }
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude, SpriteMeshType meshType) { throw new NotImplementedException(); }
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude, SpriteMeshType meshType, Vector4 border, bool generateFallbackPhysicsShape) { throw new NotImplementedException(); }
+		private Texture2D texture_;
+		private Rect rect_;
+		private Vector2 pivot_;
+		private float pixelsPerUnit_;
+
+		public float pixelsPerUnit
+		{
+			get { return this.pixelsPerUnit_; }
+		}
+
+		// In pixels of the texture, from its bottom-left.
+		public Rect rect
+		{
+			get { return this.rect_; }
+		}
+
+		public Rect textureRect
+		{
+			get { return this.rect_; }
+		}
+
+		public Texture2D texture
+		{
+			get { return this.texture_; }
+		}
+
+		// In pixels, from the rect's bottom-left.
+		public Vector2 pivot
+		{
+			get { return this.pivot_; }
+		}
+
+		// pivot: 0 to 1 across the rect.
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
+		{
+			Sprite s = new Sprite();
+			s.texture_ = texture;
+			s.rect_ = rect;
+			s.pivot_ = new Vector2(pivot.x * rect.width, pivot.y * rect.height);
+			s.pixelsPerUnit_ = pixelsPerUnit;
+			return s;
+		}
+
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude, SpriteMeshType meshType)
+		{
+			return Create(texture, rect, pivot, pixelsPerUnit);
+		}
+
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude, SpriteMeshType meshType, Vector4 border, bool generateFallbackPhysicsShape)
+		{
+			return Create(texture, rect, pivot, pixelsPerUnit);
+		}
 	}
 }

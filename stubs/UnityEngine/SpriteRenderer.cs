@@ -1,14 +1,16 @@
+// Stand-in for Unity's SpriteRenderer: a sprite, a colour, and Unity's default sprite material.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
-using UnityEngine;
+
 namespace UnityEngine
 {
-	public class SpriteRenderer : Renderer
+	public sealed class SpriteRenderer : Renderer
 	{
+		public SpriteRenderer()
+		{
+			this.material = new Material(Shader.Find("Sprites/Default"));
+		}
+
 		public Sprite sprite { get; set; }
-		public Color color { get; set; }
+		public Color color { get; set; } = new Color(1f, 1f, 1f, 1f);
 	}
 }

@@ -1,9 +1,4 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
-using UnityEngine;
+// Stand-in for Unity's TextAlignment.
 namespace UnityEngine
 {
 	public enum TextAlignment

@@ -1,9 +1,6 @@
+// Stand-in for Unity's Texture: a size and sampling settings.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
-using UnityEngine;
+
 namespace UnityEngine
 {
 	public class Texture : Object

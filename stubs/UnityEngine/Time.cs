@@ -1,13 +1,13 @@
+// Stand-in for Unity's Time: a fixed 60 frames a second.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
-using UnityEngine;
+
 namespace UnityEngine
 {
 	public static class Time
 	{
-		public static float deltaTime { get; }
+		public static float deltaTime
+		{
+			get { return 1f / 60f; }
+		}
 	}
 }

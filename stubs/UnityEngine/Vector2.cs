@@ -1,20 +1,73 @@
+// Stand-in for Unity's Vector2.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
-using UnityEngine;
+
 namespace UnityEngine
 {
 	public struct Vector2
 	{
 		public float x;
 		public float y;
-		public Vector2(float x, float y) { }
-		public static Vector2 zero { get; }
-		public void Set(float newX, float newY) { throw new NotImplementedException(); }
-		public static Vector2 operator -(Vector2 a, Vector2 b) { throw new NotImplementedException(); }
-		public static implicit operator Vector2(Vector3 v) { throw new NotImplementedException(); }
-		public static implicit operator Vector3(Vector2 v) { throw new NotImplementedException(); }
+
+		public Vector2(float x, float y)
+		{
+			this.x = x;
+			this.y = y;
+		}
+
+		public static Vector2 zero
+		{
+			get { return new Vector2(0f, 0f); }
+		}
+
+		public void Set(float newX, float newY)
+		{
+			this.x = newX;
+			this.y = newY;
+		}
+
+		public static Vector2 operator +(Vector2 a, Vector2 b)
+		{
+			return new Vector2(a.x + b.x, a.y + b.y);
+		}
+
+		public static Vector2 operator -(Vector2 a, Vector2 b)
+		{
+			return new Vector2(a.x - b.x, a.y - b.y);
+		}
+
+		public static Vector2 operator -(Vector2 a)
+		{
+			return new Vector2(-a.x, -a.y);
+		}
+
+		public static Vector2 operator *(Vector2 a, float d)
+		{
+			return new Vector2(a.x * d, a.y * d);
+		}
+
+		public static Vector2 operator *(float d, Vector2 a)
+		{
+			return new Vector2(a.x * d, a.y * d);
+		}
+
+		public static Vector2 operator /(Vector2 a, float d)
+		{
+			return new Vector2(a.x / d, a.y / d);
+		}
+
+		public static implicit operator Vector2(Vector3 v)
+		{
+			return new Vector2(v.x, v.y);
+		}
+
+		public static implicit operator Vector3(Vector2 v)
+		{
+			return new Vector3(v.x, v.y, 0f);
+		}
+
+		public override string ToString()
+		{
+			return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F2}, {1:F2})", this.x, this.y);
+		}
 	}
 }

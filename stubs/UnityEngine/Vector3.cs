@@ -1,9 +1,6 @@
+// Stand-in for Unity's Vector3.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
-using UnityEngine;
+
 namespace UnityEngine
 {
 	public struct Vector3
@@ -11,10 +8,71 @@ namespace UnityEngine
 		public float x;
 		public float y;
 		public float z;
-		public Vector3(float x, float y, float z) { }
-		public Vector3(float x, float y) { }
-		public static Vector3 zero { get; }
-		public void Set(float newX, float newY, float newZ) { throw new NotImplementedException(); }
-		public static Vector3 operator +(Vector3 a, Vector3 b) { throw new NotImplementedException(); }
+
+		public Vector3(float x, float y, float z)
+		{
+			this.x = x;
+			this.y = y;
+			this.z = z;
+		}
+
+		public Vector3(float x, float y)
+		{
+			this.x = x;
+			this.y = y;
+			this.z = 0f;
+		}
+
+		public static Vector3 zero
+		{
+			get { return new Vector3(0f, 0f, 0f); }
+		}
+
+		public static Vector3 one
+		{
+			get { return new Vector3(1f, 1f, 1f); }
+		}
+
+		public void Set(float newX, float newY, float newZ)
+		{
+			this.x = newX;
+			this.y = newY;
+			this.z = newZ;
+		}
+
+		public static Vector3 operator +(Vector3 a, Vector3 b)
+		{
+			return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
+		}
+
+		public static Vector3 operator -(Vector3 a, Vector3 b)
+		{
+			return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
+		}
+
+		public static Vector3 operator -(Vector3 a)
+		{
+			return new Vector3(-a.x, -a.y, -a.z);
+		}
+
+		public static Vector3 operator *(Vector3 a, float d)
+		{
+			return new Vector3(a.x * d, a.y * d, a.z * d);
+		}
+
+		public static Vector3 operator *(float d, Vector3 a)
+		{
+			return new Vector3(a.x * d, a.y * d, a.z * d);
+		}
+
+		public static Vector3 operator /(Vector3 a, float d)
+		{
+			return new Vector3(a.x / d, a.y / d, a.z / d);
+		}
+
+		public override string ToString()
+		{
+			return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", this.x, this.y, this.z);
+		}
 	}
 }

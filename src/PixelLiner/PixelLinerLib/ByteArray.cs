@@ -1,25 +1,79 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
-using UnityEngine;
-using UnityEngine.Audio;
-using Unity.Collections;
-using XX;
-using PixelLiner.PixelLinerLib;
+using System.Text;
+
 namespace PixelLiner.PixelLinerLib
 {
-	public class ByteArray : ByteReader
-	{
-		public ByteArray() { }
-		public ByteArray(uint length) { }
-		public ByteArray(byte[] bytes) { }
-		public byte[] bytes;
-		public void alloc(uint length, bool a1) { throw new NotImplementedException(); }
-		public override ByteReader Copy(ulong len, ulong position) { throw new NotImplementedException(); }
-		public override ulong Length { get; set; }
-		protected override int rbyte() { throw new NotImplementedException(); }
-		public override string readMultiByte(int len, string encoding = "utf-8") { throw new NotImplementedException(); }
-	}
+    /// <summary>
+    /// Big-endian reader over a byte array held in memory. Length may be less than bytes.Length.
+    /// </summary>
+    public class ByteArray : ByteReader
+    {
+        public byte[] bytes;
+        private ulong length_;
+
+        public ByteArray() : this(0u)
+        {
+        }
+
+        public ByteArray(uint length)
+        {
+            bytes = new byte[length];
+            length_ = length;
+        }
+
+        public ByteArray(byte[] bytes)
+        {
+            this.bytes = bytes;
+            length_ = (ulong)bytes.Length;
+        }
+
+        /// <summary>
+        /// Makes room for length bytes and sets Length to it; with keep_data the bytes already
+        /// held stay in place.
+        /// </summary>
+        public void alloc(uint length, bool keep_data)
+        {
+            if ((ulong)bytes.Length < length)
+            {
+                if (keep_data) Array.Resize(ref bytes, (int)length);
+                else bytes = new byte[length];
+            }
+            length_ = length;
+        }
+
+        public override ByteReader Copy(ulong len, ulong position)
+        {
+            var Child = new ByteArray((uint)len);
+            Array.Copy(bytes, (long)position, Child.bytes, 0, (long)len);
+            this.position = this.position + len;
+            return Child;
+        }
+
+        public override ulong Length
+        {
+            get { return length_; }
+            set
+            {
+                if ((ulong)bytes.Length < value) Array.Resize(ref bytes, (int)value);
+                length_ = value;
+            }
+        }
+
+        protected override int rbyte()
+        {
+            if (position >= length_) throw new Exception(ERROR_EOF);
+            return bytes[position++];
+        }
+
+        public override string readMultiByte(int len, string encoding = "utf-8")
+        {
+            if ((ulong)len > bytesAvailable) throw new Exception(ERROR_EOF);
+            string ret;
+            // Any encoding other than "utf-8" is read as ASCII, as ByteReaderFS does.
+            if (encoding == "utf-8") ret = Encoding.UTF8.GetString(bytes, (int)position, len);
+            else ret = Encoding.ASCII.GetString(bytes, (int)position, len);
+            position = position + (ulong)len;
+            return ret;
+        }
+    }
 }
