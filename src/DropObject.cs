@@ -38,7 +38,7 @@ public class DropObject : MonoBehaviour
 		this.R2D.velocity = Vector2.zero;
 		this.CollisionMain.enabled = true;
 		base.transform.Rotate(new Vector3(0f, 0f, this.Di._rotation01 * 360f));
-		if (this.Di.objtype == GM.OBJ._ITEM_BASE)
+		if (this.Di.objtype == GM.OBJ.STAR)
 		{
 			this.hpplus = GM.Stt.LV.starHpCure;
 			this.angularVelocity = 127.05882f;
@@ -168,7 +168,7 @@ public class DropObject : MonoBehaviour
 			}
 			else
 			{
-				bool flag2 = this.objtype == GM.OBJ._ITEM_BASE || this.objtype == GM.OBJ.STARL;
+				bool flag2 = this.objtype == GM.OBJ.STAR || this.objtype == GM.OBJ.STARL;
 				if ((this.hitted_pr || (X.DEBUG && IN.isDebugOn())) && this.getStar())
 				{
 					flag = true;
@@ -264,7 +264,7 @@ public class DropObject : MonoBehaviour
 	}
 	public bool isStar()
 	{
-		return this.objtype == GM.OBJ._ITEM_BASE || this.objtype == GM.OBJ.STARL;
+		return this.objtype == GM.OBJ.STAR || this.objtype == GM.OBJ.STARL;
 	}
 	public int shielded;
 	public int hpplus;

@@ -108,10 +108,6 @@ namespace XX
 		{
 			return this.maxt + this.delay;
 		}
-		public static float ran01(uint ran, int seed)
-		{
-			return X.RAN(ran, seed);
-		}
 		/// <summary>
 		/// The drawing of a run: each particle that is alive at E.af is placed and drawn.
 		/// </summary>
@@ -122,11 +118,11 @@ namespace XX
 			{
 				uint num = X.GETRAN2((int)(E.ran & 65535U) + i * 13, i + 3);
 				this.index = i;
-				this.t = E.af - ((this.delay > 0) ? (EfParticle.ran01(num, 11) * (float)this.delay) : 0f);
+				this.t = E.af - ((this.delay > 0) ? (X.RAN(num, 11) * (float)this.delay) : 0f);
 				if (this.t >= 0f && this.t < (float)this.maxt)
 				{
 					this.tz = this.t / (float)this.maxt;
-					float num2 = X.NAIBUN_I(this.slen_min, this.slen_max, EfParticle.ran01(num, 3)) * X.ZSIN(this.tz, 1f);
+					float num2 = X.NAIBUN_I(this.slen_min, this.slen_max, X.RAN(num, 3)) * X.ZSIN(this.tz, 1f);
 					if (this.FnExpand(E, this, num2, num))
 					{
 						this.FnDraw(E, this, num);
@@ -141,7 +137,7 @@ namespace XX
 		/// </summary>
 		public static bool fnExpandRadial(EffectItem E, EfParticle P, float slen, uint ran)
 		{
-			P.agR_cur = P.agR + (EfParticle.ran01(ran, 5) - 0.5f) * P.agR_range;
+			P.agR_cur = P.agR + (X.RAN(ran, 5) - 0.5f) * P.agR_range;
 			P.px = E.px + X.Cos(P.agR_cur) * slen;
 			P.py = E.py + X.Sin(P.agR_cur) * slen - P.gravity * P.tz * P.tz;
 			return true;
@@ -172,8 +168,8 @@ namespace XX
 		}
 		public static bool fnDrawShape(EffectItem E, EfParticle P, uint ran)
 		{
-			float num = X.NAIBUN_I(P.size_min, P.size_max, EfParticle.ran01(ran, 7)) * X.NAIBUN_I(1f, P.size_end, P.tz);
-			float num2 = EfParticle.ran01(ran, 9) * 6.2831855f + P.rotspd * P.tz;
+			float num = X.NAIBUN_I(P.size_min, P.size_max, X.RAN(ran, 7)) * X.NAIBUN_I(1f, P.size_end, P.tz);
+			float num2 = X.RAN(ran, 9) * 6.2831855f + P.rotspd * P.tz;
 			MeshDrawer md = P.Md;
 			md.Col = P.getColor();
 			switch (P.shape)

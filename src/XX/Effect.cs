@@ -198,6 +198,9 @@ namespace XX
 			}
 			return P;
 		}
+		/// <summary>
+		/// The running emitter of that name, or else a running particle of it that is no emitter's.
+		/// </summary>
 		public EfParticle getRunningPtcST(string type)
 		{
 			EfParticle running = EfParticleSetter.getRunning(this, type);
@@ -209,7 +212,7 @@ namespace XX
 			for (int i = 0; i < count; i++)
 			{
 				EfParticle efp = this.AItem[i].EFP;
-				if (efp != null && efp.key == type)
+				if (efp != null && efp.key == type && efp.setter_intv == 0)
 				{
 					return efp;
 				}

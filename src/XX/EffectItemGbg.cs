@@ -109,7 +109,7 @@ namespace XX
 				return true;
 			}
 			float num3 = 1f + E.af * 1.2f;
-			float num4 = 6.2831855f * EfParticle.ran01(E.ran, 3);
+			float num4 = 6.2831855f * X.RAN(E.ran, 3);
 			for (int i = 0; i < 8; i++)
 			{
 				float num5 = num4 + 6.2831855f * (float)i / 8f;
@@ -130,8 +130,8 @@ namespace XX
 			for (int i = 0; i < 14; i++)
 			{
 				uint num4 = X.GETRAN2((int)(E.ran & 65535U) + i * 7, 5 + i);
-				int num5 = (int)(EfParticle.ran01(num4, 1) * (float)num);
-				int num6 = num2 - 1 - (int)(EfParticle.ran01(num4, 2) * (float)num2 * 0.6f);
+				int num5 = (int)(X.RAN(num4, 1) * (float)num);
+				int num6 = num2 - 1 - (int)(X.RAN(num4, 2) * (float)num2 * 0.6f);
 				float num7 = 0.35f + 0.35f * X.Sin(E.af * 0.9f + (float)i * 2.1f);
 				effectGbg.Dot(num5, num6, EffectItemGbg.col(0xFFFFFFE0U, num7 * num3));
 			}

@@ -454,7 +454,7 @@ namespace XX
 		/// </summary>
 		private static bool fnExpandReach(EffectItem E, EfParticle P, float slen, uint ran)
 		{
-			float num = E.z * (0.1f + 0.9f * EfParticle.ran01(ran, 13));
+			float num = E.z * (0.1f + 0.9f * X.RAN(ran, 13));
 			return EfParticle.fnExpandRadial(E, P, num * (0.3f + 0.7f * slen), ran);
 		}
 		private static bool fnExpandZ(EffectItem E, EfParticle P, float slen, uint ran)
@@ -474,13 +474,13 @@ namespace XX
 		}
 		private static bool fnExpandGround(EffectItem E, EfParticle P, float slen, uint ran)
 		{
-			P.px = ((float)GM.gamew) * (EfParticle.ran01(ran, 15) - 0.5f);
+			P.px = ((float)GM.gamew) * (X.RAN(ran, 15) - 0.5f);
 			P.py = E.py + slen;
 			return true;
 		}
 		private static bool fnExpandRise(EffectItem E, EfParticle P, float slen, uint ran)
 		{
-			P.px = E.px + IN.w * (EfParticle.ran01(ran, 15) - 0.5f) + 20f * X.Sin(P.t * 0.05f + EfParticle.ran01(ran, 17) * 6.2831855f);
+			P.px = E.px + IN.w * (X.RAN(ran, 15) - 0.5f) + 20f * X.Sin(P.t * 0.05f + X.RAN(ran, 17) * 6.2831855f);
 			P.py = E.py + slen;
 			return true;
 		}

@@ -1,0 +1,85 @@
+using Player;
+using UnityEngine;
+using XX;
+using Xunit;
+
+// J15: each sandbox scene, started by its script's name, runs 120 frames and its script does its work.
+public class SandboxTests
+{
+	private static Session Run(string scene, int frames = 120)
+	{
+		Session s = new Session().Start(scene);
+		s.Step(frames);
+		Assert.Equal(frames, s.Frame);
+		return s;
+	}
+
+	// The vertices that a sandbox script's MeshDrawer has pushed into its mesh.
+	private static Vector3[] Vertices(Component sand, string md = "Md")
+	{
+		MultiMeshRenderer mmrd = Kit.Field<MultiMeshRenderer>(sand, "MMRD");
+		return mmrd.GetGob(Kit.Field<MeshDrawer>(sand, md)).GetComponent<MeshFilter>().mesh.vertices;
+	}
+
+	[Fact]
+	public void SandAnnounceAddsOneSpineViewerOnceMtrxIsPrepared()
+	{
+		Run("SandAnnounce");
+		SandAnnounce sand = Kit.Find<SandAnnounce>();
+		SpineViewer viewer = Kit.Field<SpineViewer>(sand, "Ann");
+		Assert.NotNull(viewer);
+		Assert.Same(viewer, sand.GetComponent<SpineViewer>());
+		Assert.Single(Object.FindObjectsOfType<SpineViewer>());
+	}
+
+	[Fact]
+	public void SandButtonViewerTitlesItsMeterInAScrollBox()
+	{
+		Run("SandButtonViewer");
+		SandButtonViewer sand = Kit.Find<SandButtonViewer>();
+		Assert.Equal("backtotitle", sand.GetComponent<aBtnMeter>().Skin.title);
+		ScrollBox scr = Kit.Field<ScrollBox>(sand, "SCR");
+		Assert.Same(Kit.Field<Transform>(scr, "Inner"), sand.transform.parent);
+		Assert.NotNull(MTR.AStageInitTuto);
+	}
+
+	[Fact]
+	public void SandDrawTextureDrawsDotKiraThroughTheDtxCamera()
+	{
+		Run("SandDrawTexture");
+		Assert.Same(MTRX.ADotKira[0].texture, Engine.LastDrawnTexture);
+	}
+
+	[Fact]
+	public void SandRankStarRunsTheFailedTitleOnceTheGameAssetsLoad()
+	{
+		Run("SandRankStar");
+		SandRankStar sand = Kit.Find<SandRankStar>();
+		Assert.True(Kit.Field<int>(sand, "t") > 66);
+		Assert.NotEmpty(Vertices(sand));
+	}
+
+	[Fact]
+	public void SandStripedCircleMeshHoldsVertices()
+	{
+		Run("SandStripedCircle");
+		Assert.NotEmpty(Vertices(Kit.Find<SandStripedCircle>(), "Md0"));
+	}
+
+	[Fact]
+	public void GuiTestDrawsItsTexture()
+	{
+		Run("GUITest");
+		Assert.Same(Kit.Find<GUITest>().texture, Engine.LastDrawnTexture);
+		Assert.NotNull(Engine.LastDrawnTexture);
+	}
+
+	[Fact]
+	public void GuiCameraMovesTheCameraToHalfTheScreen()
+	{
+		Run("GUICamera");
+		Camera cam = Kit.Find<GUICamera>().GetComponent<Camera>();
+		Assert.Equal(new Vector3(560f, 270f, -10f), cam.transform.position);
+		Assert.Equal(270f, cam.orthographicSize);
+	}
+}

@@ -1,0 +1,66 @@
+using Player;
+using UnityEngine;
+
+// Test helper for the stage jobs: start GameMain on a stage, and steer the player under the
+// falling stars with the arrow keys.
+public static class Steer
+{
+	// Starts GameMain on the given stage and steps until the stage runs.
+	public static Session Stage(Session s, int stage)
+	{
+		GM.start_stage = stage;
+		s.Start("GameMain");
+		s.RunUntil(() => GM.Stt != null, 120);
+		return s;
+	}
+
+	// Each frame holds Left or Right towards the star nearest to the ground (a waiting one if
+	// none falls yet); true once cond holds.
+	public static bool CatchUntil(Session s, System.Func<bool> cond, int maxFrames)
+	{
+		for (int i = 0; i < maxFrames && !s.Quit; i++)
+		{
+			if (cond())
+			{
+				return true;
+			}
+			DropObject star = NearestStar();
+			if (star != null && GM.CS != null)
+			{
+				float dx = star.transform.position.x - GM.CS.transform.position.x;
+				if (dx > 0.1f)
+				{
+					s.Hold("RightArrow");
+				}
+				else if (dx < -0.1f)
+				{
+					s.Hold("LeftArrow");
+				}
+			}
+			s.Step();
+		}
+		return cond();
+	}
+
+	public static DropObject NearestStar()
+	{
+		DropObject best = null;
+		float best_key = float.MaxValue;
+		foreach (DropObject d in Object.FindObjectsOfType<DropObject>())
+		{
+			if (!d.gameObject.activeInHierarchy || d.getDropItem() == null || d.isDropped()
+				|| d.objtype != GM.OBJ.STAR && d.objtype != GM.OBJ.STARL)
+			{
+				continue;
+			}
+			int prepare = Kit.Field<int>(d, "prepare");
+			float key = prepare > 0 ? 1000f + prepare : d.transform.position.y;
+			if (key < best_key)
+			{
+				best_key = key;
+				best = d;
+			}
+		}
+		return best;
+	}
+}
