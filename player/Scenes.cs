@@ -18,7 +18,7 @@ namespace Player
 			case "SandAnnounce": Sandbox<SandAnnounce>(name); break;
 			case "SandButtonViewer": Sandbox<SandButtonViewer>(name); break;
 			case "SandDrawTexture": SandDrawTexture(); break;
-			case "SandRankStar": Sandbox<SandRankStar>(name); break;
+			case "SandRankStar": SandRankStar(); break;
 			case "SandStripedCircle": Sandbox<SandStripedCircle>(name); break;
 			case "GUITest": GUITest(); break;
 			case "GUICamera": GUICameraScene(); break;
@@ -55,6 +55,14 @@ namespace Player
 			Sandbox<SandDrawTexture>("SandDrawTexture");
 			Obj("DTX").AddComponent<DTX>();
 			Cam("DTXCamera").gameObject.AddComponent<DTXCamera>();
+		}
+
+		// SandRankStar waits for the game assets and loads none: its scene was made from
+		// SandButtonViewer's (it keeps that script's fields), whose Start loads them.
+		private static void SandRankStar()
+		{
+			Sandbox<SandRankStar>("SandRankStar");
+			Obj("SandButtonViewer").AddComponent<SandButtonViewer>();
 		}
 
 		private static void GUITest()

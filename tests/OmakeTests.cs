@@ -1,30 +1,140 @@
+using System;
 using Player;
+using Spine.Unity;
+using UnityEngine;
 using XX;
 using Xunit;
 
+// J11: the omake Spine viewer behind the title's "omake".
 public class OmakeTests
 {
-	[Fact]
-	public void Probe()
+	// The title menu after the splash, with the endless stage at 72000 (rank AA) when opened.
+	private static Session Menu(bool opened)
 	{
-		Session s = Kit.WithScores("0,0,0,0,0,0,0,0,72000,0").Start();
-		s.Step(10);
+		Session s = opened ? Kit.WithScores("0,0,0,0,0,0,0,0,72000,0") : new Session();
+		s.Start().Step(10);
 		s.Press("Z");
-		s.Step(100);
-		var btns = Kit.Field<BtnContainer<aBtn>>(Kit.Find<TitleSelector>(), "Btns");
-		for (int i = 0; i < btns.Length; i++) System.Console.WriteLine(btns.Get(i).title + " " + Kit.Field<bool>(btns.Get(i), "is_locked") + " " + btns.Get(i).transform.position + " " + btns.Get(i).isFocused());
-		s.Press("DownArrow"); s.Step(5);
-		for (int i = 0; i < btns.Length; i++) System.Console.WriteLine(btns.Get(i).title + " " + btns.Get(i).isFocused());
-		s.Press("Z"); s.Step(100);
-		SpineViewer v = Kit.Find<SpineViewer>();
-		System.Console.WriteLine("viewer " + v);
-		var sel = Kit.Field<BtnContainer<aBtn>>(v, "Selector");
-		for (int i = 0; i < sel.Length; i++) System.Console.WriteLine(sel.Get(i).title + " " + sel.Get(i).transform.position + " " + sel.Get(i).isFocused());
-		var cmd = Kit.Field<BtnContainer<aBtn>>(v, "Command");
-		for (int i = 0; i < cmd.Length; i++) System.Console.WriteLine(cmd.Get(i).title + " " + cmd.Get(i).transform.position + " " + cmd.Get(i).isFocused());
-		CSPIC c = Kit.Field<CSPIC>(v, "CsPic");
-		var sa = Kit.Field<Spine.Unity.SkeletonAnimation>(c, "charaAnim");
-		System.Console.WriteLine("anim " + sa.skeletonDataAsset.skeletonJSON.name + " " + sa.state.GetCurrent(0).Animation.Name + " " + sa.state.GetCurrent(0).trackTime + " " + c.transform.position + " " + c.transform.lossyScale);
-		foreach (var l in s.Lines) System.Console.WriteLine(l);
+		s.Step(90);
+		return s;
+	}
+
+	private static SpineViewer Viewer(Session s)
+	{
+		s.Press("DownArrow");
+		s.Step(5);
+		s.Press("Z");
+		Assert.True(s.RunUntil(() => Kit.Find<SpineViewer>() != null && Kit.Field<CSPIC>(Kit.Find<SpineViewer>(), "CsPic") != null, 60));
+		s.Step(40);
+		return Kit.Find<SpineViewer>();
+	}
+
+	private static SkeletonAnimation Portrait(SpineViewer v)
+	{
+		return Kit.Field<SkeletonAnimation>(Kit.Field<CSPIC>(v, "CsPic"), "charaAnim");
+	}
+
+	// A press of the mouse at a world position (plus px pixels to the right), as a key script has it.
+	private static void Click(Session s, Vector3 p, float px = 0f, int frames = 2)
+	{
+		float x = p.x * IN.ppu + IN.wh + px, y = p.y * IN.ppu + IN.hh;
+		s.LoadKeyScript(FormattableString.Invariant($"{s.Frame} Mouse0 {frames} {x} {y}"));
+		s.Step(frames + 2);
+	}
+
+	private static void Click(Session s, BtnContainer<aBtn> c, string title)
+	{
+		Click(s, c.Get(title).transform.position);
+	}
+
+	[Fact]
+	public void OmakeOpensTheViewerADamageButtonPlaysItAndCloseReturnsToTheMenu()
+	{
+		Session s = Menu(true);
+		SpineViewer v = Viewer(s);
+		Assert.Equal("yokoyure", Portrait(v).state.GetCurrent(0).Animation.Name);
+		for (int i = 0; i < 9; i++)
+		{
+			s.Press("DownArrow");
+			s.Step(2);
+		}
+		s.Press("Z");
+		s.Step(3);
+		SkeletonAnimation sa = Portrait(v);
+		Assert.Same(CSPIC.ATxJson[14], sa.skeletonDataAsset.skeletonJSON);
+		Assert.Equal("main", sa.state.GetCurrent(0).Animation.Name);
+		Assert.Equal("dmg_emo1", sa.state.GetCurrent(2).Animation.Name);
+		Assert.True(Kit.Field<BtnContainer<aBtn>>(v, "Selector").Get("DAMAGE S").isChecked());
+
+		Click(s, Kit.Field<BtnContainer<aBtn>>(v, "Command"), "close");
+		Assert.True(s.RunUntil(() => Kit.Find<SpineViewer>() == null, 10));
+		Assert.Equal("FRONT", Kit.Field<object>(Kit.Find<TitleSelector>(), "phase").ToString());
+		s.Step(60);
+		s.Press("Z");
+		Assert.True(s.RunUntil(() => Kit.Find<StageSelector>() != null, 10));
+	}
+
+	[Fact]
+	public void PauseStopsThePortraitPlayResumesItSpeedScalesItAndXCloses()
+	{
+		Session s = Menu(true);
+		SpineViewer v = Viewer(s);
+		BtnContainer<aBtn> cmd = Kit.Field<BtnContainer<aBtn>>(v, "Command");
+		Spine.TrackEntry e = Portrait(v).state.GetCurrent(0);
+		Click(s, cmd, "pause");
+		float t0 = e.trackTime;
+		s.Step(30);
+		Assert.Equal(t0, e.trackTime);
+		Assert.True(cmd.Get("pause").isChecked());
+		Assert.False(cmd.Get("play").isChecked());
+		Click(s, cmd, "play");
+		s.Step(3);
+		Assert.NotEqual(t0, e.trackTime);
+		Assert.False(cmd.Get("pause").isChecked());
+
+		// the right end of the SPEED meter is 16: four times the normal speed
+		Assert.Equal(1f, Portrait(v).timeScale);
+		Click(s, Kit.Field<aBtnMeter>(v, "BtnSpeed").transform.position, 50f);
+		Assert.Equal(4f, Portrait(v).timeScale);
+
+		s.Press("X");
+		Assert.True(s.RunUntil(() => Kit.Find<SpineViewer>() == null, 10));
+		Assert.Equal("FRONT", Kit.Field<object>(Kit.Find<TitleSelector>(), "phase").ToString());
+	}
+
+	[Fact]
+	public void TheWheelZoomsTheViewAndADragPansIt()
+	{
+		Session s = Menu(true);
+		SpineViewer v = Viewer(s);
+		Transform pic = Kit.Field<CSPIC>(v, "CsPic").transform;
+		s.LoadKeyScript(s.Frame + " Wheel 3 1");
+		s.Step(8);
+		Assert.Equal(1.3f, pic.lossyScale.x, 3);
+		Assert.Equal(8.2f, Kit.Field<aBtnMeter>(v, "BtnScaler").getCurrentIndex(), 3);
+		Vector3 p0 = pic.position;
+		int f = s.Frame;
+		s.LoadKeyScript($"{f} Mouse0 4 400 270\n{f + 4} Mouse0 4 450 300\n{f + 8} Mouse0 4 500 330");
+		s.Step(14);
+		Assert.Equal(p0.x + 100f / IN.ppu, pic.position.x, 3);
+		Assert.Equal(p0.y + 60f / IN.ppu, pic.position.y, 3);
+		s.LoadKeyScript(s.Frame + " Wheel 2 -1");
+		s.Step(8);
+		Assert.Equal(1.1f, pic.lossyScale.x, 3);
+		// the game's own skeletons (CLEAR) are shown at 0.45 of the viewer's ones
+		Click(s, Kit.Field<BtnContainer<aBtn>>(v, "Selector"), "CLEAR");
+		Assert.Equal(1.1f * 0.45f, pic.lossyScale.x, 3);
+	}
+
+	[Fact]
+	public void OmakeStaysLockedOnAnEmptySave()
+	{
+		Session s = Menu(false);
+		TitleSelector ts = Kit.Find<TitleSelector>();
+		int n = s.Lines.Count;
+		Click(s, Kit.Field<BtnContainer<aBtn>>(ts, "Btns"), "omake");
+		s.Step(30);
+		Assert.Null(Kit.Find<SpineViewer>());
+		Assert.Equal("FRONT", Kit.Field<object>(ts, "phase").ToString());
+		Assert.DoesNotContain("play enter_small", s.Lines.GetRange(n, s.Lines.Count - n));
 	}
 }

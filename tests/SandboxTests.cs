@@ -30,6 +30,7 @@ public class SandboxTests
 		Assert.NotNull(viewer);
 		Assert.Same(viewer, sand.GetComponent<SpineViewer>());
 		Assert.Single(Object.FindObjectsOfType<SpineViewer>());
+		Assert.NotNull(Kit.Field<GameObject>(viewer, "GobScroll"));
 	}
 
 	[Fact]
@@ -56,6 +57,7 @@ public class SandboxTests
 		Run("SandRankStar");
 		SandRankStar sand = Kit.Find<SandRankStar>();
 		Assert.True(Kit.Field<int>(sand, "t") > 66);
+		Assert.Same(MTR.ImgUiFailed.texture, Kit.Field<Material>(sand, "Mtr").GetTexture("_MainTex"));
 		Assert.NotEmpty(Vertices(sand));
 	}
 

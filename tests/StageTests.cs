@@ -1,20 +1,213 @@
+using System.Collections.Generic;
 using Player;
 using UnityEngine;
+using XX;
 using Xunit;
-using Xunit.Abstractions;
 
+// J4, J5: a stage of GameMain runs; stars, bombs and items are caught; the stage ends at morning
+// or is cleared.
 public class StageTests
 {
-	private readonly ITestOutputHelper o;
-	public StageTests(ITestOutputHelper o) { this.o = o; }
+	private const float floor = -2.4375f;
 
 	[Fact]
-	public void Explore()
+	public void StageZeroLeftAloneDropsStarsOnTheGroundUntilMorning()
 	{
 		Session s = Steer.Stage(new Session(), 0);
-		bool ok = s.RunUntil(() => s.Printed("morning comes"), 20000);
-		o.WriteLine("frame " + s.Frame + " ok " + ok);
-		foreach (string l in s.Lines) o.WriteLine(l);
-		Assert.True(ok);
+		HashSet<string> seen = new HashSet<string>();
+		bool above_floor = true;
+		Assert.True(s.RunUntil(() =>
+		{
+			Watch(seen);
+			foreach (DropObject d in Object.FindObjectsOfType<DropObject>())
+			{
+				above_floor &= !d.gameObject.activeInHierarchy || d.transform.position.y > floor - 0.05f;
+			}
+			return s.Printed("morning comes");
+		}, 3000));
+		Assert.True(above_floor);
+		Assert.True(GM.DropCon.getLostCount(GM.OBJ.STAR) > 0);
+		Assert.Equal(-2.0625f, GM.CS.transform.position.y, 3);
+		Assert.False(GM.CS.checkFalling());
+		s.Step();
+		Watch(seen);
+		Assert.Equal("play stagefailure", s.Lines[s.Lines.Count - 1]);
+		Assert.Subset(seen, new HashSet<string> { "stage_blackout", "stage_tutorial", "prepare_star", "efb_basic", "drop_star", "stage_whiteout" });
+		Assert.Equal("gbg_morning", Kit.Field<SpriteRenderer>(GM.Gbg, "SPR").sprite.name);
+	}
+
+	[Fact]
+	public void ArrowsWalkToTheRightEdgeAndAJumpLands()
+	{
+		Session s = Steer.Stage(new Session(), 0);
+		s.Step(30);
+		s.Hold("RightArrow", 120);
+		s.Step(120);
+		Assert.Equal(6.875f, GM.CS.transform.position.x);
+		Assert.Equal("run", GM.CS.GetComponent<PixelLiner.PxlCharaAnimator>().pose_title);
+		s.Step(5);
+		float y0 = GM.CS.transform.position.y;
+		s.Hold("UpArrow", 40);
+		s.Step(20);
+		Assert.True(GM.CS.transform.position.y > y0 + 2f);
+		Assert.True(GM.CS.checkFalling());
+		Assert.True(s.RunUntil(() => !GM.CS.checkFalling(), 80));
+		Assert.Equal(y0, GM.CS.transform.position.y, 3);
+		Assert.Equal("play foot_fall", s.Lines.FindLast(l => l.StartsWith("play foot")));
+	}
+
+	[Fact]
+	public void SteeredStageZeroCatchesStarsAndIsCleared()
+	{
+		Session s = Steer.Stage(new Session(), 0);
+		HashSet<string> seen = new HashSet<string>();
+		Assert.True(Steer.CatchUntil(s, () => Watch(seen) && GM.getStarCount() > 0, 1200));
+		Assert.Equal(1, GM.getStarCount());
+		Assert.True(GM.getScore() >= 300);
+		Assert.NotEqual(CSPIC.ANM.NORMAL, Kit.Field<CSPIC.ANM>(GM.CsPic, "anm_id"));
+		Assert.True(Steer.CatchUntil(s, () => Watch(seen) && s.Printed("stage clear"), 3000));
+		Assert.True(GM.getStarCount() >= GM.Stt.Info.norma);
+		Assert.True(s.RunUntil(() => Watch(seen) && GM.CS.GetComponent<PixelLiner.PxlCharaAnimator>().pose_title == "clear" && seen.Contains("clear_star2"), 200));
+		Assert.True(s.Printed("play stageclear"));
+		Assert.Subset(seen, new HashSet<string> { "score_digit", "get_star", "stage_whiteout", "hanabi", "clear_star" });
+		UiCounterData cnt = GM.UiCntData;
+		s.Step(60);
+		Assert.Equal(GM.getScore(), cnt.CntScore.getScore());
+		Assert.StartsWith(GM.getStarCount().ToString("000"), cnt.CntStars.text);
+	}
+
+	[Fact]
+	public void AStarCaughtLowScores1000AndOneCaughtHigh800()
+	{
+		Session s = Steer.Stage(new Session(), 0);
+		Assert.Equal(1000, FirstStarScore(s, false));
+		Assert.Equal(800, FirstStarScore(s, true));
+	}
+
+	[Fact]
+	public void OnStageTwoABombOnTheGroundSparesThePlayerAndOneThatReachesHimHurts()
+	{
+		Session s = Steer.Stage(new Session(), 2);
+		HashSet<string> seen = new HashSet<string>();
+		Assert.True(s.RunUntil(() =>
+		{
+			Watch(seen);
+			Steer.Toward(s, -6f);
+			return s.Printed("play dropbomb");
+		}, 1500));
+		Assert.Equal(100, Hp());
+		Assert.Subset(seen, new HashSet<string> { "mesh_bomb_explode", "bomb_explode_circle" });
+		Assert.True(Steer.CatchUntil(s, () => Hp() < 100, 1500, GM.OBJ.BOMB));
+		Assert.Equal(100 - GM.Stt.LV.bombDamage, Hp());
+		Assert.True(s.Printed("play bomb"));
+		Assert.Equal(CSPIC.ANM.DAMAGE, Kit.Field<CSPIC.ANM>(GM.CsPic, "anm_id"));
+		s.Step();
+		Assert.Equal(Hp(), Kit.Field<float>(GM.UiHpGage, "value"));
+	}
+
+	[Fact]
+	public void ACureItemSetsHpTo100()
+	{
+		Session s = Steer.Stage(new Session(), 4);
+		Assert.True(Steer.CatchUntil(s, () => Hp() < 100, 1500, GM.OBJ.BOMB));
+		int before = Hp();
+		Assert.True(Steer.CatchUntil(s, () =>
+		{
+			if (!Running("get_item_cure"))
+			{
+				before = Hp();
+				return false;
+			}
+			return true;
+		}, 2000, GM.OBJ._ITEM_BASE));
+		Assert.True(before < 85);
+		Assert.Equal(100, Hp());
+	}
+
+	[Fact]
+	public void TheShieldKeepsALandedStarThatIsCaughtFor100()
+	{
+		Session s = Steer.Stage(new Session(), 4);
+		Assert.True(Steer.CatchUntil(s, () => GM.isShieldActive(), 3000, GM.OBJ.ITEM_SHIELD));
+		Assert.True(Running("get_item_shield_ground"));
+		int lost = GM.DropCon.getLostCount(GM.OBJ.STAR);
+		DropObject rest = null;
+		Assert.True(s.RunUntil(() =>
+		{
+			DropObject star = Steer.Nearest(GM.OBJ.STAR);
+			if (star != null)
+			{
+				Steer.Toward(s, star.transform.position.x > 0f ? star.transform.position.x - 2f : star.transform.position.x + 2f);
+			}
+			foreach (DropObject d in Object.FindObjectsOfType<DropObject>())
+			{
+				if (d.gameObject.activeInHierarchy && d.objtype == GM.OBJ.STAR && d.isDropped())
+				{
+					rest = d;
+				}
+			}
+			return rest != null && rest.shielded > 20;
+		}, 400));
+		Assert.Equal(floor, rest.transform.position.y);
+		Assert.Equal(lost, GM.DropCon.getLostCount(GM.OBJ.STAR));
+		int score = GM.getScore();
+		Assert.True(s.RunUntil(() =>
+		{
+			Steer.Toward(s, rest.transform.position.x);
+			return GM.getScore() > score;
+		}, 120));
+		Assert.Equal(score + 100, GM.getScore());
+	}
+
+	// The score of the next star caught: low, the player waits beside it and walks into it near
+	// the ground; high, the player waits under it and jumps into it.
+	private static int FirstStarScore(Session s, bool high)
+	{
+		DropObject star = null;
+		Assert.True(s.RunUntil(() => (star = Steer.Nearest(GM.OBJ.STAR)) != null, 600));
+		int score = GM.getScore();
+		bool jumped = false;
+		for (int i = 0; i < 900 && GM.getScore() == score; i++)
+		{
+			float sy = star.transform.position.y;
+			if (high)
+			{
+				Steer.Toward(s, star.transform.position.x);
+				if (!jumped && sy - GM.CS.transform.position.y < 4.3f)
+				{
+					s.Hold("UpArrow", 40);
+					jumped = true;
+				}
+			}
+			else
+			{
+				Steer.Toward(s, star.transform.position.x + (sy > -1.8f ? 1.2f : 0f));
+			}
+			s.Step();
+		}
+		return GM.getScore() - score;
+	}
+
+	private static int Hp()
+	{
+		return Kit.Field<int>(GM.CS, "hp");
+	}
+
+	private static bool Running(string title)
+	{
+		return Kit.Field<List<EffectItem>>(GM.EF, "AItem").Exists(e => e.title == title);
+	}
+
+	// Adds the titles of the effects running on the stage and on its background; true.
+	private static bool Watch(HashSet<string> seen)
+	{
+		if (GM.EF != null)
+		{
+			foreach (Effect ef in new Effect[] { GM.EF, Kit.Field<EffectGbg>(GM.Gbg, "EFb"), Kit.Field<EffectGbg>(GM.Gbg, "EFt") })
+			{
+				Kit.Field<List<EffectItem>>(ef, "AItem").ForEach(e => seen.Add(e.title));
+			}
+		}
+		return true;
 	}
 }

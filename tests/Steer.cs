@@ -18,38 +18,51 @@ public static class Steer
 	// none falls yet); true once cond holds.
 	public static bool CatchUntil(Session s, System.Func<bool> cond, int maxFrames)
 	{
+		return CatchUntil(s, cond, maxFrames, GM.OBJ.STAR, GM.OBJ.STARL);
+	}
+
+	// The same for the given kinds of drop.
+	public static bool CatchUntil(Session s, System.Func<bool> cond, int maxFrames, params GM.OBJ[] kinds)
+	{
 		for (int i = 0; i < maxFrames && !s.Quit; i++)
 		{
 			if (cond())
 			{
 				return true;
 			}
-			DropObject star = NearestStar();
-			if (star != null && GM.CS != null)
+			DropObject d = Nearest(kinds);
+			if (d != null)
 			{
-				float dx = star.transform.position.x - GM.CS.transform.position.x;
-				if (dx > 0.1f)
-				{
-					s.Hold("RightArrow");
-				}
-				else if (dx < -0.1f)
-				{
-					s.Hold("LeftArrow");
-				}
+				Toward(s, d.transform.position.x);
 			}
 			s.Step();
 		}
 		return cond();
 	}
 
-	public static DropObject NearestStar()
+	// Holds the arrow towards x for the next frame, unless the player is already there.
+	public static void Toward(Session s, float x)
+	{
+		float dx = x - GM.CS.transform.position.x;
+		if (dx > 0.1f)
+		{
+			s.Hold("RightArrow");
+		}
+		else if (dx < -0.1f)
+		{
+			s.Hold("LeftArrow");
+		}
+	}
+
+	// The live drop of those kinds nearest to the ground (a waiting one if none falls yet).
+	public static DropObject Nearest(params GM.OBJ[] kinds)
 	{
 		DropObject best = null;
 		float best_key = float.MaxValue;
 		foreach (DropObject d in Object.FindObjectsOfType<DropObject>())
 		{
 			if (!d.gameObject.activeInHierarchy || d.getDropItem() == null || d.isDropped()
-				|| d.objtype != GM.OBJ.STAR && d.objtype != GM.OBJ.STARL)
+				|| System.Array.IndexOf(kinds, d.objtype) < 0)
 			{
 				continue;
 			}

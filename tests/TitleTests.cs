@@ -1,22 +1,168 @@
+using System.Collections.Generic;
+using System.Linq;
 using Player;
+using UnityEngine;
 using XX;
 using Xunit;
 
-// J1, J2, J13: the copyright splash, the title menu and quit.
+// J1 the copyright splash, J2 the title menu, J13 quit.
 public class TitleTests
 {
+	private static int Verts(MeshDrawer Md)
+	{
+		Mesh Ms = Kit.Field<Mesh>(Md, "Ms");
+		return Ms == null ? 0 : Ms.vertices.Length;
+	}
+
+	// Vertices the effect drew on its last drawing frame.
+	private static int EffectVerts(Effect Ef)
+	{
+		MeshDrawerContainer Con = Kit.Field<MeshDrawerContainer>(Ef, "MdCon");
+		MeshDrawer[] AMd = Kit.Field<MeshDrawer[]>(Con, "AMd");
+		int n = Kit.Field<int>(Con, "pre_draw_max");
+		return AMd.Take(n).Sum(Verts);
+	}
+
+	private static string[] Running(Effect Ef)
+	{
+		return Kit.Field<List<EffectItem>>(Ef, "AItem").Select(I => I.title).ToArray();
+	}
+
+	// The menu after the splash (skipped with Z) and the title's opening.
+	private static BtnContainer<aBtn> Menu(Session s)
+	{
+		Assert.True(s.RunUntil(() => Kit.Find<CopyRight>() != null, 30));
+		s.Press("Z");
+		s.Step(80);
+		return Kit.Field<BtnContainer<aBtn>>(Kit.Find<TitleSelector>(), "Btns");
+	}
+
+	private static string[] Titles(BtnContainer<aBtn> Btns)
+	{
+		return Enumerable.Range(0, Btns.Length).Select(i => Btns.Get(i).title).ToArray();
+	}
+
 	[Fact]
-	public void Probe()
+	public void SplashDrawsItsLineLetterByLetterRunsItsEffectsAndEndsAt550()
 	{
 		Session s = new Session().Start();
-		Assert.True(s.RunUntil(() => Kit.Find<CopyRight>() != null, 200));
+		Assert.True(s.RunUntil(() => Kit.Find<CopyRight>() != null, 30));
+		CopyRight Cr = Kit.Find<CopyRight>();
 		int f0 = s.Frame;
-		CopyRight cr = Kit.Find<CopyRight>();
-		Assert.True(s.RunUntil(() => Kit.Find<TitleSelector>() != null, 700));
-		System.Console.WriteLine("splash frames " + (s.Frame - f0));
-		s.Step(200);
-		var btns = Kit.Field<BtnContainer<aBtn>>(Kit.Find<TitleSelector>(), "Btns");
-		for (int i = 0; i < btns.Length; i++) System.Console.WriteLine(btns.Get(i).title + " " + Kit.Field<bool>(btns.Get(i), "is_locked") + " " + btns.Get(i).transform.position);
-		foreach (var l in s.Lines) System.Console.WriteLine(l);
+		Effect Over = Kit.Field<Effect>(Cr, "EFOverLay");
+		Effect Top = Kit.Field<Effect>(Cr, "EFTopStars");
+		MeshDrawer MdString = Kit.Field<MeshDrawer>(Cr, "MdString");
+		Assert.Equal(new[] { "copyright_brighter" }, Running(Over));
+		Assert.Equal(new[] { "cr_stars_fill", "cr_stars_fill_s", "cr_stars_stroke", "cr_stars_fill2", "cr_stars_stroke2" }, Running(Top));
+
+		s.Step(20);
+		int half = Verts(MdString);
+		Assert.InRange(half, 4, 4 * 48);
+		Assert.True(EffectVerts(Over) > 0);
+		s.Step(80);
+		Assert.Equal(4 * "Copyright (c) 2019 callevel.U / Welretro Presents".Length, Verts(MdString));
+		Assert.True(EffectVerts(Top) > 0);
+
+		// fill2 and stroke2 start at 410 and 440, the glow at 420
+		s.Step(360 - (s.Frame - f0));
+		Assert.Equal(new[] { "cr_stars_fill2", "cr_stars_stroke2" }, Running(Top));
+		s.Step(100);
+		Assert.True(EffectVerts(Top) > 0);
+		Assert.True(EffectVerts(Over) > 0);
+
+		Assert.True(s.RunUntil(() => Kit.Find<TitleSelector>() != null, 200));
+		Assert.Equal(550, s.Frame - f0);
+		Assert.False(Cr.runDraw());
+		s.Step();
+		Assert.Null(Kit.Find<CopyRight>());
+		Assert.Null(GameObject.Find("-EFTopStars"));
+		Assert.Equal(MTRX.ColWhite, (Color32)GameObject.Find("Main Camera").GetComponent<Camera>().backgroundColor);
+	}
+
+	[Fact]
+	public void ZDuringTheSplashEndsItAtOnceAndOpensTheMenu()
+	{
+		Session s = new Session().Start();
+		Assert.True(s.RunUntil(() => Kit.Find<CopyRight>() != null, 30));
+		s.Step(100);
+		s.Press("Z");
+		s.Step(2);
+		Assert.Null(Kit.Find<CopyRight>());
+		Assert.NotNull(Kit.Find<TitleSelector>());
+		s.Step();
+		Assert.Equal(new[] { "start", "option", "omake", "quit" }, Titles(Kit.Field<BtnContainer<aBtn>>(Kit.Find<TitleSelector>(), "Btns")));
+		Assert.DoesNotContain("play enter_small", s.Lines);
+	}
+
+	[Fact]
+	public void MenuHoldsStartOptionAndALockedOmakeOnAnEmptySaveOverRadiantStars()
+	{
+		Session s = new Session().Start();
+		BtnContainer<aBtn> Btns = Menu(s);
+		Assert.Equal(new[] { "start", "option", "omake", "quit" }, Titles(Btns));
+		Assert.True(Kit.Field<bool>(Btns.Get("omake"), "is_locked"));
+		Assert.False(Kit.Field<bool>(Btns.Get("start"), "is_locked"));
+		Effect Stars = Kit.Field<Effect>(Kit.Find<TitleSelector>(), "EFStars");
+		Assert.NotNull(Stars.getRunningPtcST("title_radiant_stars"));
+		Assert.True(Running(Stars).Length > 1);
+		Assert.True(EffectVerts(Stars) > 0);
+	}
+
+	[Fact]
+	public void StaffrollJoinsTheMenuOnceStage7IsCleared()
+	{
+		Session s = Kit.WithScores("0,0,0,0,0,0,0,0,0,128");
+		s.Start();
+		BtnContainer<aBtn> Btns = Menu(s);
+		Assert.Equal(new[] { "start", "option", "omake", "staffroll", "quit" }, Titles(Btns));
+		Assert.Equal(5, Btns.Get("quit").carr_index);
+		Vector3[] P = Enumerable.Range(0, Btns.Length).Select(i => Btns.Get(i).transform.position).ToArray();
+		Assert.Equal(P.Length, P.Distinct().Count());
+		Assert.All(P, p => Assert.InRange(p.y * IN.ppu, -IN.hh, 0f));
+	}
+
+	[Fact]
+	public void ZOnTheLockedOmakeBelowStartDoesNothing()
+	{
+		Session s = new Session().Start();
+		BtnContainer<aBtn> Btns = Menu(s);
+		s.Press("DownArrow");
+		s.Step(2);
+		s.Press("Z");
+		s.Step(10);
+		Assert.False(s.Quit);
+		Assert.DoesNotContain("play enter_small", s.Lines);
+		Assert.Null(Kit.Find<StageSelector>());
+		Assert.Null(Kit.Find<OPT>());
+		s.Press("UpArrow");
+		s.Step(2);
+		s.Press("Z");
+		s.Step(10);
+		Assert.NotNull(Kit.Find<StageSelector>());
+	}
+
+	[Fact]
+	public void StartOpensTheStageSelector()
+	{
+		Session s = new Session().Start();
+		Menu(s);
+		s.Press("Z");
+		s.Step(10);
+		Assert.Contains("play enter_small", s.Lines);
+		Assert.NotNull(Kit.Find<StageSelector>());
+	}
+
+	[Fact]
+	public void QuitEndsTheRun()
+	{
+		Session s = new Session().Start();
+		BtnContainer<aBtn> Btns = Menu(s);
+		s.Press("RightArrow");
+		s.Step(2);
+		s.Press("DownArrow");
+		s.Step(2);
+		s.Press("Z");
+		s.Step(10);
+		Assert.True(s.Quit);
 	}
 }

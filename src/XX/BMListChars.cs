@@ -148,9 +148,10 @@ namespace XX
 				this.curx = cx;
 				this.cury = cy;
 				this.curscaley = sy;
-				MeshDrawer MdUse = (fnDraw != null) ? fnDraw(Md, this, c, index, line_index, line_cnt) : Md;
+				// a character the font lacks only advances the cursor; the callback is not asked
 				Sprite Img = this.getChar(c);
-				if (MdUse != null && Img != null)
+				MeshDrawer MdUse = (Img == null) ? null : ((fnDraw != null) ? fnDraw(Md, this, c, index, line_index, line_cnt) : Md);
+				if (MdUse != null)
 				{
 					Rect R = Img.rect;
 					float h = R.height * this.curscaley;

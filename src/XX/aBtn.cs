@@ -430,7 +430,8 @@ namespace XX
 			this.pushed_by_mouse = by_mouse;
 			if (aBtn.runFns(this.AFnClick, this))
 			{
-				if (!string.IsNullOrEmpty(this.click_snd))
+				// a click that no one listens to makes no sound (the scroll area)
+				if (!string.IsNullOrEmpty(this.click_snd) && (this.AFnClick != null || this.FnConClick != null))
 				{
 					SND.play(this.click_snd);
 				}
@@ -499,11 +500,12 @@ namespace XX
 				float vx = Q.x - P.x;
 				float vy = Q.y - P.y;
 				float along = vx * dx + vy * dy;
-				if (along <= 0.001f)
+				float perp = X.Abs(vx * dy - vy * dx);
+				if (along <= 0.001f || along < perp * 0.25f)
 				{
 					continue;
 				}
-				float score = along + X.Abs(vx * dy - vy * dx) * 2f;
+				float score = along + perp * 2f;
 				if (Best == null || score < best)
 				{
 					Best = B;

@@ -1,0 +1,70 @@
+using Player;
+using XX;
+using Xunit;
+
+// J10: the staff roll, from the title menu to the advert and back to Title.
+public class StaffRollTests
+{
+	private static string State(StaffRoll r)
+	{
+		return Kit.Field<object>(r, "state").ToString();
+	}
+
+	private static StaffRoll Roll(Session s)
+	{
+		Assert.True(s.RunUntil(() => Kit.Find<StaffRoll>() != null && State(Kit.Find<StaffRoll>()) == "MAIN", 60));
+		return Kit.Find<StaffRoll>();
+	}
+
+	[Fact]
+	public void StaffrollOnTheTitleMenuLoadsTheStaffrollScene()
+	{
+		Session s = Kit.WithScores("0,0,0,0,0,0,0,0,0,128").Start();
+		s.Step(10);
+		s.Press("Z");
+		s.Step(90);
+		// start, then down to staffroll (omake, locked, is passed over)
+		s.Press("DownArrow");
+		s.Step(5);
+		s.Press("Z");
+		bool ok = s.RunUntil(() => s.Printed("scene Staffroll"), 150);
+		foreach (string l in s.Lines) System.Console.WriteLine(l);
+		Assert.True(ok);
+		Roll(s);
+		Assert.Equal("play sn_ending", s.Lines[s.Lines.Count - 1]);
+	}
+
+	[Fact]
+	public void HoldingZScrollsToTheEndSooner()
+	{
+		Session s = new Session().Start("Staffroll");
+		StaffRoll r = Roll(s);
+		s.Step(900);
+		Assert.Equal("MAIN", State(r));
+		Assert.True(s.RunUntil(() => State(r) == "AD", 1500));
+
+		s = new Session().Start("Staffroll");
+		r = Roll(s);
+		s.Hold("Z", 900);
+		Assert.True(s.RunUntil(() => State(r) == "AD", 900));
+		Assert.True(s.Printed("play cancel"));
+	}
+
+	[Fact]
+	public void TheAdvertWaitsForAKeyThenFadesBackToTitle()
+	{
+		Session s = new Session().Start("Staffroll");
+		StaffRoll r = Roll(s);
+		s.Hold("Z", 870);
+		Assert.True(s.RunUntil(() => State(r) == "AD", 900));
+		s.Step(300);
+		Assert.Equal("AD", State(r));
+		s.Press("Z");
+		s.Step();
+		Assert.Equal("TRANSPOSE", State(r));
+		Assert.True(s.Printed("play talk_progress"));
+		int f = s.Frame;
+		Assert.True(s.RunUntil(() => s.Printed("scene Title"), 200));
+		Assert.InRange(s.Frame - f, 60, 100);
+	}
+}

@@ -1,0 +1,127 @@
+using System.Linq;
+using PixelLiner;
+using Player;
+using UnityEngine;
+using XX;
+using Xunit;
+
+// J3: the stage selector behind the title's "start", and the way into a stage.
+public class StageSelectTests
+{
+	// Skips the splash, chooses "start" and waits for the selector's buttons to slide in.
+	private static BtnContainer<aBtnSc> OpenSelector(Session s)
+	{
+		Assert.True(s.RunUntil(() => Kit.Find<CopyRight>() != null, 30));
+		s.Press("Z");
+		s.Step(80);
+		s.Press("Z");
+		Assert.True(s.RunUntil(() => Kit.Find<StageSelector>() != null, 10));
+		s.Step(40);
+		return Kit.Field<BtnContainer<aBtnSc>>(Kit.Find<StageSelector>(), "Btns");
+	}
+
+	private static void Keys(Session s, params string[] keys)
+	{
+		foreach (string k in keys)
+		{
+			s.Press(k);
+			s.Step(4);
+		}
+	}
+
+	private static Vector3[] DescVertices()
+	{
+		return Kit.Field<Mesh>(Kit.Field<MeshDrawer>(Kit.Find<StageSelector>(), "MdDesc"), "Ms").vertices;
+	}
+
+	// The vertices of str drawn as the selector draws its hover line.
+	private static Vector3[] LineVertices(string str)
+	{
+		MeshDrawer Md = new GameObject("line").AddComponent<MultiMeshRenderer>().Make(BLEND.NORMAL, MTRX.getChrs("ChrM").texture);
+		MTRX.getChrs("ChrM").DrawScaleStringTo(Md, str, 0f, -200f, 2f, 2f, ALIGN.CENTER, ALIGNY.BOTTOM, true, 0f, 0f, null);
+		Md.updateForMeshRenderer(false);
+		return Kit.Field<Mesh>(Md, "Ms").vertices;
+	}
+
+	[Fact]
+	public void StartShowsNineStageButtonsAndEndlessIsLockedUntilStages0To7AreCleared()
+	{
+		Session s = new Session().Start();
+		BtnContainer<aBtnSc> Btns = OpenSelector(s);
+		Assert.Equal(9, Btns.Length);
+		Assert.Equal(new[] { "1st Stage", "2nd Stage", "3rd Stage", "4th Stage", "5th Stage", "6th Stage", "7th Stage", "8th Stage", "Endless" },
+			Enumerable.Range(0, 9).Select(i => Btns.Get(i).get_Skin().title).ToArray());
+		Assert.Equal(Enumerable.Range(0, 8).Select(i => false).Append(true), Enumerable.Range(0, 9).Select(i => Btns.Get(i).get_Skin().isLocked()));
+		// down to "5th Stage", right to "6th Stage" and on to the endless button below the gap
+		Keys(s, "DownArrow", "RightArrow", "RightArrow");
+		Assert.Equal(LineVertices("C{ffE6C9BE}\\CLEAR STAGES 1-8 TO OPEN\\"), DescVertices());
+		Keys(s, "Z");
+		s.Step(30);
+		Assert.DoesNotContain("play enter", s.Lines);
+		Assert.Equal(-1, Kit.Find<TitleSelector>().clicked_stage);
+
+		s = Kit.WithScores("0,0,0,0,0,0,0,0,0,255").Start();
+		Btns = OpenSelector(s);
+		Assert.False(Btns.Get(8).get_Skin().isLocked());
+		Keys(s, "DownArrow", "RightArrow", "RightArrow", "Z");
+		Assert.Equal(8, Kit.Find<TitleSelector>().clicked_stage);
+	}
+
+	[Fact]
+	public void TheHoverLineShowsTheHighScoreAndWhetherTheStageIsCleared()
+	{
+		Session s = Kit.WithScores("1234,560,0,0,0,0,0,0,0,1").Start();
+		OpenSelector(s);
+		Assert.Equal(LineVertices("1st Stage -- C0High Score : C2 1234 (CLEARED!)"), DescVertices());
+		Keys(s, "RightArrow");
+		Assert.Equal(LineVertices("2nd Stage -- C0High Score : C2 560"), DescVertices());
+	}
+
+	[Fact]
+	public void XOrEscClosesTheSelectorAndTheMenuComesBack()
+	{
+		foreach (string key in new[] { "X", "Escape" })
+		{
+			Session s = new Session().Start();
+			OpenSelector(s);
+			Keys(s, key);
+			Assert.True(s.RunUntil(() => Kit.Find<StageSelector>() == null, 40));
+			s.Step(40);
+			aBtn Start = Kit.Field<BtnContainer<aBtn>>(Kit.Find<TitleSelector>(), "Btns").Get("start");
+			Assert.True(Kit.Field<bool>(Start, "binded"));
+			Assert.True(Start.get_Skin().isHovered());
+			Assert.Equal(-1, Kit.Find<TitleSelector>().clicked_stage);
+		}
+	}
+
+	[Fact]
+	public void PickingStage0PlaysGameinitAndLoadsGameMainOnceTheGameAssetsAreReady()
+	{
+		Session s = new Session().Start();
+		OpenSelector(s);
+		Keys(s, "Z");
+		Assert.Contains("play gameinit", s.Lines);
+		Assert.True(s.RunUntil(() => s.Printed("scene GameMain"), 200));
+		Assert.True(MTR.preparedG);
+		Assert.Equal(0, GM.start_stage);
+		Assert.NotNull(MTRX.getChrs("ChrMasterUp"));
+	}
+
+	[Fact]
+	public void ThePlayerCharacterReadsCompletelyWithEveryPoseFacingBothWays()
+	{
+		new Session();
+		PxlCharacter Pc = PxlsLoader.loadCharacterASyncFromResources("_a", "_a.pxls", true, IN.ppu);
+		for (int i = 0; i < 100 && !PxlsLoader.isLoadCompletedAll(); i++)
+		{
+		}
+		Assert.True(Pc.isLoadCompleted());
+		foreach (string title in new[] { "stand", "run", "jump", "fall", "clear", "damage", "damage_back", "damage_ko", "damage_ko_back", "ko", "kodown" })
+		{
+			PxlPose Pose = Pc.getPoseByName(title);
+			Assert.True(Pose != null, title);
+			Assert.True(Pose.isValidAim((int)AIM.R) && Pose.getSequence((int)AIM.R).countFrames() > 0, title);
+			Assert.True(Pose.isFlipped((int)AIM.L), title);
+		}
+	}
+}
