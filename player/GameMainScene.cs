@@ -70,8 +70,11 @@ namespace Player
 			g.AddComponent<MeshFilter>();
 			g.AddComponent<MeshRenderer>();
 			g.AddComponent<Rigidbody2D>();
+			// The body reaches 24 px over the 48 px placeholder art, so that a star caught at the
+			// top of a jump is over the high line (241 px), as the score lines of GM assume.
 			BoxCollider2D box = g.AddComponent<BoxCollider2D>();
-			box.size = new Vector2(32f / ppu, 48f / ppu);
+			box.size = new Vector2(32f / ppu, 72f / ppu);
+			box.offset = new Vector2(0f, 12f / ppu);
 			box.isTrigger = false;
 			g.AddComponent<PxlCharaAnimator>();
 			return g.AddComponent<ScPlayerTamaki>();

@@ -15,6 +15,8 @@ namespace Player
 		public readonly List<string> Lines = new List<string>();
 		private readonly List<KeyEvent> events = new List<KeyEvent>();
 		private readonly TextWriter echo;
+		// The mouse stays where it was last clicked.
+		private Vector3 lastMouse;
 
 		public struct KeyEvent
 		{
@@ -117,7 +119,7 @@ namespace Player
 		private void FeedInput()
 		{
 			int f = Engine.Frame;
-			Vector3 mouse = Vector3.zero;
+			Vector3 mouse = lastMouse;
 			bool button = false;
 			float wheel = 0f;
 			HashSet<string> held = new HashSet<string>();
@@ -145,7 +147,7 @@ namespace Player
 			{
 				Engine.SetKey(k, held.Contains(k.ToString()));
 			}
-			Engine.SetMouse(mouse, button, wheel);
+			Engine.SetMouse(lastMouse = mouse, button, wheel);
 		}
 
 		private static string FindResources()

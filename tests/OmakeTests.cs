@@ -47,7 +47,7 @@ public class OmakeTests
 	}
 
 	[Fact]
-	public void OmakeOpensTheViewerADamageButtonPlaysItAndCloseReturnsToTheMenu()
+	public void OmakeOpensTheViewerADamageButtonPlaysAndRepeatsItAndCloseReturnsToTheMenu()
 	{
 		Session s = Menu(true);
 		SpineViewer v = Viewer(s);
@@ -64,13 +64,21 @@ public class OmakeTests
 		Assert.Equal("main", sa.state.GetCurrent(0).Animation.Name);
 		Assert.Equal("dmg_emo1", sa.state.GetCurrent(2).Animation.Name);
 		Assert.True(Kit.Field<BtnContainer<aBtn>>(v, "Selector").Get("DAMAGE S").isChecked());
+		// repeat is on: the one-second damage animation starts again; off, it stays at its end
+		Spine.TrackEntry e = sa.state.GetCurrent(0);
+		s.Step(70);
+		Assert.False(e.IsComplete);
+		Click(s, Kit.Field<BtnContainer<aBtn>>(v, "Command"), "repeat");
+		s.Step(70);
+		Assert.True(e.IsComplete);
+		Assert.Same(e, sa.state.GetCurrent(0));
 
 		Click(s, Kit.Field<BtnContainer<aBtn>>(v, "Command"), "close");
 		Assert.True(s.RunUntil(() => Kit.Find<SpineViewer>() == null, 10));
 		Assert.Equal("FRONT", Kit.Field<object>(Kit.Find<TitleSelector>(), "phase").ToString());
 		s.Step(60);
-		s.Press("Z");
-		Assert.True(s.RunUntil(() => Kit.Find<StageSelector>() != null, 10));
+		v = Viewer(s);
+		Assert.Equal("yokoyure", Portrait(v).state.GetCurrent(0).Animation.Name);
 	}
 
 	[Fact]

@@ -1,51 +1,93 @@
 using System.IO;
+using System.Linq;
 using Player;
 using UnityEngine;
 using XX;
 using Xunit;
 
+// J9: the options panel behind the title's "option", and the settings it saves.
 public class OptionsTests
 {
-	static void Log(string s) { File.AppendAllText("/tmp/sel/probe.txt", s + "\n"); }
-	static string Foc()
+	// Skips the splash, moves right to "option" and opens it; the focus starts on "Full Screen".
+	private static OPT OpenOptions(Session s)
 	{
-		var f = typeof(aBtn).GetField("Focused", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null) as aBtn;
-		return f == null ? "null" : f.title + "@" + f.transform.position;
+		Assert.True(s.RunUntil(() => Kit.Find<CopyRight>() != null, 30));
+		s.Press("Z");
+		s.Step(80);
+		Keys(s, "RightArrow", "Z");
+		Assert.True(s.RunUntil(() => Kit.Find<OPT>() != null, 10));
+		s.Step(30);
+		return Kit.Find<OPT>();
+	}
+
+	private static void Keys(Session s, params string[] keys)
+	{
+		foreach (string k in keys)
+		{
+			s.Press(k);
+			s.Step(4);
+		}
+	}
+
+	private static AudioSource Playing(string clip)
+	{
+		return Object.FindObjectsOfType<AudioSource>().Last(a => a.isPlaying && a.clip.name == clip);
 	}
 
 	[Fact]
-	public void Probe()
+	public void SettingsChosenWithTheKeysAreSavedOnOkAndReadBackAtTheNextStart()
 	{
-		File.WriteAllText("/tmp/sel/probe.txt", "");
 		string prefs = Path.GetTempFileName();
 		Session s = new Session(prefs).Start();
-		s.Step(60); s.Press("Z"); s.Step(60);
-		Log("focus " + Foc());
-		s.Press("RightArrow"); s.Step(5);
-		Log("focus " + Foc());
-		s.Press("Z"); s.Step(40);
-		Log("focus " + Foc());
-		foreach (string k in new[] { "DownArrow", "RightArrow", "Z", "DownArrow", "DownArrow", "Z", "DownArrow", "LeftArrow", "DownArrow", "DownArrow", "Z" })
-		{
-			s.Press(k); s.Step(5);
-			Log(k + " focus " + Foc() + " AF " + X.AF + " ui " + GM.ui_left + " se " + SND.volume_int);
-		}
-		foreach (string l in s.Lines) Log(l);
-		Log(File.ReadAllText(prefs));
+		OpenOptions(s);
+		// 60fps row, right to 30fps; down to "right", left to "left"; down to the SE meter, one
+		// step lower; down past the Bgm meter to "ok"
+		Keys(s, "DownArrow", "RightArrow", "Z", "DownArrow", "DownArrow", "LeftArrow", "Z", "DownArrow", "LeftArrow");
+		Assert.Contains("play talk_progress", s.Lines);
+		Keys(s, "DownArrow", "DownArrow", "Z");
+		Assert.True(s.RunUntil(() => Kit.Find<OPT>() == null, 40));
+		Assert.Equal("2,80,80,0,0", PlayerPrefs.GetString("SC_OPT"));
+
+		s = new Session(prefs).Start();
+		Assert.Equal(1, X.AF);
+		Assert.True(s.RunUntil(() => Kit.Find<CopyRight>() != null, 30));
+		Assert.Equal(2, X.AF);
+		Assert.True(GM.ui_left);
+		Assert.Equal(80, SND.volume_int);
+		Assert.Equal(80, BGM.volume);
+		Assert.False(OPT.window_mode);
 	}
 
 	[Fact]
-	public void ProbeVol()
+	public void AMalformedSavedStringKeepsTheDefaults()
 	{
-		Session s = new Session(Path.GetTempFileName()).Start();
-		s.RunUntil(() => s.Printed("play sc_title"), 200);
-		s.Step(30);
-		foreach (var a in Object.FindObjectsOfType<AudioSource>()) if (a.isPlaying) Log("playing " + a.clip.name + " vol " + a.volume);
-		BGM.volume = 50;
-		foreach (var a in Object.FindObjectsOfType<AudioSource>()) if (a.isPlaying) Log("after playing " + a.clip.name + " vol " + a.volume + " z " + X.ZSINV(0.5f));
-		SND.volume_int = 30; SND.play("enter");
-		foreach (var a in Object.FindObjectsOfType<AudioSource>()) if (a.isPlaying) Log("snd playing " + a.clip.name + " vol " + a.volume + " z " + X.ZSINV(0.3f));
-		s.Step(200);
-		foreach (var a in Object.FindObjectsOfType<AudioSource>()) if (a.isPlaying) Log("later playing " + a.clip.name + " vol " + a.volume);
+		string prefs = Path.GetTempFileName();
+		File.WriteAllText(prefs, "SC_OPT\t3;70;60\n");
+		Session s = new Session(prefs).Start();
+		Assert.True(s.RunUntil(() => Kit.Find<CopyRight>() != null, 30));
+		Assert.Equal(1, X.AF);
+		Assert.Equal(90, SND.volume_int);
+		Assert.Equal(80, BGM.volume);
+		Assert.False(GM.ui_left);
+		Assert.False(OPT.window_mode);
+	}
+
+	[Fact]
+	public void TheMetersSetTheVolumeOfTheSoundsAndOfTheMusicPlaying()
+	{
+		Session s = new Session().Start();
+		OpenOptions(s);
+		// down through the radio rows to the SE meter, lowered twice
+		Keys(s, "DownArrow", "DownArrow", "DownArrow", "DownArrow", "LeftArrow", "LeftArrow");
+		Assert.Equal(70, SND.volume_int);
+		Assert.Equal(X.ZSINV(0.7f), Playing("talk_progress").volume, 4);
+		// the Bgm meter raised once: the title music already playing follows
+		float pre = Playing("sc_title").volume;
+		Keys(s, "DownArrow", "RightArrow");
+		Assert.Equal(90, BGM.volume);
+		Assert.Equal(pre * X.ZSINV(0.9f) / X.ZSINV(0.8f), Playing("sc_title").volume, 4);
+		Keys(s, "LeftArrow", "LeftArrow", "LeftArrow", "LeftArrow", "LeftArrow", "LeftArrow", "LeftArrow", "LeftArrow", "LeftArrow", "LeftArrow");
+		Assert.Equal(0, BGM.volume);
+		Assert.Equal(0f, Playing("sc_title").volume);
 	}
 }

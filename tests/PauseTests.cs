@@ -1,43 +1,95 @@
 using System;
 using Player;
+using UnityEngine;
 using XX;
 using Xunit;
-using Xunit.Abstractions;
 
+// J6 the pause menu during a stage.
 public class PauseTests
 {
-	private readonly ITestOutputHelper o;
-	public PauseTests(ITestOutputHelper o) { this.o = o; }
+	private static float MusicVolume()
+	{
+		AudioSource A = Kit.Field<AudioSource>(typeof(BGM), "Source0");
+		AudioSource B = Kit.Field<AudioSource>(typeof(BGM), "Source1");
+		return Math.Max(A.isPlaying ? A.volume : 0f, B.isPlaying ? B.volume : 0f);
+	}
 
-	float Vol() { var a = Kit.Field<UnityEngine.AudioSource>(typeof(BGM), "Source0"); var b = Kit.Field<UnityEngine.AudioSource>(typeof(BGM), "Source1"); return Math.Max(a.isPlaying ? a.volume : 0, b.isPlaying ? b.volume : 0); }
+	private static string Focused()
+	{
+		aBtn B = Kit.Field<aBtn>(typeof(aBtn), "Focused");
+		return B != null ? B.title : null;
+	}
 
 	[Fact]
-	public void Explore()
+	public void EscStopsTheStageAndXResumesItWhereItStopped()
 	{
-		Session s = Steer.Stage(new Session(System.IO.Path.GetTempFileName()), 0);
-		Steer.CatchUntil(s, () => GM.getScore() > 0, 1500);
-		s.Step(30);
-		o.WriteLine("frame " + s.Frame + " score " + GM.getScore() + " clock " + GM.getClockValue(true) + " vol " + Vol() + " player " + GM.CS.transform.position);
-		s.Hold("RightArrow", 200);
-		s.Step(5);
-		// the pause button by mouse
-		var pb = GM.UiBtnPause;
-		var cam = UnityEngine.Camera.main;
-		var w0 = cam.ScreenToWorldPoint(UnityEngine.Vector3.zero); var w1 = cam.ScreenToWorldPoint(new UnityEngine.Vector3(1,1,0)); var sp = new UnityEngine.Vector3((pb.transform.position.x - w0.x)/(w1.x-w0.x), (pb.transform.position.y - w0.y)/(w1.y-w0.y), 0);
-		o.WriteLine("pause button at " + pb.transform.position + " screen " + sp + " skin " + pb.get_Skin().w + "x" + pb.get_Skin().h);
-		s.LoadKeyScript(s.Frame + " Mouse0 1 " + sp.x.ToString(System.Globalization.CultureInfo.InvariantCulture) + " " + sp.y.ToString(System.Globalization.CultureInfo.InvariantCulture));
-		s.Step(3);
-		o.WriteLine("paused " + GM.isPause() + " player " + GM.CS.transform.position);
-		s.Step(90);
-		o.WriteLine("after 90 vol " + Vol() + " player " + GM.CS.transform.position + " clock " + GM.getClockValue(true));
-		s.Hold("UpArrow"); s.Step(1); s.Hold("UpArrow"); 
-		s.Step(5);
-		o.WriteLine("focused " + Kit.Field<aBtn>(typeof(aBtn), "Focused")?.title);
-		s.Press("Z");
-		s.RunUntil(() => !GM.isPause(), 300);
-		o.WriteLine("frame " + s.Frame + " paused " + GM.isPause() + " score " + GM.getScore() + " clock " + GM.getClockValue(true) + " first " + GM.Stt.Info.firsttimelevel + " sttframe " + GM.Stt.frame + " vol " + Vol());
+		Session s = Steer.Stage(new Session(), 0);
+		DropObject Star = null;
+		Assert.True(s.RunUntil(() => (Star = Steer.Nearest(GM.OBJ.STAR)) != null && Kit.Field<int>(Star, "prepare") <= 0 && Star.transform.position.y < 3f, 1000));
+		float vol = MusicVolume();
+		s.Hold("RightArrow", 300);
+		s.Press("Escape");
+		s.Step(2);
+		Assert.True(GM.isPause());
+		Assert.True(s.Printed("play cancel"));
+		float y = Star.transform.position.y, clock = GM.getClockValue(true), x = GM.CS.transform.position.x;
+		// cancel keys are ignored for the first 10 frames of the menu
+		s.Press("X");
 		s.Step(100);
-		o.WriteLine("vol " + Vol());
-		foreach (var l in s.Lines) if (!l.StartsWith("play sc_")) o.WriteLine(l);
+		Assert.True(GM.isPause());
+		Assert.Equal(y, Star.transform.position.y);
+		Assert.Equal(clock, GM.getClockValue(true));
+		Assert.Equal(x, GM.CS.transform.position.x);
+		Assert.Equal(vol * 0.65f, MusicVolume(), 3);
+
+		s.Press("X");
+		Assert.True(s.RunUntil(() => !GM.isPause(), 70));
+		s.Step(10);
+		Assert.True(Star.transform.position.y < y);
+		Assert.True(GM.getClockValue(true) > clock);
+		s.Step(60);
+		Assert.Equal(vol, MusicVolume(), 3);
+	}
+
+	[Fact]
+	public void RetryFromThePauseStartsTheStageOver()
+	{
+		Session s = Steer.Stage(new Session(), 0);
+		Assert.True(Steer.CatchUntil(s, () => GM.getScore() > 0, 1500));
+		s.Press("Escape");
+		s.Step(30);
+		s.Press("UpArrow");
+		s.Step(2);
+		s.Press("UpArrow");
+		s.Step(2);
+		Assert.Equal("retry", Focused());
+		s.Press("Z");
+		Assert.True(s.RunUntil(() => !GM.isPause(), 100));
+		Assert.True(s.Printed("play gameinit"));
+		Assert.Equal(0, GM.Stt.num);
+		Assert.Equal(0, GM.getScore());
+		Assert.Equal(0, GM.getStarCount());
+		Assert.Equal(GM.Stt.Info.firsttimelevel, GM.getClockValue(true));
+	}
+
+	[Fact]
+	public void ThePauseButtonPausesAndBackToTitleLoadsTitle()
+	{
+		Session s = Steer.Stage(new Session(), 0);
+		s.Step(200);
+		// a click on the pause button: the screen point of its world position through the main camera
+		Camera Cam = Camera.main;
+		Vector3 W0 = Cam.ScreenToWorldPoint(Vector3.zero), W1 = Cam.ScreenToWorldPoint(new Vector3(1f, 1f, 0f));
+		Vector3 P = GM.UiBtnPause.transform.position;
+		s.LoadKeyScript(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} Mouse0 1 {1} {2}", s.Frame, (P.x - W0.x) / (W1.x - W0.x), (P.y - W0.y) / (W1.y - W0.y)));
+		s.Step(3);
+		Assert.True(GM.isPause());
+		Assert.True(GM.UiBtnPause.isChecked());
+		s.Step(30);
+		s.Press("UpArrow");
+		s.Step(2);
+		Assert.Equal("backtotitle", Focused());
+		s.Press("Z");
+		Assert.True(s.RunUntil(() => s.Printed("scene Title"), 200));
 	}
 }

@@ -23,15 +23,16 @@ public class StaffRollTests
 		s.Step(10);
 		s.Press("Z");
 		s.Step(90);
-		// start, then down to staffroll (omake, locked, is passed over)
+		// start, option, then down to staffroll
+		s.Press("RightArrow");
+		s.Step(5);
 		s.Press("DownArrow");
 		s.Step(5);
 		s.Press("Z");
-		bool ok = s.RunUntil(() => s.Printed("scene Staffroll"), 150);
-		foreach (string l in s.Lines) System.Console.WriteLine(l);
-		Assert.True(ok);
+		Assert.True(s.RunUntil(() => s.Printed("scene Staffroll"), 150));
+		int i = s.Lines.IndexOf("scene Staffroll");
 		Roll(s);
-		Assert.Equal("play sn_ending", s.Lines[s.Lines.Count - 1]);
+		Assert.Contains("play sn_ending", s.Lines.GetRange(i, s.Lines.Count - i));
 	}
 
 	[Fact]

@@ -111,11 +111,11 @@ public class StageSelectTests
 	public void ThePlayerCharacterReadsCompletelyWithEveryPoseFacingBothWays()
 	{
 		new Session();
-		PxlCharacter Pc = PxlsLoader.loadCharacterASyncFromResources("_a", "_a.pxls", true, IN.ppu);
+		PxlCharacter Pc = PxlsLoader.loadCharacterASyncFromResources("_a", "_a.pxls", true, 64f);
 		for (int i = 0; i < 100 && !PxlsLoader.isLoadCompletedAll(); i++)
 		{
 		}
-		Assert.True(Pc.isLoadCompleted());
+		Assert.True(Pc.isLoadCompleted(), Pc.error_str);
 		foreach (string title in new[] { "stand", "run", "jump", "fall", "clear", "damage", "damage_back", "damage_ko", "damage_ko_back", "ko", "kodown" })
 		{
 			PxlPose Pose = Pc.getPoseByName(title);

@@ -32,8 +32,8 @@ public class StageTests
 		s.Step();
 		Watch(seen);
 		Assert.Equal("play stagefailure", s.Lines[s.Lines.Count - 1]);
-		Assert.Subset(seen, new HashSet<string> { "stage_blackout", "stage_tutorial", "prepare_star", "efb_basic", "drop_star", "stage_whiteout" });
-		Assert.Equal("gbg_morning", Kit.Field<SpriteRenderer>(GM.Gbg, "SPR").sprite.name);
+		Assert.Superset(new HashSet<string> { "stage_blackout", "stage_tutorial", "prepare_star", "efb_basic", "drop_star", "stage_whiteout" }, seen);
+		Assert.Same(Kit.Field<Sprite>(GM.Gbg, "SpriteMorning"), Kit.Field<SpriteRenderer>(GM.Gbg, "SPR").sprite);
 	}
 
 	[Fact]
@@ -67,21 +67,22 @@ public class StageTests
 		Assert.NotEqual(CSPIC.ANM.NORMAL, Kit.Field<CSPIC.ANM>(GM.CsPic, "anm_id"));
 		Assert.True(Steer.CatchUntil(s, () => Watch(seen) && s.Printed("stage clear"), 3000));
 		Assert.True(GM.getStarCount() >= GM.Stt.Info.norma);
-		Assert.True(s.RunUntil(() => Watch(seen) && GM.CS.GetComponent<PixelLiner.PxlCharaAnimator>().pose_title == "clear" && seen.Contains("clear_star2"), 200));
+		Assert.True(s.RunUntil(() => Watch(seen) && GM.CS.GetComponent<PixelLiner.PxlCharaAnimator>().pose_title == "clear" && seen.Contains("clear_star2") && seen.Contains("hanabi"), 200));
 		Assert.True(s.Printed("play stageclear"));
-		Assert.Subset(seen, new HashSet<string> { "score_digit", "get_star", "stage_whiteout", "hanabi", "clear_star" });
+		Assert.True(seen.IsSupersetOf(new HashSet<string> { "score_digit", "get_star", "stage_whiteout", "hanabi", "clear_star" }), string.Join(" ", seen));
 		UiCounterData cnt = GM.UiCntData;
 		s.Step(60);
 		Assert.Equal(GM.getScore(), cnt.CntScore.getScore());
-		Assert.StartsWith(GM.getStarCount().ToString("000"), cnt.CntStars.text);
+		Assert.Equal(GM.getStarCount().ToString("000") + "/" + GM.Stt.Info.norma.ToString("000"),
+			System.Text.RegularExpressions.Regex.Replace(cnt.CntStars.text, "C({\\w+}|\\d)", ""));
 	}
 
 	[Fact]
 	public void AStarCaughtLowScores1000AndOneCaughtHigh800()
 	{
 		Session s = Steer.Stage(new Session(), 0);
-		Assert.Equal(1000, FirstStarScore(s, false));
-		Assert.Equal(800, FirstStarScore(s, true));
+		Assert.Equal(1000, CatchScore(s, false));
+		Assert.Equal(800, CatchScore(s, true));
 	}
 
 	[Fact]
@@ -96,7 +97,7 @@ public class StageTests
 			return s.Printed("play dropbomb");
 		}, 1500));
 		Assert.Equal(100, Hp());
-		Assert.Subset(seen, new HashSet<string> { "mesh_bomb_explode", "bomb_explode_circle" });
+		Assert.Superset(new HashSet<string> { "mesh_bomb_explode", "bomb_explode_circle" }, seen);
 		Assert.True(Steer.CatchUntil(s, () => Hp() < 100, 1500, GM.OBJ.BOMB));
 		Assert.Equal(100 - GM.Stt.LV.bombDamage, Hp());
 		Assert.True(s.Printed("play bomb"));
@@ -128,7 +129,15 @@ public class StageTests
 	public void TheShieldKeepsALandedStarThatIsCaughtFor100()
 	{
 		Session s = Steer.Stage(new Session(), 4);
-		Assert.True(Steer.CatchUntil(s, () => GM.isShieldActive(), 3000, GM.OBJ.ITEM_SHIELD));
+		Assert.True(s.RunUntil(() =>
+		{
+			DropObject d = Steer.Nearest(GM.OBJ.ITEM_SHIELD) ?? Steer.Nearest(GM.OBJ.STAR);
+			if (d != null)
+			{
+				Steer.Toward(s, d.transform.position.x);
+			}
+			return GM.isShieldActive();
+		}, 3000));
 		Assert.True(Running("get_item_shield_ground"));
 		int lost = GM.DropCon.getLostCount(GM.OBJ.STAR);
 		DropObject rest = null;
@@ -150,30 +159,43 @@ public class StageTests
 		}, 400));
 		Assert.Equal(floor, rest.transform.position.y);
 		Assert.Equal(lost, GM.DropCon.getLostCount(GM.OBJ.STAR));
-		int score = GM.getScore();
+		int score = 0;
 		Assert.True(s.RunUntil(() =>
 		{
+			if (!rest.gameObject.activeInHierarchy)
+			{
+				return true;
+			}
+			score = GM.getScore();
 			Steer.Toward(s, rest.transform.position.x);
-			return GM.getScore() > score;
+			return false;
 		}, 120));
 		Assert.Equal(score + 100, GM.getScore());
 	}
 
-	// The score of the next star caught: low, the player waits beside it and walks into it near
-	// the ground; high, the player waits under it and jumps into it.
-	private static int FirstStarScore(Session s, bool high)
+	// The score of a star that is still waiting to fall when caught: low, the player waits beside
+	// it and walks into it near the ground; high, the player waits under it and jumps into it.
+	private static int CatchScore(Session s, bool high)
 	{
 		DropObject star = null;
-		Assert.True(s.RunUntil(() => (star = Steer.Nearest(GM.OBJ.STAR)) != null, 600));
-		int score = GM.getScore();
+		Assert.True(s.RunUntil(() => (star = System.Array.Find(Object.FindObjectsOfType<DropObject>(), d => d.gameObject.activeInHierarchy
+			&& d.objtype == GM.OBJ.STAR && Kit.Field<int>(d, "prepare") > 0)) != null, 600));
+		DropItem di = star.getDropItem();
+		int score = 0;
 		bool jumped = false;
-		for (int i = 0; i < 900 && GM.getScore() == score; i++)
+		Assert.True(s.RunUntil(() =>
 		{
+			if (!star.gameObject.activeInHierarchy || star.getDropItem() != di)
+			{
+				return true;
+			}
+			score = GM.getScore();
 			float sy = star.transform.position.y;
 			if (high)
 			{
 				Steer.Toward(s, star.transform.position.x);
-				if (!jumped && sy - GM.CS.transform.position.y < 4.3f)
+				// At the top of the jump, 35 frames on, the star is to be 3.9 over the floor.
+				if (!jumped && sy + star.get_R2D().velocity.y * 35f / 60f < floor + 3.9f)
 				{
 					s.Hold("UpArrow", 40);
 					jumped = true;
@@ -183,8 +205,8 @@ public class StageTests
 			{
 				Steer.Toward(s, star.transform.position.x + (sy > -1.8f ? 1.2f : 0f));
 			}
-			s.Step();
-		}
+			return false;
+		}, 900));
 		return GM.getScore() - score;
 	}
 

@@ -75,7 +75,8 @@ public class TitleTests
 		Assert.False(Cr.runDraw());
 		s.Step();
 		Assert.Null(Kit.Find<CopyRight>());
-		Assert.Null(GameObject.Find("-EFTopStars"));
+		// its buffer cameras and the top stars' effect went with it
+		Assert.Equal(new[] { "Main Camera", "TitleMain", "stage" }, Object.FindObjectsOfType<GameObject>().Where(g => g.transform.parent == null).Select(g => g.name).OrderBy(n => n, System.StringComparer.Ordinal).ToArray());
 		Assert.Equal(MTRX.ColWhite, (Color32)GameObject.Find("Main Camera").GetComponent<Camera>().backgroundColor);
 	}
 
@@ -122,12 +123,13 @@ public class TitleTests
 	}
 
 	[Fact]
-	public void ZOnTheLockedOmakeBelowStartDoesNothing()
+	public void DownOntoTheLockedOmakeAndZThereDoNothing()
 	{
 		Session s = new Session().Start();
-		BtnContainer<aBtn> Btns = Menu(s);
+		Menu(s);
 		s.Press("DownArrow");
 		s.Step(2);
+		Assert.Equal("omake", Kit.Field<aBtn>(typeof(aBtn), "Focused").title);
 		s.Press("Z");
 		s.Step(10);
 		Assert.False(s.Quit);
@@ -156,7 +158,7 @@ public class TitleTests
 	public void QuitEndsTheRun()
 	{
 		Session s = new Session().Start();
-		BtnContainer<aBtn> Btns = Menu(s);
+		Menu(s);
 		s.Press("RightArrow");
 		s.Step(2);
 		s.Press("DownArrow");

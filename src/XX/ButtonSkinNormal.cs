@@ -66,7 +66,7 @@ namespace XX
 				}
 				this.Md.Col = this.colA(face);
 				this.Md.Rect(0f, 0f, wpx, hpx, false);
-				if (this.isHovered() && !this.isLocked())
+				if (this.isHovered())
 				{
 					this.Md.Col = this.colA(0xFF88BCFFU, 0.6f + 0.4f * X.COSI((float)IN.totalframe, 40f));
 					this.Md.Box(0f, 0f, wpx, hpx, 2f, false);

@@ -253,8 +253,8 @@ namespace XX
 			this.fineOrFlag(fine_now);
 		}
 		/// <summary>
-		/// A locked button is shown but takes no push; it is hovered (and its hover callbacks run)
-		/// only when hoverable.
+		/// A locked button is shown but takes no push; the arrow keys still move the focus onto it,
+		/// and the mouse hovers it (and its hover callbacks run) only when hoverable.
 		/// </summary>
 		public void SetLocked(bool f, bool fine_now, bool hoverable)
 		{
@@ -329,7 +329,11 @@ namespace XX
 		}
 		internal bool isFocusable()
 		{
-			return this.binded && this.shown && base.enabled && (!this.is_locked || this.locked_hover);
+			return this.isNavigable() && (!this.is_locked || this.locked_hover);
+		}
+		internal bool isNavigable()
+		{
+			return this.binded && this.shown && base.enabled;
 		}
 		internal bool isFocused()
 		{
@@ -414,7 +418,7 @@ namespace XX
 			{
 				this.runNavigation();
 			}
-			this.is_hovered = this.binded && (over || aBtn.Focused == this) && (!this.is_locked || this.locked_hover);
+			this.is_hovered = this.binded && (aBtn.Focused == this || (over && (!this.is_locked || this.locked_hover)));
 			if (this.is_hovered && !pre_hovered)
 			{
 				aBtn.runFns(this.AFnHover, this);
@@ -492,7 +496,7 @@ namespace XX
 			for (int i = 0; i < aBtn.ABtnLive.Count; i++)
 			{
 				aBtn B = aBtn.ABtnLive[i];
-				if (B == this || !B.in_container || !B.isFocusable())
+				if (B == this || !B.in_container || !B.isNavigable())
 				{
 					continue;
 				}
