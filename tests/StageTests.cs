@@ -69,7 +69,7 @@ public class StageTests
 		Assert.True(GM.getStarCount() >= GM.Stt.Info.norma);
 		Assert.True(s.RunUntil(() => Watch(seen) && GM.CS.GetComponent<PixelLiner.PxlCharaAnimator>().pose_title == "clear" && seen.Contains("clear_star2") && seen.Contains("hanabi"), 200));
 		Assert.True(s.Printed("play stageclear"));
-		Assert.True(seen.IsSupersetOf(new HashSet<string> { "score_digit", "get_star", "stage_whiteout", "hanabi", "clear_star" }), string.Join(" ", seen));
+		Assert.Superset(new HashSet<string> { "score_digit", "get_star", "stage_whiteout", "hanabi", "clear_star" }, seen);
 		UiCounterData cnt = GM.UiCntData;
 		s.Step(60);
 		Assert.Equal(GM.getScore(), cnt.CntScore.getScore());
@@ -107,6 +107,24 @@ public class StageTests
 	}
 
 	[Fact]
+	public void BombsThatEmptyHpKnockThePlayerOutUntilHeWakesWith75()
+	{
+		Session s = Steer.Stage(new Session(), 7);
+		Assert.True(Steer.CatchUntil(s, () => Kit.Field<ScPlayer.CSST>(GM.CS, "state") == ScPlayer.CSST.KO, 3000, GM.OBJ.BOMB, GM.OBJ.FASTBOMB));
+		Assert.Equal(0, Hp());
+		Assert.Equal(1, GM.Stt.kocount);
+		s.Step(2);
+		Assert.Equal("ko", GM.CS.GetComponent<PixelLiner.PxlCharaAnimator>().pose_title);
+		Assert.Equal(40, Kit.Field<Mesh>(Kit.Field<MeshDrawer>(GM.UiHpGage, "MdChr"), "Ms").vertices.Length);
+		int f = s.Frame;
+		Assert.True(s.RunUntil(() => !GM.CS.isKO(), 500));
+		Assert.InRange(s.Frame - f, 395, 400);
+		Assert.Equal(75, Hp());
+		Assert.True(s.Printed("play kostart") && s.Printed("play koend"));
+		Assert.False(GM.CS.canApplyDamage());
+	}
+
+	[Fact]
 	public void ACureItemSetsHpTo100()
 	{
 		Session s = Steer.Stage(new Session(), 4);
@@ -123,6 +141,29 @@ public class StageTests
 		}, 2000, GM.OBJ._ITEM_BASE));
 		Assert.True(before < 85);
 		Assert.Equal(100, Hp());
+	}
+
+	[Fact]
+	public void TheSpeedUpItemRunsFasterWithAfterImagesFor420Frames()
+	{
+		Session s = Steer.Stage(new Session(), 4);
+		Assert.True(s.RunUntil(() =>
+		{
+			DropObject d = Steer.Nearest(GM.OBJ.ITEM_SPEEDUP) ?? Steer.Nearest(GM.OBJ.STAR);
+			if (d != null)
+			{
+				Steer.Toward(s, d.transform.position.x);
+			}
+			return Kit.Field<int>(GM.CS, "t_speedup") >= 0;
+		}, 1500));
+		Assert.True(Running("get_item_spdup"));
+		float x = GM.CS.transform.position.x;
+		s.Hold(x > 0f ? "LeftArrow" : "RightArrow", 20);
+		s.Step(20);
+		Assert.Equal(GM.xspeed(10f), System.Math.Abs(GM.CS.GetComponent<Rigidbody2D>().velocity.x), 3);
+		Assert.True(Kit.Field<Mesh>(GM.SpdUpImage, "MyMesh").triangles.Length > 6);
+		Assert.True(s.RunUntil(() => Kit.Field<int>(GM.CS, "t_speedup") < 0, 420));
+		Assert.Equal(-GM.yspeed(0.29f) * 60f, GM.CS.GetComponent<Rigidbody2D>().gravityScale, 3);
 	}
 
 	[Fact]

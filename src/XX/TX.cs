@@ -6,13 +6,11 @@ namespace XX
 	{
 		private static List<FnTxListener> AListenerEval = new List<FnTxListener>();
 		private static float eval_value;
-		private static bool eval_inputted;
 
 		public static void initTx()
 		{
 			TX.AListenerEval = new List<FnTxListener>();
 			TX.eval_value = 0f;
-			TX.eval_inputted = false;
 		}
 
 		public static bool noe(string s)
@@ -63,25 +61,6 @@ namespace XX
 		public static void InputE(int a0)
 		{
 			TX.eval_value = (float)a0;
-			TX.eval_inputted = true;
-		}
-
-		/// <summary>
-		/// Asks the eval listeners for the value of key; def when none answers.
-		/// </summary>
-		public static float evalListener(string key, float def = 0f)
-		{
-			for (int i = 0; i < TX.AListenerEval.Count; i++)
-			{
-				TX.eval_inputted = false;
-				if (TX.AListenerEval[i](key) && TX.eval_inputted)
-				{
-					TX.eval_inputted = false;
-					return TX.eval_value;
-				}
-			}
-			TX.eval_inputted = false;
-			return def;
 		}
 	}
 }
