@@ -1,7 +1,6 @@
 // Stand-in for the Spine runtime's SkeletonAnimation: plays its skeleton's AnimationState, advanced by its Update message once a frame.
 using System;
 using UnityEngine;
-using Spine;
 
 namespace Spine.Unity
 {

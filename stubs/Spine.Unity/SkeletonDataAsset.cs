@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Text.Json;
 using UnityEngine;
-using Spine;
 
 namespace Spine.Unity
 {

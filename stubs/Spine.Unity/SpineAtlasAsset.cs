@@ -1,6 +1,5 @@
 // Stand-in for the Spine runtime's SpineAtlasAsset: an atlas text and the materials of its pages.
 using UnityEngine;
-using Spine;
 
 namespace Spine.Unity
 {

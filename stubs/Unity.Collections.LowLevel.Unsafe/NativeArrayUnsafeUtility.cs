@@ -1,6 +1,4 @@
 // Stand-in for Unity's NativeArrayUnsafeUtility: the address of a NativeArray's pinned memory.
-using System;
-using Unity.Collections;
 
 namespace Unity.Collections.LowLevel.Unsafe
 {

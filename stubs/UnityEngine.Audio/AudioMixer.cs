@@ -1,7 +1,6 @@
 // Stand-in for Unity's AudioMixer: its groups, found by name.
 using System;
 using System.Collections.Generic;
-using UnityEngine;
 
 namespace UnityEngine.Audio
 {

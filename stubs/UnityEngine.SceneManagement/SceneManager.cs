@@ -1,6 +1,4 @@
 // Stand-in for Unity's SceneManager: the load happens at the end of the frame (Engine.Step).
-using System;
-using UnityEngine;
 
 namespace UnityEngine.SceneManagement
 {

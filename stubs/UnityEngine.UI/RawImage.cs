@@ -1,6 +1,4 @@
 // Stand-in for Unity UI's RawImage: a texture shown on a RectTransform; what is set is kept.
-using System;
-using UnityEngine;
 
 namespace UnityEngine.UI
 {

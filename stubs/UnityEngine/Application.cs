@@ -1,5 +1,4 @@
 // Stand-in for Unity's Application: a Linux player.
-using System;
 using System.IO;
 
 namespace UnityEngine

@@ -1,5 +1,4 @@
 // Stand-in for Unity's AudioClip: a sound's name and length (read from its WAV header).
-using System;
 
 namespace UnityEngine
 {

@@ -1,5 +1,4 @@
 // Stand-in for Unity's Behaviour: a component that can be enabled and disabled.
-using System;
 
 namespace UnityEngine
 {

@@ -1,5 +1,4 @@
 // Stand-in for Unity's Camera: an orthographic view that renders nothing (OnRenderObject still runs for it).
-using System;
 
 namespace UnityEngine
 {

@@ -1,5 +1,4 @@
 // Stand-in for Unity's Color32: components from 0 to 255.
-using System;
 
 namespace UnityEngine
 {

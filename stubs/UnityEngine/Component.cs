@@ -1,5 +1,4 @@
 // Stand-in for Unity's Component: a part of a GameObject.
-using System;
 
 namespace UnityEngine
 {

@@ -1,5 +1,4 @@
 // Stand-in for Unity's Debug: a log line goes to Engine.Output.
-using System;
 
 namespace UnityEngine
 {

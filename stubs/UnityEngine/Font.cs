@@ -1,5 +1,4 @@
 // Stand-in for Unity's Font: a name and the material its text is drawn with.
-using System;
 
 namespace UnityEngine
 {

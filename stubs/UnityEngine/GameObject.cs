@@ -1,7 +1,6 @@
 // Stand-in for Unity's GameObject: a named object with a Transform and components.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {

@@ -1,5 +1,4 @@
 // Stand-in for Unity's Graphics: nothing is drawn; the texture drawn last is kept in Engine.LastDrawnTexture.
-using System;
 
 namespace UnityEngine
 {

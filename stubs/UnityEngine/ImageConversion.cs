@@ -1,5 +1,4 @@
 // Stand-in for Unity's ImageConversion: a PNG gives the texture its size (the pixels stay blank).
-using System;
 
 namespace UnityEngine
 {

@@ -1,5 +1,4 @@
 // Stand-in for Unity's Input: the keys and mouse the player feeds through Engine.SetKey / SetMouse.
-using System;
 
 namespace UnityEngine
 {

@@ -1,5 +1,4 @@
 // Stand-in for Unity's LayerMask: Unity's built-in layers and the project's named ones.
-using System;
 
 namespace UnityEngine
 {

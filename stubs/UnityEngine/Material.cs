@@ -1,5 +1,4 @@
 // Stand-in for Unity's Material: a shader and the properties set on it.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine

@@ -1,5 +1,4 @@
 // Stand-in for Unity's Mesh: the vertices, uv, colours and triangles set on it.
-using System;
 
 namespace UnityEngine
 {

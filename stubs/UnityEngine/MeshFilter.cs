@@ -1,5 +1,4 @@
 // Stand-in for Unity's MeshFilter: the mesh of its object.
-using System;
 
 namespace UnityEngine
 {

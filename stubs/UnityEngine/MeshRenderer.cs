@@ -1,5 +1,4 @@
 // Stand-in for Unity's MeshRenderer: draws the MeshFilter's mesh in Unity; here it keeps its settings.
-using System;
 
 namespace UnityEngine
 {

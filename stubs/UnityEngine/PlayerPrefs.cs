@@ -1,5 +1,4 @@
 // Stand-in for Unity's PlayerPrefs: strings kept in Engine.PrefsPath as "key<TAB>value" lines.
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;

@@ -1,5 +1,4 @@
 // Stand-in for Unity's Random: a seeded generator, the same sequence each run.
-using System;
 
 namespace UnityEngine
 {

@@ -1,5 +1,4 @@
 // Stand-in for Unity's Rect: x and y of the corner, width and height.
-using System;
 
 namespace UnityEngine
 {

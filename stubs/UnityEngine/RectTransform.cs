@@ -1,5 +1,4 @@
 // Stand-in for Unity's RectTransform: a Transform with a size; the pivot is the centre.
-using System;
 
 namespace UnityEngine
 {

@@ -1,5 +1,4 @@
 // Stand-in for Unity's RenderTexture: a render target of a size (nothing is rendered into it).
-using System;
 
 namespace UnityEngine
 {

@@ -1,5 +1,4 @@
 // Stand-in for Unity's Renderer: what is set on it is kept; nothing is drawn.
-using System;
 
 namespace UnityEngine
 {

@@ -1,5 +1,4 @@
 // Stand-in for Unity's Screen: a 1120 x 540 window.
-using System;
 
 namespace UnityEngine
 {

@@ -1,5 +1,4 @@
 // Stand-in for Unity's Shader: a name; Find gives one Shader per name.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine

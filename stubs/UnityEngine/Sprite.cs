@@ -1,5 +1,4 @@
 // Stand-in for Unity's Sprite: a rectangle of a texture with its pivot and pixels per unit.
-using System;
 
 namespace UnityEngine
 {

@@ -1,5 +1,4 @@
 // Stand-in for Unity's SpriteRenderer: a sprite, a colour, and Unity's default sprite material.
-using System;
 
 namespace UnityEngine
 {

@@ -1,5 +1,4 @@
 // Stand-in for Unity's TextAsset: a text or binary file of Resources.
-using System;
 using System.Text;
 
 namespace UnityEngine

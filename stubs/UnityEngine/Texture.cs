@@ -1,5 +1,4 @@
 // Stand-in for Unity's Texture: a size and sampling settings.
-using System;
 
 namespace UnityEngine
 {

@@ -1,5 +1,4 @@
 // Stand-in for Unity's Time: a fixed 60 frames a second.
-using System;
 
 namespace UnityEngine
 {

@@ -1,5 +1,4 @@
 // Stand-in for Unity's Transform: position, rotation and scale in a hierarchy of parents and children.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 

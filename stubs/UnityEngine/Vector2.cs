@@ -1,5 +1,4 @@
 // Stand-in for Unity's Vector2.
-using System;
 
 namespace UnityEngine
 {

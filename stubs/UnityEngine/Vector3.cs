@@ -1,5 +1,4 @@
 // Stand-in for Unity's Vector3.
-using System;
 
 namespace UnityEngine
 {

@@ -1,5 +1,4 @@
 // Stand-in for Unity's Vector4.
-using System;
 
 namespace UnityEngine
 {
