@@ -30,7 +30,7 @@ namespace Player
 		{
 			Stage();
 			MainCamera();
-			GameObject cr = Asset("Copyright");
+			GameObject cr = Engine.Prefab("Copyright");
 			cr.AddComponent<Effect>();
 			cr.AddComponent<CopyRight>();
 			Obj("TitleMain").AddComponent<TitleMain>().Set("PrefabCopyright", cr);

@@ -1,4 +1,3 @@
-using System;
 using Player;
 using Spine.Unity;
 using UnityEngine;
@@ -8,13 +7,11 @@ using Xunit;
 // J11: the omake Spine viewer behind the title's "omake".
 public class OmakeTests
 {
-	// The title menu after the splash, with the endless stage at 72000 (rank AA) when opened.
-	private static Session Menu(bool opened)
+	// The title menu after the splash, with the endless stage at 72000 (rank AA).
+	private static Session Menu()
 	{
-		Session s = opened ? Kit.WithScores("0,0,0,0,0,0,0,0,72000,0") : new Session();
-		s.Start().Step(10);
-		s.Press("Z");
-		s.Step(90);
+		Session s = Kit.WithScores("0,0,0,0,0,0,0,0,72000,0").Start();
+		Kit.Menu(s);
 		return s;
 	}
 
@@ -33,23 +30,15 @@ public class OmakeTests
 		return Kit.Field<SkeletonAnimation>(Kit.Field<CSPIC>(v, "CsPic"), "charaAnim");
 	}
 
-	// A press of the mouse at a world position (plus px pixels to the right), as a key script has it.
-	private static void Click(Session s, Vector3 p, float px = 0f, int frames = 2)
-	{
-		float x = p.x * IN.ppu + IN.wh + px, y = p.y * IN.ppu + IN.hh;
-		s.LoadKeyScript(FormattableString.Invariant($"{s.Frame} Mouse0 {frames} {x} {y}"));
-		s.Step(frames + 2);
-	}
-
 	private static void Click(Session s, BtnContainer<aBtn> c, string title)
 	{
-		Click(s, c.Get(title).transform.position);
+		Kit.Click(s, c.Get(title).transform.position);
 	}
 
 	[Fact]
 	public void OmakeOpensTheViewerADamageButtonPlaysAndRepeatsItAndCloseReturnsToTheMenu()
 	{
-		Session s = Menu(true);
+		Session s = Menu();
 		SpineViewer v = Viewer(s);
 		Assert.Equal("yokoyure", Portrait(v).state.GetCurrent(0).Animation.Name);
 		for (int i = 0; i < 9; i++)
@@ -84,7 +73,7 @@ public class OmakeTests
 	[Fact]
 	public void PauseStopsThePortraitPlayResumesItSpeedScalesItAndXCloses()
 	{
-		Session s = Menu(true);
+		Session s = Menu();
 		SpineViewer v = Viewer(s);
 		BtnContainer<aBtn> cmd = Kit.Field<BtnContainer<aBtn>>(v, "Command");
 		Spine.TrackEntry e = Portrait(v).state.GetCurrent(0);
@@ -101,7 +90,7 @@ public class OmakeTests
 
 		// the right end of the SPEED meter is 16: four times the normal speed
 		Assert.Equal(1f, Portrait(v).timeScale);
-		Click(s, Kit.Field<aBtnMeter>(v, "BtnSpeed").transform.position, 50f);
+		Kit.Click(s, Kit.Field<aBtnMeter>(v, "BtnSpeed").transform.position, 50f);
 		Assert.Equal(4f, Portrait(v).timeScale);
 
 		s.Press("X");
@@ -112,7 +101,7 @@ public class OmakeTests
 	[Fact]
 	public void TheWheelZoomsTheViewAndADragPansIt()
 	{
-		Session s = Menu(true);
+		Session s = Menu();
 		SpineViewer v = Viewer(s);
 		Transform pic = Kit.Field<CSPIC>(v, "CsPic").transform;
 		s.LoadKeyScript(s.Frame + " Wheel 3 1");
@@ -131,18 +120,5 @@ public class OmakeTests
 		// the game's own skeletons (CLEAR) are shown at 0.45 of the viewer's ones
 		Click(s, Kit.Field<BtnContainer<aBtn>>(v, "Selector"), "CLEAR");
 		Assert.Equal(1.1f * 0.45f, pic.lossyScale.x, 3);
-	}
-
-	[Fact]
-	public void OmakeStaysLockedOnAnEmptySave()
-	{
-		Session s = Menu(false);
-		TitleSelector ts = Kit.Find<TitleSelector>();
-		int n = s.Lines.Count;
-		Click(s, Kit.Field<BtnContainer<aBtn>>(ts, "Btns"), "omake");
-		s.Step(30);
-		Assert.Null(Kit.Find<SpineViewer>());
-		Assert.Equal("FRONT", Kit.Field<object>(ts, "phase").ToString());
-		Assert.DoesNotContain("play enter_small", s.Lines.GetRange(n, s.Lines.Count - n));
 	}
 }

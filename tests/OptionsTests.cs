@@ -9,24 +9,12 @@ using Xunit;
 public class OptionsTests
 {
 	// Skips the splash, moves right to "option" and opens it; the focus starts on "Full Screen".
-	private static OPT OpenOptions(Session s)
+	private static void OpenOptions(Session s)
 	{
-		Assert.True(s.RunUntil(() => Kit.Find<CopyRight>() != null, 30));
-		s.Press("Z");
-		s.Step(80);
-		Keys(s, "RightArrow", "Z");
+		Kit.Menu(s);
+		Kit.Keys(s, "RightArrow", "Z");
 		Assert.True(s.RunUntil(() => Kit.Find<OPT>() != null, 10));
 		s.Step(30);
-		return Kit.Find<OPT>();
-	}
-
-	private static void Keys(Session s, params string[] keys)
-	{
-		foreach (string k in keys)
-		{
-			s.Press(k);
-			s.Step(4);
-		}
 	}
 
 	private static AudioSource Playing(string clip)
@@ -42,9 +30,9 @@ public class OptionsTests
 		OpenOptions(s);
 		// 60fps row, right to 30fps; down to "right", left to "left"; down to the SE meter, one
 		// step lower; down past the Bgm meter to "ok"
-		Keys(s, "DownArrow", "RightArrow", "Z", "DownArrow", "DownArrow", "LeftArrow", "Z", "DownArrow", "LeftArrow");
+		Kit.Keys(s, "DownArrow", "RightArrow", "Z", "DownArrow", "DownArrow", "LeftArrow", "Z", "DownArrow", "LeftArrow");
 		Assert.Contains("play talk_progress", s.Lines);
-		Keys(s, "DownArrow", "DownArrow", "Z");
+		Kit.Keys(s, "DownArrow", "DownArrow", "Z");
 		Assert.True(s.RunUntil(() => Kit.Find<OPT>() == null, 40));
 		Assert.Equal("2,80,80,0,0", PlayerPrefs.GetString("SC_OPT"));
 
@@ -78,15 +66,15 @@ public class OptionsTests
 		Session s = new Session().Start();
 		OpenOptions(s);
 		// down through the radio rows to the SE meter, lowered twice
-		Keys(s, "DownArrow", "DownArrow", "DownArrow", "DownArrow", "LeftArrow", "LeftArrow");
+		Kit.Keys(s, "DownArrow", "DownArrow", "DownArrow", "DownArrow", "LeftArrow", "LeftArrow");
 		Assert.Equal(70, SND.volume_int);
 		Assert.Equal(X.ZSINV(0.7f), Playing("talk_progress").volume, 4);
 		// the Bgm meter raised once: the title music already playing follows
 		float pre = Playing("sc_title").volume;
-		Keys(s, "DownArrow", "RightArrow");
+		Kit.Keys(s, "DownArrow", "RightArrow");
 		Assert.Equal(90, BGM.volume);
 		Assert.Equal(pre * X.ZSINV(0.9f) / X.ZSINV(0.8f), Playing("sc_title").volume, 4);
-		Keys(s, "LeftArrow", "LeftArrow", "LeftArrow", "LeftArrow", "LeftArrow", "LeftArrow", "LeftArrow", "LeftArrow", "LeftArrow", "LeftArrow");
+		Kit.Keys(s, Enumerable.Repeat("LeftArrow", 10).ToArray());
 		Assert.Equal(0, BGM.volume);
 		Assert.Equal(0f, Playing("sc_title").volume);
 	}

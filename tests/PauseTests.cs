@@ -14,12 +14,6 @@ public class PauseTests
 		return Math.Max(A.isPlaying ? A.volume : 0f, B.isPlaying ? B.volume : 0f);
 	}
 
-	private static string Focused()
-	{
-		aBtn B = Kit.Field<aBtn>(typeof(aBtn), "Focused");
-		return B != null ? B.title : null;
-	}
-
 	[Fact]
 	public void EscStopsTheStageAndXResumesItWhereItStopped()
 	{
@@ -62,7 +56,7 @@ public class PauseTests
 		s.Step(2);
 		s.Press("UpArrow");
 		s.Step(2);
-		Assert.Equal("retry", Focused());
+		Assert.Equal("retry", Kit.Focused());
 		s.Press("Z");
 		Assert.True(s.RunUntil(() => !GM.isPause(), 100));
 		Assert.True(s.Printed("play gameinit"));
@@ -77,18 +71,13 @@ public class PauseTests
 	{
 		Session s = Steer.Stage(new Session(), 0);
 		s.Step(200);
-		// a click on the pause button: the screen point of its world position through the main camera
-		Camera Cam = Camera.main;
-		Vector3 W0 = Cam.ScreenToWorldPoint(Vector3.zero), W1 = Cam.ScreenToWorldPoint(new Vector3(1f, 1f, 0f));
-		Vector3 P = GM.UiBtnPause.transform.position;
-		s.LoadKeyScript(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} Mouse0 1 {1} {2}", s.Frame, (P.x - W0.x) / (W1.x - W0.x), (P.y - W0.y) / (W1.y - W0.y)));
-		s.Step(3);
+		Kit.Click(s, GM.UiBtnPause.transform.position);
 		Assert.True(GM.isPause());
 		Assert.True(GM.UiBtnPause.isChecked());
 		s.Step(30);
 		s.Press("UpArrow");
 		s.Step(2);
-		Assert.Equal("backtotitle", Focused());
+		Assert.Equal("backtotitle", Kit.Focused());
 		s.Press("Z");
 		Assert.True(s.RunUntil(() => s.Printed("scene Title"), 200));
 	}

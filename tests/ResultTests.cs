@@ -11,18 +11,6 @@ public class ResultTests
 		return Kit.Field<BtnContainer<aBtn>>(GM.ResView, "Btns");
 	}
 
-	private static string Focused()
-	{
-		aBtn B = Kit.Field<aBtn>(typeof(aBtn), "Focused");
-		return B != null ? B.title : null;
-	}
-
-	private static int Verts(MeshDrawer Md)
-	{
-		Mesh Ms = Kit.Field<Mesh>(Md, "Ms");
-		return Ms == null ? 0 : Ms.vertices.Length;
-	}
-
 	// Steps until the result screen has come and its buttons are in place.
 	private static void ToButtons(Session s)
 	{
@@ -40,14 +28,14 @@ public class ResultTests
 		s.Step(200);
 		Assert.True(s.Printed("play result_masterup"));
 		// a quad for each letter of "MASTER UP !!"; its font has no space
-		Assert.Equal(4 * "MASTERUP!!".Length, Verts(Kit.Field<MeshDrawer>(GM.ResView, "MdTitle")));
+		Assert.Equal(4 * "MASTERUP!!".Length, Kit.Verts(Kit.Field<MeshDrawer>(GM.ResView, "MdTitle")));
 		Assert.True(s.Printed("announce: endless"));
 		Assert.Equal(score + ",0,0,0,0,0,0,0,0,255", PlayerPrefs.GetString("SC_SCORE"));
 
 		aBtn Next = Btns().Get(1);
 		Assert.Equal("nextstage", Next.title);
 		Assert.Equal("normal_hilighted", Next.skin);
-		Assert.Equal("nextstage", Focused());
+		Assert.Equal("nextstage", Kit.Focused());
 		s.Press("Z");
 		Assert.True(s.RunUntil(() => s.Printed("stagenum:1"), 200));
 		Assert.Equal(1, GM.Stt.num);
@@ -69,12 +57,12 @@ public class ResultTests
 		aBtn Next = Btns().Get(1);
 		Assert.Equal("nextstage", Next.title);
 		Assert.True(Kit.Field<bool>(Next, "is_locked"));
-		Assert.Equal("retry", Focused());
+		Assert.Equal("retry", Kit.Focused());
 
 		// the locked button takes the focus but not the push
 		s.Press("RightArrow");
 		s.Step(2);
-		Assert.Equal("nextstage", Focused());
+		Assert.Equal("nextstage", Kit.Focused());
 		s.Press("Z");
 		s.Step(30);
 		Assert.False(s.Printed("play gameinit"));
@@ -82,20 +70,20 @@ public class ResultTests
 
 		s.Press("UpArrow");
 		s.Step(2);
-		Assert.Equal("question", Focused());
+		Assert.Equal("question", Kit.Focused());
 		s.Press("Z");
 		s.Step(40);
 		RankDescShower Desc = Kit.Find<RankDescShower>();
 		Assert.NotNull(Desc);
 		Assert.True(Desc.isActive());
-		Assert.Equal(4 * 7, Verts(Kit.Field<MeshDrawer>(Desc, "MdR")));
-		Assert.True(Verts(Kit.Field<MeshDrawer>(Desc, "MdC")) > 0);
+		Assert.Equal(4 * 7, Kit.Verts(Kit.Field<MeshDrawer>(Desc, "MdR")));
+		Assert.True(Kit.Verts(Kit.Field<MeshDrawer>(Desc, "MdC")) > 0);
 		int played = s.Lines.Count;
 		s.Press("Z");
 		s.Step(40);
 		Assert.Contains("play cancel", s.Lines.GetRange(played, s.Lines.Count - played));
 		Assert.Null(Kit.Find<RankDescShower>());
-		Assert.Equal("retry", Focused());
+		Assert.Equal("retry", Kit.Focused());
 		s.Press("Z");
 		Assert.True(s.RunUntil(() => !GM.ResView.isActive(), 200));
 		Assert.Equal(0, GM.Stt.num);
@@ -114,7 +102,7 @@ public class ResultTests
 		aBtn Roll = Btns().Get(1);
 		Assert.Equal("staffroll", Roll.title);
 		Assert.False(Kit.Field<bool>(Roll, "is_locked"));
-		Assert.Equal("staffroll", Focused());
+		Assert.Equal("staffroll", Kit.Focused());
 		s.Press("Z");
 		Assert.True(s.RunUntil(() => s.Printed("scene Staffroll"), 200));
 	}
@@ -126,7 +114,7 @@ public class ResultTests
 		ToButtons(s);
 		s.Press("DownArrow");
 		s.Step(2);
-		Assert.Equal("backtotitle", Focused());
+		Assert.Equal("backtotitle", Kit.Focused());
 		s.Press("Z");
 		Assert.True(s.RunUntil(() => s.Printed("scene Title"), 200));
 	}

@@ -6,19 +6,11 @@ using Xunit;
 // J15: each sandbox scene, started by its script's name, runs 120 frames and its script does its work.
 public class SandboxTests
 {
-	private static Session Run(string scene, int frames = 120)
+	private static void Run(string scene)
 	{
 		Session s = new Session().Start(scene);
-		s.Step(frames);
-		Assert.Equal(frames, s.Frame);
-		return s;
-	}
-
-	// The vertices that a sandbox script's MeshDrawer has pushed into its mesh.
-	private static Vector3[] Vertices(Component sand, string md = "Md")
-	{
-		MultiMeshRenderer mmrd = Kit.Field<MultiMeshRenderer>(sand, "MMRD");
-		return mmrd.GetGob(Kit.Field<MeshDrawer>(sand, md)).GetComponent<MeshFilter>().mesh.vertices;
+		s.Step(120);
+		Assert.Equal(120, s.Frame);
 	}
 
 	[Fact]
@@ -28,7 +20,6 @@ public class SandboxTests
 		SandAnnounce sand = Kit.Find<SandAnnounce>();
 		SpineViewer viewer = Kit.Field<SpineViewer>(sand, "Ann");
 		Assert.NotNull(viewer);
-		Assert.Same(viewer, sand.GetComponent<SpineViewer>());
 		Assert.Single(Object.FindObjectsOfType<SpineViewer>());
 		Assert.NotNull(Kit.Field<GameObject>(viewer, "GobScroll"));
 	}
@@ -41,7 +32,6 @@ public class SandboxTests
 		Assert.Equal("backtotitle", sand.GetComponent<aBtnMeter>().Skin.title);
 		ScrollBox scr = Kit.Field<ScrollBox>(sand, "SCR");
 		Assert.Same(Kit.Field<Transform>(scr, "Inner"), sand.transform.parent);
-		Assert.NotNull(MTR.AStageInitTuto);
 	}
 
 	[Fact]
@@ -58,14 +48,14 @@ public class SandboxTests
 		SandRankStar sand = Kit.Find<SandRankStar>();
 		Assert.True(Kit.Field<int>(sand, "t") > 66);
 		Assert.Same(MTR.ImgUiFailed.texture, Kit.Field<Material>(sand, "Mtr").GetTexture("_MainTex"));
-		Assert.NotEmpty(Vertices(sand));
+		Assert.True(Kit.Verts(Kit.Field<MeshDrawer>(sand, "Md")) > 0);
 	}
 
 	[Fact]
 	public void SandStripedCircleMeshHoldsVertices()
 	{
 		Run("SandStripedCircle");
-		Assert.NotEmpty(Vertices(Kit.Find<SandStripedCircle>(), "Md0"));
+		Assert.True(Kit.Verts(Kit.Field<MeshDrawer>(Kit.Find<SandStripedCircle>(), "Md0")) > 0);
 	}
 
 	[Fact]

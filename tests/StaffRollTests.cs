@@ -20,9 +20,7 @@ public class StaffRollTests
 	public void StaffrollOnTheTitleMenuLoadsTheStaffrollScene()
 	{
 		Session s = Kit.WithScores("0,0,0,0,0,0,0,0,0,128").Start();
-		s.Step(10);
-		s.Press("Z");
-		s.Step(90);
+		Kit.Menu(s);
 		// start, option, then down to staffroll
 		s.Press("RightArrow");
 		s.Step(5);
@@ -36,7 +34,7 @@ public class StaffRollTests
 	}
 
 	[Fact]
-	public void HoldingZScrollsToTheEndSooner()
+	public void HoldingZScrollsToTheAdvertSoonerWhichWaitsForAKeyThenFadesBackToTitle()
 	{
 		Session s = new Session().Start("Staffroll");
 		StaffRoll r = Roll(s);
@@ -46,18 +44,9 @@ public class StaffRollTests
 
 		s = new Session().Start("Staffroll");
 		r = Roll(s);
-		s.Hold("Z", 900);
-		Assert.True(s.RunUntil(() => State(r) == "AD", 900));
-		Assert.True(s.Printed("play cancel"));
-	}
-
-	[Fact]
-	public void TheAdvertWaitsForAKeyThenFadesBackToTitle()
-	{
-		Session s = new Session().Start("Staffroll");
-		StaffRoll r = Roll(s);
 		s.Hold("Z", 870);
 		Assert.True(s.RunUntil(() => State(r) == "AD", 900));
+		Assert.True(s.Printed("play cancel"));
 		s.Step(300);
 		Assert.Equal("AD", State(r));
 		s.Press("Z");

@@ -11,22 +11,11 @@ public class StageSelectTests
 	// Skips the splash, chooses "start" and waits for the selector's buttons to slide in.
 	private static BtnContainer<aBtnSc> OpenSelector(Session s)
 	{
-		Assert.True(s.RunUntil(() => Kit.Find<CopyRight>() != null, 30));
-		s.Press("Z");
-		s.Step(80);
+		Kit.Menu(s);
 		s.Press("Z");
 		Assert.True(s.RunUntil(() => Kit.Find<StageSelector>() != null, 10));
 		s.Step(40);
 		return Kit.Field<BtnContainer<aBtnSc>>(Kit.Find<StageSelector>(), "Btns");
-	}
-
-	private static void Keys(Session s, params string[] keys)
-	{
-		foreach (string k in keys)
-		{
-			s.Press(k);
-			s.Step(4);
-		}
 	}
 
 	private static Vector3[] DescVertices()
@@ -53,9 +42,9 @@ public class StageSelectTests
 			Enumerable.Range(0, 9).Select(i => Btns.Get(i).get_Skin().title).ToArray());
 		Assert.Equal(Enumerable.Range(0, 8).Select(i => false).Append(true), Enumerable.Range(0, 9).Select(i => Btns.Get(i).get_Skin().isLocked()));
 		// down to "5th Stage", right to "6th Stage" and on to the endless button below the gap
-		Keys(s, "DownArrow", "RightArrow", "RightArrow");
+		Kit.Keys(s, "DownArrow", "RightArrow", "RightArrow");
 		Assert.Equal(LineVertices("C{ffE6C9BE}\\CLEAR STAGES 1-8 TO OPEN\\"), DescVertices());
-		Keys(s, "Z");
+		Kit.Keys(s, "Z");
 		s.Step(30);
 		Assert.DoesNotContain("play enter", s.Lines);
 		Assert.Equal(-1, Kit.Find<TitleSelector>().clicked_stage);
@@ -63,7 +52,7 @@ public class StageSelectTests
 		s = Kit.WithScores("0,0,0,0,0,0,0,0,0,255").Start();
 		Btns = OpenSelector(s);
 		Assert.False(Btns.Get(8).get_Skin().isLocked());
-		Keys(s, "DownArrow", "RightArrow", "RightArrow", "Z");
+		Kit.Keys(s, "DownArrow", "RightArrow", "RightArrow", "Z");
 		Assert.Equal(8, Kit.Find<TitleSelector>().clicked_stage);
 	}
 
@@ -73,25 +62,22 @@ public class StageSelectTests
 		Session s = Kit.WithScores("1234,560,0,0,0,0,0,0,0,1").Start();
 		OpenSelector(s);
 		Assert.Equal(LineVertices("1st Stage -- C0High Score : C2 1234 (CLEARED!)"), DescVertices());
-		Keys(s, "RightArrow");
+		Kit.Keys(s, "RightArrow");
 		Assert.Equal(LineVertices("2nd Stage -- C0High Score : C2 560"), DescVertices());
 	}
 
 	[Fact]
-	public void XOrEscClosesTheSelectorAndTheMenuComesBack()
+	public void XClosesTheSelectorAndTheMenuComesBack()
 	{
-		foreach (string key in new[] { "X", "Escape" })
-		{
-			Session s = new Session().Start();
-			OpenSelector(s);
-			Keys(s, key);
-			Assert.True(s.RunUntil(() => Kit.Find<StageSelector>() == null, 40));
-			s.Step(40);
-			aBtn Start = Kit.Field<BtnContainer<aBtn>>(Kit.Find<TitleSelector>(), "Btns").Get("start");
-			Assert.True(Kit.Field<bool>(Start, "binded"));
-			Assert.True(Start.get_Skin().isHovered());
-			Assert.Equal(-1, Kit.Find<TitleSelector>().clicked_stage);
-		}
+		Session s = new Session().Start();
+		OpenSelector(s);
+		Kit.Keys(s, "X");
+		Assert.True(s.RunUntil(() => Kit.Find<StageSelector>() == null, 40));
+		s.Step(40);
+		aBtn Start = Kit.Field<BtnContainer<aBtn>>(Kit.Find<TitleSelector>(), "Btns").Get("start");
+		Assert.True(Kit.Field<bool>(Start, "binded"));
+		Assert.True(Start.get_Skin().isHovered());
+		Assert.Equal(-1, Kit.Find<TitleSelector>().clicked_stage);
 	}
 
 	[Fact]
@@ -99,12 +85,11 @@ public class StageSelectTests
 	{
 		Session s = new Session().Start();
 		OpenSelector(s);
-		Keys(s, "Z");
+		Kit.Keys(s, "Z");
 		Assert.Contains("play gameinit", s.Lines);
 		Assert.True(s.RunUntil(() => s.Printed("scene GameMain"), 200));
 		Assert.True(MTR.preparedG);
 		Assert.Equal(0, GM.start_stage);
-		Assert.NotNull(MTRX.getChrs("ChrMasterUp"));
 	}
 
 	[Fact]

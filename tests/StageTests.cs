@@ -115,7 +115,7 @@ public class StageTests
 		Assert.Equal(1, GM.Stt.kocount);
 		s.Step(2);
 		Assert.Equal("ko", GM.CS.GetComponent<PixelLiner.PxlCharaAnimator>().pose_title);
-		Assert.Equal(40, Kit.Field<Mesh>(Kit.Field<MeshDrawer>(GM.UiHpGage, "MdChr"), "Ms").vertices.Length);
+		Assert.Equal(40, Kit.Verts(Kit.Field<MeshDrawer>(GM.UiHpGage, "MdChr")));
 		int f = s.Frame;
 		Assert.True(s.RunUntil(() => !GM.CS.isKO(), 500));
 		Assert.InRange(s.Frame - f, 395, 400);
@@ -147,15 +147,7 @@ public class StageTests
 	public void TheSpeedUpItemRunsFasterWithAfterImagesFor420Frames()
 	{
 		Session s = Steer.Stage(new Session(), 4);
-		Assert.True(s.RunUntil(() =>
-		{
-			DropObject d = Steer.Nearest(GM.OBJ.ITEM_SPEEDUP) ?? Steer.Nearest(GM.OBJ.STAR);
-			if (d != null)
-			{
-				Steer.Toward(s, d.transform.position.x);
-			}
-			return Kit.Field<int>(GM.CS, "t_speedup") >= 0;
-		}, 1500));
+		Assert.True(Steer.CatchUntil(s, () => Kit.Field<int>(GM.CS, "t_speedup") >= 0, 1500, GM.OBJ.ITEM_SPEEDUP));
 		Assert.True(Running("get_item_spdup"));
 		float x = GM.CS.transform.position.x;
 		s.Hold(x > 0f ? "LeftArrow" : "RightArrow", 20);
@@ -258,7 +250,7 @@ public class StageTests
 
 	private static bool Running(string title)
 	{
-		return Kit.Field<List<EffectItem>>(GM.EF, "AItem").Exists(e => e.title == title);
+		return System.Array.IndexOf(Kit.Running(GM.EF), title) >= 0;
 	}
 
 	// Adds the titles of the effects running on the stage and on its background; true.
@@ -268,7 +260,7 @@ public class StageTests
 		{
 			foreach (Effect ef in new Effect[] { GM.EF, Kit.Field<EffectGbg>(GM.Gbg, "EFb"), Kit.Field<EffectGbg>(GM.Gbg, "EFt") })
 			{
-				Kit.Field<List<EffectItem>>(ef, "AItem").ForEach(e => seen.Add(e.title));
+				seen.UnionWith(Kit.Running(ef));
 			}
 		}
 		return true;

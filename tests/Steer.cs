@@ -14,16 +14,14 @@ public static class Steer
 		return s;
 	}
 
-	// Each frame holds Left or Right towards the star nearest to the ground (a waiting one if
-	// none falls yet); true once cond holds.
-	public static bool CatchUntil(Session s, System.Func<bool> cond, int maxFrames)
-	{
-		return CatchUntil(s, cond, maxFrames, GM.OBJ.STAR, GM.OBJ.STARL);
-	}
-
-	// The same for the given kinds of drop.
+	// Each frame holds Left or Right towards the drop of those kinds (stars if none is named)
+	// nearest to the ground; true once cond holds.
 	public static bool CatchUntil(Session s, System.Func<bool> cond, int maxFrames, params GM.OBJ[] kinds)
 	{
+		if (kinds.Length == 0)
+		{
+			kinds = new[] { GM.OBJ.STAR, GM.OBJ.STARL };
+		}
 		for (int i = 0; i < maxFrames && !s.Quit; i++)
 		{
 			if (cond())

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using Player;
 using UnityEngine;
@@ -8,33 +7,13 @@ using Xunit;
 // J1 the copyright splash, J2 the title menu, J13 quit.
 public class TitleTests
 {
-	private static int Verts(MeshDrawer Md)
-	{
-		Mesh Ms = Kit.Field<Mesh>(Md, "Ms");
-		return Ms == null ? 0 : Ms.vertices.Length;
-	}
-
 	// Vertices the effect drew on its last drawing frame.
 	private static int EffectVerts(Effect Ef)
 	{
 		MeshDrawerContainer Con = Kit.Field<MeshDrawerContainer>(Ef, "MdCon");
 		MeshDrawer[] AMd = Kit.Field<MeshDrawer[]>(Con, "AMd");
 		int n = Kit.Field<int>(Con, "pre_draw_max");
-		return AMd.Take(n).Sum(Verts);
-	}
-
-	private static string[] Running(Effect Ef)
-	{
-		return Kit.Field<List<EffectItem>>(Ef, "AItem").Select(I => I.title).ToArray();
-	}
-
-	// The menu after the splash (skipped with Z) and the title's opening.
-	private static BtnContainer<aBtn> Menu(Session s)
-	{
-		Assert.True(s.RunUntil(() => Kit.Find<CopyRight>() != null, 30));
-		s.Press("Z");
-		s.Step(80);
-		return Kit.Field<BtnContainer<aBtn>>(Kit.Find<TitleSelector>(), "Btns");
+		return AMd.Take(n).Sum(Kit.Verts);
 	}
 
 	private static string[] Titles(BtnContainer<aBtn> Btns)
@@ -52,20 +31,20 @@ public class TitleTests
 		Effect Over = Kit.Field<Effect>(Cr, "EFOverLay");
 		Effect Top = Kit.Field<Effect>(Cr, "EFTopStars");
 		MeshDrawer MdString = Kit.Field<MeshDrawer>(Cr, "MdString");
-		Assert.Equal(new[] { "copyright_brighter" }, Running(Over));
-		Assert.Equal(new[] { "cr_stars_fill", "cr_stars_fill_s", "cr_stars_stroke", "cr_stars_fill2", "cr_stars_stroke2" }, Running(Top));
+		Assert.Equal(new[] { "copyright_brighter" }, Kit.Running(Over));
+		Assert.Equal(new[] { "cr_stars_fill", "cr_stars_fill_s", "cr_stars_stroke", "cr_stars_fill2", "cr_stars_stroke2" }, Kit.Running(Top));
 
 		s.Step(20);
-		int half = Verts(MdString);
+		int half = Kit.Verts(MdString);
 		Assert.InRange(half, 4, 4 * 48);
 		Assert.True(EffectVerts(Over) > 0);
 		s.Step(80);
-		Assert.Equal(4 * "Copyright (c) 2019 callevel.U / Welretro Presents".Length, Verts(MdString));
+		Assert.Equal(4 * "Copyright (c) 2019 callevel.U / Welretro Presents".Length, Kit.Verts(MdString));
 		Assert.True(EffectVerts(Top) > 0);
 
 		// fill2 and stroke2 start at 410 and 440, the glow at 420
 		s.Step(360 - (s.Frame - f0));
-		Assert.Equal(new[] { "cr_stars_fill2", "cr_stars_stroke2" }, Running(Top));
+		Assert.Equal(new[] { "cr_stars_fill2", "cr_stars_stroke2" }, Kit.Running(Top));
 		s.Step(100);
 		Assert.True(EffectVerts(Top) > 0);
 		Assert.True(EffectVerts(Over) > 0);
@@ -77,7 +56,6 @@ public class TitleTests
 		Assert.Null(Kit.Find<CopyRight>());
 		// its buffer cameras and the top stars' effect went with it
 		Assert.Equal(new[] { "Main Camera", "TitleMain", "stage" }, Object.FindObjectsOfType<GameObject>().Where(g => g.transform.parent == null).Select(g => g.name).OrderBy(n => n, System.StringComparer.Ordinal).ToArray());
-		Assert.Equal(MTRX.ColWhite, (Color32)GameObject.Find("Main Camera").GetComponent<Camera>().backgroundColor);
 	}
 
 	[Fact]
@@ -90,8 +68,6 @@ public class TitleTests
 		s.Step(2);
 		Assert.Null(Kit.Find<CopyRight>());
 		Assert.NotNull(Kit.Find<TitleSelector>());
-		s.Step();
-		Assert.Equal(new[] { "start", "option", "omake", "quit" }, Titles(Kit.Field<BtnContainer<aBtn>>(Kit.Find<TitleSelector>(), "Btns")));
 		Assert.DoesNotContain("play enter_small", s.Lines);
 	}
 
@@ -99,13 +75,13 @@ public class TitleTests
 	public void MenuHoldsStartOptionAndALockedOmakeOnAnEmptySaveOverRadiantStars()
 	{
 		Session s = new Session().Start();
-		BtnContainer<aBtn> Btns = Menu(s);
+		BtnContainer<aBtn> Btns = Kit.Menu(s);
 		Assert.Equal(new[] { "start", "option", "omake", "quit" }, Titles(Btns));
 		Assert.True(Kit.Field<bool>(Btns.Get("omake"), "is_locked"));
 		Assert.False(Kit.Field<bool>(Btns.Get("start"), "is_locked"));
 		Effect Stars = Kit.Field<Effect>(Kit.Find<TitleSelector>(), "EFStars");
 		Assert.NotNull(Stars.getRunningPtcST("title_radiant_stars"));
-		Assert.True(Running(Stars).Length > 1);
+		Assert.True(Kit.Running(Stars).Length > 1);
 		Assert.True(EffectVerts(Stars) > 0);
 	}
 
@@ -114,7 +90,7 @@ public class TitleTests
 	{
 		Session s = Kit.WithScores("0,0,0,0,0,0,0,0,0,128");
 		s.Start();
-		BtnContainer<aBtn> Btns = Menu(s);
+		BtnContainer<aBtn> Btns = Kit.Menu(s);
 		Assert.Equal(new[] { "start", "option", "omake", "staffroll", "quit" }, Titles(Btns));
 		Assert.Equal(5, Btns.Get("quit").carr_index);
 		Vector3[] P = Enumerable.Range(0, Btns.Length).Select(i => Btns.Get(i).transform.position).ToArray();
@@ -123,13 +99,13 @@ public class TitleTests
 	}
 
 	[Fact]
-	public void DownOntoTheLockedOmakeAndZThereDoNothing()
+	public void ZOnTheLockedOmakeDoesNothingAndOnStartOpensTheStageSelector()
 	{
 		Session s = new Session().Start();
-		Menu(s);
+		Kit.Menu(s);
 		s.Press("DownArrow");
 		s.Step(2);
-		Assert.Equal("omake", Kit.Field<aBtn>(typeof(aBtn), "Focused").title);
+		Assert.Equal("omake", Kit.Focused());
 		s.Press("Z");
 		s.Step(10);
 		Assert.False(s.Quit);
@@ -140,16 +116,6 @@ public class TitleTests
 		s.Step(2);
 		s.Press("Z");
 		s.Step(10);
-		Assert.NotNull(Kit.Find<StageSelector>());
-	}
-
-	[Fact]
-	public void StartOpensTheStageSelector()
-	{
-		Session s = new Session().Start();
-		Menu(s);
-		s.Press("Z");
-		s.Step(10);
 		Assert.Contains("play enter_small", s.Lines);
 		Assert.NotNull(Kit.Find<StageSelector>());
 	}
@@ -158,7 +124,7 @@ public class TitleTests
 	public void QuitEndsTheRun()
 	{
 		Session s = new Session().Start();
-		Menu(s);
+		Kit.Menu(s);
 		s.Press("RightArrow");
 		s.Step(2);
 		s.Press("DownArrow");

@@ -20,10 +20,7 @@ namespace PixelLiner
         private PxlFrame CurFrame;
         private int frame_i;
         private float t_frame;
-        private MeshFilter Mf;
-        private MeshRenderer Mrd;
         private Mesh Ms;
-        private Color32[] Acolor;
 
         public Color32 color
         {
@@ -37,10 +34,8 @@ namespace PixelLiner
 
         private void Awake()
         {
-            Mf = GetComponent<MeshFilter>();
-            Mrd = GetComponent<MeshRenderer>();
             Ms = new Mesh();
-            Mf.mesh = Ms;
+            GetComponent<MeshFilter>().mesh = Ms;
         }
 
         private void Update()
@@ -48,9 +43,9 @@ namespace PixelLiner
             if (Sq == null && !fineSequence(0)) return;
             t_frame += Time.deltaTime * 60f;
             int frame_pre = frame_i;
-            while (t_frame >= frameLength(frame_i))
+            while (t_frame >= Sq.getFrame(frame_i).crf60)
             {
-                t_frame -= frameLength(frame_i);
+                t_frame -= Sq.getFrame(frame_i).crf60;
                 if (frame_i < Sq.countFrames() - 1)
                 {
                     frame_i++;
@@ -104,7 +99,6 @@ namespace PixelLiner
             Sq = Pose != null ? Pose.getSequence((int)pose_aim) : null;
             if (Sq == null)
             {
-                CurFrame = null;
                 redraw();
                 return false;
             }
@@ -114,20 +108,14 @@ namespace PixelLiner
             return true;
         }
 
-        private int frameLength(int i)
-        {
-            return X.Mx(1, Sq.getFrame(i).crf60);
-        }
-
         private void redraw()
         {
-            if (Ms == null) return;
             CurFrame = Sq != null ? Sq.getFrame(frame_i) : null;
             Ms.Clear();
             if (CurFrame == null) return;
             Mesh Src = CurFrame.getDrawnMesh();
             Color32[] Asrc = Src.colors32;
-            if (Acolor == null || Acolor.Length != Asrc.Length) Acolor = new Color32[Asrc.Length];
+            var Acolor = new Color32[Asrc.Length];
             // The tint multiplies the colours of the frame's own mesh, which stays shared.
             for (int i = 0; i < Asrc.Length; i++)
             {
@@ -140,7 +128,6 @@ namespace PixelLiner
             Ms.colors32 = Acolor;
             Ms.triangles = Src.triangles;
             Ms.RecalculateBounds();
-            if (Mrd != null && Mrd.material != null) Mrd.material.mainTexture = CurFrame.getImageTexture();
         }
     }
 }

@@ -20,13 +20,7 @@ namespace PixelLiner
             var Pc = new PxlCharacter(name);
             Pc.pixelsPerUnit = ppu;
             Pc.autoFlipX = auto_flip_x;
-            TextAsset Ta = Resources.Load<TextAsset>(path);
-            if (Ta == null)
-            {
-                Pc.callError("resource not found: " + path);
-                return Pc;
-            }
-            Pc.loadASync(Ta);
+            Pc.loadASync(Resources.Load<TextAsset>(path));
             return Pc;
         }
 

@@ -11,8 +11,6 @@ namespace XX
 		private const int FADE_T = 10;
 		private const float SCALE = 2f;
 		private MultiMeshRenderer MMRD;
-		private MeshDrawer Md;
-		private string key;
 		private int maxt;
 		private int t;
 
@@ -21,35 +19,23 @@ namespace XX
 			GameObject gameObject = new GameObject("Announce-" + key);
 			gameObject.layer = layer;
 			Announce announce = gameObject.AddComponent<Announce>();
-			announce.init(key, time);
+			announce.maxt = time;
+			BMListChars chrs = MTRX.getChrs("ChrM");
+			announce.MMRD = gameObject.AddComponent<MultiMeshRenderer>();
+			MeshDrawer md = announce.MMRD.Make(BLEND.NORMAL, chrs.texture);
+			md.Col = MTRX.ColWhite;
+			chrs.DrawScaleStringTo(md, key, 0f, 0f, SCALE, SCALE, ALIGN.CENTER, ALIGNY.MIDDLE, false, 0f, 0f, null);
+			md.updateForMeshRenderer(false);
+			announce.MMRD.setPointsAlpha(0f);
 			X.dl("announce: " + key);
 			return announce;
 		}
 
-		private void init(string _key, int time)
-		{
-			this.key = _key;
-			this.maxt = time;
-			this.t = 0;
-			BMListChars chrs = MTRX.getChrs("ChrM");
-			this.MMRD = base.gameObject.AddComponent<MultiMeshRenderer>();
-			this.Md = this.MMRD.Make(BLEND.NORMAL, chrs.texture);
-			this.Md.Col = MTRX.ColWhite;
-			chrs.DrawScaleStringTo(this.Md, this.key, 0f, 0f, SCALE, SCALE, ALIGN.CENTER, ALIGNY.MIDDLE, false, 0f, 0f, null);
-			this.Md.updateForMeshRenderer(false);
-			this.MMRD.setPointsAlpha(0f);
-		}
-
 		private void Update()
 		{
-			if (this.MMRD == null)
-			{
-				return;
-			}
 			this.t++;
 			if (this.t >= this.maxt)
 			{
-				this.MMRD = null;
 				IN.DestroyOne(base.gameObject);
 				return;
 			}

@@ -1,12 +1,11 @@
 namespace XX
 {
 	/// <summary>
-	/// One track of Basic/Data/_bgm: its key, its order in the file, and the values of its rows.
+	/// One track of Basic/Data/_bgm: its key and the values of its rows.
 	/// </summary>
 	public class BGMData
 	{
 		public readonly string key;
-		public readonly int index;
 		public float bpm = 150f;
 		public bool check_beat;
 		public int shift;
@@ -14,7 +13,6 @@ namespace XX
 		public BGMData(string key, int index)
 		{
 			this.key = key;
-			this.index = index;
 		}
 
 		public void setValue(string key, string value)

@@ -13,19 +13,11 @@ namespace XX
 		private int h;
 
 		/// <summary>
-		/// Blends C over the pixel at P by its alpha (added instead when f).
+		/// Blends C over the pixel at P by its alpha.
 		/// </summary>
 		public static unsafe void blendPixel(Color32* P, Color32 C, bool f)
 		{
 			int a = C.a;
-			if (f)
-			{
-				P->r = (byte)Math.Min(255, P->r + C.r * a / 255);
-				P->g = (byte)Math.Min(255, P->g + C.g * a / 255);
-				P->b = (byte)Math.Min(255, P->b + C.b * a / 255);
-				P->a = (byte)Math.Min(255, P->a + a);
-				return;
-			}
 			int ia = 255 - a;
 			P->r = (byte)((C.r * a + P->r * ia) / 255);
 			P->g = (byte)((C.g * a + P->g * ia) / 255);
@@ -47,19 +39,13 @@ namespace XX
 		/// </summary>
 		public void drawGradationC(GRD grd, int a1, int x, int y, int w, int h, Color32 C0, Color32 C1, GRDSHT sht)
 		{
-			int x0 = Math.Max(0, x), x1 = Math.Min(this.w, x + w);
-			int y0 = Math.Max(0, y), y1 = Math.Min(this.h, y + h);
 			int top = y + h - 1;
-			for (int j = y0; j < y1; j++)
+			C32 Cb = new C32();
+			for (int j = y; j < y + h; j++)
 			{
-				float lv = (a1 > 1) ? Math.Min(1f, (float)(top - j) / (float)(a1 - 1)) : 0f;
-				Color32 C = new Color32(
-					(byte)Math.Round(C0.r + (C1.r - C0.r) * lv),
-					(byte)Math.Round(C0.g + (C1.g - C0.g) * lv),
-					(byte)Math.Round(C0.b + (C1.b - C0.b) * lv),
-					(byte)Math.Round(C0.a + (C1.a - C0.a) * lv));
-				Color32* Q = this.P + j * this.w + x0;
-				for (int i = x0; i < x1; i++)
+				Color32 C = Cb.Set(C0).blend(C1, Math.Min(1f, (float)(top - j) / (float)(a1 - 1))).C;
+				Color32* Q = this.P + j * this.w + x;
+				for (int i = 0; i < w; i++)
 				{
 					*Q = C;
 					Q++;

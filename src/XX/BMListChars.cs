@@ -44,23 +44,14 @@ namespace XX
 		/// <summary>
 		/// Maps the sprites of the sheet at a0, in order, to the characters of a1.
 		/// </summary>
-		public BMListChars addResourceA(string a0, string a1)
+		public void addResourceA(string a0, string a1)
 		{
 			Sprite[] AImg = Resources.LoadAll<Sprite>(a0);
-			if (AImg == null)
-			{
-				return this;
-			}
-			int n = Math.Min(AImg.Length, a1.Length);
-			for (int i = 0; i < n; i++)
+			for (int i = 0; i < a1.Length; i++)
 			{
 				this.OChar[a1[i]] = AImg[i];
 			}
-			if (this.texture == null && AImg.Length > 0)
-			{
-				this.texture = AImg[0].texture;
-			}
-			return this;
+			this.texture = AImg[0].texture;
 		}
 
 		private float advance
@@ -154,9 +145,8 @@ namespace XX
 				if (MdUse != null)
 				{
 					Rect R = Img.rect;
-					float h = R.height * this.curscaley;
-					MdUse.initForImg(Img.texture, R.x, R.y, R.width, R.height);
-					MdUse.RectBL(this.curx, this.cury + (this.ch * sy - this.ch * this.curscaley) / 2f, R.width * sx, h, false);
+					MdUse.initForImg(Img);
+					MdUse.RectBL(this.curx, this.cury + (this.ch * sy - this.ch * this.curscaley) / 2f, R.width * sx, R.height * this.curscaley, false);
 				}
 				cx += adv * sx;
 				index++;

@@ -10,14 +10,13 @@ namespace XX
 	/// </summary>
 	public class BtnContainer<T> where T : aBtn
 	{
-		// carrier clock states
+		// a carrier clock that starts at the next runCarrier
 		private const int CARR_PENDING = int.MinValue;
-		private const int CARR_ARRIVED = int.MaxValue;
 
 		public BtnContainer(GameObject Gob, int alloc = 0)
 		{
 			this.Gob = Gob;
-			this.AB = new List<T>(X.Mx<int>(alloc, 0));
+			this.AB = new List<T>(alloc);
 			this.layer = Gob.layer;
 		}
 		protected GameObject Gob;
@@ -46,15 +45,12 @@ namespace XX
 		private bool carr_hiding;
 		private int carr_t0 = BtnContainer<T>.CARR_PENDING;
 		private int carr_th0 = BtnContainer<T>.CARR_PENDING;
-		private Dictionary<aBtn, Vector3> OOwnPos;
 
 		public T Make(string title, string skin = "")
 		{
-			GameObject G = new GameObject(title);
-			G.transform.SetParent(this.Gob.transform, false);
+			GameObject G = IN.CreateGob(this.Gob, "-" + title);
 			G.transform.localPosition = new Vector3(0f, 0f, this.base_z);
 			T B = G.AddComponent<T>();
-			B.title = title;
 			if (this.default_w > 0f)
 			{
 				B.w = this.default_w;
@@ -74,12 +70,8 @@ namespace XX
 			}
 			else
 			{
-				B.setBindOnly(false);
+				B.unbind();
 				B.setShown(this.autoEnable);
-			}
-			if (this.Carr != null && this.carr_alpha_tz)
-			{
-				B.setCarrAlpha(0f);
 			}
 			this.initMadeButton(B);
 			BtnContainer<T>.setLayer(G.transform, (this.autoBind || this.autoEnable || this.hiding_layer < 0) ? this.layer : this.hiding_layer);
@@ -112,15 +104,12 @@ namespace XX
 			return -1;
 		}
 		/// <summary>
-		/// The title clicked since the last reset, or "".
+		/// The title clicked since the last call, or "".
 		/// </summary>
-		public string getClickedTitle(bool reset = true)
+		public string getClickedTitle(bool a0 = true)
 		{
 			string s = this.clicked;
-			if (reset)
-			{
-				this.clicked = "";
-			}
+			this.clicked = "";
 			return s;
 		}
 		private bool fnClicked(aBtn B)
@@ -130,7 +119,7 @@ namespace XX
 			{
 				for (int i = 0; i < this.AB.Count; i++)
 				{
-					this.AB[i].setBindOnly(false);
+					this.AB[i].unbind();
 				}
 			}
 			this.onClicked((T)B);
@@ -140,14 +129,14 @@ namespace XX
 		{
 		}
 		/// <summary>
-		/// Shows the buttons and lets them take input; the carrier starts its slide-in again, or
-		/// puts them in place at once when immediate.
+		/// Shows the buttons and lets them take input; the carrier starts its slide-in again, and
+		/// the skins skip their own animation when immediate.
 		/// </summary>
 		public void bind(bool immediate = false)
 		{
 			this.clicked = "";
 			this.carr_hiding = false;
-			this.carr_t0 = immediate ? BtnContainer<T>.CARR_ARRIVED : BtnContainer<T>.CARR_PENDING;
+			this.carr_t0 = BtnContainer<T>.CARR_PENDING;
 			for (int i = 0; i < this.AB.Count; i++)
 			{
 				T B = this.AB[i];
@@ -187,20 +176,13 @@ namespace XX
 			return this;
 		}
 		/// <summary>
-		/// Redraws every button now, or only marks them for their next Update when deferred.
+		/// Redraws every button now.
 		/// </summary>
-		public void fineAll(bool deferred)
+		public void fineAll(bool a0)
 		{
 			for (int i = 0; i < this.AB.Count; i++)
 			{
-				if (deferred)
-				{
-					this.AB[i].get_Skin().fine_flag = true;
-				}
-				else
-				{
-					this.AB[i].Fine();
-				}
+				this.AB[i].Fine();
 			}
 		}
 		/// <summary>
@@ -221,7 +203,7 @@ namespace XX
 			}
 			for (int i = 0; i < this.AB.Count; i++)
 			{
-				this.AB[i].setBindOnly(false);
+				this.AB[i].unbind();
 			}
 		}
 		/// <summary>
@@ -230,8 +212,6 @@ namespace XX
 		public void setCarrierContainer(ObjCarrierCon Cc, bool init = false)
 		{
 			this.Carr = Cc;
-			this.carr_hiding = false;
-			this.carr_t0 = BtnContainer<T>.CARR_PENDING;
 			if (init && this.carr_alpha_tz)
 			{
 				for (int i = 0; i < this.AB.Count; i++)
@@ -242,7 +222,8 @@ namespace XX
 		}
 		/// <summary>
 		/// Places the buttons for frame fcnt of the caller's clock; the slide starts at the first call
-		/// after a bind (or a hide, reversed).
+		/// after a bind (or a hide, reversed). A button with a negative carr_index keeps its own
+		/// place and only fades.
 		/// </summary>
 		public void runCarrier(int fcnt, object a1 = null)
 		{
@@ -257,11 +238,11 @@ namespace XX
 			}
 			if (!this.carr_hiding)
 			{
-				if (this.carr_t0 == BtnContainer<T>.CARR_PENDING || (this.carr_t0 != BtnContainer<T>.CARR_ARRIVED && fcnt < this.carr_t0))
+				if (this.carr_t0 == BtnContainer<T>.CARR_PENDING)
 				{
 					this.carr_t0 = fcnt;
 				}
-				float t = (this.carr_t0 == BtnContainer<T>.CARR_ARRIVED) ? 1E+09f : (float)(fcnt - this.carr_t0);
+				float t = (float)(fcnt - this.carr_t0);
 				for (int i = 0; i < this.AB.Count; i++)
 				{
 					T B = this.AB[i];
@@ -272,13 +253,13 @@ namespace XX
 				}
 				return;
 			}
-			if (this.carr_th0 == BtnContainer<T>.CARR_PENDING || fcnt < this.carr_th0)
-			{
-				this.carr_th0 = fcnt;
-			}
 			if (!this.carr_hiding_reverse)
 			{
 				return;
+			}
+			if (this.carr_th0 == BtnContainer<T>.CARR_PENDING)
+			{
+				this.carr_th0 = fcnt;
 			}
 			float th = (float)(fcnt - this.carr_th0);
 			for (int i = 0; i < this.AB.Count; i++)
@@ -298,30 +279,13 @@ namespace XX
 		}
 		private void place(T B, float tz, int count)
 		{
-			float x;
-			float y;
-			float z = this.base_z;
 			if (B.carr_index >= 0)
 			{
+				float x;
+				float y;
 				this.Carr.getPosPx(B.carr_index, count, out x, out y);
+				B.transform.localPosition = new Vector3((x + this.Carr.shiftPxX(tz)) / IN.ppu, (y + this.Carr.shiftPxY(tz)) / IN.ppu, this.base_z);
 			}
-			else
-			{
-				if (this.OOwnPos == null)
-				{
-					this.OOwnPos = new Dictionary<aBtn, Vector3>();
-				}
-				Vector3 Own;
-				if (!this.OOwnPos.TryGetValue(B, out Own))
-				{
-					Own = B.transform.localPosition;
-					this.OOwnPos[B] = Own;
-				}
-				x = Own.x * IN.ppu;
-				y = Own.y * IN.ppu;
-				z = Own.z;
-			}
-			B.transform.localPosition = new Vector3((x + this.Carr.shiftPxX(tz)) / IN.ppu, (y + this.Carr.shiftPxY(tz)) / IN.ppu, z);
 			if (this.carr_alpha_tz)
 			{
 				B.setCarrAlpha(tz);
@@ -366,7 +330,6 @@ namespace XX
 				}
 			}
 			this.AB.Clear();
-			this.OOwnPos = null;
 		}
 	}
 }

@@ -18,8 +18,6 @@ namespace XX
 		private int value;
 		private List<FnRadioBindings> AFnChanged = new List<FnRadioBindings>();
 		private ObjCarrierCon Lay = new ObjCarrierCon();
-		private float lay_w;
-		private bool caption_left;
 		private MeshDrawer MdCaption;
 
 		public void addChangedFn(BtnContainerRadio<T>.FnRadioBindings Fn)
@@ -34,7 +32,7 @@ namespace XX
 		{
 			int cur = this.AB.IndexOf(B);
 			int pre = this.value;
-			if (cur < 0 || cur == pre)
+			if (cur == pre)
 			{
 				return;
 			}
@@ -56,23 +54,15 @@ namespace XX
 		public BtnContainerRadio<T> BasePx(float x, float y)
 		{
 			this.Lay.BasePx(x, y);
-			this.relayout();
 			return this;
 		}
 		/// <summary>
-		/// count buttons a row spread over w (first to last centre), the rows over h. caption_left:
-		/// MakeCaption writes the caption left of the first row (else above it).
+		/// Places the buttons from the base (BasePx first): count a row spread over w (first to
+		/// last centre), the rows over h.
 		/// </summary>
-		public BtnContainerRadio<T> BoundsPx(float w, float h, int count, bool caption_left)
+		public BtnContainerRadio<T> BoundsPx(float w, float h, int count, bool a3)
 		{
 			this.Lay.BoundsPx(w, h, count);
-			this.lay_w = w;
-			this.caption_left = caption_left;
-			this.relayout();
-			return this;
-		}
-		private void relayout()
-		{
 			for (int i = 0; i < this.AB.Count; i++)
 			{
 				float x;
@@ -80,29 +70,20 @@ namespace XX
 				this.Lay.getPosPx(i, this.AB.Count, out x, out y);
 				this.AB[i].transform.localPosition = new Vector3(x / IN.ppu, y / IN.ppu, this.base_z);
 			}
+			return this;
 		}
+		/// <summary>
+		/// Writes the caption left of the first button.
+		/// </summary>
 		public void MakeCaption(MultiMeshRenderer Mmrd, string caption, float scale)
 		{
 			BMListChars Chr = MTRX.getChrs("ChrM");
-			if (this.MdCaption == null)
-			{
-				this.MdCaption = Mmrd.Make(BLEND.NORMAL, Chr.texture);
-			}
-			this.MdCaption.clear(false, false);
+			this.MdCaption = Mmrd.Make(BLEND.NORMAL, Chr.texture);
 			this.MdCaption.Col = MTRX.ColWhite;
 			float x;
 			float y;
 			this.Lay.getPosPx(0, this.AB.Count, out x, out y);
-			if (this.caption_left)
-			{
-				T B = this.Get(0);
-				float bw = (B != null) ? (B.get_Skin().w * IN.ppu) : 0f;
-				Chr.DrawScaleStringTo(this.MdCaption, caption, x - bw * 0.5f - 16f, y, scale, scale, ALIGN.RIGHT, ALIGNY.MIDDLE, false, 0f, 0f, null);
-			}
-			else
-			{
-				Chr.DrawScaleStringTo(this.MdCaption, caption, x + this.lay_w * 0.5f, y + 12f, scale, scale, ALIGN.CENTER, ALIGNY.BOTTOM, false, 0f, 0f, null);
-			}
+			Chr.DrawScaleStringTo(this.MdCaption, caption, x - this.AB[0].get_Skin().swidth * 0.5f - 16f, y, scale, scale, ALIGN.RIGHT, ALIGNY.MIDDLE, false, 0f, 0f, null);
 			this.MdCaption.updateForMeshRenderer(false);
 		}
 		public override void Destroy()

@@ -46,42 +46,27 @@ namespace XX
 		public int af;
 		public bool fine_flag = true;
 		public uint fine_continue_flags;
-		private bool enabled_ = true;
-		private BoxCollider2D Cl_;
 		private List<Renderer> ARenderer = new List<Renderer>();
 		public virtual ButtonSkin Fine()
 		{
 			this.fine_flag = false;
 			return this;
 		}
+		// the mouse hits a button by its skin's w and h (aBtn); a skin that wants a collider makes
+		// and switches its own
 		public virtual void makeCollider()
 		{
-			this.makeCollider2DComponent(ref this.Cl_);
-			this.Cl_.size = new Vector2(this.w, this.h);
 		}
 		public virtual void enabledCollider(bool f)
 		{
-			if (f)
-			{
-				if (this.Cl_ == null)
-				{
-					this.makeCollider();
-				}
-				this.Cl_.enabled = true;
-				return;
-			}
-			if (this.Cl_ != null)
-			{
-				this.Cl_.enabled = false;
-			}
 		}
+		// the renderers of the meshes that makeMesh made
 		public virtual bool isEnable()
 		{
-			return this.enabled_;
+			return this.ARenderer[0].enabled;
 		}
 		protected virtual void setEnable(bool f)
 		{
-			this.enabled_ = f;
 			for (int i = 0; i < this.ARenderer.Count; i++)
 			{
 				this.ARenderer[i].enabled = f;
@@ -125,33 +110,19 @@ namespace XX
 			{
 				if (this.MMRD == null)
 				{
-					this.MMRD = Gob.GetComponent<MultiMeshRenderer>();
-					if (this.MMRD == null)
-					{
-						this.MMRD = Gob.AddComponent<MultiMeshRenderer>();
-					}
+					this.MMRD = Gob.AddComponent<MultiMeshRenderer>();
 				}
 				Md = this.MMRD.Make(Mtr);
 				this.ARenderer.Add(this.MMRD.GetMeshRenderer(Md));
 			}
 			return Md;
 		}
-		/// <summary>
-		/// The button's BoxCollider2D (made on first use, a trigger so that it never blocks a body),
-		/// sized to the skin.
-		/// </summary>
 		protected void makeCollider2DComponent(ref BoxCollider2D Cl)
 		{
 			if (Cl == null)
 			{
-				Cl = this.B.gameObject.GetComponent<BoxCollider2D>();
-				if (Cl == null)
-				{
-					Cl = this.B.gameObject.AddComponent<BoxCollider2D>();
-				}
+				Cl = this.B.gameObject.AddComponent<BoxCollider2D>();
 			}
-			Cl.isTrigger = true;
-			Cl.size = new Vector2(this.w, this.h);
 		}
 		public bool isHovered()
 		{
@@ -168,10 +139,6 @@ namespace XX
 		public bool isLocked()
 		{
 			return this.B.is_locked;
-		}
-		protected bool isChecked()
-		{
-			return this.B.isChecked();
 		}
 		// the state bit of fine_continue_flags that holds now
 		internal uint getStateFlag()
@@ -197,9 +164,7 @@ namespace XX
 		// c (0xAARRGGBB) with its alpha multiplied by the skin's alpha
 		protected Color32 colA(uint c, float mul = 1f)
 		{
-			Color32 C = C32.codeToColor32(c);
-			C.a = (byte)(C.a * X.MMX(0f, this.alpha * mul, 1f));
-			return C;
+			return MTRX.cola.Set(c).mulA(this.alpha * mul).C;
 		}
 	}
 }

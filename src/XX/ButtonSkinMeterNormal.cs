@@ -30,7 +30,7 @@ namespace XX
 		public override ButtonSkin setTitle(string str)
 		{
 			base.setTitle(str);
-			this.default_title_width = string.IsNullOrEmpty(str) ? 0f : this.DefaultTitleChr.DrawScaleStringTo(null, str, 0f, 0f, 1f, 1f, ALIGN.LEFT, ALIGNY.BOTTOM, false, 0f, 0f, null);
+			this.default_title_width = this.DefaultTitleChr.DrawScaleStringTo(null, str, 0f, 0f, 1f, 1f, ALIGN.LEFT, ALIGNY.BOTTOM, false, 0f, 0f, null);
 			return this;
 		}
 		public override ButtonSkin Fine()
@@ -40,18 +40,17 @@ namespace XX
 			this.MdSpr.clear(false, false);
 			if (this.alpha > 0f)
 			{
-				float wpx = this.w * IN.ppu;
-				float hpx = this.h * IN.ppu;
+				float wpx = this.swidth;
+				float hpx = this.sheight;
 				float left = -wpx / 2f;
-				bool locked = this.isLocked();
 				float minval = this.Meter.minval;
 				float range = this.Meter.maxval - minval;
-				if (this.isHovered() && !locked)
+				if (this.isHovered())
 				{
 					this.Md.Col = this.colA(0x3388BCFFU);
 					this.Md.Rect(0f, 0f, wpx + 8f, hpx + 4f, false);
 				}
-				this.Md.Col = this.colA(locked ? 0xFF888888U : 0xFFBCBEC5U);
+				this.Md.Col = this.colA(0xFFBCBEC5U);
 				this.Md.RectBL(left, -1f, wpx, 2f, false);
 				int count = this.Meter.getStepCount();
 				for (int i = 0; i < count; i++)
@@ -64,15 +63,14 @@ namespace XX
 						this.Md.RectBL(x - 0.5f, -hpx * 0.5f * ratio, 1f, hpx * ratio, false);
 					}
 				}
-				float kx = left + ((range > 0f) ? (wpx * X.MMX<float>(0f, (this.Meter.getValue() - minval) / range, 1f)) : 0f);
-				this.Md.Col = this.colA(locked ? 0xFF888888U : (this.isPushed() ? 0xFF726AB6U : (this.isHovered() ? 0xFF88BCFFU : 0xFFFFFFFFU)));
+				float kx = left + ((range > 0f) ? (wpx * (this.Meter.getValue() - minval) / range) : 0f);
+				this.Md.Col = this.colA(this.isPushed() ? 0xFF726AB6U : (this.isHovered() ? 0xFF88BCFFU : 0xFFFFFFFFU));
 				this.Md.Rect(kx, 0f, 6f, hpx, false);
-				this.MdSpr.Col = this.colA(locked ? 0xFF888888U : 0xFFFFFFFFU);
+				this.MdSpr.Col = this.colA(0xFFFFFFFFU);
 				if (this.default_title_width > 0f)
 				{
 					this.DrawTitleSprite(this.MdSpr, left - ButtonSkinMeterNormal.TITLE_MARGIN - this.default_title_width / 2f, this.DefaultTitleChr.ch * 0.5f, 1f);
 				}
-				this.MdSpr.Col = this.colA(locked ? 0xFF888888U : 0xFFFFFFFFU);
 				this.DefaultTitleChr.DrawScaleStringTo(this.MdSpr, X.IntR(this.Meter.getValue()).ToString(), -left + ButtonSkinMeterNormal.TITLE_MARGIN, 0f, 1f, 1f, ALIGN.LEFT, ALIGNY.MIDDLE, false, 0f, 0f, null);
 			}
 			this.Md.updateForMeshRenderer(false);

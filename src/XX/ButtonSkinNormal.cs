@@ -29,8 +29,8 @@ namespace XX
 			this.MdTitle.clear(false, false);
 			if (this.alpha > 0f)
 			{
-				float wpx = this.w * IN.ppu;
-				float hpx = this.h * IN.ppu;
+				float wpx = this.swidth;
+				float hpx = this.sheight;
 				bool pushed_in = this.isPushed() && this.isHovered();
 				float base_x = this.Md.base_x;
 				float base_y = this.Md.base_y;
@@ -50,7 +50,7 @@ namespace XX
 				{
 					face = 0xFFB8B8BCU;
 				}
-				else if (this.isChecked())
+				else if (this.B.isChecked())
 				{
 					face = 0xFFC4F1FFU;
 				}
@@ -66,7 +66,7 @@ namespace XX
 					this.Md.Col = this.colA(0xFF3A4860U);
 					this.Md.Box(0f, 0f, wpx, hpx, 1f, false);
 				}
-				if (this.isChecked())
+				if (this.B.isChecked())
 				{
 					this.Md.Col = this.colA(0xFF726AB6U);
 					this.Md.RectBL(-wpx / 2f + 3f, -hpx / 2f + 3f, 3f, hpx - 6f, false);

@@ -27,7 +27,7 @@ namespace XX
 
 		public C32()
 		{
-			this.C = new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, byte.MaxValue);
+			this.White();
 		}
 
 		public C32(Color32 c)

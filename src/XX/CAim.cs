@@ -8,7 +8,7 @@ namespace XX
 		/// </summary>
 		public static bool valid(int aim)
 		{
-			return aim >= 0 && aim < (int)PxlPose.AIM_MAX;
+			return X.BTW(0, aim, PxlPose.AIM_MAX);
 		}
 	}
 }

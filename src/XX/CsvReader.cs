@@ -1,11 +1,10 @@
-using System.Collections.Generic;
 using System.Text.RegularExpressions;
 
 namespace XX
 {
 	/// <summary>
-	/// Reads a text row by row: each row is split into fields, the first being cmd. Empty rows and
-	/// rows starting with "//" are skipped.
+	/// Reads a text row by row: each row is split into fields, the first being cmd. Empty rows are
+	/// skipped.
 	/// </summary>
 	public class CsvReader
 	{
@@ -13,8 +12,8 @@ namespace XX
 		private readonly Regex RegSplit;
 		private readonly bool trim;
 		private int line_i;
-		protected string[] Afield = new string[0];
-		public string cmd = string.Empty;
+		private string[] Afield;
+		public string cmd;
 
 		public static Regex RegSpace
 		{
@@ -26,14 +25,9 @@ namespace XX
 
 		public CsvReader(string text, Regex RegSplit, bool trim)
 		{
-			this.Alines = REG.RegLine.Split(text ?? string.Empty);
+			this.Alines = REG.RegLine.Split(text);
 			this.RegSplit = RegSplit;
 			this.trim = trim;
-		}
-
-		protected virtual string[] splitLine(string line)
-		{
-			return this.RegSplit.Split(line);
 		}
 
 		public bool read()
@@ -45,22 +39,20 @@ namespace XX
 				{
 					text = text.Trim();
 				}
-				if (text.Trim().Length == 0 || text.TrimStart().StartsWith("//"))
+				if (text.Length == 0)
 				{
 					continue;
 				}
-				this.Afield = this.splitLine(text);
+				this.Afield = this.RegSplit.Split(text);
 				this.cmd = this.Afield[0];
 				return true;
 			}
-			this.Afield = new string[0];
-			this.cmd = string.Empty;
 			return false;
 		}
 
 		public string getIndex(int i)
 		{
-			return (i >= 0 && i < this.Afield.Length) ? this.Afield[i] : string.Empty;
+			return (i < this.Afield.Length) ? this.Afield[i] : string.Empty;
 		}
 
 		public float Nm(int i, float def)
@@ -70,16 +62,7 @@ namespace XX
 
 		public string slice_join(int start, string glue, string def)
 		{
-			if (start >= this.Afield.Length)
-			{
-				return def;
-			}
-			List<string> list = new List<string>();
-			for (int i = X.Mx(start, 0); i < this.Afield.Length; i++)
-			{
-				list.Add(this.Afield[i]);
-			}
-			return string.Join(glue, list);
+			return (start >= this.Afield.Length) ? def : string.Join(glue, this.Afield, start, this.Afield.Length - start);
 		}
 	}
 }

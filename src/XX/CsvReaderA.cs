@@ -1,22 +1,12 @@
 namespace XX
 {
 	/// <summary>
-	/// A CsvReader for comma separated rows, each field trimmed.
+	/// A CsvReader for comma separated rows; spaces around the commas are dropped.
 	/// </summary>
 	public class CsvReaderA : CsvReader
 	{
-		public CsvReaderA(string text, bool trim) : base(text, null, trim)
+		public CsvReaderA(string text, bool trim) : base(text, REG.RegComma, trim)
 		{
-		}
-
-		protected override string[] splitLine(string line)
-		{
-			string[] array = REG.RegComma.Split(line);
-			for (int i = 0; i < array.Length; i++)
-			{
-				array[i] = array[i].Trim();
-			}
-			return array;
 		}
 	}
 }

@@ -15,102 +15,96 @@ namespace XX
 			STAR,
 			CIRCLE,
 			RING,
-			SPARK,
-			RECT
+			SPARK
 		}
 		private static Dictionary<string, EfParticle> ODef = new Dictionary<string, EfParticle>();
-		public static EfParticle Regist(EfParticle P)
+		private static C32 Cb = new C32();
+		public static void Regist(EfParticle P)
 		{
 			EfParticle.ODef[P.key] = P;
-			return P;
 		}
 		public static EfParticle Get(string key)
 		{
 			EfParticle efParticle;
-			if (!EfParticle.ODef.TryGetValue(key, out efParticle))
-			{
-				return null;
-			}
+			EfParticle.ODef.TryGetValue(key, out efParticle);
 			return efParticle;
 		}
 		public string key;
-		public int cnt = 8;
+		public int cnt;
 		/// <summary>
 		/// Life of one particle in frames.
 		/// </summary>
-		public int maxt = 30;
+		public int maxt;
 		/// <summary>
 		/// The particles start at random within this many frames.
 		/// </summary>
 		public int delay;
 		public float slen_min;
-		public float slen_max = 60f;
+		public float slen_max;
 		public float agR;
 		public float agR_range = 6.2831855f;
-		public float size_min = 3f;
-		public float size_max = 6f;
+		public float size_min;
+		public float size_max;
 		public float size_end = 1f;
 		public float gravity;
 		public float rotspd;
 		public int fadein;
-		public uint col0 = 0xFFFFFFFFU;
-		public uint col1 = 0x00FFFFFFU;
+		public uint col0;
+		public uint col1;
 		public BLEND blend = BLEND.ADD;
 		public EfParticle.SHAPE shape;
 		/// <summary>
 		/// Line width of outlined shapes; 0 fills them.
 		/// </summary>
 		public float thick;
-		public bool is_bottom = true;
 		/// <summary>
 		/// When more than 0, PtcST makes it an emitter started again every setter_intv frames (see
-		/// EfParticleSetter), for setter_maxt frames (0: until cleared) while FnSetterContinue holds.
+		/// EfParticleSetter), until cleared or while FnSetterContinue holds.
 		/// </summary>
 		public int setter_intv;
-		public int setter_maxt;
 		public Func<bool> FnSetterContinue;
 		public FnPtcInit FnInit;
 		public FnPtcExpand FnExpand = new FnPtcExpand(EfParticle.fnExpandRadial);
 		public FnPtcDraw FnDraw = new FnPtcDraw(EfParticle.fnDrawShape);
-		public EffectItem Item;
 		public EfParticleVarContainer Vars;
 		public float x;
 		public float y;
 		public float z;
-		public int time;
-		public int saf;
-		public int index;
 		public float t;
 		public float tz;
 		public float px;
 		public float py;
 		public float agR_cur;
 		public MeshDrawer Md;
-		public EfParticle(string _key)
+		/// <summary>
+		/// cnt particles living maxt frames each, flying slen_min..slen_max pixels, sized
+		/// size_min..size_max, coloured from col0 to col1 (0xAARRGGBB).
+		/// </summary>
+		public EfParticle(string _key, int _cnt, int _maxt, float _slen_min, float _slen_max, float _size_min, float _size_max, uint _col0, uint _col1)
 		{
 			this.key = _key;
+			this.cnt = _cnt;
+			this.maxt = _maxt;
+			this.slen_min = _slen_min;
+			this.slen_max = _slen_max;
+			this.size_min = _size_min;
+			this.size_max = _size_max;
+			this.col0 = _col0;
+			this.col1 = _col1;
 		}
 		public EfParticle Clone()
 		{
-			EfParticle efParticle = (EfParticle)base.MemberwiseClone();
-			efParticle.Item = null;
-			efParticle.Md = null;
-			return efParticle;
-		}
-		public int getTotalTime()
-		{
-			return this.maxt + this.delay;
+			return (EfParticle)base.MemberwiseClone();
 		}
 		/// <summary>
 		/// The drawing of a run: each particle that is alive at E.af is placed and drawn.
 		/// </summary>
 		public bool runItem(EffectItem E)
 		{
-			this.Md = E.GetMesh(this.blend, this.is_bottom);
+			this.Md = E.GetMesh(this.blend);
 			for (int i = 0; i < this.cnt; i++)
 			{
 				uint num = X.GETRAN2((int)(E.ran & 65535U) + i * 13, i + 3);
-				this.index = i;
 				this.t = E.af - ((this.delay > 0) ? (X.RAN(num, 11) * (float)this.delay) : 0f);
 				if (this.t >= 0f && this.t < (float)this.maxt)
 				{
@@ -140,12 +134,7 @@ namespace XX
 		/// </summary>
 		public static Color32 lerpColor(uint c0, uint c1, float t)
 		{
-			Color32 result = default(Color32);
-			result.a = (byte)X.IntR(X.NAIBUN_I((float)(c0 >> 24), (float)(c1 >> 24), t));
-			result.r = (byte)X.IntR(X.NAIBUN_I((float)((c0 >> 16) & 255U), (float)((c1 >> 16) & 255U), t));
-			result.g = (byte)X.IntR(X.NAIBUN_I((float)((c0 >> 8) & 255U), (float)((c1 >> 8) & 255U), t));
-			result.b = (byte)X.IntR(X.NAIBUN_I((float)(c0 & 255U), (float)(c1 & 255U), t));
-			return result;
+			return EfParticle.Cb.Set(c0).blend(c1, t).C;
 		}
 		/// <summary>
 		/// Colour of the current particle: col0 to col1 over its life, faded in over fadein frames.
@@ -183,9 +172,6 @@ namespace XX
 				md.Line(P.px - num3, P.py - num4, P.px + num3, P.py + num4, X.Mx<float>(1f, P.thick), false, 0f, 0f);
 				break;
 			}
-			case EfParticle.SHAPE.RECT:
-				md.Rect(P.px, P.py, num, num, false);
-				break;
 			}
 			return true;
 		}

@@ -3,8 +3,8 @@ namespace XX
 {
 	/// <summary>
 	/// Emitters: a particle started by PtcST with a setter interval is started again on its Effect
-	/// every interval frames, until its time runs out, its condition fails or the Effect is
-	/// cleared. The stage runs them each frame unless the game is paused.
+	/// every interval frames, until its condition fails or the Effect is cleared or destroyed. The
+	/// stage runs them each frame unless the game is paused.
 	/// </summary>
 	public static class EfParticleSetter
 	{
@@ -14,21 +14,18 @@ namespace XX
 			public EfParticle P;
 			public float[] Av;
 			public int t;
-			public int af;
 		}
 		public static bool pause_temporary;
 		private static List<EfParticleSetter.Setter> ASetter = new List<EfParticleSetter.Setter>();
-		public static EfParticle Add(Effect EF, EfParticle Def, float[] Av)
+		public static void Add(Effect EF, EfParticle P, float[] Av)
 		{
 			EfParticleSetter.Setter setter = new EfParticleSetter.Setter();
 			setter.EF = EF;
-			setter.P = Def.Clone();
-			setter.P.Vars = new EfParticleVarContainer(Av);
+			setter.P = P;
 			setter.Av = Av;
 			EfParticleSetter.ASetter.Add(setter);
 			IN.need_particlesetter_run = true;
-			EF.emitST(Def, Av);
-			return setter.P;
+			EF.emitST(P, Av);
 		}
 		public static void runSetter(int fcnt)
 		{
@@ -37,8 +34,7 @@ namespace XX
 			{
 				EfParticleSetter.Setter setter = EfParticleSetter.ASetter[i];
 				EfParticle p = setter.P;
-				setter.af += fcnt;
-				if (setter.EF == null || (p.setter_maxt > 0 && setter.af >= p.setter_maxt) || (p.FnSetterContinue != null && !p.FnSetterContinue()))
+				if (setter.EF == null || (p.FnSetterContinue != null && !p.FnSetterContinue()))
 				{
 					EfParticleSetter.ASetter.RemoveAt(i);
 					continue;
@@ -60,16 +56,8 @@ namespace XX
 		}
 		public static EfParticle getRunning(Effect EF, string key)
 		{
-			int count = EfParticleSetter.ASetter.Count;
-			for (int i = 0; i < count; i++)
-			{
-				EfParticleSetter.Setter setter = EfParticleSetter.ASetter[i];
-				if (setter.EF == EF && setter.P.key == key)
-				{
-					return setter.P;
-				}
-			}
-			return null;
+			EfParticleSetter.Setter setter = EfParticleSetter.ASetter.Find((EfParticleSetter.Setter S) => S.EF == EF && S.P.key == key);
+			return (setter != null) ? setter.P : null;
 		}
 	}
 }

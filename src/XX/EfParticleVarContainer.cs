@@ -8,18 +8,14 @@ namespace XX
 		public float[] Av;
 		public EfParticleVarContainer(float[] _Av)
 		{
-			this.Av = ((_Av != null) ? _Av : new float[0]);
+			this.Av = _Av;
 		}
-		public int Length
+		/// <summary>
+		/// 0 past the end: callers give as many variables as they need.
+		/// </summary>
+		public float Get(int i)
 		{
-			get
-			{
-				return this.Av.Length;
-			}
-		}
-		public float Get(int i, float def = 0f)
-		{
-			return (i < this.Av.Length) ? this.Av[i] : def;
+			return (i < this.Av.Length) ? this.Av[i] : 0f;
 		}
 	}
 }

@@ -110,13 +110,13 @@ namespace XX
 				}
 			}
 		}
-		public MeshDrawer getMeshDrawer(Material Mtr, bool is_bottom)
+		public MeshDrawer getMeshDrawer(Material Mtr)
 		{
-			MeshDrawer meshDrawer = this.MdCon.Get(Mtr, is_bottom, MTRX.ColWhite, null, false);
-			meshDrawer.base_z = (is_bottom ? this.bottomBaseZ : this.topBaseZ);
+			MeshDrawer meshDrawer = this.MdCon.Get(Mtr, true, MTRX.ColWhite, null, false);
+			meshDrawer.base_z = this.bottomBaseZ;
 			return meshDrawer;
 		}
-		protected EffectItem addItem(EffectItem E)
+		private EffectItem addItem(EffectItem E)
 		{
 			if (this.AItem.Count >= this.MaxCount)
 			{
@@ -125,14 +125,22 @@ namespace XX
 			this.AItem.Add(E);
 			return E;
 		}
-		public EffectItem setE(string type, float x, float y, float z, int time, int saf)
+		/// <summary>
+		/// Starts the effect of that name in the registry ODef; null when it has no such name or
+		/// the effect is full.
+		/// </summary>
+		protected EffectItem setDef(Dictionary<string, EffectItem.Def> ODef, string type, float x, float y, float z, int time, int saf)
 		{
-			EffectItem.Def def = EffectItemGob.getDef(type);
-			if (def == null)
+			EffectItem.Def def;
+			if (!ODef.TryGetValue(type, out def))
 			{
 				return null;
 			}
-			return this.addItem(new EffectItem(this, type, def.Fn, x, y, z, time, saf, (def.maxt < 0) ? time : def.maxt));
+			return this.addItem(new EffectItem(this, type, def.Fn, x, y, z, time, saf, (def.maxt > 0) ? def.maxt : time));
+		}
+		public void setE(string type, float x, float y, float z, int time, int saf)
+		{
+			this.setDef(EffectItemGob.ODef, type, x, y, z, time, saf);
 		}
 		public EfParticle PtcN(string type, float x, float y, float z, int time, int saf)
 		{
@@ -165,55 +173,33 @@ namespace XX
 		/// Starts one run of the particle with the variables; its init function may move or refuse
 		/// it.
 		/// </summary>
-		public EfParticle emitST(EfParticle Def, float[] Av)
+		public void emitST(EfParticle Def, float[] Av)
 		{
 			EfParticle efParticle = Def.Clone();
 			EfParticleVarContainer efParticleVarContainer = new EfParticleVarContainer(Av);
 			efParticle.Vars = efParticleVarContainer;
-			efParticle.x = efParticleVarContainer.Get(0, 0f);
-			efParticle.y = efParticleVarContainer.Get(1, 0f);
-			efParticle.z = efParticleVarContainer.Get(2, 0f);
-			if (efParticle.FnInit != null && !efParticle.FnInit(efParticle, efParticleVarContainer))
+			efParticle.x = efParticleVarContainer.Get(0);
+			efParticle.y = efParticleVarContainer.Get(1);
+			efParticle.z = efParticleVarContainer.Get(2);
+			if (efParticle.FnInit == null || efParticle.FnInit(efParticle, efParticleVarContainer))
 			{
-				return null;
+				this.startPtc(efParticle, efParticle.x, efParticle.y, efParticle.z, 0, 0);
 			}
-			return this.startPtc(efParticle, efParticle.x, efParticle.y, efParticle.z, efParticle.time, efParticle.saf);
 		}
 		private EfParticle startPtc(EfParticle P, float x, float y, float z, int time, int saf)
 		{
-			EffectItem effectItem = new EffectItem(this, P.key, new FnEffectRun(P.runItem), x, y, z, time, saf, (time > 0) ? time : P.getTotalTime());
-			effectItem.EFP = P;
-			P.Item = effectItem;
-			if (this.addItem(effectItem) == null)
+			if (this.addItem(new EffectItem(this, P.key, new FnEffectRun(P.runItem), x, y, z, time, saf, (time > 0) ? time : (P.maxt + P.delay))) == null)
 			{
 				return null;
 			}
 			return P;
 		}
 		/// <summary>
-		/// The running emitter of that name, or else a running particle of it that is no emitter's.
+		/// The running emitter of that name.
 		/// </summary>
 		public EfParticle getRunningPtcST(string type)
 		{
-			EfParticle running = EfParticleSetter.getRunning(this, type);
-			if (running != null)
-			{
-				return running;
-			}
-			int count = this.AItem.Count;
-			for (int i = 0; i < count; i++)
-			{
-				EfParticle efp = this.AItem[i].EFP;
-				if (efp != null && efp.key == type && efp.setter_intv == 0)
-				{
-					return efp;
-				}
-			}
-			return null;
-		}
-		private void OnDestroy()
-		{
-			EfParticleSetter.removeFor(this);
+			return EfParticleSetter.getRunning(this, type);
 		}
 	}
 }

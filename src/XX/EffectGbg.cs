@@ -28,17 +28,12 @@ namespace XX
 		/// </summary>
 		public EffectItem setEGbg(string etype, float x, float y, float z, int time, int saf, bool convert_pos)
 		{
-			EffectItem.Def def = EffectItemGbg.getDef(etype);
-			if (def == null)
-			{
-				return null;
-			}
 			if (convert_pos)
 			{
 				x = (x - this.base_pos_x) * this.ppu;
 				y = (y - this.base_pos_y) * this.ppu;
 			}
-			return base.addItem(new EffectItem(this, etype, def.Fn, x, y, z, time, saf, (def.maxt < 0) ? time : def.maxt));
+			return base.setDef(EffectItemGbg.ODef, etype, x, y, z, time, saf);
 		}
 		/// <summary>
 		/// Draws every item into the bmw x bmh bitmap at P (row 0 at the bottom), advancing them by
@@ -63,19 +58,10 @@ namespace XX
 		/// </summary>
 		public unsafe void Dot(int x, int y, Color32 C)
 		{
-			if (x < 0 || y < 0 || x >= this.bmw || y >= this.bmh || C.a == 0)
+			if (x >= 0 && y >= 0 && x < this.bmw && y < this.bmh)
 			{
-				return;
+				BM.blendPixel(this.Pt + (y * this.bmw + x), C, false);
 			}
-			Color32* ptr = this.Pt + (y * this.bmw + x);
-			Color32 color = *ptr;
-			int a = (int)C.a;
-			int num = (int)color.a * (255 - a) / 255;
-			int num2 = a + num;
-			ptr->r = (byte)(((int)C.r * a + (int)color.r * num) / num2);
-			ptr->g = (byte)(((int)C.g * a + (int)color.g * num) / num2);
-			ptr->b = (byte)(((int)C.b * a + (int)color.b * num) / num2);
-			ptr->a = (byte)num2;
 		}
 	}
 }

@@ -4,8 +4,8 @@ namespace XX
 	public class EffectItem
 	{
 		/// <summary>
-		/// A named definition: its draw function and how long it lasts (-1: the caller's time, 0:
-		/// until the function returns false, more: that many frames).
+		/// A named definition: its draw function and how long it lasts in frames (0: the time the
+		/// caller gives; a time of 0 lasts until the item is cleared).
 		/// </summary>
 		public sealed class Def
 		{
@@ -30,7 +30,6 @@ namespace XX
 		public int maxt;
 		public uint ran;
 		public FnEffectRun FnDef;
-		public EfParticle EFP;
 		private bool started;
 		public EffectItem(Effect _EF, string _title, FnEffectRun _FnDef, float _x, float _y, float _z, int _time, int _saf, int _maxt)
 		{
@@ -90,13 +89,13 @@ namespace XX
 				return this.y * IN.ppu;
 			}
 		}
-		public MeshDrawer GetMesh(Material Mtr, bool is_bottom = true)
+		public MeshDrawer GetMesh(Material Mtr)
 		{
-			return this.EF.getMeshDrawer(Mtr, is_bottom);
+			return this.EF.getMeshDrawer(Mtr);
 		}
-		public MeshDrawer GetMesh(BLEND blend, bool is_bottom = true)
+		public MeshDrawer GetMesh(BLEND blend)
 		{
-			return this.EF.getMeshDrawer(MTRX.blend2MtrMesh(blend), is_bottom);
+			return this.EF.getMeshDrawer(MTRX.blend2MtrMesh(blend));
 		}
 	}
 }

@@ -8,30 +8,20 @@ namespace XX
 	/// </summary>
 	public static class EffectItemGbg
 	{
-		private static Dictionary<string, EffectItem.Def> ODef = new Dictionary<string, EffectItem.Def>();
-		public static void Regist(string key, FnEffectRun Fn, int maxt = -1)
-		{
-			EffectItemGbg.ODef[key] = new EffectItem.Def(Fn, maxt);
-		}
-		public static EffectItem.Def getDef(string key)
-		{
-			EffectItem.Def def;
-			if (!EffectItemGbg.ODef.TryGetValue(key, out def))
-			{
-				return null;
-			}
-			return def;
-		}
+		public static readonly Dictionary<string, EffectItem.Def> ODef = new Dictionary<string, EffectItem.Def>();
 		public static void initEffectItemGbg()
 		{
-			EffectItemGbg.Regist("prepare_star", new FnEffectRun(EffectItemGbg.fnRunPrepareStar), -1);
-			EffectItemGbg.Regist("get_star_l", new FnEffectRun(EffectItemGbg.fnRunGetStarL), 24);
-			EffectItemGbg.Regist("hanabi", new FnEffectRun(EffectItemGbg.fnRunHanabi), -1);
-			EffectItemGbg.Regist("efb_basic", new FnEffectRun(EffectItemGbg.fnRunEfbBasic), 0);
+			EffectItemGbg.ODef["prepare_star"] = new EffectItem.Def(new FnEffectRun(EffectItemGbg.fnRunPrepareStar), 0);
+			EffectItemGbg.ODef["get_star_l"] = new EffectItem.Def(new FnEffectRun(EffectItemGbg.fnRunGetStarL), 24);
+			EffectItemGbg.ODef["hanabi"] = new EffectItem.Def(new FnEffectRun(EffectItemGbg.fnRunHanabi), 0);
+			EffectItemGbg.ODef["efb_basic"] = new EffectItem.Def(new FnEffectRun(EffectItemGbg.fnRunEfbBasic), 0);
 		}
+		/// <summary>
+		/// c (0xAARRGGBB) with its alpha multiplied by alpha (0..1).
+		/// </summary>
 		private static Color32 col(uint c, float alpha)
 		{
-			Color32 color = EfParticle.lerpColor(c, c, 0f);
+			Color32 color = C32.codeToColor32(c);
 			color.a = (byte)X.IntR((float)color.a * X.ZLINE(alpha, 1f));
 			return color;
 		}

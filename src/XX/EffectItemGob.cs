@@ -8,122 +8,61 @@ namespace XX
 	/// </summary>
 	public static class EffectItemGob
 	{
-		private static Dictionary<string, EffectItem.Def> ODef = new Dictionary<string, EffectItem.Def>();
-		public static void Regist(string key, FnEffectRun Fn, int maxt = -1)
-		{
-			EffectItemGob.ODef[key] = new EffectItem.Def(Fn, maxt);
-		}
-		public static EffectItem.Def getDef(string key)
-		{
-			EffectItem.Def def;
-			if (!EffectItemGob.ODef.TryGetValue(key, out def))
-			{
-				return null;
-			}
-			return def;
-		}
+		public static readonly Dictionary<string, EffectItem.Def> ODef = new Dictionary<string, EffectItem.Def>();
 		/// <summary>
 		/// The effects of the title scenes (copyright and title menu).
 		/// </summary>
 		public static void initEffectItemGobBasic()
 		{
-			EffectItemGob.Regist("copyright_brighter", new FnEffectRun(EffectItemGob.fnRunCopyrightBrighter), -1);
-			EfParticle.Regist(new EfParticle("cr_stars_fill")
+			EffectItemGob.ODef["copyright_brighter"] = new EffectItem.Def(new FnEffectRun(EffectItemGob.fnRunCopyrightBrighter), 0);
+			EfParticle.Regist(new EfParticle("cr_stars_fill", 10, 120, 150f, 450f, 6f, 14f, 0xFFFFFFFFU, 0x0088AAFFU)
 			{
-				cnt = 10,
-				maxt = 120,
 				delay = 40,
 				agR = 3.1415927f,
 				agR_range = 1.8849556f,
-				slen_min = 150f,
-				slen_max = 450f,
-				size_min = 6f,
-				size_max = 14f,
 				size_end = 0.5f,
 				rotspd = 3f,
-				fadein = 10,
-				col0 = 0xFFFFFFFFU,
-				col1 = 0x0088AAFFU
+				fadein = 10
 			});
-			EfParticle.Regist(new EfParticle("cr_stars_fill_s")
+			EfParticle.Regist(new EfParticle("cr_stars_fill_s", 24, 100, 100f, 500f, 2f, 5f, 0xFFFFF8C0U, 0x00AACCFFU)
 			{
-				cnt = 24,
-				maxt = 100,
 				delay = 60,
 				agR = 3.1415927f,
 				agR_range = 2.5132742f,
-				slen_min = 100f,
-				slen_max = 500f,
-				size_min = 2f,
-				size_max = 5f,
 				rotspd = 4f,
-				fadein = 6,
-				col0 = 0xFFFFF8C0U,
-				col1 = 0x00AACCFFU
+				fadein = 6
 			});
-			EfParticle.Regist(new EfParticle("cr_stars_stroke")
+			EfParticle.Regist(new EfParticle("cr_stars_stroke", 8, 140, 120f, 400f, 8f, 16f, 0xFFD1CFFFU, 0x00FFFFFFU)
 			{
-				cnt = 8,
-				maxt = 140,
 				delay = 30,
 				agR = 3.1415927f,
 				agR_range = 1.5707964f,
-				slen_min = 120f,
-				slen_max = 400f,
-				size_min = 8f,
-				size_max = 16f,
 				size_end = 1.4f,
 				thick = 1f,
 				rotspd = -2f,
-				fadein = 12,
-				col0 = 0xFFD1CFFFU,
-				col1 = 0x00FFFFFFU
+				fadein = 12
 			});
-			EfParticle.Regist(new EfParticle("cr_stars_fill2")
+			EfParticle.Regist(new EfParticle("cr_stars_fill2", 14, 110, 80f, 300f, 4f, 12f, 0xFFFFFFFFU, 0x00FFDDDDU)
 			{
-				cnt = 14,
-				maxt = 110,
 				delay = 20,
-				slen_min = 80f,
-				slen_max = 300f,
-				size_min = 4f,
-				size_max = 12f,
 				size_end = 0.4f,
 				rotspd = 3f,
-				fadein = 8,
-				col0 = 0xFFFFFFFFU,
-				col1 = 0x00FFDDDDU
+				fadein = 8
 			});
-			EfParticle.Regist(new EfParticle("cr_stars_stroke2")
+			EfParticle.Regist(new EfParticle("cr_stars_stroke2", 8, 100, 100f, 320f, 10f, 18f, 0xFFFFF2FFU, 0x00FFFFFFU)
 			{
-				cnt = 8,
-				maxt = 100,
 				delay = 10,
-				slen_min = 100f,
-				slen_max = 320f,
-				size_min = 10f,
-				size_max = 18f,
 				size_end = 1.5f,
 				thick = 1f,
 				rotspd = -2f,
-				fadein = 8,
-				col0 = 0xFFFFF2FFU,
-				col1 = 0x00FFFFFFU
+				fadein = 8
 			});
 			// Vars: centre x and the reach (units); stars radiate from the centre and twinkle.
-			EfParticle.Regist(new EfParticle("title_radiant_stars")
+			EfParticle.Regist(new EfParticle("title_radiant_stars", 2, 100, 0.35f, 1f, 2f, 6f, 0xFFFFFFFFU, 0x0099DCFFU)
 			{
-				cnt = 2,
-				maxt = 100,
-				slen_min = 0.35f,
-				slen_max = 1f,
-				size_min = 2f,
-				size_max = 6f,
 				size_end = 0.3f,
 				rotspd = 2f,
 				fadein = 25,
-				col0 = 0xFFFFFFFFU,
-				col1 = 0x0099DCFFU,
 				setter_intv = 6,
 				FnInit = new FnPtcInit(EffectItemGob.fnInitTitleRadiantStars),
 				FnExpand = new FnPtcExpand(EffectItemGob.fnExpandReach)
@@ -134,227 +73,123 @@ namespace XX
 		/// </summary>
 		public static void initEffectItemGob()
 		{
-			EffectItemGob.Regist("stage_blackout", new FnEffectRun(EffectItemGob.fnRunStageBlackout), -1);
-			EffectItemGob.Regist("stage_tutorial", new FnEffectRun(EffectItemGob.fnRunStageTutorial), 270);
-			EffectItemGob.Regist("stage_whiteout", new FnEffectRun(EffectItemGob.fnRunStageWhiteout), -1);
-			EffectItemGob.Regist("stage_blackin", new FnEffectRun(EffectItemGob.fnRunStageBlackin), -1);
-			EffectItemGob.Regist("score_digit", new FnEffectRun(EffectItemGob.fnRunScoreDigit), 45);
-			EffectItemGob.Regist("mesh_bomb_explode", new FnEffectRun(EffectItemGob.fnRunMeshBombExplode), -1);
+			EffectItemGob.ODef["stage_blackout"] = new EffectItem.Def(new FnEffectRun(EffectItemGob.fnRunStageBlackout), 0);
+			EffectItemGob.ODef["stage_tutorial"] = new EffectItem.Def(new FnEffectRun(EffectItemGob.fnRunStageTutorial), 270);
+			EffectItemGob.ODef["stage_whiteout"] = new EffectItem.Def(new FnEffectRun(EffectItemGob.fnRunStageWhiteout), 0);
+			EffectItemGob.ODef["stage_blackin"] = new EffectItem.Def(new FnEffectRun(EffectItemGob.fnRunStageBlackin), 0);
+			EffectItemGob.ODef["score_digit"] = new EffectItem.Def(new FnEffectRun(EffectItemGob.fnRunScoreDigit), 45);
+			EffectItemGob.ODef["mesh_bomb_explode"] = new EffectItem.Def(new FnEffectRun(EffectItemGob.fnRunMeshBombExplode), 0);
 			// z: the radius in pixels.
-			EfParticle.Regist(new EfParticle("bomb_explode_circle")
+			EfParticle.Regist(new EfParticle("bomb_explode_circle", 1, 20, 0f, 0f, 0f, 0f, 0xFFFFC060U, 0x00FF6020U)
 			{
-				cnt = 1,
-				maxt = 20,
-				slen_max = 0f,
 				thick = 10f,
-				col0 = 0xFFFFC060U,
-				col1 = 0x00FF6020U,
 				FnDraw = new FnPtcDraw(EffectItemGob.fnDrawRingZ)
 			});
-			EfParticle.Regist(new EfParticle("bomb_explode_rest")
+			EfParticle.Regist(new EfParticle("bomb_explode_rest", 16, 24, 0.4f, 1f, 6f, 12f, 0xFFFFCC80U, 0x00FF2020U)
 			{
-				cnt = 16,
-				maxt = 24,
 				delay = 4,
-				slen_min = 0.4f,
-				slen_max = 1f,
-				size_min = 6f,
-				size_max = 12f,
 				size_end = 0.3f,
 				thick = 2f,
 				shape = EfParticle.SHAPE.SPARK,
-				col0 = 0xFFFFCC80U,
-				col1 = 0x00FF2020U,
 				FnExpand = new FnPtcExpand(EffectItemGob.fnExpandZ)
 			});
-			EfParticle.Regist(new EfParticle("drop_star")
+			EfParticle.Regist(new EfParticle("drop_star", 8, 30, 20f, 50f, 3f, 6f, 0xFFFFE062U, 0x00FF8000U)
 			{
-				cnt = 8,
-				maxt = 30,
 				agR = 1.5707964f,
 				agR_range = 2.5132742f,
-				slen_min = 20f,
-				slen_max = 50f,
 				gravity = 20f,
-				size_min = 3f,
-				size_max = 6f,
-				rotspd = 4f,
-				col0 = 0xFFFFE062U,
-				col1 = 0x00FF8000U
+				rotspd = 4f
 			});
-			EfParticle.Regist(new EfParticle("drop_item")
+			EfParticle.Regist(new EfParticle("drop_item", 8, 30, 20f, 50f, 2f, 4f, 0xFFB3FFC0U, 0x0040C040U)
 			{
-				cnt = 8,
-				maxt = 30,
 				agR = 1.5707964f,
 				agR_range = 2.5132742f,
-				slen_min = 20f,
-				slen_max = 50f,
 				gravity = 20f,
-				size_min = 2f,
-				size_max = 4f,
-				shape = EfParticle.SHAPE.CIRCLE,
-				col0 = 0xFFB3FFC0U,
-				col1 = 0x0040C040U
+				shape = EfParticle.SHAPE.CIRCLE
 			});
-			EfParticle.Regist(new EfParticle("clear_star")
+			EfParticle.Regist(new EfParticle("clear_star", 6, 40, 40f, 100f, 4f, 8f, 0xFFFFF080U, 0x00FFA0A0U)
 			{
-				cnt = 6,
-				maxt = 40,
 				agR = 1.5707964f,
 				agR_range = 2.1991148f,
-				slen_min = 40f,
-				slen_max = 100f,
-				size_min = 4f,
-				size_max = 8f,
 				size_end = 0.5f,
-				rotspd = 4f,
-				col0 = 0xFFFFF080U,
-				col1 = 0x00FFA0A0U
+				rotspd = 4f
 			});
-			EfParticle.Regist(new EfParticle("clear_star2")
+			EfParticle.Regist(new EfParticle("clear_star2", 4, 44, 50f, 120f, 6f, 10f, 0xFFA0FFFFU, 0x00FFA0FFU)
 			{
-				cnt = 4,
-				maxt = 44,
 				agR = 1.5707964f,
 				agR_range = 2.5132742f,
-				slen_min = 50f,
-				slen_max = 120f,
-				size_min = 6f,
-				size_max = 10f,
 				thick = 1f,
-				rotspd = -3f,
-				col0 = 0xFFA0FFFFU,
-				col1 = 0x00FFA0FFU
+				rotspd = -3f
 			});
-			EfParticle.Regist(new EfParticle("get_star")
+			EfParticle.Regist(new EfParticle("get_star", 8, 22, 20f, 50f, 3f, 6f, 0xFFFFF060U, 0x00FFB020U)
 			{
-				cnt = 8,
-				maxt = 22,
-				slen_min = 20f,
-				slen_max = 50f,
-				size_min = 3f,
-				size_max = 6f,
 				size_end = 0.4f,
-				rotspd = 4f,
-				col0 = 0xFFFFF060U,
-				col1 = 0x00FFB020U
+				rotspd = 4f
 			});
-			EfParticle.Regist(new EfParticle("get_star_l")
+			EfParticle.Regist(new EfParticle("get_star_l", 16, 34, 40f, 110f, 5f, 10f, 0xFFFFFFE0U, 0x00FFD040U)
 			{
-				cnt = 16,
-				maxt = 34,
 				delay = 4,
-				slen_min = 40f,
-				slen_max = 110f,
-				size_min = 5f,
-				size_max = 10f,
 				size_end = 0.4f,
-				rotspd = 4f,
-				col0 = 0xFFFFFFE0U,
-				col1 = 0x00FFD040U
+				rotspd = 4f
 			});
-			EfParticle.Regist(new EfParticle("get_item_cure")
+			EfParticle.Regist(new EfParticle("get_item_cure", 10, 30, 30f, 80f, 2f, 4f, 0xFFA0FFA0U, 0x00FF80C0U)
 			{
-				cnt = 10,
-				maxt = 30,
 				agR = 1.5707964f,
 				agR_range = 3.1415927f,
-				slen_min = 30f,
-				slen_max = 80f,
-				size_min = 2f,
-				size_max = 4f,
-				shape = EfParticle.SHAPE.CIRCLE,
-				col0 = 0xFFA0FFA0U,
-				col1 = 0x00FF80C0U
+				shape = EfParticle.SHAPE.CIRCLE
 			});
 			// Vars: x, y, and the point (units) the sparks fly to.
-			EfParticle.Regist(new EfParticle("get_item_spdup")
+			EfParticle.Regist(new EfParticle("get_item_spdup", 10, 36, 0f, 24f, 4f, 8f, 0xFFFFE480U, 0x00FF8000U)
 			{
-				cnt = 10,
-				maxt = 36,
 				delay = 10,
-				slen_min = 0f,
-				slen_max = 24f,
-				size_min = 4f,
-				size_max = 8f,
 				thick = 2f,
 				shape = EfParticle.SHAPE.SPARK,
-				col0 = 0xFFFFE480U,
-				col1 = 0x00FF8000U,
 				FnExpand = new FnPtcExpand(EffectItemGob.fnExpandToTarget)
 			});
-			EfParticle.Regist(new EfParticle("get_item_shield")
+			EfParticle.Regist(new EfParticle("get_item_shield", 1, 24, 0f, 0f, 70f, 70f, 0xFFA0F0FFU, 0x0080FFFFU)
 			{
-				cnt = 1,
-				maxt = 24,
-				slen_max = 0f,
-				size_min = 70f,
-				size_max = 70f,
 				thick = 4f,
-				shape = EfParticle.SHAPE.RING,
-				col0 = 0xFFA0F0FFU,
-				col1 = 0x0080FFFFU
+				shape = EfParticle.SHAPE.RING
 			});
 			// Vars: x, y and the ground line (units); sparkles rise along the whole floor while
 			// the shield lasts.
-			EfParticle.Regist(new EfParticle("get_item_shield_ground")
+			EfParticle.Regist(new EfParticle("get_item_shield_ground", 4, 40, 10f, 30f, 1.5f, 3f, 0xFFA0FFFFU, 0x0080FFFFU)
 			{
-				cnt = 4,
-				maxt = 40,
-				slen_min = 10f,
-				slen_max = 30f,
-				size_min = 1.5f,
-				size_max = 3f,
 				shape = EfParticle.SHAPE.CIRCLE,
 				fadein = 8,
-				col0 = 0xFFA0FFFFU,
-				col1 = 0x0080FFFFU,
 				setter_intv = 8,
 				FnSetterContinue = new Func<bool>(GM.isShieldActive),
 				FnInit = new FnPtcInit(EffectItemGob.fnInitGround),
 				FnExpand = new FnPtcExpand(EffectItemGob.fnExpandGround)
 			});
 			// Vars: the bottom line (units); circles rise from it across the screen.
-			EfParticle.Regist(new EfParticle("result_bg_circles")
+			EfParticle.Regist(new EfParticle("result_bg_circles", 2, 150, 200f, 500f, 8f, 40f, 0x80FFFFFFU, 0x00FFFFFFU)
 			{
-				cnt = 2,
-				maxt = 150,
-				slen_min = 200f,
-				slen_max = 500f,
-				size_min = 8f,
-				size_max = 40f,
 				thick = 2f,
 				shape = EfParticle.SHAPE.CIRCLE,
 				fadein = 20,
 				blend = BLEND.NORMAL,
-				col0 = 0x80FFFFFFU,
-				col1 = 0x00FFFFFFU,
 				setter_intv = 12,
 				FnInit = new FnPtcInit(EffectItemGob.fnInitBottomLine),
 				FnExpand = new FnPtcExpand(EffectItemGob.fnExpandRise)
 			});
 			// z: how far (pixels) the stars spread.
-			EfParticle.Regist(new EfParticle("rank_star_appear")
+			EfParticle.Regist(new EfParticle("rank_star_appear", 12, 70, 0.5f, 1f, 6f, 12f, 0xFFFFF060U, 0x00FFB020U)
 			{
-				cnt = 12,
-				maxt = 70,
-				slen_min = 0.5f,
-				slen_max = 1f,
-				size_min = 6f,
-				size_max = 12f,
 				size_end = 0.2f,
 				rotspd = 5f,
-				col0 = 0xFFFFF060U,
-				col1 = 0x00FFB020U,
 				FnExpand = new FnPtcExpand(EffectItemGob.fnExpandZ)
 			});
 		}
-		private static void fullRect(MeshDrawer Md, uint rgb, float alpha)
+		/// <summary>
+		/// Covers the screen with rgb (0xRRGGBB) at alpha (0..1).
+		/// </summary>
+		private static void fullRect(EffectItem E, BLEND blend, uint rgb, float alpha)
 		{
-			Md.Col = EfParticle.lerpColor(rgb, rgb, 0f);
-			Md.Col.a = (byte)X.IntR(255f * X.ZLINE(alpha, 1f));
-			Md.Rect(0f, 0f, IN.w, IN.h, false);
+			MeshDrawer mesh = E.GetMesh(blend);
+			mesh.Col = C32.codeToColor32(rgb);
+			mesh.Col.a = (byte)X.IntR(255f * X.ZLINE(alpha, 1f));
+			mesh.Rect(0f, 0f, IN.w, IN.h, false);
 		}
 		/// <summary>
 		/// The copyright screen comes out of black, and its last 130 frames brighten with the glow.
@@ -363,11 +198,11 @@ namespace XX
 		{
 			if (E.af < 40f)
 			{
-				EffectItemGob.fullRect(E.GetMesh(BLEND.NORMAL, true), 0U, 1f - X.ZLINE(E.af, 40f));
+				EffectItemGob.fullRect(E, BLEND.NORMAL, 0U, 1f - X.ZLINE(E.af, 40f));
 			}
 			if (E.af >= 420f)
 			{
-				EffectItemGob.fullRect(E.GetMesh(BLEND.ADD, true), 0x00FFFFFFU, 0.35f * X.ZSIN(E.af - 420f, 130f));
+				EffectItemGob.fullRect(E, BLEND.ADD, 0x00FFFFFFU, 0.35f * X.ZSIN(E.af - 420f, 130f));
 			}
 			return true;
 		}
@@ -376,7 +211,7 @@ namespace XX
 		/// </summary>
 		private static bool fnRunStageBlackout(EffectItem E)
 		{
-			EffectItemGob.fullRect(E.GetMesh(BLEND.NORMAL, true), 0U, 1f - X.ZSIN(E.af - 120f, (float)(E.maxt - 120)));
+			EffectItemGob.fullRect(E, BLEND.NORMAL, 0U, 1f - X.ZSIN(E.af - 120f, (float)(E.maxt - 120)));
 			return true;
 		}
 		/// <summary>
@@ -385,7 +220,7 @@ namespace XX
 		private static bool fnRunStageTutorial(EffectItem E)
 		{
 			Sprite sprite = MTR.AStageInitTuto[E.time];
-			MeshDrawer mesh = E.GetMesh(MTRX.blend2Mtr(BLEND.NORMAL, sprite), true);
+			MeshDrawer mesh = E.GetMesh(MTRX.blend2Mtr(BLEND.NORMAL, sprite));
 			mesh.Col = MTRX.ColWhite;
 			mesh.Col.a = (byte)X.IntR(255f * X.ZLINE(E.af, 20f) * (1f - X.ZLINE(E.af - 200f, 60f)));
 			mesh.DrawCen(0f, -20f * (1f - X.ZSIN(E.af, 30f)), sprite);
@@ -398,12 +233,12 @@ namespace XX
 		{
 			float num = (float)E.maxt * 0.2f;
 			float num2 = (E.af < num) ? X.ZSIN(E.af, num) : (1f - X.ZLINE(E.af - num, (float)E.maxt - num));
-			EffectItemGob.fullRect(E.GetMesh(BLEND.NORMAL, true), 0x00FFFFFFU, E.z / 255f * num2);
+			EffectItemGob.fullRect(E, BLEND.NORMAL, 0x00FFFFFFU, E.z / 255f * num2);
 			return true;
 		}
 		private static bool fnRunStageBlackin(EffectItem E)
 		{
-			EffectItemGob.fullRect(E.GetMesh(BLEND.NORMAL, true), 0U, X.ZLINE(E.af, (float)E.maxt));
+			EffectItemGob.fullRect(E, BLEND.NORMAL, 0U, E.tz);
 			return true;
 		}
 		/// <summary>
@@ -412,7 +247,7 @@ namespace XX
 		private static bool fnRunScoreDigit(EffectItem E)
 		{
 			BMListChars chrs = MTRX.getChrs("ChrL");
-			MeshDrawer mesh = E.GetMesh(MTRX.blend2Mtr(BLEND.NORMAL, chrs.texture), true);
+			MeshDrawer mesh = E.GetMesh(MTRX.blend2Mtr(BLEND.NORMAL, chrs.texture));
 			mesh.Col = MTRX.ColWhite;
 			mesh.Col.a = (byte)X.IntR(255f * (1f - X.ZLINE(E.af - 27f, 18f)));
 			chrs.DrawScaleStringTo(mesh, E.time.ToString(), E.px, E.py + E.z * 0.5f * X.ZSIN(E.af, 30f), 1f, 1f, ALIGN.CENTER, ALIGNY.MIDDLE, false, 0f, 0f, null);
@@ -420,7 +255,7 @@ namespace XX
 		}
 		private static bool fnRunMeshBombExplode(EffectItem E)
 		{
-			MeshDrawer mesh = E.GetMesh(BLEND.ADD, true);
+			MeshDrawer mesh = E.GetMesh(BLEND.ADD);
 			mesh.Col = EfParticle.lerpColor(0xFFFFFFE0U, 0x00FFA020U, E.tz);
 			mesh.Circle(E.px, E.py, 90f * (0.6f + 0.4f * E.tz), 0f, false, 0f, 0f);
 			return true;
@@ -428,18 +263,18 @@ namespace XX
 		private static bool fnInitTitleRadiantStars(EfParticle P, EfParticleVarContainer mde)
 		{
 			P.y = 0f;
-			P.z = mde.Get(1, 0f) * IN.ppu;
+			P.z = mde.Get(1) * IN.ppu;
 			return true;
 		}
 		private static bool fnInitGround(EfParticle P, EfParticleVarContainer mde)
 		{
-			P.y = mde.Get(2, P.y);
+			P.y = mde.Get(2);
 			return true;
 		}
 		private static bool fnInitBottomLine(EfParticle P, EfParticleVarContainer mde)
 		{
 			P.x = 0f;
-			P.y = mde.Get(0, 0f);
+			P.y = mde.Get(0);
 			return true;
 		}
 		/// <summary>
@@ -457,8 +292,8 @@ namespace XX
 		private static bool fnExpandToTarget(EffectItem E, EfParticle P, float slen, uint ran)
 		{
 			float num = X.ZSIN2(P.tz, 1f);
-			float num2 = P.Vars.Get(2, E.x) * IN.ppu;
-			float num3 = P.Vars.Get(3, E.y) * IN.ppu;
+			float num2 = P.Vars.Get(2) * IN.ppu;
+			float num3 = P.Vars.Get(3) * IN.ppu;
 			EfParticle.fnExpandRadial(E, P, slen * (1f - num), ran);
 			P.px += (num2 - E.px) * num;
 			P.py += (num3 - E.py) * num;

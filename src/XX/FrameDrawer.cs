@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 namespace XX
@@ -42,31 +41,20 @@ namespace XX
 		public void DrawTo(MeshDrawer Md, int x, int y, float w, float h)
 		{
 			float l = x - w / 2f, b = y - h / 2f, r = x + w / 2f, t = y + h / 2f;
-			float cw = 0f, chh = 0f;
-			if (this.ImgBL != null)
-			{
-				cw = Math.Min(this.ImgBL.rect.width, w / 2f);
-				chh = Math.Min(this.ImgBL.rect.height, h / 2f);
-				Md.initForImg(this.ImgBL);
-				Md.RectBLFlip(l, b, cw, chh, false, false);
-				Md.RectBLFlip(r - cw, b, cw, chh, true, false);
-				Md.RectBLFlip(l, t - chh, cw, chh, false, true);
-				Md.RectBLFlip(r - cw, t - chh, cw, chh, true, true);
-			}
-			if (this.ImgH != null && w - cw * 2f > 0f)
-			{
-				float hh = this.ImgH.rect.height;
-				Md.initForImg(this.ImgH);
-				Md.RectBLFlip(l + cw, b, w - cw * 2f, hh, false, false);
-				Md.RectBLFlip(l + cw, t - hh, w - cw * 2f, hh, false, true);
-			}
-			if (this.ImgV != null && h - chh * 2f > 0f)
-			{
-				float vw = this.ImgV.rect.width;
-				Md.initForImg(this.ImgV);
-				Md.RectBLFlip(l, b + chh, vw, h - chh * 2f, false, false);
-				Md.RectBLFlip(r - vw, b + chh, vw, h - chh * 2f, true, false);
-			}
+			float cw = this.ImgBL.rect.width, chh = this.ImgBL.rect.height;
+			Md.initForImg(this.ImgBL);
+			Md.RectBLFlip(l, b, cw, chh, false, false);
+			Md.RectBLFlip(r - cw, b, cw, chh, true, false);
+			Md.RectBLFlip(l, t - chh, cw, chh, false, true);
+			Md.RectBLFlip(r - cw, t - chh, cw, chh, true, true);
+			float hh = this.ImgH.rect.height;
+			Md.initForImg(this.ImgH);
+			Md.RectBLFlip(l + cw, b, w - cw * 2f, hh, false, false);
+			Md.RectBLFlip(l + cw, t - hh, w - cw * 2f, hh, false, true);
+			float vw = this.ImgV.rect.width;
+			Md.initForImg(this.ImgV);
+			Md.RectBLFlip(l, b + chh, vw, h - chh * 2f, false, false);
+			Md.RectBLFlip(r - vw, b + chh, vw, h - chh * 2f, true, false);
 		}
 	}
 }

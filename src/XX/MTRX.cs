@@ -130,10 +130,7 @@ namespace XX
 		public static BMListChars getChrs(string key)
 		{
 			BMListChars bMListChars;
-			if (!MTRX.OChrs.TryGetValue(key, out bMListChars))
-			{
-				return null;
-			}
+			MTRX.OChrs.TryGetValue(key, out bMListChars);
 			return bMListChars;
 		}
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace XX
@@ -13,10 +14,6 @@ namespace XX
 		{
 			this.Col = new Color32(255, 255, 255, 255);
 			this.ColGrd = new C32();
-			this.AVer = new Vector3[64];
-			this.AUv = new Vector2[64];
-			this.ACol = new Color32[64];
-			this.ATri = new int[96];
 		}
 
 		public static MeshFilter makeNormalMeshRendererAndFilter(GameObject Gob, Material Mtr)
@@ -32,10 +29,6 @@ namespace XX
 				Mrd = Gob.AddComponent<MeshRenderer>();
 			}
 			Mrd.material = Mtr;
-			if (Mf.mesh == null)
-			{
-				Mf.mesh = new Mesh();
-			}
 			return Mf;
 		}
 
@@ -72,12 +65,10 @@ namespace XX
 		internal Material Mtr;
 		private Mesh Ms;
 
-		private Vector3[] AVer;
-		private Vector2[] AUv;
-		private Color32[] ACol;
-		private int[] ATri;
-		private int ver_i;
-		private int tri_i;
+		private List<Vector3> AVer = new List<Vector3>();
+		private List<Vector2> AUv = new List<Vector2>();
+		private List<Color32> ACol = new List<Color32>();
+		private List<int> ATri = new List<int>();
 		private Color32[] AColUploaded;
 		private float points_alpha = 1f;
 
@@ -87,16 +78,20 @@ namespace XX
 		private bool active;
 		private bool is_bottom;
 		private bool colorassign2mtr;
-		private int drawn_layer = -1;
 
 		internal void connectMesh(Mesh _Ms, Material _Mtr)
 		{
 			this.Ms = _Ms;
+			this.setMtr(_Mtr);
+		}
+
+		// the material and, when it has a texture, the whole texture as the current image
+		private void setMtr(Material _Mtr)
+		{
 			this.Mtr = _Mtr;
 			if (_Mtr != null && _Mtr.mainTexture != null)
 			{
-				Texture Tx = _Mtr.mainTexture;
-				this.initForImg(Tx, 0f, 0f, (float)Tx.width, (float)Tx.height);
+				this.initForImg(_Mtr.mainTexture);
 			}
 		}
 
@@ -109,24 +104,15 @@ namespace XX
 		public MeshDrawer activate(Material Mtr, bool f, Color32 Col, C32 ColGrd, bool f2)
 		{
 			this.active = true;
-			this.Mtr = Mtr;
+			this.setMtr(Mtr);
 			this.is_bottom = f;
 			this.colorassign2mtr = f2;
-			this.Col = Col;
-			if (ColGrd != null)
-			{
-				this.ColGrd = new C32(ColGrd.C);
-			}
+			this.setColors(Col, ColGrd);
 			if (f2 && Mtr != null)
 			{
 				Mtr.SetColor("_Color", Col);
 			}
-			if (Mtr != null && Mtr.mainTexture != null)
-			{
-				Texture Tx = Mtr.mainTexture;
-				this.initForImg(Tx, 0f, 0f, (float)Tx.width, (float)Tx.height);
-			}
-			this.ver_i = this.tri_i = 0;
+			this.clearBuffer();
 			this.Identity();
 			return this;
 		}
@@ -150,46 +136,49 @@ namespace XX
 			{
 				return false;
 			}
+			this.setColors(Col, ColGrd);
+			return true;
+		}
+
+		private void setColors(Color32 Col, C32 ColGrd)
+		{
 			this.Col = Col;
 			if (ColGrd != null)
 			{
 				this.ColGrd = new C32(ColGrd.C);
 			}
-			return true;
 		}
 
 		public void Draw(int top_layer, int bottom_layer, bool temporary, Camera Cam)
 		{
-			this.drawn_layer = this.is_bottom ? bottom_layer : top_layer;
 			this.updateForMeshRenderer(false);
 			this.active = false;
 		}
 
 		public void RedrawSameMesh(int top_layer, int bottom_layer, Camera Cam)
 		{
-			// The mesh of the last Draw is shown again as it is.
-			if (this.Ms == null)
-			{
-				this.Ms = new Mesh();
-			}
-			this.drawn_layer = this.is_bottom ? bottom_layer : top_layer;
+			// The mesh of the last Draw is kept as it is and shown again.
 		}
 		#endregion
 
 		#region buffer and mesh
 		public void clear(bool a0 = false, bool a1 = false)
 		{
-			// a0 keeps what the mesh shows, a1 keeps the transform.
-			this.ver_i = this.tri_i = 0;
-			if (!a1)
-			{
-				this.Identity();
-			}
-			if (!a0 && this.Ms != null)
+			this.clearBuffer();
+			this.Identity();
+			if (this.Ms != null)
 			{
 				this.Ms.Clear();
 				this.AColUploaded = null;
 			}
+		}
+
+		private void clearBuffer()
+		{
+			this.AVer.Clear();
+			this.AUv.Clear();
+			this.ACol.Clear();
+			this.ATri.Clear();
 		}
 
 		/// <summary>
@@ -202,30 +191,22 @@ namespace XX
 			{
 				this.Ms = new Mesh();
 			}
-			Vector3[] aver = new Vector3[this.ver_i];
-			Vector2[] auv = new Vector2[this.ver_i];
-			Color32[] acol = new Color32[this.ver_i];
-			int[] atri = new int[this.tri_i];
-			Array.Copy(this.AVer, aver, this.ver_i);
-			Array.Copy(this.AUv, auv, this.ver_i);
-			Array.Copy(this.ACol, acol, this.ver_i);
-			Array.Copy(this.ATri, atri, this.tri_i);
 			this.Ms.Clear();
-			this.Ms.vertices = aver;
-			this.Ms.uv = auv;
-			this.AColUploaded = acol;
-			this.Ms.colors32 = this.alphaApplied(acol);
-			this.Ms.triangles = atri;
+			this.Ms.vertices = this.AVer.ToArray();
+			this.Ms.uv = this.AUv.ToArray();
+			this.AColUploaded = this.ACol.ToArray();
+			this.Ms.colors32 = this.alphaApplied(this.AColUploaded);
+			this.Ms.triangles = this.ATri.ToArray();
 			if (!a0)
 			{
-				this.ver_i = this.tri_i = 0;
+				this.clearBuffer();
 			}
 		}
 
 		public void setPointsAlpha(float a)
 		{
 			this.points_alpha = a;
-			if (this.Ms != null && this.AColUploaded != null)
+			if (this.AColUploaded != null)
 			{
 				this.Ms.colors32 = this.alphaApplied(this.AColUploaded);
 			}
@@ -237,12 +218,10 @@ namespace XX
 			{
 				return A;
 			}
-			float a = Math.Max(0f, Math.Min(1f, this.points_alpha));
-			Color32[] R = new Color32[A.Length];
-			for (int i = 0; i < A.Length; i++)
+			Color32[] R = (Color32[])A.Clone();
+			for (int i = 0; i < R.Length; i++)
 			{
-				R[i] = A[i];
-				R[i].a = (byte)Math.Round(A[i].a * a);
+				R[i].a = (byte)Math.Round(A[i].a * this.points_alpha);
 			}
 			return R;
 		}
@@ -273,8 +252,13 @@ namespace XX
 			{
 				this.Mtr.SetTexture(key, Tx);
 			}
-			this.initForImg(Tx, 0f, 0f, (float)Tx.width, (float)Tx.height);
+			this.initForImg(Tx);
 			return this;
+		}
+
+		private void initForImg(Texture Tx)
+		{
+			this.initForImg(Tx, 0f, 0f, (float)Tx.width, (float)Tx.height);
 		}
 
 		public void initForImg(Sprite Img)
@@ -288,28 +272,13 @@ namespace XX
 		/// </summary>
 		public void initForImg(Texture Tx, float x, float y, float w, float h)
 		{
-			float tw = (Tx != null && Tx.width > 0) ? (float)Tx.width : w;
-			float th = (Tx != null && Tx.height > 0) ? (float)Tx.height : h;
-			if (tw <= 0f) tw = 1f;
-			if (th <= 0f) th = 1f;
-			this.texture_width = tw;
-			this.texture_height = th;
-			this.uv_left = x / tw;
-			this.uv_top = y / th;
-			this.uv_width = w / tw;
-			this.uv_height = h / th;
+			this.texture_width = (float)Tx.width;
+			this.texture_height = (float)Tx.height;
+			this.uvRect(x / this.texture_width, y / this.texture_height, w / this.texture_width, h / this.texture_height, false);
 		}
 
 		public void uvRect(float l, float t, float w, float h, bool f)
 		{
-			// f: the values are pixels of the current texture instead of uv.
-			if (f)
-			{
-				l /= this.texture_width;
-				w /= this.texture_width;
-				t /= this.texture_height;
-				h /= this.texture_height;
-			}
 			this.uv_left = l;
 			this.uv_top = t;
 			this.uv_width = w;
@@ -382,17 +351,6 @@ namespace XX
 		#endregion
 
 		#region raw vertices
-		private void growV()
-		{
-			if (this.ver_i >= this.AVer.Length)
-			{
-				int n = this.AVer.Length * 2;
-				Array.Resize(ref this.AVer, n);
-				Array.Resize(ref this.AUv, n);
-				Array.Resize(ref this.ACol, n);
-			}
-		}
-
 		private Vector3 calcV(float xu, float yu)
 		{
 			float tx = this.m00 * xu + this.m01 * yu + this.m02;
@@ -403,11 +361,10 @@ namespace XX
 		// xu, yu in units
 		private int addV(float xu, float yu, Color32 c, float u, float v)
 		{
-			this.growV();
-			this.AVer[this.ver_i] = this.calcV(xu, yu);
-			this.AUv[this.ver_i] = new Vector2(u, v);
-			this.ACol[this.ver_i] = c;
-			return this.ver_i++;
+			this.AVer.Add(this.calcV(xu, yu));
+			this.AUv.Add(new Vector2(u, v));
+			this.ACol.Add(c);
+			return this.AVer.Count - 1;
 		}
 
 		private int addV(float xu, float yu, Color32 c)
@@ -417,13 +374,9 @@ namespace XX
 
 		private void addTri(int a, int b, int c)
 		{
-			if (this.tri_i + 3 > this.ATri.Length)
-			{
-				Array.Resize(ref this.ATri, this.ATri.Length * 2);
-			}
-			this.ATri[this.tri_i++] = a;
-			this.ATri[this.tri_i++] = b;
-			this.ATri[this.tri_i++] = c;
+			this.ATri.Add(a);
+			this.ATri.Add(b);
+			this.ATri.Add(c);
 		}
 
 		/// <summary>
@@ -458,11 +411,7 @@ namespace XX
 		/// </summary>
 		public MeshDrawer Tri(int i)
 		{
-			if (this.tri_i >= this.ATri.Length)
-			{
-				Array.Resize(ref this.ATri, this.ATri.Length * 2);
-			}
-			this.ATri[this.tri_i++] = this.ver_i + i;
+			this.ATri.Add(this.AVer.Count + i);
 			return this;
 		}
 
@@ -472,8 +421,7 @@ namespace XX
 		/// </summary>
 		public int PosBezier(int a0, float a1, float a2, float a3, int a4, float a5, int a6, float a7, float a8, bool a9)
 		{
-			float d = a9 ? 1f : this.ppu;
-			int div = Math.Max(1, (int)a8);
+			int div = (int)a8;
 			for (int i = 0; i <= div; i++)
 			{
 				float t = (float)i / (float)div;
@@ -484,22 +432,39 @@ namespace XX
 				float b3 = t * t * t;
 				float x = b0 * a0 + b1 * a2 + b2 * a4 + b3 * a6;
 				float y = b0 * a1 + b1 * a3 + b2 * a5 + b3 * a7;
-				this.addV(x / d, y / d, this.Col);
+				this.addV(x / this.ppu, y / this.ppu, this.Col);
 			}
 			return div + 1;
 		}
 		#endregion
 
 		#region shapes
-		// quad from bottom-left x, y (units) with colours for its lower and upper edge
-		private void quadU(float x, float y, float w, float h, Color32 cb, Color32 ct, float ul, float vb, float uw, float vh)
+		// quad of the current image from corner x, y along e (its width) and f (its height), in
+		// units, mirrored by flipx, flipy; cb on the edge at x, y, ct on the opposite one
+		private void quad(float x, float y, float ex, float ey, float fx, float fy, Color32 cb, Color32 ct, bool flipx = false, bool flipy = false)
 		{
+			float ul = flipx ? (this.uv_left + this.uv_width) : this.uv_left;
+			float uw = flipx ? -this.uv_width : this.uv_width;
+			float vb = flipy ? (this.uv_top + this.uv_height) : this.uv_top;
+			float vh = flipy ? -this.uv_height : this.uv_height;
 			int i = this.addV(x, y, cb, ul, vb);
-			this.addV(x, y + h, ct, ul, vb + vh);
-			this.addV(x + w, y + h, ct, ul + uw, vb + vh);
-			this.addV(x + w, y, cb, ul + uw, vb);
+			this.addV(x + fx, y + fy, ct, ul, vb + vh);
+			this.addV(x + ex + fx, y + ey + fy, ct, ul + uw, vb + vh);
+			this.addV(x + ex, y + ey, cb, ul + uw, vb);
 			this.addTri(i, i + 1, i + 2);
 			this.addTri(i, i + 2, i + 3);
+		}
+
+		// adds the vertices a and b (units), joined to the pair added just before when join
+		private void pair(float ax, float ay, float bx, float by, Color32 c, bool join)
+		{
+			int p = this.addV(ax, ay, c);
+			this.addV(bx, by, c);
+			if (join)
+			{
+				this.addTri(p - 2, p, p + 1);
+				this.addTri(p - 2, p + 1, p - 1);
+			}
 		}
 
 		public void Rect(float x, float y, float w, float h, bool f = false)
@@ -513,18 +478,14 @@ namespace XX
 		public void RectBL(float x, float y, float w, float h, bool f = false)
 		{
 			float d = f ? 1f : this.ppu;
-			this.quadU(x / d, y / d, w / d, h / d, this.Col, this.Col, this.uv_left, this.uv_top, this.uv_width, this.uv_height);
+			this.quad(x / d, y / d, w / d, 0f, 0f, h / d, this.Col, this.Col);
 		}
 
 		// image rect in pixels with mirrored uv, used by FrameDrawer
 		internal void RectBLFlip(float x, float y, float w, float h, bool flipx, bool flipy)
 		{
 			float d = this.ppu;
-			float ul = flipx ? (this.uv_left + this.uv_width) : this.uv_left;
-			float uw = flipx ? -this.uv_width : this.uv_width;
-			float vb = flipy ? (this.uv_top + this.uv_height) : this.uv_top;
-			float vh = flipy ? -this.uv_height : this.uv_height;
-			this.quadU(x / d, y / d, w / d, h / d, this.Col, this.Col, ul, vb, uw, vh);
+			this.quad(x / d, y / d, w / d, 0f, 0f, h / d, this.Col, this.Col, flipx, flipy);
 		}
 
 		/// <summary>
@@ -533,7 +494,7 @@ namespace XX
 		public void RectBLGradation(float x, float y, float w, float h, GRD grd)
 		{
 			float d = this.ppu;
-			this.quadU(x / d, y / d, w / d, h / d, this.ColGrd.C, this.Col, this.uv_left, this.uv_top, this.uv_width, this.uv_height);
+			this.quad(x / d, y / d, w / d, 0f, 0f, h / d, this.ColGrd.C, this.Col);
 		}
 
 		/// <summary>
@@ -541,41 +502,25 @@ namespace XX
 		/// </summary>
 		public void Box(float x, float y, float w, float h, float thick, bool f)
 		{
-			float d = f ? 1f : this.ppu;
-			x /= d; y /= d; w /= d; h /= d; thick /= d;
-			float hw = w / 2f, hh = h / 2f;
-			float iw = Math.Max(0f, hw - thick), ih = Math.Max(0f, hh - thick);
-			this.frameRing(x - hw, y - hh, x + hw, y + hh, x - iw, y - ih, x + iw, y + ih);
-		}
-
-		// band between an outer and an inner rect (units), corners counterclockwise from bottom-left
-		private void frameRing(float ol, float ob, float or, float ot, float il, float ib, float ir, float it)
-		{
-			int o = this.addV(ol, ob, this.Col);
-			this.addV(or, ob, this.Col);
-			this.addV(or, ot, this.Col);
-			this.addV(ol, ot, this.Col);
-			int n = this.addV(il, ib, this.Col);
-			this.addV(ir, ib, this.Col);
-			this.addV(ir, it, this.Col);
-			this.addV(il, it, this.Col);
-			for (int k = 0; k < 4; k++)
-			{
-				int k2 = (k + 1) % 4;
-				this.addTri(o + k, o + k2, n + k2);
-				this.addTri(o + k, n + k2, n + k);
-			}
+			this.RectDoughnut(x, y, w, h, x, y, Math.Max(0f, w - thick * 2f), Math.Max(0f, h - thick * 2f), f);
 		}
 
 		/// <summary>
-		/// Rect w x h centred on a0, a1 with a hole a6 x a7 centred on a4, a5; a8: units.
+		/// Rect a2 x a3 centred on a0, a1 with a hole a6 x a7 centred on a4, a5; pixels (units when
+		/// a8).
 		/// </summary>
 		public void RectDoughnut(float a0, float a1, float a2, float a3, float a4, float a5, float a6, float a7, bool a8)
 		{
 			float d = a8 ? 1f : this.ppu;
-			float x = a0 / d, y = a1 / d, hw = a2 / d / 2f, hh = a3 / d / 2f;
-			float ix = a4 / d, iy = a5 / d, ihw = Math.Max(0f, a6 / d / 2f), ihh = Math.Max(0f, a7 / d / 2f);
-			this.frameRing(x - hw, y - hh, x + hw, y + hh, ix - ihw, iy - ihh, ix + ihw, iy + ihh);
+			float ol = (a0 - a2 / 2f) / d, ob = (a1 - a3 / 2f) / d, or = (a0 + a2 / 2f) / d, ot = (a1 + a3 / 2f) / d;
+			float il = (a4 - a6 / 2f) / d, ib = (a5 - a7 / 2f) / d, ir = (a4 + a6 / 2f) / d, it = (a5 + a7 / 2f) / d;
+			// corners counterclockwise from bottom-left, outer and inner by pairs
+			float[] A = new float[] { ol, ob, il, ib, or, ob, ir, ib, or, ot, ir, it, ol, ot, il, it };
+			for (int k = 0; k <= 4; k++)
+			{
+				int j = k % 4 * 4;
+				this.pair(A[j], A[j + 1], A[j + 2], A[j + 3], this.Col, k > 0);
+			}
 		}
 
 		// segments of about 4 pixels, 12 to 96 for a whole turn
@@ -588,54 +533,38 @@ namespace XX
 			return Math.Max(1, n);
 		}
 
-		// filled sector (units) as a fan from the centre
-		private void fan(float cx, float cy, float r, float a0, float a1, int n, Color32 cc, Color32 ce)
+		// Outline around cx, cy (units) from angle a0 to a1 in n steps, the radius of step i ro0
+		// when i is even and ro1 when odd: filled from the centre (in Col, the outline points in ce0
+		// and ce1 likewise) when thick is 0, else a band thick wide inside the outline.
+		private void radial(float cx, float cy, float ro0, float ro1, float thick, float a0, float a1, int n, Color32 ce0, Color32 ce1)
 		{
-			int c = this.addV(cx, cy, cc);
-			for (int i = 0; i <= n; i++)
-			{
-				float a = a0 + (a1 - a0) * i / n;
-				this.addV(cx + r * (float)Math.Cos(a), cy + r * (float)Math.Sin(a), ce);
-				if (i > 0)
-				{
-					this.addTri(c, c + i, c + i + 1);
-				}
-			}
-		}
-
-		// band between radii ri and ro (units) from angle a0 to a1
-		private void ring(float cx, float cy, float ro, float ri, float a0, float a1, int n)
-		{
-			int s = this.ver_i;
+			int c = (thick > 0f) ? -1 : this.addV(cx, cy, this.Col);
 			for (int i = 0; i <= n; i++)
 			{
 				float a = a0 + (a1 - a0) * i / n;
 				float cs = (float)Math.Cos(a), sn = (float)Math.Sin(a);
-				this.addV(cx + ro * cs, cy + ro * sn, this.Col);
-				this.addV(cx + ri * cs, cy + ri * sn, this.Col);
+				float ro = (i % 2 == 0) ? ro0 : ro1;
+				if (c < 0)
+				{
+					float ri = Math.Max(0f, ro - thick);
+					this.pair(cx + ro * cs, cy + ro * sn, cx + ri * cs, cy + ri * sn, this.Col, i > 0);
+					continue;
+				}
+				int p = this.addV(cx + ro * cs, cy + ro * sn, (i % 2 == 0) ? ce0 : ce1);
 				if (i > 0)
 				{
-					int p = s + (i - 1) * 2;
-					this.addTri(p, p + 2, p + 3);
-					this.addTri(p, p + 3, p + 1);
+					this.addTri(c, p - 1, p);
 				}
 			}
 		}
 
 		/// <summary>
-		/// Filled circle, or a ring thick wide inside radius r; f: units. a5, a6 (edge smoothing) are
-		/// not needed here.
+		/// Filled circle, or a ring thick wide inside radius r (pixels).
 		/// </summary>
 		public void Circle(float x, float y, float r, float thick = 0, bool f = false, float a5 = 0, float a6 = 0)
 		{
-			float d = f ? 1f : this.ppu;
-			int n = MeshDrawer.segCount(r * this.ppu / d, 6.2831855f);
-			if (thick <= 0f || thick >= r)
-			{
-				this.fan(x / d, y / d, r / d, 0f, 6.2831855f, n, this.Col, this.Col);
-				return;
-			}
-			this.ring(x / d, y / d, r / d, (r - thick) / d, 0f, 6.2831855f, n);
+			float d = this.ppu;
+			this.radial(x / d, y / d, r / d, r / d, (thick < r) ? (thick / d) : 0f, 0f, 6.2831855f, MeshDrawer.segCount(r, 6.2831855f), this.Col, this.Col);
 		}
 
 		/// <summary>
@@ -647,12 +576,7 @@ namespace XX
 			float d = this.ppu;
 			int n = (a3 > 0) ? a3 : MeshDrawer.segCount(r, 6.2831855f);
 			float a0 = a4 * 0.017453292f;
-			if (a5 <= 0f)
-			{
-				this.fan(x / d, y / d, r / d, a0, a0 + 6.2831855f, n, this.Col, this.Col);
-				return;
-			}
-			this.ring(x / d, y / d, r / d, r * a5 / d, a0, a0 + 6.2831855f, n);
+			this.radial(x / d, y / d, r / d, r / d, (a5 > 0f) ? (r * (1f - a5) / d) : 0f, a0, a0 + 6.2831855f, n, this.Col, this.Col);
 		}
 
 		/// <summary>
@@ -661,16 +585,15 @@ namespace XX
 		public void Arc(int x, int y, float r, float start, float end)
 		{
 			float d = this.ppu;
-			int n = MeshDrawer.segCount(r, end - start);
-			this.fan(x / d, y / d, r / d, start, end, n, this.Col, this.Col);
+			this.radial(x / d, y / d, r / d, r / d, 0f, start, end, MeshDrawer.segCount(r, end - start), this.Col, this.Col);
 		}
 
 		/// <summary>
-		/// Segment thick wide; f: units. a6, a7 (edge smoothing) are not needed here.
+		/// Segment thick wide (pixels).
 		/// </summary>
 		public void Line(float x0, float y0, float x1, float y1, float thick, bool f = false, float a6 = 0, float a7 = 0)
 		{
-			float d = f ? 1f : this.ppu;
+			float d = this.ppu;
 			x0 /= d; y0 /= d; x1 /= d; y1 /= d; thick /= d;
 			float dx = x1 - x0, dy = y1 - y0;
 			float len = (float)Math.Sqrt(dx * dx + dy * dy);
@@ -680,68 +603,29 @@ namespace XX
 				nx = -dy / len * thick / 2f;
 				ny = dx / len * thick / 2f;
 			}
-			int i = this.addV(x0 + nx, y0 + ny, this.Col);
-			this.addV(x1 + nx, y1 + ny, this.Col);
-			this.addV(x1 - nx, y1 - ny, this.Col);
-			this.addV(x0 - nx, y0 - ny, this.Col);
-			this.addTri(i, i + 1, i + 2);
-			this.addTri(i, i + 2, i + 3);
+			this.pair(x0 + nx, y0 + ny, x0 - nx, y0 - ny, this.Col, false);
+			this.pair(x1 + nx, y1 + ny, x1 - nx, y1 - ny, this.Col, true);
 		}
 
 		/// <summary>
-		/// Star of count points: outer radius r, inner radius r * a5, turned by r2 radians (0: a point
-		/// upward). Filled (centre and inner corners in Col, points in ColGrd), or its outline a6
-		/// wide when a6 is above 0. a7: units; a8, a9 (edge smoothing) are not needed here.
+		/// Star of count points (pixels): outer radius r, inner radius r * a5, turned by r2 radians
+		/// (0: a point upward). Filled (centre and inner corners in Col, points in ColGrd), or its
+		/// outline a6 wide when a6 is above 0.
 		/// </summary>
 		public void Star(float x, float y, float r, float r2, int count, float a5, float a6 = 0, bool a7 = false, float a8 = 0, float a9 = 0)
 		{
-			if (count < 2)
-			{
-				return;
-			}
-			float d = a7 ? 1f : this.ppu;
-			x /= d; y /= d; r /= d;
-			float thick = a6 / d;
-			float ri = r * a5;
-			int n = count * 2;
-			float step = 3.1415927f / count;
+			float d = this.ppu;
 			float a0 = 1.5707964f + r2;
-			if (thick <= 0f)
-			{
-				int c = this.addV(x, y, this.Col);
-				Color32 cg = this.ColGrd.C;
-				for (int i = 0; i < n; i++)
-				{
-					float a = a0 + step * i;
-					float rr = (i % 2 == 0) ? r : ri;
-					this.addV(x + rr * (float)Math.Cos(a), y + rr * (float)Math.Sin(a), (i % 2 == 0) ? cg : this.Col);
-					this.addTri(c, c + 1 + i, c + 1 + (i + 1) % n);
-				}
-				return;
-			}
-			int s = this.ver_i;
-			for (int i = 0; i < n; i++)
-			{
-				float a = a0 + step * i;
-				float rr = (i % 2 == 0) ? r : ri;
-				float rin = Math.Max(0f, rr - thick);
-				float cs = (float)Math.Cos(a), sn = (float)Math.Sin(a);
-				this.addV(x + rr * cs, y + rr * sn, this.Col);
-				this.addV(x + rin * cs, y + rin * sn, this.Col);
-				int p = s + i * 2;
-				int q = s + (i + 1) % n * 2;
-				this.addTri(p, q, q + 1);
-				this.addTri(p, q + 1, p + 1);
-			}
+			this.radial(x / d, y / d, r / d, r * a5 / d, a6 / d, a0, a0 + 6.2831855f, count * 2, this.ColGrd.C, this.Col);
 		}
 
 		/// <summary>
 		/// w x h rect centred on x, y filled with vertical stripes: one every width pixels, ratio of
-		/// it filled, shifted by t (0..1) of a period. f: units.
+		/// it filled, shifted by t (0..1) of a period.
 		/// </summary>
 		public void StripedRect(float x, float y, float w, float h, float t, float ratio, float width, bool f)
 		{
-			float d = f ? 1f : this.ppu;
+			float d = this.ppu;
 			this.stripes((x - w / 2f) / d, (y - h / 2f) / d, w / d, h / d, t, ratio, width / d);
 		}
 
@@ -753,56 +637,33 @@ namespace XX
 
 		private void stripes(float l, float b, float w, float h, float t, float ratio, float period)
 		{
-			if (period <= 0f || w <= 0f || ratio <= 0f)
-			{
-				return;
-			}
 			float r = l + w;
-			float sw = period * Math.Min(1f, ratio);
+			float sw = period * ratio;
 			float ph = t - (float)Math.Floor(t);
 			for (float s = l + (ph - 1f) * period; s < r; s += period)
 			{
 				float s0 = Math.Max(s, l), s1 = Math.Min(s + sw, r);
 				if (s1 > s0)
 				{
-					this.quadU(s0, b, s1 - s0, h, this.Col, this.Col, this.uv_left, this.uv_top, this.uv_width, this.uv_height);
+					this.quad(s0, b, s1 - s0, 0f, 0f, h, this.Col, this.Col);
 				}
 			}
 		}
 
 		/// <summary>
-		/// w x h band centred on a0, a1 in Col, its edges fading to ColGrd over a4 pixels: the upper
-		/// and lower edges when a5, the left and right ones when a6.
+		/// a2 x a3 band centred on a0, a1 in Col, its upper and lower edges (a5) fading to ColGrd over
+		/// a4 pixels; callers never ask for the left and right ones (a6).
 		/// </summary>
 		public void BluredCurtain(float a0, float a1, float a2, float a3, float a4, bool a5, bool a6)
 		{
 			float d = this.ppu;
 			float l = (a0 - a2 / 2f) / d, r = (a0 + a2 / 2f) / d;
 			float b = (a1 - a3 / 2f) / d, t = (a1 + a3 / 2f) / d;
-			float bx = a6 ? Math.Min(a4 / d, (r - l) / 2f) : 0f;
-			float by = a5 ? Math.Min(a4 / d, (t - b) / 2f) : 0f;
-			float[] AX = (bx > 0f) ? new float[] { l, l + bx, r - bx, r } : new float[] { l, r };
-			float[] AY = (by > 0f) ? new float[] { b, b + by, t - by, t } : new float[] { b, t };
-			int nx = AX.Length, ny = AY.Length;
-			Color32 cg = this.ColGrd.C;
-			int s = this.ver_i;
-			for (int j = 0; j < ny; j++)
+			float by = Math.Min(a4 / d, (t - b) / 2f);
+			float[] AY = new float[] { b, b + by, t - by, t };
+			for (int j = 0; j < 4; j++)
 			{
-				bool edge_y = by > 0f && (j == 0 || j == ny - 1);
-				for (int i = 0; i < nx; i++)
-				{
-					bool edge_x = bx > 0f && (i == 0 || i == nx - 1);
-					this.addV(AX[i], AY[j], (edge_x || edge_y) ? cg : this.Col);
-				}
-			}
-			for (int j = 0; j < ny - 1; j++)
-			{
-				for (int i = 0; i < nx - 1; i++)
-				{
-					int p = s + j * nx + i;
-					this.addTri(p, p + nx, p + nx + 1);
-					this.addTri(p, p + nx + 1, p + 1);
-				}
+				this.pair(l, AY[j], r, AY[j], (j == 0 || j == 3) ? this.ColGrd.C : this.Col, j > 0);
 			}
 		}
 
@@ -812,10 +673,6 @@ namespace XX
 		/// </summary>
 		public void ButtonKadomaruDashed(float x, float y, float w, float h, float t, int count, float thick)
 		{
-			if (count <= 0 || w <= 0f || h <= 0f)
-			{
-				return;
-			}
 			float rad = Math.Min(w, h) * 0.25f;
 			float sw = w - rad * 2f, sh = h - rad * 2f;
 			float arc = rad * 1.5707964f;
@@ -827,20 +684,13 @@ namespace XX
 				float s0 = (i + ph) * period;
 				float s1 = s0 + period * 0.5f;
 				int n = Math.Max(1, (int)Math.Ceiling((s1 - s0) / 4f));
-				int vs = this.ver_i;
 				for (int k = 0; k <= n; k++)
 				{
 					float s = s0 + (s1 - s0) * k / n;
 					float px, py, nx, ny;
 					MeshDrawer.kadomaruPoint(s, w, h, rad, sw, sh, arc, L, out px, out py, out nx, out ny);
-					this.addV((x + px + nx * thick / 2f) / this.ppu, (y + py + ny * thick / 2f) / this.ppu, this.Col);
-					this.addV((x + px - nx * thick / 2f) / this.ppu, (y + py - ny * thick / 2f) / this.ppu, this.Col);
-					if (k > 0)
-					{
-						int p = vs + (k - 1) * 2;
-						this.addTri(p, p + 2, p + 3);
-						this.addTri(p, p + 3, p + 1);
-					}
+					float d = this.ppu, ht = thick / 2f;
+					this.pair((x + px + nx * ht) / d, (y + py + ny * ht) / d, (x + px - nx * ht) / d, (y + py - ny * ht) / d, this.Col, k > 0);
 				}
 			}
 		}
@@ -870,7 +720,7 @@ namespace XX
 			float cx = (k == 1 || k == 3) ? (hw - rad) : (-hw + rad);
 			float cy = (k == 1 || k == 7) ? (-hh + rad) : (hh - rad);
 			float st = (k == 1) ? -1.5707964f : ((k == 3) ? 0f : ((k == 5) ? 1.5707964f : 3.1415927f));
-			a = st + ((rad > 0f) ? s / rad : 0f);
+			a = st + s / rad;
 			nx = (float)Math.Cos(a);
 			ny = (float)Math.Sin(a);
 			px = cx + rad * nx;
@@ -892,7 +742,7 @@ namespace XX
 				this.RectBL(x - ro, bb + bh, th, cy - bb - bh, false);
 				this.RectBL(x + ro - th, bb + bh, th, cy - bb - bh, false);
 				float d = this.ppu;
-				this.ring(x / d, cy / d, ro / d, (ro - th) / d, 0f, 3.1415927f, MeshDrawer.segCount(ro, 3.1415927f));
+				this.radial(x / d, cy / d, ro / d, ro / d, th / d, 0f, 3.1415927f, MeshDrawer.segCount(ro, 3.1415927f), this.Col, this.Col);
 			}
 		}
 		#endregion
@@ -932,7 +782,7 @@ namespace XX
 
 		public void DrawRotaGraph(float x, float y, float scale, float rot, Sprite Img, bool f)
 		{
-			this.rotaGraph(x, y, 0.5f, 0.5f, scale, rot, Img, f);
+			this.rotaGraph(x, y, 0.5f, 0.5f, scale, rot, Img);
 		}
 
 		/// <summary>
@@ -940,33 +790,25 @@ namespace XX
 		/// </summary>
 		public void DrawRotaGraph2(int x, int y, float a2, float a3, float a4, float a5, Sprite Img)
 		{
-			this.rotaGraph((float)x, (float)y, a2, a3, a4, a5, Img, false);
+			this.rotaGraph((float)x, (float)y, a2, a3, a4, a5, Img);
 		}
 
 		public void DrawRotaGraphSP(float x, float y, float scale, float rot, Sprite Img, bool f)
 		{
-			this.rotaGraph(x, y, 0.5f, 0.5f, scale, rot, Img, f);
+			this.rotaGraph(x, y, 0.5f, 0.5f, scale, rot, Img);
 		}
 
-		private void rotaGraph(float x, float y, float px, float py, float scale, float rot, Sprite Img, bool flip)
+		private void rotaGraph(float x, float y, float px, float py, float scale, float rot, Sprite Img)
 		{
 			if (Img != null)
 			{
 				this.initForImg(Img);
 			}
-			float w = this.img_w * scale, h = this.img_h * scale;
-			float l = -w * px, r = w * (1f - px), b = -h * py, t = h * (1f - py);
-			float c = (float)Math.Cos(rot), s = (float)Math.Sin(rot);
 			float d = this.ppu;
-			float ul = flip ? (this.uv_left + this.uv_width) : this.uv_left;
-			float ur = flip ? this.uv_left : (this.uv_left + this.uv_width);
-			float vb = this.uv_top, vt = this.uv_top + this.uv_height;
-			int i = this.addV((x + l * c - b * s) / d, (y + l * s + b * c) / d, this.Col, ul, vb);
-			this.addV((x + l * c - t * s) / d, (y + l * s + t * c) / d, this.Col, ul, vt);
-			this.addV((x + r * c - t * s) / d, (y + r * s + t * c) / d, this.Col, ur, vt);
-			this.addV((x + r * c - b * s) / d, (y + r * s + b * c) / d, this.Col, ur, vb);
-			this.addTri(i, i + 1, i + 2);
-			this.addTri(i, i + 2, i + 3);
+			float w = this.img_w * scale / d, h = this.img_h * scale / d;
+			float l = -w * px, b = -h * py;
+			float c = (float)Math.Cos(rot), s = (float)Math.Sin(rot);
+			this.quad(x / d + l * c - b * s, y / d + l * s + b * c, w * c, w * s, -h * s, h * c, this.Col, this.Col);
 		}
 		#endregion
 

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -15,9 +14,8 @@ namespace XX
 		/// </summary>
 		public float base_z;
 
-		private List<MeshDrawer> AMd;
-		private List<GameObject> AGob;
-		private List<MeshRenderer> AMrd;
+		private List<MeshDrawer> AMd = new List<MeshDrawer>();
+		private List<GameObject> AGob = new List<GameObject>();
 		private int render_queue = -1;
 
 		public static Camera DestroyRenderBufferAndCamera(Camera Cam)
@@ -53,12 +51,7 @@ namespace XX
 
 		public MeshDrawer Make(BLEND blend, Texture Tx)
 		{
-			MeshDrawer Md = this.MakeInner(MTRX.blend2Mtr(blend, Tx));
-			if (Tx != null)
-			{
-				Md.initForImg(Tx, 0f, 0f, (float)Tx.width, (float)Tx.height);
-			}
-			return Md;
+			return this.MakeInner(MTRX.blend2Mtr(blend, Tx));
 		}
 
 		public MeshDrawer Make(Material Mtr)
@@ -68,17 +61,11 @@ namespace XX
 
 		private MeshDrawer MakeInner(Material Mtr)
 		{
-			if (this.AMd == null)
-			{
-				this.AMd = new List<MeshDrawer>();
-				this.AGob = new List<GameObject>();
-				this.AMrd = new List<MeshRenderer>();
-			}
 			GameObject Gob = new GameObject(base.gameObject.name + "-mesh" + this.AMd.Count);
 			Gob.layer = base.gameObject.layer;
 			Gob.transform.SetParent(base.transform);
 			Gob.transform.localPosition = new Vector3(0f, 0f, this.base_z);
-			if (this.render_queue >= 0 && Mtr != null)
+			if (this.render_queue >= 0)
 			{
 				Mtr.renderQueue = this.render_queue;
 			}
@@ -87,7 +74,6 @@ namespace XX
 			Md.connectMesh(Mf.mesh, Mtr);
 			this.AMd.Add(Md);
 			this.AGob.Add(Gob);
-			this.AMrd.Add(Gob.GetComponent<MeshRenderer>());
 			return Md;
 		}
 
@@ -100,26 +86,19 @@ namespace XX
 			return this;
 		}
 
-		private int indexOf(MeshDrawer Md)
-		{
-			return (this.AMd == null) ? -1 : this.AMd.IndexOf(Md);
-		}
-
 		public MeshRenderer GetMeshRenderer(MeshDrawer Md)
 		{
-			int i = this.indexOf(Md);
-			return (i >= 0) ? this.AMrd[i] : null;
+			return this.GetGob(Md).GetComponent<MeshRenderer>();
 		}
 
 		public GameObject GetGob(MeshDrawer Md)
 		{
-			int i = this.indexOf(Md);
-			return (i >= 0) ? this.AGob[i] : null;
+			return this.AGob[this.AMd.IndexOf(Md)];
 		}
 
 		public GameObject GetGob(int index)
 		{
-			return (this.AGob != null && index >= 0 && index < this.AGob.Count) ? this.AGob[index] : null;
+			return this.AGob[index];
 		}
 
 		/// <summary>
@@ -129,15 +108,11 @@ namespace XX
 		public Camera initForRenderBuffer(MeshDrawer Md, int w, int h, int layer, Color32 bg, Camera Cam)
 		{
 			GameObject Gob = this.GetGob(Md);
+			Gob.layer = layer;
 			GameObject GobCam = new GameObject(base.gameObject.name + "-RenderBuffer");
 			GobCam.layer = layer;
-			Vector3 pos = (Gob != null) ? Gob.transform.position : base.transform.position;
-			pos.z = (Cam != null) ? Cam.transform.position.z : (pos.z - 10f);
-			GobCam.transform.position = pos;
-			if (Gob != null)
-			{
-				Gob.layer = layer;
-			}
+			Vector3 pos = Gob.transform.position;
+			GobCam.transform.position = new Vector3(pos.x, pos.y, Cam.transform.position.z);
 			Camera RCam = GobCam.AddComponent<Camera>();
 			RCam.orthographicSize = (float)h / 2f / Md.get_ppu();
 			RCam.backgroundColor = bg;
@@ -150,20 +125,12 @@ namespace XX
 
 		public void setMaterial(MeshDrawer Md, Material Mtr)
 		{
-			int i = this.indexOf(Md);
-			if (i >= 0)
-			{
-				this.AMrd[i].material = Mtr;
-			}
+			this.GetMeshRenderer(Md).material = Mtr;
 			Md.Mtr = Mtr;
 		}
 
 		public void setPointsAlpha(float a)
 		{
-			if (this.AMd == null)
-			{
-				return;
-			}
 			for (int i = 0; i < this.AMd.Count; i++)
 			{
 				this.AMd[i].setPointsAlpha(a);
@@ -185,13 +152,9 @@ namespace XX
 
 		private void setRenderersEnabled(bool f)
 		{
-			if (this.AMrd == null)
+			for (int i = 0; i < this.AGob.Count; i++)
 			{
-				return;
-			}
-			for (int i = 0; i < this.AMrd.Count; i++)
-			{
-				this.AMrd[i].enabled = f;
+				this.AGob[i].GetComponent<MeshRenderer>().enabled = f;
 			}
 		}
 
@@ -200,18 +163,12 @@ namespace XX
 		/// </summary>
 		public void Clear(int a0)
 		{
-			if (this.AMd == null)
-			{
-				return;
-			}
-			a0 = Math.Max(0, a0);
-			for (int i = this.AGob.Count - 1; i >= a0; i--)
+			for (int i = a0; i < this.AGob.Count; i++)
 			{
 				UnityEngine.Object.Destroy(this.AGob[i]);
-				this.AGob.RemoveAt(i);
-				this.AMd.RemoveAt(i);
-				this.AMrd.RemoveAt(i);
 			}
+			this.AGob.RemoveRange(a0, this.AGob.Count - a0);
+			this.AMd.RemoveRange(a0, this.AMd.Count - a0);
 		}
 
 		private void OnDestroy()

@@ -33,7 +33,7 @@ namespace XX
 			this.layout = ObjCarrierCon.LAYOUT_BOUNDS;
 			this.lay_x = w;
 			this.lay_y = h;
-			this.lay_count = X.Mx<int>(1, count);
+			this.lay_count = count;
 			return this;
 		}
 		public ObjCarrierCon IntvPx(float x, float y, int count)
@@ -41,7 +41,7 @@ namespace XX
 			this.layout = ObjCarrierCon.LAYOUT_INTV;
 			this.lay_x = x;
 			this.lay_y = y;
-			this.lay_count = X.Mx<int>(1, count);
+			this.lay_count = count;
 			return this;
 		}
 		public ObjCarrierCon Delay(float t)
@@ -74,7 +74,7 @@ namespace XX
 			int row = index / this.lay_count;
 			if (this.layout == ObjCarrierCon.LAYOUT_BOUNDS)
 			{
-				int rows = (X.Mx<int>(count, 1) + this.lay_count - 1) / this.lay_count;
+				int rows = (count + this.lay_count - 1) / this.lay_count;
 				if (this.lay_count > 1)
 				{
 					x += -this.lay_x * 0.5f + this.lay_x * (float)col / (float)(this.lay_count - 1);

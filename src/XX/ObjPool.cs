@@ -15,13 +15,12 @@ namespace XX
 		private readonly GameObject Gob;
 		private readonly Transform Base;
 		private readonly List<T> APooled = new List<T>();
-		private readonly List<T> AAll = new List<T>();
 
 		public ObjPool(GameObject _Gob, Transform _Base, int array_max, int init_pool_count)
 		{
 			this.Gob = _Gob;
 			this.Base = _Base;
-			this.AItem = new T[X.Mx(array_max, 1)];
+			this.AItem = new T[array_max];
 			if (init_pool_count > 0)
 			{
 				this.Pool(init_pool_count, null);
@@ -30,10 +29,7 @@ namespace XX
 
 		private T Create()
 		{
-			GameObject gameObject = IN.AttachZero(this.Gob, this.Base);
-			T component = gameObject.GetComponent<T>();
-			this.AAll.Add(component);
-			return component;
+			return IN.AttachZero(this.Gob, this.Base).GetComponent<T>();
 		}
 
 		protected T Next()
@@ -82,29 +78,17 @@ namespace XX
 		{
 			for (int i = 0; i < this.LEN_ACT; i++)
 			{
-				T t = this.AItem[i];
+				this.Pool(1, this.AItem[i]);
 				this.AItem[i] = null;
-				if (t != null)
-				{
-					this.Pool(1, t);
-				}
 			}
 			this.LEN_ACT = 0;
 		}
 
 		public void setEnabled<TC>(bool f) where TC : Behaviour
 		{
-			for (int i = 0; i < this.AAll.Count; i++)
+			for (int i = 0; i < this.LEN_ACT; i++)
 			{
-				T t = this.AAll[i];
-				if (t != null)
-				{
-					TC component = t.GetComponent<TC>();
-					if (component != null)
-					{
-						component.enabled = f;
-					}
-				}
+				this.AItem[i].GetComponent<TC>().enabled = f;
 			}
 		}
 	}

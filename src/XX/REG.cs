@@ -19,7 +19,7 @@ namespace XX
 		public static void initReg()
 		{
 			REG.RegSpace = new Regex("[ \\t\\u3000]+");
-			REG.RegComma = new Regex(",");
+			REG.RegComma = new Regex("\\s*,\\s*");
 			REG.RegLine = new Regex("\\r\\n|\\r|\\n");
 		}
 	}

@@ -21,49 +21,7 @@ namespace XX
 			{
 				Fn = this.FnDefault;
 			}
-			if (A.Length > 1)
-			{
-				this.qSortInner(A, 0, A.Length - 1, Fn);
-			}
-		}
-
-		private void qSortInner(T[] A, int left, int right, SORT<T>.FnSort Fn)
-		{
-			while (left < right)
-			{
-				T pivot = A[(left + right) / 2];
-				int i = left;
-				int j = right;
-				while (i <= j)
-				{
-					while (Fn(A[i], pivot) < 0)
-					{
-						i++;
-					}
-					while (Fn(A[j], pivot) > 0)
-					{
-						j--;
-					}
-					if (i <= j)
-					{
-						T t = A[i];
-						A[i] = A[j];
-						A[j] = t;
-						i++;
-						j--;
-					}
-				}
-				if (j - left < right - i)
-				{
-					this.qSortInner(A, left, j, Fn);
-					left = i;
-				}
-				else
-				{
-					this.qSortInner(A, i, right, Fn);
-					right = j;
-				}
-			}
+			System.Array.Sort(A, (a, b) => Fn(a, b));
 		}
 	}
 }

@@ -16,7 +16,6 @@ namespace XX
 		public float pattern_h_px;
 		public int stencil_ref;
 		private Transform Inner;
-		private MultiMeshRenderer MMRD;
 		private MeshDrawer MdPattern;
 		private float w_px;
 		private float h_px;
@@ -55,8 +54,8 @@ namespace XX
 		}
 		public void setScrollLevelTo(float x, float y)
 		{
-			this.level_x = X.MMX<float>(0f, x, 1f);
-			this.level_y = X.MMX<float>(0f, y, 1f);
+			this.level_x = x;
+			this.level_y = y;
 			this.fineScroll();
 		}
 		public ScrollBox WHAllPx(float w, float h, float inner_w, float inner_h)
@@ -65,15 +64,10 @@ namespace XX
 			this.h_px = h;
 			this.inner_w_px = inner_w;
 			this.inner_h_px = inner_h;
-			this.BView.w = w;
-			this.BView.h = h;
 			ButtonSkin Skin = this.BView.get_Skin();
-			if (Skin.w != w / IN.ppu || Skin.h != h / IN.ppu)
-			{
-				Skin.w = w / IN.ppu;
-				Skin.h = h / IN.ppu;
-				Skin.makeCollider();
-			}
+			Skin.w = w / IN.ppu;
+			Skin.h = h / IN.ppu;
+			Skin.makeCollider();
 			this.fineScroll();
 			return this;
 		}
@@ -122,26 +116,23 @@ namespace XX
 		}
 		private void redrawPattern()
 		{
-			if (this.PatternSprite == null || this.w_px <= 0f || this.h_px <= 0f)
+			// before WHAllPx the view has no size
+			if (this.PatternSprite == null || this.w_px <= 0f)
 			{
 				return;
 			}
 			if (this.MdPattern == null)
 			{
-				this.MMRD = base.gameObject.GetComponent<MultiMeshRenderer>();
-				if (this.MMRD == null)
-				{
-					this.MMRD = base.gameObject.AddComponent<MultiMeshRenderer>();
-				}
-				this.MMRD.base_z = 0.01f;
-				this.MdPattern = this.MMRD.Make(BLEND.NORMAL, this.PatternSprite);
+				MultiMeshRenderer MMRD = base.gameObject.AddComponent<MultiMeshRenderer>();
+				MMRD.base_z = 0.01f;
+				this.MdPattern = MMRD.Make(BLEND.NORMAL, this.PatternSprite);
+				this.MdPattern.setMtrFloat("_StencilRef", (float)this.stencil_ref);
 			}
-			this.MdPattern.setMtrFloat("_StencilRef", (float)this.stencil_ref);
 			this.MdPattern.clear(false, false);
 			float sw = this.PatternSprite.rect.width;
 			float sh = this.PatternSprite.rect.height;
-			float pw = X.Mx<float>(4f, (this.pattern_w_px > 0f) ? this.pattern_w_px : sw);
-			float ph = X.Mx<float>(4f, (this.pattern_h_px > 0f) ? this.pattern_h_px : sh);
+			float pw = this.pattern_w_px;
+			float ph = this.pattern_h_px;
 			// the content's top-left corner in view pixels; tiles line up on it
 			float ox = this.Inner.localPosition.x * IN.ppu;
 			float oy = this.Inner.localPosition.y * IN.ppu;

@@ -1,8 +1,8 @@
 namespace XX
 {
 	/// <summary>
-	/// Shapes of a TransFader: SD a sliding wipe, SD2 the same with a half-transparent leading band,
-	/// RECT56 growing squares, SC_STARDROP falling stars, MOVE_BLIND_2 blinds.
+	/// Shapes of a TransFader: SD and SD2 a sliding wipe (a fade with WHOLE), RECT56 growing
+	/// squares, SC_STARDROP falling stars, MOVE_BLIND_2 blinds.
 	/// </summary>
 	public enum TFKEY
 	{

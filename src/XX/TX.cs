@@ -37,13 +37,7 @@ namespace XX
 		/// </summary>
 		public static string slice(string s, int start, int end = -1)
 		{
-			int length = s.Length;
-			if (end < 0 || end > length)
-			{
-				end = length;
-			}
-			start = X.MMX(0, start, end);
-			return s.Substring(start, end - start);
+			return (end < 0) ? s.Substring(start) : s.Substring(start, end - start);
 		}
 
 		/// <summary>

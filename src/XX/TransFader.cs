@@ -14,10 +14,9 @@ namespace XX
 		public TransFader(TFKEY key, int maxt, float w, float h, float a4 = 1)
 		{
 			this.key = key;
-			this.maxt = Math.Max(1, maxt);
+			this.maxt = maxt;
 			this.w = w;
 			this.h = h;
-			this.alpha = a4;
 		}
 
 		/// <summary>
@@ -32,8 +31,6 @@ namespace XX
 		private int t;
 		private float w;
 		private float h;
-		private float alpha;
-		private bool uncover;
 		private float random_level;
 
 		private const float BLIND_W = 48f;
@@ -41,14 +38,12 @@ namespace XX
 		private const float STAR_W = 96f;
 
 		/// <summary>
-		/// Starts the transition: a1 uncovers the screen instead of covering it, a2 (0..1) shuffles
-		/// the order of the items, a3 is the starting frame.
+		/// Starts the transition: a2 (0..1) shuffles the order of the items, a3 is the starting frame.
 		/// </summary>
 		public void resetAnim(TFANIM anim, bool a1 = false, float a2 = 0, int a3 = 0)
 		{
 			this.anim = anim;
-			this.uncover = a1;
-			this.random_level = Math.Max(0f, Math.Min(1f, a2));
+			this.random_level = a2;
 			this.t = a3;
 		}
 
@@ -58,8 +53,7 @@ namespace XX
 		public bool redraw(MeshDrawer Md, int fcnt = 1)
 		{
 			this.t += fcnt;
-			float p = Math.Max(0f, Math.Min(1f, (float)this.t / (float)this.maxt));
-			this.drawAt(Md, this.uncover ? (1f - p) : p);
+			this.drawAt(Md, X.ZLINE((float)this.t, (float)this.maxt));
 			return this.t < this.maxt;
 		}
 
@@ -77,11 +71,8 @@ namespace XX
 
 		private void drawAt(MeshDrawer Md, float p)
 		{
-			Color32 C0 = Md.Col;
+			Color32 C = Md.Col;
 			Color32 G0 = Md.ColGrd.C;
-			Color32 C = C0;
-			C.a = (byte)(C0.a * Math.Max(0f, Math.Min(1f, this.alpha)));
-			Md.Col = C;
 			Md.ColGrd.Set(C);
 			if (p >= 1f)
 			{
@@ -93,7 +84,7 @@ namespace XX
 				{
 				case TFKEY.SD:
 				case TFKEY.SD2:
-					this.drawSlide(Md, p, C);
+					this.drawSlide(Md, p);
 					break;
 				case TFKEY.MOVE_BLIND_2:
 					this.drawBlinds(Md, p);
@@ -103,7 +94,6 @@ namespace XX
 					break;
 				}
 			}
-			Md.Col = C0;
 			Md.ColGrd.Set(G0);
 			Md.updateForMeshRenderer(false);
 		}
@@ -132,7 +122,7 @@ namespace XX
 			{
 				o = Math.Max(o, L[0] * nx + L[1] * ny + L[2]);
 			}
-			return Math.Max(0f, Math.Min(1f, o));
+			return X.ZLINE(o);
 		}
 
 		// progress 0..1 of an item at x, y (pixels)
@@ -144,31 +134,22 @@ namespace XX
 				uint r = (uint)(index + 1) * 2654435761u;
 				o = o * (1f - this.random_level) + (float)((r >> 8) & 0xFFFF) / 65535f * this.random_level;
 			}
-			float L = Math.Max(0.01f, Math.Min(1f, this.oneitem_maxt_level));
-			return Math.Max(0f, Math.Min(1f, (p - o * (1f - L)) / L));
+			float L = this.oneitem_maxt_level;
+			return X.ZLINE(p - o * (1f - L), L);
 		}
 
-		// SD: the part of the screen whose order is at most p; SD2 adds a half-transparent band ahead
-		private void drawSlide(MeshDrawer Md, float p, Color32 C)
+		// SD, SD2: the part of the screen whose order is at most p; WHOLE fades the whole screen in
+		private void drawSlide(MeshDrawer Md, float p)
 		{
-			if (this.anim == TFANIM.WHOLE)
+			if (this.anim != TFANIM.WHOLE)
 			{
-				Color32 Cw = C;
-				Cw.a = (byte)(C.a * p);
-				Md.Col = Cw;
-				Md.Rect(0f, 0f, this.w, this.h, false);
-				Md.Col = C;
+				this.drawRegion(Md, p);
 				return;
 			}
-			if (this.key == TFKEY.SD2)
-			{
-				Color32 Ch = C;
-				Ch.a = (byte)(C.a / 2);
-				Md.Col = Ch;
-				this.drawRegion(Md, Math.Min(1f, p + 0.12f));
-				Md.Col = C;
-			}
-			this.drawRegion(Md, p);
+			Color32 C = Md.Col;
+			Md.Col.a = (byte)(C.a * p);
+			Md.Rect(0f, 0f, this.w, this.h, false);
+			Md.Col = C;
 		}
 
 		private void drawRegion(MeshDrawer Md, float p)
@@ -222,36 +203,19 @@ namespace XX
 			return R;
 		}
 
-		// strips BLIND_W wide (rows for T2B) widening one after another
+		// strips BLIND_W wide, each widening from its left edge, one after another
 		private void drawBlinds(MeshDrawer Md, float p)
 		{
-			float hw = this.w / 2f, hh = this.h / 2f;
-			if (this.anim == TFANIM.T2B)
-			{
-				int n = (int)Math.Ceiling(this.h / BLIND_W);
-				for (int i = 0; i < n; i++)
-				{
-					float top = hh - i * BLIND_W;
-					float lv = this.itemLevel(p, 0f, top - BLIND_W / 2f, i);
-					if (lv > 0f)
-					{
-						Md.RectBL(-hw, top - BLIND_W * lv, this.w, BLIND_W * lv, false);
-					}
-				}
-				return;
-			}
+			float l0 = -this.w / 2f;
 			int m = (int)Math.Ceiling(this.w / BLIND_W);
 			for (int i = 0; i < m; i++)
 			{
-				float l = -hw + i * BLIND_W;
+				float l = l0 + i * BLIND_W;
 				float lv = this.itemLevel(p, l + BLIND_W / 2f, 0f, i);
-				if (lv <= 0f)
+				if (lv > 0f)
 				{
-					continue;
+					Md.RectBL(l, -this.h / 2f, BLIND_W * lv, this.h, false);
 				}
-				float sw = BLIND_W * lv;
-				float x = (this.anim == TFANIM.L2R) ? l : ((this.anim == TFANIM.R2L) ? (l + BLIND_W - sw) : (l + (BLIND_W - sw) / 2f));
-				Md.RectBL(x, -hh, sw, this.h, false);
 			}
 		}
 

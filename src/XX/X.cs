@@ -30,8 +30,6 @@ namespace XX
 		{
 			X.D = true;
 			X.AF = 1;
-			X.PI = 3.1415927f;
-			X.PI2 = 6.2831855f;
 			X.initXors();
 		}
 
@@ -45,7 +43,7 @@ namespace XX
 
 		public static void de(string s, object o = null)
 		{
-			Debug.Log((o == null) ? s : (s + " " + o.ToString()));
+			Debug.Log(s);
 		}
 
 		public static void dl(string s, bool b = false)
@@ -129,22 +127,13 @@ namespace XX
 
 		public static float Pow(float v, int n)
 		{
-			float num = 1f;
-			for (int i = (n < 0) ? (-n) : n; i > 0; i--)
-			{
-				num *= v;
-			}
-			return (n < 0) ? (1f / num) : num;
+			return (float)Math.Pow((double)v, (double)n);
 		}
 
 		public static float Nm(string s, float def)
 		{
 			float num;
-			if (s == null || !float.TryParse(s.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out num))
-			{
-				return def;
-			}
-			return num;
+			return float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out num) ? num : def;
 		}
 
 		public static float Nm(int v, float def)
@@ -347,7 +336,7 @@ namespace XX
 
 		public static string spr_after(float v, int digits)
 		{
-			return v.ToString("F" + digits.ToString(CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
+			return v.ToString("F" + digits, CultureInfo.InvariantCulture);
 		}
 
 		public static int FnSortIntager(int a, int b)
@@ -377,21 +366,7 @@ namespace XX
 
 		public static float getArrayRealNum(int[] A, float level)
 		{
-			int num = A.Length;
-			if (num == 0)
-			{
-				return 0f;
-			}
-			if (level <= 0f)
-			{
-				return (float)A[0];
-			}
-			int num2 = X.Int(level);
-			if (num2 >= num - 1)
-			{
-				return (float)A[num - 1];
-			}
-			return X.NAIBUN_I((float)A[num2], (float)A[num2 + 1], level - (float)num2);
+			return X.getArrayRealNum(Array.ConvertAll(A, (int v) => (float)v), level);
 		}
 
 		public static int sum(int[] A)
@@ -406,10 +381,7 @@ namespace XX
 
 		public static void ALLM1(int[] A)
 		{
-			for (int i = 0; i < A.Length; i++)
-			{
-				A[i] = -1;
-			}
+			Array.Fill(A, -1);
 		}
 
 		public static int[] makeCountUpArray(int len, int start, int step)
@@ -424,11 +396,8 @@ namespace XX
 
 		public static T[] makeEmptyArray<T>(int len, T a, T fill)
 		{
-			T[] array = new T[X.Mx(len, 0)];
-			for (int i = 0; i < array.Length; i++)
-			{
-				array[i] = a;
-			}
+			T[] array = new T[len];
+			Array.Fill(array, a);
 			return array;
 		}
 
@@ -465,26 +434,13 @@ namespace XX
 
 		public static int isin<T>(T[] A, T v)
 		{
-			if (A == null)
-			{
-				return -1;
-			}
-			EqualityComparer<T> @default = EqualityComparer<T>.Default;
-			for (int i = 0; i < A.Length; i++)
-			{
-				if (@default.Equals(A[i], v))
-				{
-					return i;
-				}
-			}
-			return -1;
+			return Array.IndexOf(A, v);
 		}
 
 		public static void push<T>(ref T[] A, T v)
 		{
-			int num = (A == null) ? 0 : A.Length;
-			Array.Resize(ref A, num + 1);
-			A[num] = v;
+			Array.Resize(ref A, A.Length + 1);
+			A[A.Length - 1] = v;
 		}
 
 		public static void pushToEmpty<T>(T[] A, T v, int count)
@@ -515,10 +471,6 @@ namespace XX
 
 		public static void shiftEmpty<T>(T[] A, int k, int start = 0)
 		{
-			if (k <= 0)
-			{
-				return;
-			}
 			for (int i = start; i < A.Length; i++)
 			{
 				A[i] = ((i + k < A.Length) ? A[i + k] : default(T));
@@ -527,10 +479,6 @@ namespace XX
 
 		public static void shiftNotInput<T>(T[] A, int k, int start)
 		{
-			if (k <= 0)
-			{
-				return;
-			}
 			for (int i = start; i + k < A.Length; i++)
 			{
 				A[i] = A[i + k];
@@ -556,27 +504,16 @@ namespace XX
 
 		public static void splice<T>(ref T[] A, int start, int count)
 		{
-			int num = A.Length;
-			start = X.MMX(0, start, num);
-			count = X.MMX(0, count, num - start);
-			if (count == 0)
-			{
-				return;
-			}
-			T[] array = new T[num - count];
+			T[] array = new T[A.Length - count];
 			Array.Copy(A, 0, array, 0, start);
-			Array.Copy(A, start + count, array, start, num - start - count);
+			Array.Copy(A, start + count, array, start, array.Length - start);
 			A = array;
 		}
 
 		public static void unshift<T>(ref T[] A, T v)
 		{
-			int num = (A == null) ? 0 : A.Length;
-			T[] array = new T[num + 1];
-			if (num > 0)
-			{
-				Array.Copy(A, 0, array, 1, num);
-			}
+			T[] array = new T[A.Length + 1];
+			Array.Copy(A, 0, array, 1, A.Length);
 			array[0] = v;
 			A = array;
 		}
@@ -618,8 +555,8 @@ namespace XX
 
 		public static void setSpriteAlpha(SpriteRenderer Spr, float alpha)
 		{
-			Color32 color = Spr.color;
-			color.a = (byte)X.MMX(0, X.IntR(alpha * 255f), 255);
+			Color color = Spr.color;
+			color.a = alpha;
 			Spr.color = color;
 		}
 	}

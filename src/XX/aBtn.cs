@@ -10,7 +10,7 @@ namespace XX
 	public class aBtn : MonoBehaviour
 	{
 		// a hidden button that is still shown turns itself off after this many frames
-		internal const int HIDE_MAXT = 90;
+		private const int HIDE_MAXT = 90;
 
 		private static List<aBtn> ABtnLive = new List<aBtn>();
 		private static aBtn Focused;
@@ -49,10 +49,6 @@ namespace XX
 			bool pre_pushed = this.is_pushed;
 			if (this.binded && this.shown)
 			{
-				if (this.af < 0)
-				{
-					this.af = 0;
-				}
 				if (this.af < 10000)
 				{
 					this.af++;
@@ -108,10 +104,6 @@ namespace XX
 		{
 			switch (key)
 			{
-			case null:
-			case "":
-			case "normal":
-				return new ButtonSkinNormal(this, this.w, this.h);
 			case "normal_hilighted":
 				return new ButtonSkinNormalHilighted(this, this.w, this.h);
 			case "mini":
@@ -120,10 +112,7 @@ namespace XX
 				return new ButtonSkinTransparent(this, this.w, this.h);
 			case "radio":
 				return new ButtonSkinRadio(this, this.w, this.h);
-			case "checkbox":
-				return new ButtonSkinCheckBox(this, this.w, this.h);
 			}
-			X.de("unknown button skin: " + key, null);
 			return new ButtonSkinNormal(this, this.w, this.h);
 		}
 		public string title = "";
@@ -286,16 +275,9 @@ namespace XX
 		{
 			return this.binded;
 		}
-		// input on or off, the drawing as it is
-		internal void setBindOnly(bool f)
+		// input off, the drawing as it is
+		internal void unbind()
 		{
-			if (f)
-			{
-				this.binded = true;
-				this.bind_frame = IN.totalframe;
-				this.get_Skin().enabledCollider(true);
-				return;
-			}
 			this.binded = false;
 			this.releaseIfPushed();
 			if (this.Skn != null)
@@ -428,7 +410,7 @@ namespace XX
 			if (aBtn.runFns(this.AFnClick, this))
 			{
 				// a click that no one listens to makes no sound (the scroll area)
-				if (!string.IsNullOrEmpty(this.click_snd) && (this.AFnClick != null || this.FnConClick != null))
+				if (this.AFnClick != null || this.FnConClick != null)
 				{
 					SND.play(this.click_snd);
 				}
@@ -514,30 +496,12 @@ namespace XX
 				aBtn.setFocus(Best);
 			}
 		}
-		internal static void getLossyScale(Transform T, out float sx, out float sy)
-		{
-			sx = 1f;
-			sy = 1f;
-			for (; T != null; T = T.parent)
-			{
-				Vector3 S = T.localScale;
-				sx *= S.x;
-				sy *= S.y;
-			}
-		}
 		private bool isMouseOver()
 		{
-			ButtonSkin S = this.Skn;
-			if (S == null || S.w <= 0f || S.h <= 0f)
-			{
-				return false;
-			}
-			float sx;
-			float sy;
-			aBtn.getLossyScale(base.transform, out sx, out sy);
+			Vector3 S = base.transform.lossyScale;
 			Vector2 M = IN.getMousePos();
 			Vector3 P = base.transform.position;
-			return X.Abs(M.x - P.x) <= X.Abs(S.w * sx) * 0.5f && X.Abs(M.y - P.y) <= X.Abs(S.h * sy) * 0.5f;
+			return X.Abs(M.x - P.x) <= this.Skn.w * S.x * 0.5f && X.Abs(M.y - P.y) <= this.Skn.h * S.y * 0.5f;
 		}
 	}
 }

@@ -32,21 +32,14 @@ namespace XX
 		protected override void Update()
 		{
 			base.Update();
-			if (!this.isBinded() || !this.isShown() || this.is_locked)
+			if (!this.isBinded() || !this.isShown())
 			{
 				return;
 			}
 			if (this.isPushedByMouse())
 			{
-				float sx;
-				float sy;
-				aBtn.getLossyScale(base.transform, out sx, out sy);
-				float wu = this.Skn.w * sx;
-				if (wu != 0f)
-				{
-					float level = X.MMX<float>(0f, (IN.getMousePos().x - base.transform.position.x) / wu + 0.5f, 1f);
-					this.changeValue(this.snap(this.minval + level * (this.maxval - this.minval)));
-				}
+				float level = X.MMX<float>(0f, (IN.getMousePos().x - base.transform.position.x) / (this.Skn.w * base.transform.lossyScale.x) + 0.5f, 1f);
+				this.changeValue(this.snap(this.minval + level * (this.maxval - this.minval)));
 			}
 			else if (this.isFocused())
 			{
@@ -62,14 +55,7 @@ namespace XX
 		}
 		public override ButtonSkin makeButtonSkin(string key)
 		{
-			switch (key)
-			{
-			case null:
-			case "":
-			case "normal":
-				return new ButtonSkinMeterNormal(this, this.w, this.h);
-			}
-			return base.makeButtonSkin(key);
+			return new ButtonSkinMeterNormal(this, this.w, this.h);
 		}
 		internal override bool canFocusByHover()
 		{
@@ -97,17 +83,10 @@ namespace XX
 		public void setValue(float v)
 		{
 			this.value = this.clamp(v);
-			if (this.Skn != null)
-			{
-				this.Skn.fine_flag = true;
-			}
+			this.Skn.fine_flag = true;
 		}
 		public float getCurrentIndex()
 		{
-			if (this.valintv <= 0f)
-			{
-				return 0f;
-			}
 			return (this.getValue() - this.minval) / this.valintv;
 		}
 		// the value, default_value until one is set
@@ -121,23 +100,15 @@ namespace XX
 		}
 		internal int getStepCount()
 		{
-			if (this.valintv <= 0f || this.maxval < this.minval)
-			{
-				return 0;
-			}
 			return X.IntR((this.maxval - this.minval) / this.valintv) + 1;
 		}
 		private float clamp(float v)
 		{
-			return (this.maxval > this.minval) ? X.MMX<float>(this.minval, v, this.maxval) : this.minval;
+			return X.MMX<float>(this.minval, v, this.maxval);
 		}
 		private float snap(float v)
 		{
-			if (this.valintv > 0f)
-			{
-				v = this.minval + (float)X.IntR((v - this.minval) / this.valintv) * this.valintv;
-			}
-			return this.clamp(v);
+			return this.clamp(this.minval + (float)X.IntR((v - this.minval) / this.valintv) * this.valintv);
 		}
 		private void changeValue(float v)
 		{

@@ -12,40 +12,27 @@ namespace Spine.Unity
 		public float timeScale = 1f;
 
 		public Spine.AnimationState state { get; private set; }
-		public Skin Skin { get; private set; }
 
 		// Empties the tracks of the current state.
 		public void ClearState()
 		{
-			if (this.state != null)
-			{
-				this.state.ClearTracks();
-			}
+			this.state?.ClearTracks();
 		}
 
-		// Reads the data, sets the initial skin (it must exist) and makes a new AnimationState;
-		// without overwrite, an initialised component is left as it is.
+		// Reads the data, checks the initial skin and makes a new AnimationState; without overwrite,
+		// an initialised component is left as it is.
 		public void Initialize(bool overwrite)
 		{
 			if (this.state != null && !overwrite)
 			{
 				return;
 			}
-			this.state = null;
-			this.Skin = null;
-			if (this.skeletonDataAsset == null)
-			{
-				return;
-			}
 			SkeletonData data = this.skeletonDataAsset.GetSkeletonData();
-			string skinName = string.IsNullOrEmpty(this.initialSkinName) ? "default" : this.initialSkinName;
-			Skin skin = data.FindSkin(skinName);
-			if (skin == null)
+			if (!data.Skins.Contains(this.initialSkinName))
 			{
-				throw new ArgumentException("Skin not found: " + skinName, "initialSkinName");
+				throw new ArgumentException("Skin not found: " + this.initialSkinName, "initialSkinName");
 			}
-			this.Skin = skin;
-			this.state = new Spine.AnimationState(this.skeletonDataAsset.GetAnimationStateData());
+			this.state = new Spine.AnimationState(data);
 		}
 
 		private void Update()

@@ -1,4 +1,4 @@
-// Stand-in for the Spine runtime's SkeletonDataAsset: reads the skeleton JSON's skins, events and animations, and holds the mixes.
+// Stand-in for the Spine runtime's SkeletonDataAsset: reads the skeleton JSON's skins and animations.
 using System;
 using System.Collections.Generic;
 using System.Text.Json;
@@ -8,21 +8,19 @@ namespace Spine.Unity
 {
 	public class SkeletonDataAsset : ScriptableObject
 	{
-		public SpineAtlasAsset[] atlasAssets = new SpineAtlasAsset[0];
-		public float scale = 0.01f;
+		public SpineAtlasAsset[] atlasAssets;
+		public float scale;
 		public TextAsset skeletonJSON;
-		public string[] fromAnimation = new string[0];
-		public string[] toAnimation = new string[0];
-		public float[] duration = new float[0];
+		public string[] fromAnimation;
+		public string[] toAnimation;
+		public float[] duration;
 		public float defaultMix;
 		private SkeletonData skeletonData;
-		private AnimationStateData stateData;
 
 		// Forgets what was read, so the next use reads the JSON again.
 		public void Clear()
 		{
 			this.skeletonData = null;
-			this.stateData = null;
 		}
 
 		public SkeletonData GetSkeletonData()
@@ -34,73 +32,27 @@ namespace Spine.Unity
 			return this.skeletonData;
 		}
 
-		public AnimationStateData GetAnimationStateData()
-		{
-			if (this.stateData == null)
-			{
-				AnimationStateData data = new AnimationStateData(this.GetSkeletonData());
-				data.DefaultMix = this.defaultMix;
-				for (int i = 0; i < this.fromAnimation.Length; i++)
-				{
-					data.SetMix(this.fromAnimation[i], this.toAnimation[i], this.duration[i]);
-				}
-				this.stateData = data;
-			}
-			return this.stateData;
-		}
-
 		private static SkeletonData ReadJson(string json)
 		{
 			SkeletonData data = new SkeletonData();
 			using (JsonDocument doc = JsonDocument.Parse(json))
 			{
 				JsonElement root = doc.RootElement;
-				JsonElement el;
-				if (root.TryGetProperty("skins", out el))
+				foreach (JsonElement skin in root.GetProperty("skins").EnumerateArray())
 				{
-					foreach (JsonElement skin in el.EnumerateArray())
-					{
-						data.Skins.Add(new Skin(skin.GetProperty("name").GetString()));
-					}
+					data.Skins.Add(skin.GetProperty("name").GetString());
 				}
-				if (root.TryGetProperty("events", out el))
+				foreach (JsonProperty anim in root.GetProperty("animations").EnumerateObject())
 				{
-					foreach (JsonProperty ev in el.EnumerateObject())
+					List<Spine.Event> events = new List<Spine.Event>();
+					foreach (JsonElement key in anim.Value.GetProperty("events").EnumerateArray())
 					{
-						data.Events.Add(new EventData(ev.Name));
+						events.Add(new Spine.Event(key.GetProperty("time").GetSingle()));
 					}
-				}
-				if (root.TryGetProperty("animations", out el))
-				{
-					foreach (JsonProperty anim in el.EnumerateObject())
-					{
-						List<Spine.Event> events = new List<Spine.Event>();
-						JsonElement keys;
-						if (anim.Value.TryGetProperty("events", out keys))
-						{
-							foreach (JsonElement key in keys.EnumerateArray())
-							{
-								string name = key.GetProperty("name").GetString();
-								EventData ed = data.FindEvent(name);
-								if (ed == null)
-								{
-									throw new Exception("Event not found: " + name);
-								}
-								events.Add(new Spine.Event(KeyTime(key), ed));
-							}
-						}
-						events.Sort((a, b) => a.Time.CompareTo(b.Time));
-						data.Animations.Add(new Spine.Animation(anim.Name, events, LastTime(anim.Value)));
-					}
+					data.Animations.Add(new Spine.Animation(anim.Name, events, LastTime(anim.Value)));
 				}
 			}
 			return data;
-		}
-
-		private static float KeyTime(JsonElement key)
-		{
-			JsonElement t;
-			return key.TryGetProperty("time", out t) ? t.GetSingle() : 0f;
 		}
 
 		// The largest key time anywhere under an animation (every timeline and its events).

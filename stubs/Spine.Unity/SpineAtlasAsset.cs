@@ -7,18 +7,14 @@ namespace Spine.Unity
 	{
 		public TextAsset atlasFile;
 		public Material[] materials;
-		private Atlas atlas;
 
+		// Nothing is drawn, so no atlas is built from the text: there is nothing to forget or read again.
 		public void Clear()
 		{
-			this.atlas = null;
 		}
 
-		// Reads the atlas again, so that changed materials are taken.
-		public Atlas GetAtlas()
+		public void GetAtlas()
 		{
-			this.atlas = new Atlas(this.atlasFile.text, this.materials);
-			return this.atlas;
 		}
 	}
 }

@@ -15,12 +15,7 @@ namespace Spine
 		public string Name { get; }
 		// The time of the last key over every timeline and event.
 		public float Duration { get; }
-		// Event keys in time order.
+		// Event keys in time order, as the JSON holds them.
 		public List<Event> Events { get; }
-
-		public override string ToString()
-		{
-			return this.Name;
-		}
 	}
 }

@@ -11,25 +11,23 @@ namespace Spine
 		public event AnimationState.TrackEntryDelegate Complete;
 		public event AnimationState.TrackEntryEventDelegate Event;
 
+		private readonly SkeletonData data;
 		private readonly List<TrackEntry> tracks = new List<TrackEntry>();
 		private readonly List<(TrackEntry, Spine.Event)> queue = new List<(TrackEntry, Spine.Event)>();
 
-		public AnimationState(AnimationStateData data)
+		public AnimationState(SkeletonData data)
 		{
-			this.Data = data;
+			this.data = data;
 		}
-
-		public AnimationStateData Data { get; }
 
 		public TrackEntry GetCurrent(int trackIndex)
 		{
 			return trackIndex < this.tracks.Count ? this.tracks[trackIndex] : null;
 		}
 
-		// Replaces the track's entry; the new one mixes from the old over the data's mix duration.
 		public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
 		{
-			Animation animation = this.Data.SkeletonData.FindAnimation(animationName);
+			Animation animation = this.data.FindAnimation(animationName);
 			if (animation == null)
 			{
 				throw new ArgumentException("Animation not found: " + animationName, "animationName");
@@ -38,9 +36,7 @@ namespace Spine
 			{
 				this.tracks.Add(null);
 			}
-			TrackEntry from = this.tracks[trackIndex];
 			TrackEntry entry = new TrackEntry(trackIndex, animation, loop);
-			entry.mixDuration = from == null ? 0f : this.Data.GetMix(from.Animation, animation);
 			this.tracks[trackIndex] = entry;
 			return entry;
 		}
@@ -64,14 +60,9 @@ namespace Spine
 		{
 			foreach (TrackEntry entry in this.tracks)
 			{
-				if (entry == null)
+				if (entry != null)
 				{
-					continue;
-				}
-				entry.trackTime += delta * entry.TimeScale;
-				if (entry.MixTime < entry.mixDuration)
-				{
-					entry.MixTime = Math.Min(entry.MixTime + delta, entry.mixDuration);
+					entry.trackTime += delta;
 				}
 			}
 		}

@@ -3,19 +3,12 @@ namespace Spine
 {
 	public class Event
 	{
-		public Event(float time, EventData data)
+		public Event(float time)
 		{
 			this.Time = time;
-			this.Data = data;
 		}
 
-		public EventData Data { get; }
 		// The key's time in the animation, in seconds.
 		public float Time { get; }
-
-		public override string ToString()
-		{
-			return this.Data.Name;
-		}
 	}
 }

@@ -14,87 +14,49 @@ namespace Spine
 			this.TrackIndex = trackIndex;
 			this.Animation = animation;
 			this.Loop = loop;
-			this.AnimationEnd = animation.Duration;
-			this.TimeScale = 1f;
-			this.Alpha = 1f;
 		}
 
 		public Animation Animation { get; }
 		public int TrackIndex { get; }
-		public bool Loop { get; set; }
-		public float TimeScale { get; set; }
-		// Seconds since the entry started, scaled by the time scales.
+		public bool Loop { get; }
+		// Seconds since the entry started, scaled by the time scale.
 		public float trackTime { get; set; }
-		// The part of the animation that plays (and loops): AnimationStart to AnimationEnd.
+		// The part of the animation that plays (and loops): AnimationStart to its end.
 		public float AnimationStart { get; set; }
-		public float AnimationEnd { get; set; }
+		// Kept as set: nothing is drawn, so no weight or crossfade is worked out.
 		public float Alpha { get; set; }
-		// The crossfade from the entry this one replaced: its length and the time mixed so far.
 		public float mixDuration { get; set; }
 		public float MixTime { get; set; }
 
 		public bool IsComplete
 		{
-			get { return this.trackTime >= this.AnimationEnd - this.AnimationStart; }
+			get { return this.trackTime >= this.Animation.Duration - this.AnimationStart; }
 		}
 
-		public override string ToString()
-		{
-			return this.Animation.Name;
-		}
-
-		// Adds the event keys passed since the last Apply and a completion at each end reached
-		// (null event), in time order.
+		// Adds the event keys passed since the last Apply and a completion (null event) at each end
+		// reached, in time order.
 		internal void QueueEvents(List<(TrackEntry, Event)> queue)
 		{
 			float last = this.trackLast;
 			float now = this.trackTime;
 			this.trackLast = now;
-			if (now <= last)
-			{
-				return;
-			}
-			float start = this.AnimationStart;
-			float end = this.AnimationEnd;
-			float d = end - start;
-			if (!this.Loop || d <= 0f)
-			{
-				this.QueueCycle(queue, 0f, last, now);
-				if (last < d && d <= now)
-				{
-					queue.Add((this, null));
-				}
-				else if (this.Loop)
-				{
-					queue.Add((this, null));
-				}
-				return;
-			}
-			int n0 = last < 0f ? 0 : (int)Math.Floor(last / d);
-			int n1 = (int)Math.Floor(now / d);
+			float d = this.Animation.Duration - this.AnimationStart;
+			int n0 = this.Loop && last > 0f ? (int)Math.Floor(last / d) : 0;
+			int n1 = this.Loop ? (int)Math.Floor(now / d) : 0;
 			for (int n = n0; n <= n1; n++)
 			{
-				this.QueueCycle(queue, n * d, last, now);
-				float t = (n + 1) * d;
-				if (last < t && t <= now)
+				foreach (Event e in this.Animation.Events)
+				{
+					float t = n * d + e.Time - this.AnimationStart;
+					if (e.Time >= this.AnimationStart && last < t && t <= now)
+					{
+						queue.Add((this, e));
+					}
+				}
+				float end = (n + 1) * d;
+				if (last < end && end <= now)
 				{
 					queue.Add((this, null));
-				}
-			}
-		}
-
-		private void QueueCycle(List<(TrackEntry, Event)> queue, float cycle, float last, float now)
-		{
-			foreach (Event e in this.Animation.Events)
-			{
-				if (e.Time < this.AnimationStart || e.Time > this.AnimationEnd)
-				{
-					continue;
-				}
-				float t = cycle + e.Time - this.AnimationStart;
-				if (last < t && t <= now)
-				{
-					queue.Add((this, e));
 				}
 			}
 		}

@@ -6,7 +6,7 @@ namespace Unity.Collections
 {
 	public struct NativeArray<T> : IDisposable where T : struct
 	{
-		internal T[] array;
+		private T[] array;
 		internal GCHandle handle;
 
 		// The memory starts cleared, whatever the options.
@@ -23,11 +23,7 @@ namespace Unity.Collections
 
 		public void Dispose()
 		{
-			if (this.handle.IsAllocated)
-			{
-				this.handle.Free();
-			}
-			this.array = null;
+			this.handle.Free();
 		}
 	}
 }

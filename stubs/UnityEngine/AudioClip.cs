@@ -4,22 +4,13 @@ namespace UnityEngine
 {
 	public sealed class AudioClip : Object
 	{
-		internal AudioClip(string name, int samples, int frequency, int channels)
+		internal AudioClip(string name, float length)
 		{
 			this.name = name;
-			this.samples = samples;
-			this.frequency = frequency;
-			this.channels = channels;
+			this.length = length;
 		}
 
 		// Seconds.
-		public float length
-		{
-			get { return this.frequency == 0 ? 0f : (float)this.samples / this.frequency; }
-		}
-
-		public int samples { get; }
-		public int frequency { get; }
-		public int channels { get; }
+		public float length { get; }
 	}
 }

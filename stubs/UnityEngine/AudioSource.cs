@@ -17,7 +17,6 @@ namespace UnityEngine
 		}
 
 		public bool playOnAwake { get; set; } = true;
-		public bool loop { get; set; }
 		public float volume { get; set; } = 1f;
 		public AudioMixerGroup outputAudioMixerGroup { get; set; }
 		public AudioClip clip { get; set; }
@@ -88,34 +87,20 @@ namespace UnityEngine
 			{
 				return;
 			}
-			if (this.clip == null)
-			{
-				this.Stop();
-				return;
-			}
 			if (this.delay > 0f)
 			{
 				this.delay -= dt;
 				if (this.delay <= 0f)
 				{
-					this.delay = 0f;
 					Engine.Output("play " + this.clip.name);
 				}
 				return;
 			}
 			this.time_ += dt;
-			float len = this.clip.length;
-			if (this.time_ >= len)
+			if (this.time_ >= this.clip.length)
 			{
-				if (this.loop && len > 0f)
-				{
-					this.time_ %= len;
-				}
-				else
-				{
-					this.playing = false;
-					this.time_ = 0f;
-				}
+				this.playing = false;
+				this.time_ = 0f;
 			}
 		}
 

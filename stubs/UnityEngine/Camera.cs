@@ -41,10 +41,9 @@ namespace UnityEngine
 				{
 					return this.projection.Value;
 				}
-				float w, h;
-				this.PixelSize(out w, out h);
+				Rect r = this.PixelRect();
 				float s = this.orthographicSize;
-				float a = h == 0f ? 1f : w / h;
+				float a = r.width / r.height;
 				return Matrix4x4.Ortho(-s * a, s * a, -s, s, 0.3f, 1000f);
 			}
 			set { this.projection = value; }
@@ -55,27 +54,22 @@ namespace UnityEngine
 			this.projection = null;
 		}
 
-		private void PixelSize(out float w, out float h)
+		// The viewport in pixels of the screen, or of the target texture.
+		private Rect PixelRect()
 		{
 			float sw = this.targetTexture != null ? this.targetTexture.width : Screen.width;
 			float sh = this.targetTexture != null ? this.targetTexture.height : Screen.height;
-			w = this.rect.width * sw;
-			h = this.rect.height * sh;
+			return new Rect(this.rect.x * sw, this.rect.y * sh, this.rect.width * sw, this.rect.height * sh);
 		}
 
 		// A screen pixel (origin bottom-left) to the world, seen orthographically: the viewport's centre
 		// is the camera's position and its height is 2 * orthographicSize; z is the distance in front.
 		public Vector3 ScreenToWorldPoint(Vector3 position)
 		{
-			float sw = this.targetTexture != null ? this.targetTexture.width : Screen.width;
-			float sh = this.targetTexture != null ? this.targetTexture.height : Screen.height;
-			Rect r = this.rect;
-			float ph = r.height * sh;
-			float unit = ph == 0f ? 0f : 2f * this.orthographicSize / ph;
-			float cx = (r.x + r.width * 0.5f) * sw;
-			float cy = (r.y + r.height * 0.5f) * sh;
+			Rect r = this.PixelRect();
+			float unit = 2f * this.orthographicSize / r.height;
 			Vector3 p = this.transform.position;
-			return new Vector3(p.x + (position.x - cx) * unit, p.y + (position.y - cy) * unit, p.z + position.z);
+			return new Vector3(p.x + (position.x - r.x - r.width * 0.5f) * unit, p.y + (position.y - r.y - r.height * 0.5f) * unit, p.z + position.z);
 		}
 	}
 }

@@ -1,27 +1,10 @@
 // Stand-in for Unity's Collider2D: the shape Physics2D.Simulate tests, on its object's world position and lossy scale.
 namespace UnityEngine
 {
-	public class Collider2D : Behaviour
+	public abstract class Collider2D : Behaviour
 	{
 		public Vector2 offset { get; set; }
 		public bool isTrigger { get; set; }
-
-		// The Rigidbody2D on this object or the nearest parent; null for a static collider.
-		public Rigidbody2D attachedRigidbody
-		{
-			get
-			{
-				for (Transform t = this.transform; t != null; t = t.parent)
-				{
-					Rigidbody2D rb = t.GetComponent<Rigidbody2D>();
-					if (rb != null)
-					{
-						return rb;
-					}
-				}
-				return null;
-			}
-		}
 
 		// World centre of the shape: the object's position plus the offset scaled by the lossy scale.
 		internal void GetCenter(out float cx, out float cy)
@@ -34,12 +17,6 @@ namespace UnityEngine
 		}
 
 		// True for a circle (hx = radius), false for an axis-aligned box (hx, hy = half size).
-		internal virtual bool GetShape(out float cx, out float cy, out float hx, out float hy)
-		{
-			this.GetCenter(out cx, out cy);
-			hx = 0f;
-			hy = 0f;
-			return false;
-		}
+		internal abstract bool GetShape(out float cx, out float cy, out float hx, out float hy);
 	}
 }

@@ -3,13 +3,12 @@ namespace UnityEngine
 {
 	public class Collision2D
 	{
-		internal Collision2D(Collider2D other)
+		internal Collision2D(GameObject other)
 		{
-			Rigidbody2D rb = other.attachedRigidbody;
-			this.gameObject = rb != null ? rb.gameObject : other.gameObject;
+			this.gameObject = other;
 		}
 
-		// The other object: its body's object, or the other collider's object when it has no body.
+		// The other object.
 		public GameObject gameObject { get; }
 	}
 }

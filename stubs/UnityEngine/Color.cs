@@ -27,10 +27,5 @@ namespace UnityEngine
 		{
 			return new Color32(To255(c.r), To255(c.g), To255(c.b), To255(c.a));
 		}
-
-		public override string ToString()
-		{
-			return string.Format(System.Globalization.CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", this.r, this.g, this.b, this.a);
-		}
 	}
 }

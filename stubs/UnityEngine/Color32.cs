@@ -21,10 +21,5 @@ namespace UnityEngine
 		{
 			return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
 		}
-
-		public override string ToString()
-		{
-			return "RGBA(" + this.r + ", " + this.g + ", " + this.b + ", " + this.a + ")";
-		}
 	}
 }

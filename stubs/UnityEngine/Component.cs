@@ -23,7 +23,6 @@ namespace UnityEngine
 		public string tag
 		{
 			get { return this.gameObject_.tag; }
-			set { this.gameObject_.tag = value; }
 		}
 
 		public T GetComponent<T>()

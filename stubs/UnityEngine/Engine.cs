@@ -20,7 +20,6 @@ namespace UnityEngine
 		public static bool QuitRequested;
 		// Frames stepped since the first scene.
 		public static int Frame;
-		public static string ActiveScene;
 		// The texture of the last Graphics.DrawTexture call (nothing is drawn).
 		public static Texture LastDrawnTexture;
 
@@ -131,7 +130,6 @@ namespace UnityEngine
 			Screen.fullScreenMode = FullScreenMode.FullScreenWindow;
 			QuitRequested = false;
 			Frame = 0;
-			ActiveScene = null;
 			LastDrawnTexture = null;
 		}
 
@@ -176,7 +174,6 @@ namespace UnityEngine
 			}
 			ProcessDestroys();
 			Output("scene " + name);
-			ActiveScene = name;
 			building = true;
 			built = new List<Component>();
 			try
@@ -236,25 +233,26 @@ namespace UnityEngine
 			return !c.destroyed && Live(c.gameObject_);
 		}
 
-		// Components that come alive: Awake for all, then OnEnable (deferred to the end of a scene build).
+		// Components that come alive: Awake for all (deferred to the end of a scene build), then OnEnable.
 		internal static void Wake(List<Component> list)
 		{
-			if (building)
-			{
-				built.AddRange(list);
-				return;
-			}
-			List<Component> woke = new List<Component>();
 			foreach (Component c in list)
 			{
-				if (!c.awoken && Live(c))
+				if (c.awoken)
+				{
+					continue;
+				}
+				if (building)
+				{
+					built.Add(c);
+				}
+				else if (Live(c))
 				{
 					c.awoken = true;
 					Send(c, "Awake");
-					woke.Add(c);
 				}
 			}
-			foreach (Component c in woke)
+			foreach (Component c in list)
 			{
 				SendEnable(c);
 			}
@@ -319,44 +317,15 @@ namespace UnityEngine
 					started.AddRange(tree[i].comps);
 				}
 			}
-			if (started.Count == 0)
-			{
-				return;
-			}
-			if (building)
-			{
-				foreach (Component c in started)
-				{
-					if (!c.awoken)
-					{
-						built.Add(c);
-					}
-				}
-			}
-			else
-			{
-				foreach (Component c in started)
-				{
-					if (!c.awoken && Live(c))
-					{
-						c.awoken = true;
-						Send(c, "Awake");
-					}
-				}
-			}
-			foreach (Component c in started)
-			{
-				SendEnable(c);
-			}
+			Wake(started);
 		}
 
 		internal static void QueueDestroy(Object o)
 		{
-			if ((object)o == null || o.destroyed || destroyQueue.Contains(o))
+			if ((object)o != null)
 			{
-				return;
+				destroyQueue.Add(o);
 			}
-			destroyQueue.Add(o);
 		}
 
 		internal static void ProcessDestroys()
@@ -420,10 +389,6 @@ namespace UnityEngine
 			}
 			else if ((object)comp != null)
 			{
-				if (comp is Transform)
-				{
-					return;
-				}
 				SendDisable(comp);
 				if (comp.awoken)
 				{
@@ -458,7 +423,7 @@ namespace UnityEngine
 
 		private static GameObject CopyObject(GameObject s, Transform parent, Dictionary<Object, Object> map, List<Component> from, List<Component> to)
 		{
-			GameObject d = s.transform is RectTransform ? new GameObject(s.name, typeof(RectTransform)) : new GameObject(s.name);
+			GameObject d = new GameObject(s.name, s.transform.GetType());
 			d.layer = s.layer;
 			d.tag = s.tag;
 			d.isStatic = s.isStatic;

@@ -13,28 +13,17 @@ namespace UnityEngine
 		internal bool prefabRoot;
 		private Transform transform_;
 
-		public GameObject(string name) : this(name, (Type[])null)
+		public GameObject(string name) : this(name, typeof(Transform))
 		{
 		}
 
-		// Unity's form that names the components at once; a RectTransform among them becomes the transform.
+		// Unity's form that names the components at once; only the kind of transform is passed here.
 		public GameObject(string name, params Type[] components)
 		{
 			this.name = name;
 			Engine.objects.Add(this);
-			bool rect = components != null && Array.IndexOf(components, typeof(RectTransform)) >= 0;
-			this.transform_ = rect ? new RectTransform() : new Transform();
+			this.transform_ = Array.IndexOf(components, typeof(RectTransform)) >= 0 ? new RectTransform() : new Transform();
 			this.Attach(this.transform_);
-			if (components != null)
-			{
-				foreach (Type t in components)
-				{
-					if (!typeof(Transform).IsAssignableFrom(t))
-					{
-						this.AddComponent(t);
-					}
-				}
-			}
 		}
 
 		public Transform transform
@@ -45,11 +34,6 @@ namespace UnityEngine
 		public int layer { get; set; }
 		public string tag { get; set; } = "Untagged";
 		public bool isStatic { get; set; }
-
-		public bool activeSelf
-		{
-			get { return this.activeSelf_; }
-		}
 
 		public bool activeInHierarchy
 		{
@@ -88,12 +72,9 @@ namespace UnityEngine
 		{
 			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
 			{
-				foreach (Type need in new Type[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+				if (this.GetComponent(req.m_Type0) == null)
 				{
-					if (need != null && this.GetComponent(need) == null)
-					{
-						this.AddComponent(need);
-					}
+					this.AddComponent(req.m_Type0);
 				}
 			}
 			Component c = (Component)Activator.CreateInstance(type, true);
@@ -104,14 +85,7 @@ namespace UnityEngine
 
 		public T GetComponent<T>()
 		{
-			foreach (Component c in this.comps)
-			{
-				if (!c.destroyed && c is T)
-				{
-					return (T)(object)c;
-				}
-			}
-			return default(T);
+			return (T)(object)this.GetComponent(typeof(T));
 		}
 
 		internal Component GetComponent(Type type)

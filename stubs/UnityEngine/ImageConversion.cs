@@ -7,11 +7,9 @@ namespace UnityEngine
 		public static bool LoadImage(this Texture2D tex, byte[] data)
 		{
 			int w, h;
-			if (!Texture2D.PngSize(data, out w, out h))
-			{
-				return false;
-			}
-			tex.Resize(w, h);
+			Texture2D.PngSize(data, out w, out h);
+			tex.width = w;
+			tex.height = h;
 			return true;
 		}
 	}

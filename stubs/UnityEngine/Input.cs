@@ -10,11 +10,6 @@ namespace UnityEngine
 			get { return Engine.mousePosition; }
 		}
 
-		public static bool GetKey(KeyCode key)
-		{
-			return Engine.keysNow.Contains(key);
-		}
-
 		// The first frame the key is held.
 		public static bool GetKeyDown(KeyCode key)
 		{

@@ -1,4 +1,4 @@
-// Stand-in for Unity's LayerMask: Unity's built-in layers and the project's named ones.
+// Stand-in for Unity's LayerMask: the project's named layers.
 
 namespace UnityEngine
 {
@@ -8,11 +8,6 @@ namespace UnityEngine
 		{
 			switch (layerName)
 			{
-			case "Default": return 0;
-			case "TransparentFX": return 1;
-			case "Ignore Raycast": return 2;
-			case "Water": return 4;
-			case "UI": return 5;
 			case "UIG": return 8;
 			case "UIGT": return 9;
 			case "CSPIC": return 10;

@@ -5,11 +5,7 @@ namespace UnityEngine
 {
 	public class Material : Object
 	{
-		private readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
-		private readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-		private readonly Dictionary<string, int> ints = new Dictionary<string, int>();
-		private readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
-		private int renderQueue_ = -1;
+		private readonly Dictionary<string, object> properties = new Dictionary<string, object>();
 
 		public Material(Shader shader)
 		{
@@ -24,55 +20,32 @@ namespace UnityEngine
 			set { this.SetTexture("_MainTex", value); }
 		}
 
-		// -1 until set: the shader's own queue.
-		public int renderQueue
-		{
-			get { return this.renderQueue_; }
-			set { this.renderQueue_ = value; }
-		}
+		public int renderQueue { get; set; }
 
 		public void SetColor(string name, Color value)
 		{
-			this.colors[name] = value;
-		}
-
-		public Color GetColor(string name)
-		{
-			Color c;
-			return this.colors.TryGetValue(name, out c) ? c : new Color(0f, 0f, 0f, 0f);
+			this.properties[name] = value;
 		}
 
 		public void SetFloat(string name, float value)
 		{
-			this.floats[name] = value;
-		}
-
-		public float GetFloat(string name)
-		{
-			float f;
-			return this.floats.TryGetValue(name, out f) ? f : 0f;
+			this.properties[name] = value;
 		}
 
 		public void SetInt(string name, int value)
 		{
-			this.ints[name] = value;
-		}
-
-		public int GetInt(string name)
-		{
-			int i;
-			return this.ints.TryGetValue(name, out i) ? i : 0;
+			this.properties[name] = value;
 		}
 
 		public void SetTexture(string name, Texture value)
 		{
-			this.textures[name] = value;
+			this.properties[name] = value;
 		}
 
 		public Texture GetTexture(string name)
 		{
-			Texture t;
-			return this.textures.TryGetValue(name, out t) ? t : null;
+			object t;
+			return this.properties.TryGetValue(name, out t) ? t as Texture : null;
 		}
 	}
 }

@@ -5,9 +5,6 @@ namespace UnityEngine
 {
 	public static class Mathf
 	{
-		public const float Deg2Rad = (float)(Math.PI / 180.0);
-		public const float Rad2Deg = (float)(180.0 / Math.PI);
-
 		public static float Floor(float f)
 		{
 			return (float)Math.Floor(f);

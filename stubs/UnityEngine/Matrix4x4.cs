@@ -1,5 +1,4 @@
 // Stand-in for Unity's Matrix4x4: mRC is row R, column C; points are column vectors.
-using System;
 
 namespace UnityEngine
 {
@@ -17,56 +16,6 @@ namespace UnityEngine
 				Matrix4x4 m = new Matrix4x4();
 				m.m00 = m.m11 = m.m22 = m.m33 = 1f;
 				return m;
-			}
-		}
-
-		public float this[int row, int column]
-		{
-			get
-			{
-				switch (row * 4 + column)
-				{
-				case 0: return this.m00;
-				case 1: return this.m01;
-				case 2: return this.m02;
-				case 3: return this.m03;
-				case 4: return this.m10;
-				case 5: return this.m11;
-				case 6: return this.m12;
-				case 7: return this.m13;
-				case 8: return this.m20;
-				case 9: return this.m21;
-				case 10: return this.m22;
-				case 11: return this.m23;
-				case 12: return this.m30;
-				case 13: return this.m31;
-				case 14: return this.m32;
-				case 15: return this.m33;
-				default: throw new IndexOutOfRangeException("Invalid matrix index!");
-				}
-			}
-			set
-			{
-				switch (row * 4 + column)
-				{
-				case 0: this.m00 = value; break;
-				case 1: this.m01 = value; break;
-				case 2: this.m02 = value; break;
-				case 3: this.m03 = value; break;
-				case 4: this.m10 = value; break;
-				case 5: this.m11 = value; break;
-				case 6: this.m12 = value; break;
-				case 7: this.m13 = value; break;
-				case 8: this.m20 = value; break;
-				case 9: this.m21 = value; break;
-				case 10: this.m22 = value; break;
-				case 11: this.m23 = value; break;
-				case 12: this.m30 = value; break;
-				case 13: this.m31 = value; break;
-				case 14: this.m32 = value; break;
-				case 15: this.m33 = value; break;
-				default: throw new IndexOutOfRangeException("Invalid matrix index!");
-				}
 			}
 		}
 
@@ -100,11 +49,6 @@ namespace UnityEngine
 			return m;
 		}
 
-		public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
-		{
-			return Translate(pos) * Rotate(q) * Scale(s);
-		}
-
 		// An orthographic projection as Unity's cameras make it (OpenGL convention).
 		internal static Matrix4x4 Ortho(float left, float right, float bottom, float top, float zNear, float zFar)
 		{
@@ -126,16 +70,25 @@ namespace UnityEngine
 				this.m20 * point.x + this.m21 * point.y + this.m22 * point.z + this.m23);
 		}
 
-		public static Matrix4x4 operator *(Matrix4x4 lhs, Matrix4x4 rhs)
+		public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b)
 		{
-			Matrix4x4 r = new Matrix4x4();
-			for (int i = 0; i < 4; i++)
-			{
-				for (int j = 0; j < 4; j++)
-				{
-					r[i, j] = lhs[i, 0] * rhs[0, j] + lhs[i, 1] * rhs[1, j] + lhs[i, 2] * rhs[2, j] + lhs[i, 3] * rhs[3, j];
-				}
-			}
+			Matrix4x4 r;
+			r.m00 = a.m00 * b.m00 + a.m01 * b.m10 + a.m02 * b.m20 + a.m03 * b.m30;
+			r.m01 = a.m00 * b.m01 + a.m01 * b.m11 + a.m02 * b.m21 + a.m03 * b.m31;
+			r.m02 = a.m00 * b.m02 + a.m01 * b.m12 + a.m02 * b.m22 + a.m03 * b.m32;
+			r.m03 = a.m00 * b.m03 + a.m01 * b.m13 + a.m02 * b.m23 + a.m03 * b.m33;
+			r.m10 = a.m10 * b.m00 + a.m11 * b.m10 + a.m12 * b.m20 + a.m13 * b.m30;
+			r.m11 = a.m10 * b.m01 + a.m11 * b.m11 + a.m12 * b.m21 + a.m13 * b.m31;
+			r.m12 = a.m10 * b.m02 + a.m11 * b.m12 + a.m12 * b.m22 + a.m13 * b.m32;
+			r.m13 = a.m10 * b.m03 + a.m11 * b.m13 + a.m12 * b.m23 + a.m13 * b.m33;
+			r.m20 = a.m20 * b.m00 + a.m21 * b.m10 + a.m22 * b.m20 + a.m23 * b.m30;
+			r.m21 = a.m20 * b.m01 + a.m21 * b.m11 + a.m22 * b.m21 + a.m23 * b.m31;
+			r.m22 = a.m20 * b.m02 + a.m21 * b.m12 + a.m22 * b.m22 + a.m23 * b.m32;
+			r.m23 = a.m20 * b.m03 + a.m21 * b.m13 + a.m22 * b.m23 + a.m23 * b.m33;
+			r.m30 = a.m30 * b.m00 + a.m31 * b.m10 + a.m32 * b.m20 + a.m33 * b.m30;
+			r.m31 = a.m30 * b.m01 + a.m31 * b.m11 + a.m32 * b.m21 + a.m33 * b.m31;
+			r.m32 = a.m30 * b.m02 + a.m31 * b.m12 + a.m32 * b.m22 + a.m33 * b.m32;
+			r.m33 = a.m30 * b.m03 + a.m31 * b.m13 + a.m32 * b.m23 + a.m33 * b.m33;
 			return r;
 		}
 	}

@@ -1,13 +1,10 @@
 // Stand-in for Unity's Object: names, the "fake null" of destroyed objects, Destroy and Instantiate.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
 	public class Object
 	{
-		private static int nextId;
-		internal int instanceId = ++nextId;
 		internal bool destroyed;
 		private string name_ = "";
 
@@ -33,28 +30,18 @@ namespace UnityEngine
 			}
 		}
 
-		public int GetInstanceID()
-		{
-			return this.instanceId;
-		}
-
+		// A destroyed object equals null, as in Unity.
 		private static bool Same(Object x, Object y)
 		{
-			bool xNull = (object)x == null;
-			bool yNull = (object)y == null;
-			if (xNull && yNull)
+			if ((object)x == null)
 			{
-				return true;
+				return (object)y == null || y.destroyed;
 			}
-			if (yNull)
+			if ((object)y == null)
 			{
 				return x.destroyed;
 			}
-			if (xNull)
-			{
-				return y.destroyed;
-			}
-			return x.instanceId == y.instanceId;
+			return (object)x == (object)y;
 		}
 
 		public static bool operator ==(Object x, Object y)
@@ -67,29 +54,14 @@ namespace UnityEngine
 			return !Same(x, y);
 		}
 
-		public static implicit operator bool(Object exists)
-		{
-			return !Same(exists, null);
-		}
-
 		public override bool Equals(object other)
 		{
-			Object o = other as Object;
-			if (o == null && other != null && !(other is Object))
-			{
-				return false;
-			}
-			return Same(this, o);
+			return (other == null || other is Object) && Same(this, other as Object);
 		}
 
 		public override int GetHashCode()
 		{
-			return this.instanceId;
-		}
-
-		public override string ToString()
-		{
-			return this.name + " (" + this.GetType().FullName + ")";
+			return base.GetHashCode();
 		}
 
 		// Takes effect at the end of the frame.
@@ -100,33 +72,14 @@ namespace UnityEngine
 
 		public static void DontDestroyOnLoad(Object target)
 		{
-			GameObject g = target as GameObject;
-			if ((object)g == null && target is Component)
-			{
-				g = ((Component)target).gameObject_;
-			}
-			if ((object)g != null)
-			{
-				g.transform.root.gameObject_.dontDestroy = true;
-			}
+			((GameObject)target).dontDestroy = true;
 		}
 
 		// A copy of a GameObject's hierarchy (or of a component's GameObject, returning the copied component).
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
-			if ((object)original == null || original.destroyed)
-			{
-				throw new ArgumentException("The Object you want to instantiate is null.");
-			}
 			GameObject g = original as GameObject;
 			Component c = original as Component;
-			if ((object)g == null && (object)c == null)
-			{
-				Object copy = (Object)original.MemberwiseClone();
-				copy.instanceId = ++nextId;
-				copy.name_ = original.name_ + "(Clone)";
-				return (T)copy;
-			}
 			Dictionary<Object, Object> map;
 			GameObject root = Engine.CloneTree((object)g != null ? g : c.gameObject_, position, rotation, out map);
 			return (object)g != null ? (T)(Object)root : (T)map[c];

@@ -1,21 +1,21 @@
 // Stand-in for Unity's Physics2D: one plain step a frame, called by the engine before Update.
 using System;
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
 	public static class Physics2D
 	{
 		// The game's setting: the scripts' speeds are pixels per frame turned into units per second.
-		public static Vector2 gravity { get; set; } = new Vector2(0f, -1f);
+		private static readonly Vector2 gravity = new Vector2(0f, -1f);
 
 		private const float Touch = 0.0001f;
-		private static HashSet<Pair> collisions = new HashSet<Pair>();
-		private static HashSet<Pair> triggers = new HashSet<Pair>();
+		// The pairs in contact at the last step: (body, static) solids and overlaps with a trigger.
+		private static HashSet<(Collider2D, Collider2D)> collisions = new HashSet<(Collider2D, Collider2D)>();
+		private static HashSet<(Collider2D, Collider2D)> triggers = new HashSet<(Collider2D, Collider2D)>();
 
 		// Moves the bodies, stops them on static colliders, then sends the contact messages.
-		public static bool Simulate(float step)
+		internal static void Simulate(float step)
 		{
 			foreach (Rigidbody2D rb in Object.FindObjectsOfType<Rigidbody2D>())
 			{
@@ -26,21 +26,17 @@ namespace UnityEngine
 			}
 
 			List<Collider2D> cols = new List<Collider2D>();
+			List<Rigidbody2D> bodies = new List<Rigidbody2D>();
 			foreach (Collider2D c in Object.FindObjectsOfType<Collider2D>())
 			{
-				if (c.enabled && c.gameObject.activeInHierarchy)
+				if (c.enabled)
 				{
 					cols.Add(c);
+					bodies.Add(c.GetComponent<Rigidbody2D>());
 				}
 			}
 
-			HashSet<Pair> now_collisions = new HashSet<Pair>();
-			List<Pair> stays = new List<Pair>();
-			Rigidbody2D[] bodies = new Rigidbody2D[cols.Count];
-			for (int i = 0; i < cols.Count; i++)
-			{
-				bodies[i] = cols[i].attachedRigidbody;
-			}
+			List<(Collider2D, Collider2D)> touching = new List<(Collider2D, Collider2D)>();
 			for (int i = 0; i < cols.Count; i++)
 			{
 				Collider2D a = cols[i];
@@ -73,16 +69,11 @@ namespace UnityEngine
 					{
 						rb.velocity = new Vector2(v.x - vn * nx, v.y - vn * ny);
 					}
-					Pair pr = new Pair(a, b);
-					if (now_collisions.Add(pr))
-					{
-						stays.Add(pr);
-					}
+					touching.Add((a, b));
 				}
 			}
 
-			HashSet<Pair> now_triggers = new HashSet<Pair>();
-			List<Pair> enters = new List<Pair>();
+			List<(Collider2D, Collider2D)> overlapping = new List<(Collider2D, Collider2D)>();
 			Shape[] shapes = new Shape[cols.Count];
 			for (int i = 0; i < cols.Count; i++)
 			{
@@ -90,60 +81,38 @@ namespace UnityEngine
 			}
 			for (int i = 0; i < cols.Count; i++)
 			{
-				Collider2D a = cols[i];
-				Rigidbody2D ra = bodies[i];
 				for (int j = i + 1; j < cols.Count; j++)
 				{
-					Collider2D b = cols[j];
-					if (!a.isTrigger && !b.isTrigger)
-					{
-						continue;
-					}
-					Rigidbody2D rb = bodies[j];
-					if ((ra == null && rb == null) || ra == rb || a.gameObject == b.gameObject)
+					// Two static colliders, or two on one body, never meet.
+					if ((!cols[i].isTrigger && !cols[j].isTrigger) || bodies[i] == bodies[j])
 					{
 						continue;
 					}
 					float nx, ny;
-					if (Penetration(shapes[i], shapes[j], out nx, out ny) <= 0f)
+					if (Penetration(shapes[i], shapes[j], out nx, out ny) > 0f)
 					{
-						continue;
-					}
-					Pair pr = new Pair(a, b);
-					now_triggers.Add(pr);
-					if (!triggers.Contains(pr))
-					{
-						enters.Add(pr);
+						overlapping.Add((cols[i], cols[j]));
 					}
 				}
 			}
 
-			HashSet<Pair> pre_collisions = collisions;
-			collisions = now_collisions;
-			triggers = now_triggers;
-			foreach (Pair pr in stays)
+			HashSet<(Collider2D, Collider2D)> pre_collisions = collisions;
+			HashSet<(Collider2D, Collider2D)> pre_triggers = triggers;
+			collisions = new HashSet<(Collider2D, Collider2D)>(touching);
+			triggers = new HashSet<(Collider2D, Collider2D)>(overlapping);
+			foreach ((Collider2D a, Collider2D b) in touching)
 			{
-				string msg = pre_collisions.Contains(pr) ? "OnCollisionStay2D" : "OnCollisionEnter2D";
-				Send(pr.a, msg, new Collision2D(pr.b));
-				Send(pr.b, msg, new Collision2D(pr.a));
+				string msg = pre_collisions.Contains((a, b)) ? "OnCollisionStay2D" : "OnCollisionEnter2D";
+				a.gameObject.SendMessage(msg, new Collision2D(b.gameObject));
+				b.gameObject.SendMessage(msg, new Collision2D(a.gameObject));
 			}
-			foreach (Pair pr in enters)
+			foreach ((Collider2D a, Collider2D b) in overlapping)
 			{
-				Send(pr.a, "OnTriggerEnter2D", pr.b);
-				Send(pr.b, "OnTriggerEnter2D", pr.a);
-			}
-			return true;
-		}
-
-		// To the collider's object, and to its body's object when that is another one.
-		private static void Send(Collider2D c, string msg, object arg)
-		{
-			GameObject g = c.gameObject;
-			Rigidbody2D rb = c.attachedRigidbody;
-			g.SendMessage(msg, arg);
-			if (rb != null && rb.gameObject != g)
-			{
-				rb.gameObject.SendMessage(msg, arg);
+				if (!pre_triggers.Contains((a, b)))
+				{
+					a.gameObject.SendMessage("OnTriggerEnter2D", b);
+					b.gameObject.SendMessage("OnTriggerEnter2D", a);
+				}
 			}
 		}
 
@@ -217,34 +186,6 @@ namespace UnityEngine
 			public Shape(Collider2D c)
 			{
 				this.circle = c.GetShape(out this.x, out this.y, out this.hx, out this.hy);
-			}
-		}
-
-		// Two colliders in either order.
-		private struct Pair : IEquatable<Pair>
-		{
-			public readonly Collider2D a;
-			public readonly Collider2D b;
-
-			public Pair(Collider2D a, Collider2D b)
-			{
-				this.a = a;
-				this.b = b;
-			}
-
-			public bool Equals(Pair o)
-			{
-				return (ReferenceEquals(this.a, o.a) && ReferenceEquals(this.b, o.b)) || (ReferenceEquals(this.a, o.b) && ReferenceEquals(this.b, o.a));
-			}
-
-			public override bool Equals(object o)
-			{
-				return o is Pair && this.Equals((Pair)o);
-			}
-
-			public override int GetHashCode()
-			{
-				return RuntimeHelpers.GetHashCode(this.a) ^ RuntimeHelpers.GetHashCode(this.b);
 			}
 		}
 	}

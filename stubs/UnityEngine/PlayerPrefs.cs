@@ -1,7 +1,7 @@
 // Stand-in for Unity's PlayerPrefs: strings kept in Engine.PrefsPath as "key<TAB>value" lines.
 using System.Collections.Generic;
 using System.IO;
-using System.Text;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -18,13 +18,10 @@ namespace UnityEngine
 					prefs = new Dictionary<string, string>();
 					if (Engine.PrefsPath != null && File.Exists(Engine.PrefsPath))
 					{
-						foreach (string line in File.ReadAllLines(Engine.PrefsPath, Encoding.UTF8))
+						foreach (string line in File.ReadAllLines(Engine.PrefsPath))
 						{
 							int tab = line.IndexOf('\t');
-							if (tab > 0)
-							{
-								prefs[line.Substring(0, tab)] = line.Substring(tab + 1);
-							}
+							prefs[line.Substring(0, tab)] = line.Substring(tab + 1);
 						}
 					}
 				}
@@ -45,16 +42,10 @@ namespace UnityEngine
 
 		public static void Save()
 		{
-			if (Engine.PrefsPath == null || prefs == null)
+			if (Engine.PrefsPath != null && prefs != null)
 			{
-				return;
+				File.WriteAllLines(Engine.PrefsPath, prefs.Select(kv => kv.Key + "\t" + kv.Value));
 			}
-			StringBuilder sb = new StringBuilder();
-			foreach (KeyValuePair<string, string> kv in prefs)
-			{
-				sb.Append(kv.Key).Append('\t').Append(kv.Value).Append('\n');
-			}
-			File.WriteAllText(Engine.PrefsPath, sb.ToString(), new UTF8Encoding(false));
 		}
 
 		internal static void Forget()

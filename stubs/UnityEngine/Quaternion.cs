@@ -23,15 +23,11 @@ namespace UnityEngine
 			get { return new Quaternion(0f, 0f, 0f, 1f); }
 		}
 
+		// axis: a unit vector, as every caller passes.
 		public static Quaternion AngleAxis(float angle, Vector3 axis)
 		{
-			float len = (float)Math.Sqrt(axis.x * axis.x + axis.y * axis.y + axis.z * axis.z);
-			if (len == 0f)
-			{
-				return identity;
-			}
-			float half = angle * Mathf.Deg2Rad * 0.5f;
-			float s = (float)Math.Sin(half) / len;
+			float half = angle * (float)(Math.PI / 360.0);
+			float s = (float)Math.Sin(half);
 			return new Quaternion(axis.x * s, axis.y * s, axis.z * s, (float)Math.Cos(half));
 		}
 
@@ -40,49 +36,10 @@ namespace UnityEngine
 			return AngleAxis(y, new Vector3(0f, 1f, 0f)) * AngleAxis(x, new Vector3(1f, 0f, 0f)) * AngleAxis(z, new Vector3(0f, 0f, 1f));
 		}
 
+		// The conjugate: every rotation here is a unit quaternion.
 		public static Quaternion Inverse(Quaternion q)
 		{
-			float n = q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w;
-			if (n == 0f)
-			{
-				return identity;
-			}
-			return new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
-		}
-
-		// Degrees in [0, 360), such that Euler(eulerAngles) gives the same rotation.
-		public Vector3 eulerAngles
-		{
-			get
-			{
-				float m02 = 2f * (this.x * this.z + this.w * this.y);
-				float m10 = 2f * (this.x * this.y + this.w * this.z);
-				float m11 = 1f - 2f * (this.x * this.x + this.z * this.z);
-				float m12 = 2f * (this.y * this.z - this.w * this.x);
-				float m22 = 1f - 2f * (this.x * this.x + this.y * this.y);
-				float m00 = 1f - 2f * (this.y * this.y + this.z * this.z);
-				float m20 = 2f * (this.x * this.z - this.w * this.y);
-				float sx = Math.Clamp(-m12, -1f, 1f);
-				float ex = (float)Math.Asin(sx);
-				float ey, ez;
-				if (Math.Abs(sx) < 0.99999f)
-				{
-					ey = (float)Math.Atan2(m02, m22);
-					ez = (float)Math.Atan2(m10, m11);
-				}
-				else
-				{
-					ey = (float)Math.Atan2(-m20, m00);
-					ez = 0f;
-				}
-				return new Vector3(Deg(ex), Deg(ey), Deg(ez));
-			}
-		}
-
-		private static float Deg(float rad)
-		{
-			float d = rad * Mathf.Rad2Deg % 360f;
-			return d < 0f ? d + 360f : d;
+			return new Quaternion(-q.x, -q.y, -q.z, q.w);
 		}
 
 		public static Quaternion operator *(Quaternion a, Quaternion b)

@@ -8,10 +8,6 @@ namespace UnityEngine
 
 		public static int Range(int minInclusive, int maxExclusive)
 		{
-			if (maxExclusive <= minInclusive)
-			{
-				return minInclusive;
-			}
 			return rnd.Next(minInclusive, maxExclusive);
 		}
 

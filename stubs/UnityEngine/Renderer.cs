@@ -26,7 +26,7 @@ namespace UnityEngine
 		public Material[] materials
 		{
 			get { return (Material[])this.materials_.Clone(); }
-			set { this.materials_ = value == null ? new Material[0] : (Material[])value.Clone(); }
+			set { this.materials_ = (Material[])value.Clone(); }
 		}
 
 		public int sortingOrder { get; set; }

@@ -24,7 +24,7 @@ namespace UnityEngine
 		{
 			foreach (string file in Files(path))
 			{
-				List<Object> found = Assets(file, systemTypeInstance, true);
+				List<Object> found = Assets(file, systemTypeInstance);
 				if (found.Count > 0)
 				{
 					return found[0];
@@ -41,22 +41,13 @@ namespace UnityEngine
 		// A folder: every matching asset below it, sorted by path; a sheet: its sprites in order.
 		public static T[] LoadAll<T>(string path) where T : Object
 		{
+			string dir = Path.Combine(Engine.ResourcesPath, path);
+			List<string> files = Directory.Exists(dir) ? new List<string>(Directory.GetFiles(dir, "*", SearchOption.AllDirectories)) : Files(path);
+			files.Sort(string.CompareOrdinal);
 			List<T> list = new List<T>();
-			string dir = Full(path);
-			List<string> files;
-			if (dir != null && Directory.Exists(dir))
-			{
-				files = new List<string>(Directory.GetFiles(dir, "*", SearchOption.AllDirectories));
-				files.RemoveAll(f => Kind(f) == null);
-				files.Sort((a, b) => string.CompareOrdinal(a.Replace('\\', '/'), b.Replace('\\', '/')));
-			}
-			else
-			{
-				files = Files(path);
-			}
 			foreach (string file in files)
 			{
-				foreach (Object o in Assets(file, typeof(T), false))
+				foreach (Object o in Assets(file, typeof(T)))
 				{
 					list.Add((T)o);
 				}
@@ -69,121 +60,58 @@ namespace UnityEngine
 			cache.Clear();
 		}
 
-		private static string Full(string path)
-		{
-			if (Engine.ResourcesPath == null)
-			{
-				return null;
-			}
-			path = path.Replace('\\', '/').Trim('/');
-			return path.Length == 0 ? Engine.ResourcesPath : Path.Combine(Engine.ResourcesPath, path);
-		}
-
-		// The asset files whose name without the last extension is the path's last part.
+		// The files whose name without the last extension is the path's last part.
 		private static List<string> Files(string path)
 		{
-			List<string> list = new List<string>();
-			string full = Full(path);
-			if (full == null)
-			{
-				return list;
-			}
+			string full = Path.Combine(Engine.ResourcesPath, path);
 			string dir = Path.GetDirectoryName(full);
 			string stem = Path.GetFileName(full);
-			if (!Directory.Exists(dir))
+			List<string> list = new List<string>();
+			if (Directory.Exists(dir))
 			{
-				return list;
-			}
-			string[] all = Directory.GetFiles(dir);
-			Array.Sort(all, string.CompareOrdinal);
-			foreach (string f in all)
-			{
-				if (Kind(f) != null && Path.GetFileNameWithoutExtension(f) == stem)
-				{
-					list.Add(f);
-				}
-			}
-			if (list.Count == 0)
-			{
-				foreach (string f in all)
-				{
-					if (Kind(f) != null && string.Equals(Path.GetFileNameWithoutExtension(f), stem, StringComparison.OrdinalIgnoreCase))
-					{
-						list.Add(f);
-					}
-				}
+				list.AddRange(Directory.GetFiles(dir, stem + ".*"));
+				list.RemoveAll(f => Path.GetFileNameWithoutExtension(f) != stem);
 			}
 			return list;
 		}
 
-		private static string Kind(string file)
+		// The assets of one file that are of the type asked for; a sheet gives its sprites.
+		private static List<Object> Assets(string file, Type type)
 		{
-			switch (Path.GetExtension(file).ToLowerInvariant())
+			List<Object> list = new List<Object>();
+			switch (Path.GetExtension(file))
 			{
 			case ".txt":
 			case ".json":
 			case ".bytes":
-				return "text";
-			case ".png":
-				return "png";
-			case ".wav":
-				return "wav";
-			case ".mixer":
-				return "mixer";
-			case ".mat":
-				return "mat";
-			default:
-				return null;
-			}
-		}
-
-		// The assets of one file that are of the type asked for (first: the main one only).
-		private static List<Object> Assets(string file, Type type, bool first)
-		{
-			List<Object> list = new List<Object>();
-			switch (Kind(file))
-			{
-			case "text":
 				if (type.IsAssignableFrom(typeof(TextAsset)))
 				{
 					list.Add(Cached(file, "text", () => new TextAsset(Path.GetFileNameWithoutExtension(file), File.ReadAllBytes(file))));
 				}
 				break;
-			case "png":
+			case ".png":
 				if (type.IsAssignableFrom(typeof(Texture2D)))
 				{
 					list.Add(Texture(file));
-					if (first)
-					{
-						break;
-					}
 				}
-				if (type.IsAssignableFrom(typeof(Sprite)))
+				else if (type == typeof(Sprite))
 				{
-					Sprite[] sprites = Sprites(file);
-					if (first && sprites.Length > 0)
-					{
-						list.Add(sprites[0]);
-					}
-					else if (!first)
-					{
-						list.AddRange(sprites);
-					}
+					list.AddRange(Sprites(file));
 				}
 				break;
-			case "wav":
+			case ".wav":
 				if (type.IsAssignableFrom(typeof(AudioClip)))
 				{
 					list.Add(Cached(file, "wav", () => Wav(file)));
 				}
 				break;
-			case "mixer":
+			case ".mixer":
 				if (type.IsAssignableFrom(typeof(AudioMixer)))
 				{
 					list.Add(Cached(file, "mixer", () => Mixer(file)));
 				}
 				break;
-			case "mat":
+			case ".mat":
 				if (type.IsAssignableFrom(typeof(Material)))
 				{
 					list.Add(Cached(file, "mat", () => Mat(file)));
@@ -217,8 +145,8 @@ namespace UnityEngine
 			});
 		}
 
-		// The slices of <name>.slices ("ppu N" first if any, then "name x y w h [px py]"), or one
-		// sprite of the whole texture.
+		// The slices of <name>.slices ("ppu N" first if any, then "name x y w h"), or one sprite of
+		// the whole texture.
 		private static Sprite[] Sprites(string file)
 		{
 			return Cached(file, "sprites", () =>
@@ -234,24 +162,15 @@ namespace UnityEngine
 					return list.ToArray();
 				}
 				float ppu = 64f;
-				foreach (string raw in File.ReadAllLines(slices))
+				foreach (string line in File.ReadAllLines(slices))
 				{
-					string[] f = raw.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-					if (f.Length == 0)
-					{
-						continue;
-					}
-					if (f[0] == "ppu" && f.Length > 1)
+					string[] f = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+					if (f[0] == "ppu")
 					{
 						ppu = Num(f[1]);
 						continue;
 					}
-					if (f.Length < 5)
-					{
-						continue;
-					}
-					Vector2 pivot = f.Length >= 7 ? new Vector2(Num(f[5]), Num(f[6])) : new Vector2(0.5f, 0.5f);
-					Sprite s = Sprite.Create(tex, new Rect(Num(f[1]), Num(f[2]), Num(f[3]), Num(f[4])), pivot, ppu);
+					Sprite s = Sprite.Create(tex, new Rect(Num(f[1]), Num(f[2]), Num(f[3]), Num(f[4])), new Vector2(0.5f, 0.5f), ppu);
 					s.name = f[0];
 					list.Add(s);
 				}
@@ -264,28 +183,26 @@ namespace UnityEngine
 			return float.Parse(s, CultureInfo.InvariantCulture);
 		}
 
-		// Samples and frequency from the fmt and data chunks.
+		// The length: the data chunk's size over the fmt chunk's bytes a second.
 		private static AudioClip Wav(string file)
 		{
 			byte[] d = File.ReadAllBytes(file);
-			int channels = 1, frequency = 0, block = 1, dataSize = 0;
+			int byteRate = 0, dataSize = 0;
 			for (int i = 12; i + 8 <= d.Length;)
 			{
 				string id = Encoding.ASCII.GetString(d, i, 4);
 				int size = BitConverter.ToInt32(d, i + 4);
-				if (id == "fmt " && i + 24 <= d.Length)
+				if (id == "fmt ")
 				{
-					channels = BitConverter.ToInt16(d, i + 10);
-					frequency = BitConverter.ToInt32(d, i + 12);
-					block = Math.Max(1, (int)BitConverter.ToInt16(d, i + 20));
+					byteRate = BitConverter.ToInt32(d, i + 16);
 				}
 				else if (id == "data")
 				{
-					dataSize = Math.Min(size, d.Length - i - 8);
+					dataSize = size;
 				}
 				i += 8 + size + (size & 1);
 			}
-			return new AudioClip(Path.GetFileNameWithoutExtension(file), dataSize / block, frequency, channels);
+			return new AudioClip(Path.GetFileNameWithoutExtension(file), (float)dataSize / byteRate);
 		}
 
 		// A group name a line.

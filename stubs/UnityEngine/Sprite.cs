@@ -1,4 +1,4 @@
-// Stand-in for Unity's Sprite: a rectangle of a texture with its pivot and pixels per unit.
+// Stand-in for Unity's Sprite: a rectangle of a texture with its pixels per unit (the pivot is not kept).
 
 namespace UnityEngine
 {
@@ -6,7 +6,6 @@ namespace UnityEngine
 	{
 		private Texture2D texture_;
 		private Rect rect_;
-		private Vector2 pivot_;
 		private float pixelsPerUnit_;
 
 		public float pixelsPerUnit
@@ -30,19 +29,11 @@ namespace UnityEngine
 			get { return this.texture_; }
 		}
 
-		// In pixels, from the rect's bottom-left.
-		public Vector2 pivot
-		{
-			get { return this.pivot_; }
-		}
-
-		// pivot: 0 to 1 across the rect.
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
 		{
 			Sprite s = new Sprite();
 			s.texture_ = texture;
 			s.rect_ = rect;
-			s.pivot_ = new Vector2(pivot.x * rect.width, pivot.y * rect.height);
 			s.pixelsPerUnit_ = pixelsPerUnit;
 			return s;
 		}

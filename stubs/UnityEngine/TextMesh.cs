@@ -1,5 +1,4 @@
 // Stand-in for Unity's TextMesh: the text and its settings are kept; nothing is drawn.
-using System;
 
 namespace UnityEngine
 {

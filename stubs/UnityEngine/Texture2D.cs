@@ -1,5 +1,6 @@
 // Stand-in for Unity's Texture2D: a size and its pixels (kept, never drawn).
 using System;
+using System.Buffers.Binary;
 
 namespace UnityEngine
 {
@@ -21,54 +22,21 @@ namespace UnityEngine
 		{
 		}
 
-		// The pixels, bottom row first; a new texture is transparent.
-		public Color32[] GetPixels32()
-		{
-			return (Color32[])this.Pixels.Clone();
-		}
-
 		public void SetPixels32(Color32[] colors)
 		{
-			Color32[] p = this.Pixels;
-			Array.Copy(colors, p, Math.Min(colors.Length, p.Length));
+			this.pixels = (Color32[])colors.Clone();
 		}
 
-		// Uploads to the GPU in Unity; here the pixels are already where GetPixels32 reads them.
+		// Uploads to the GPU in Unity; here the pixels are already kept.
 		public void Apply()
 		{
 		}
 
-		private Color32[] Pixels
-		{
-			get
-			{
-				int n = Math.Max(0, this.width * this.height);
-				if (this.pixels == null || this.pixels.Length != n)
-				{
-					this.pixels = new Color32[n];
-				}
-				return this.pixels;
-			}
-		}
-
-		internal void Resize(int w, int h)
-		{
-			this.width = w;
-			this.height = h;
-			this.pixels = null;
-		}
-
 		// Width and height from a PNG's IHDR chunk.
-		internal static bool PngSize(byte[] data, out int w, out int h)
+		internal static void PngSize(byte[] data, out int w, out int h)
 		{
-			w = h = 0;
-			if (data == null || data.Length < 24 || data[0] != 0x89 || data[1] != (byte)'P' || data[2] != (byte)'N' || data[3] != (byte)'G')
-			{
-				return false;
-			}
-			w = data[16] << 24 | data[17] << 16 | data[18] << 8 | data[19];
-			h = data[20] << 24 | data[21] << 16 | data[22] << 8 | data[23];
-			return true;
+			w = BinaryPrimitives.ReadInt32BigEndian(data.AsSpan(16));
+			h = BinaryPrimitives.ReadInt32BigEndian(data.AsSpan(20));
 		}
 	}
 }

@@ -8,65 +8,48 @@ namespace UnityEngine
 	{
 		internal Transform parent_;
 		internal readonly List<Transform> children = new List<Transform>();
-		private Vector3 localPosition_;
-		private Quaternion localRotation_ = Quaternion.identity;
-		private Vector3 localScale_ = new Vector3(1f, 1f, 1f);
 
-		public Vector3 localPosition
-		{
-			get { return this.localPosition_; }
-			set { this.localPosition_ = value; }
-		}
-
-		public Quaternion localRotation
-		{
-			get { return this.localRotation_; }
-			set { this.localRotation_ = value; }
-		}
-
-		public Vector3 localScale
-		{
-			get { return this.localScale_; }
-			set { this.localScale_ = value; }
-		}
+		public Vector3 localPosition { get; set; }
+		public Quaternion localRotation { get; set; } = Quaternion.identity;
+		public Vector3 localScale { get; set; } = new Vector3(1f, 1f, 1f);
 
 		public Vector3 position
 		{
-			get { return this.parent_ == null ? this.localPosition_ : this.parent_.TransformPoint(this.localPosition_); }
-			set { this.localPosition_ = this.parent_ == null ? value : this.parent_.InverseTransformPoint(value); }
+			get { return this.parent_ == null ? this.localPosition : this.parent_.TransformPoint(this.localPosition); }
+			set { this.localPosition = this.parent_ == null ? value : this.parent_.InverseTransformPoint(value); }
 		}
 
 		public Quaternion rotation
 		{
-			get { return this.parent_ == null ? this.localRotation_ : this.parent_.rotation * this.localRotation_; }
-			set { this.localRotation_ = this.parent_ == null ? value : Quaternion.Inverse(this.parent_.rotation) * value; }
+			get { return this.parent_ == null ? this.localRotation : this.parent_.rotation * this.localRotation; }
+			set { this.localRotation = this.parent_ == null ? value : Quaternion.Inverse(this.parent_.rotation) * value; }
 		}
 
 		public Vector3 lossyScale
 		{
 			get
 			{
-				Vector3 s = this.localScale_;
+				Vector3 s = this.localScale;
 				for (Transform p = this.parent_; p != null; p = p.parent_)
 				{
-					s = new Vector3(s.x * p.localScale_.x, s.y * p.localScale_.y, s.z * p.localScale_.z);
+					s = new Vector3(s.x * p.localScale.x, s.y * p.localScale.y, s.z * p.localScale.z);
 				}
 				return s;
 			}
 		}
 
 		// A point of this transform's local space in world space.
-		public Vector3 TransformPoint(Vector3 p)
+		private Vector3 TransformPoint(Vector3 p)
 		{
-			Vector3 q = this.localRotation_ * new Vector3(p.x * this.localScale_.x, p.y * this.localScale_.y, p.z * this.localScale_.z) + this.localPosition_;
+			Vector3 q = this.localRotation * new Vector3(p.x * this.localScale.x, p.y * this.localScale.y, p.z * this.localScale.z) + this.localPosition;
 			return this.parent_ == null ? q : this.parent_.TransformPoint(q);
 		}
 
-		public Vector3 InverseTransformPoint(Vector3 p)
+		private Vector3 InverseTransformPoint(Vector3 p)
 		{
 			Vector3 q = this.parent_ == null ? p : this.parent_.InverseTransformPoint(p);
-			q = Quaternion.Inverse(this.localRotation_) * (q - this.localPosition_);
-			return new Vector3(Div(q.x, this.localScale_.x), Div(q.y, this.localScale_.y), Div(q.z, this.localScale_.z));
+			q = Quaternion.Inverse(this.localRotation) * (q - this.localPosition);
+			return new Vector3(Div(q.x, this.localScale.x), Div(q.y, this.localScale.y), Div(q.z, this.localScale.z));
 		}
 
 		private static float Div(float a, float b)
@@ -77,7 +60,6 @@ namespace UnityEngine
 		public Transform parent
 		{
 			get { return this.parent_; }
-			set { this.SetParent(value, true); }
 		}
 
 		public Transform root
@@ -100,16 +82,12 @@ namespace UnityEngine
 
 		public Transform GetChild(int index)
 		{
-			if (index < 0 || index >= this.children.Count)
-			{
-				throw new UnityException("Transform child out of bounds");
-			}
 			return this.children[index];
 		}
 
 		public void Rotate(Vector3 eulers)
 		{
-			this.localRotation_ = this.localRotation_ * Quaternion.Euler(eulers.x, eulers.y, eulers.z);
+			this.localRotation *= Quaternion.Euler(eulers.x, eulers.y, eulers.z);
 		}
 
 		public void SetPositionAndRotation(Vector3 position, Quaternion rotation)
@@ -129,13 +107,6 @@ namespace UnityEngine
 			if (parent == this.parent_)
 			{
 				return;
-			}
-			for (Transform t = parent; t != null; t = t.parent_)
-			{
-				if (t == this)
-				{
-					return;
-				}
 			}
 			Vector3 pos = this.position;
 			Quaternion rot = this.rotation;
@@ -157,7 +128,7 @@ namespace UnityEngine
 				this.position = pos;
 				this.rotation = rot;
 				Vector3 ps = parent == null ? new Vector3(1f, 1f, 1f) : parent.lossyScale;
-				this.localScale_ = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+				this.localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
 			}
 		}
 
@@ -169,9 +140,9 @@ namespace UnityEngine
 		// The local values of a copy (Instantiate).
 		internal virtual void CopyFrom(Transform src)
 		{
-			this.localPosition_ = src.localPosition_;
-			this.localRotation_ = src.localRotation_;
-			this.localScale_ = src.localScale_;
+			this.localPosition = src.localPosition;
+			this.localRotation = src.localRotation;
+			this.localScale = src.localScale;
 		}
 	}
 }

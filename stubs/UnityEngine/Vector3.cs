@@ -27,11 +27,6 @@ namespace UnityEngine
 			get { return new Vector3(0f, 0f, 0f); }
 		}
 
-		public static Vector3 one
-		{
-			get { return new Vector3(1f, 1f, 1f); }
-		}
-
 		public void Set(float newX, float newY, float newZ)
 		{
 			this.x = newX;
@@ -49,29 +44,9 @@ namespace UnityEngine
 			return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
 		}
 
-		public static Vector3 operator -(Vector3 a)
-		{
-			return new Vector3(-a.x, -a.y, -a.z);
-		}
-
-		public static Vector3 operator *(Vector3 a, float d)
-		{
-			return new Vector3(a.x * d, a.y * d, a.z * d);
-		}
-
-		public static Vector3 operator *(float d, Vector3 a)
-		{
-			return new Vector3(a.x * d, a.y * d, a.z * d);
-		}
-
 		public static Vector3 operator /(Vector3 a, float d)
 		{
 			return new Vector3(a.x / d, a.y / d, a.z / d);
-		}
-
-		public override string ToString()
-		{
-			return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", this.x, this.y, this.z);
 		}
 	}
 }

@@ -28,17 +28,12 @@ namespace PixelLiner.PixelLinerLib
         }
 
         /// <summary>
-        /// Makes room for length bytes and sets Length to it; with keep_data the bytes already
-        /// held stay in place.
+        /// Makes room for length bytes and sets Length to it; the bytes already held stay in
+        /// place, as every caller asks with keep_data.
         /// </summary>
         public void alloc(uint length, bool keep_data)
         {
-            if ((ulong)bytes.Length < length)
-            {
-                if (keep_data) Array.Resize(ref bytes, (int)length);
-                else bytes = new byte[length];
-            }
-            length_ = length;
+            Length = length;
         }
 
         public override ByteReader Copy(ulong len, ulong position)
@@ -68,10 +63,8 @@ namespace PixelLiner.PixelLinerLib
         public override string readMultiByte(int len, string encoding = "utf-8")
         {
             if ((ulong)len > bytesAvailable) throw new Exception(ERROR_EOF);
-            string ret;
-            // Any encoding other than "utf-8" is read as ASCII, as ByteReaderFS does.
-            if (encoding == "utf-8") ret = Encoding.UTF8.GetString(bytes, (int)position, len);
-            else ret = Encoding.ASCII.GetString(bytes, (int)position, len);
+            // Every caller reads utf-8.
+            string ret = Encoding.UTF8.GetString(bytes, (int)position, len);
             position = position + (ulong)len;
             return ret;
         }
