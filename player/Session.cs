@@ -14,11 +14,10 @@ namespace Player
 	{
 		public readonly List<string> Lines = new List<string>();
 		private readonly List<KeyEvent> events = new List<KeyEvent>();
-		private readonly TextWriter echo;
 		// The mouse stays where it was last clicked.
 		private Vector3 lastMouse;
 
-		public struct KeyEvent
+		private struct KeyEvent
 		{
 			public int frame;
 			public string key;
@@ -28,7 +27,6 @@ namespace Player
 
 		public Session(string prefsPath = null, TextWriter echo = null)
 		{
-			this.echo = echo;
 			ResetGameStatics();
 			Engine.Reset();
 			Engine.ResourcesPath = FindResources();
@@ -37,7 +35,7 @@ namespace Player
 			Engine.Output = line =>
 			{
 				Lines.Add(line);
-				this.echo?.WriteLine(line);
+				echo?.WriteLine(line);
 			};
 		}
 
@@ -152,7 +150,7 @@ namespace Player
 
 		private static string FindResources()
 		{
-			foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory(), SourceFolder() })
+			foreach (string start in new[] { AppContext.BaseDirectory, SourceFolder() })
 			{
 				for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
 				{
@@ -177,7 +175,7 @@ namespace Player
 		{
 			foreach (Type t in typeof(SCX).Assembly.GetTypes())
 			{
-				if (t.ContainsGenericParameters || t.TypeInitializer == null && t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Length == 0)
+				if (t.ContainsGenericParameters)
 				{
 					continue;
 				}
