@@ -1,7 +1,7 @@
 using PixelLiner.PixelLinerLib;
 using UnityEngine;
-
 using XX;
+
 namespace PixelLiner {
     public class PxlPose {
         public static readonly int AIM_BYTE_CAP = 10;

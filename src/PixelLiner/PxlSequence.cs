@@ -2,8 +2,8 @@ using System;
 using UnityEngine;
 using PixelLiner;
 using PixelLiner.PixelLinerLib;
-
 using XX;
+
 namespace PixelLiner {
     public class PxlSequence {
         public PxlCharacter pChar;

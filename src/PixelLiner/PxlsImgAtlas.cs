@@ -1,8 +1,8 @@
 using System;
 using PixelLiner.PixelLinerLib;
 using UnityEngine;
-
 using XX;
+
 namespace PixelLiner {
     public class PxlsImgAtlas {
         public const int IMG_TYPE_NORMAL = 0;

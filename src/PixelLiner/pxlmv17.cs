@@ -5,8 +5,8 @@ using UnityEngine;
 using System.Text.RegularExpressions;
 using PixelLiner.PixelLinerLib;
 using System.Runtime.CompilerServices;
-
 using XX;
+
 namespace PixelLiner
 {
     // ------------------------------------------------ 
