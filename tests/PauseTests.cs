@@ -46,6 +46,17 @@ public class PauseTests
 	}
 
 	[Fact]
+	public void HoldingEscOpensThePauseOnceAndKeepsIt()
+	{
+		Session s = Steer.Stage(new Session(), 0);
+		s.Step(200);
+		s.Hold("Escape", 60);
+		s.Step(80);
+		Assert.True(GM.isPause());
+		Assert.Single(s.Lines.FindAll(l => l.Contains("play cancel")));
+	}
+
+	[Fact]
 	public void RetryFromThePauseStartsTheStageOver()
 	{
 		Session s = Steer.Stage(new Session(), 0);

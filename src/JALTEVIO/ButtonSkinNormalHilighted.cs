@@ -174,10 +174,10 @@ namespace XX
 			}
 			text2 = text2 + "C{" + C32.Color32ToCodeText(this.ColorIn) + "}";
 			text2 = text2 + text + "C0" + this.suffix;
-			// This must be cleared before assigning text, because the setter calls `rewriteValue`,
-			// which would call `fineCounter` again.
+			// This must be cleared so that `rewriteValue` below draws the text instead of calling
+			// `fineCounter` again. The field is set directly, since the setter would draw too.
 			this.fine_flag = false;
-			this.text = text2;
+			this.text_ = text2;
 			if (!no_rewrite)
 			{
 				this.rewriteValue();

@@ -131,8 +131,9 @@ namespace XX
 			bool flag = false;
 			if(t <= 0){
 				while(t <= 0){
-					t += fine_time;
+					int next_t = t + fine_time;
                     CopyFromMesh(this.autoFineMeshFrom_ != null ? this.autoFineMeshFrom_.mesh : null);
+					t = next_t;
 				}
 				if(ver_i <= 0){
 					this.enabled = false;
@@ -150,6 +151,8 @@ namespace XX
 		}
 		public void OnDestroy(){
 			this.Clear();
+			Destroy(this.MyMesh);
+			Destroy(this.Mtr);
 		}
 
         public void initAfterImage(MeshFilter _CopyMeshFrom, Transform _MeshTrs, Texture2D _tex) {

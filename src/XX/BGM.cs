@@ -203,7 +203,7 @@ namespace XX
 
 		public static void stop(string __bgm = "", bool pos_reset = true, bool unload = true, bool do_not_remove_from_fading = false)
 		{
-			if (__bgm == null)
+			if (TX.noe(__bgm))
 			{
 				__bgm = cur_bgm;
 			}
@@ -243,7 +243,7 @@ namespace XX
 
 		private static void playBgmInner(string __bgm = "", float starting_second = 0f, float fadeoutTo = 1f)
 		{
-			if (__bgm == null)
+			if (TX.noe(__bgm))
 			{
 				__bgm = cur_bgm;
 			}
@@ -377,7 +377,7 @@ namespace XX
 
 		public static void UnloadBgm(string __bgm = "")
 		{
-			if (__bgm == null)
+			if (TX.noe(__bgm))
 			{
 				__bgm = cur_bgm;
 			}

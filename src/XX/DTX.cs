@@ -36,8 +36,7 @@ namespace XX
 		}
 		
 		public void Start () {
-            NOB();
-            if (Mtr == null) Mtr = MaterialDTXNormal;
+            if (Mtr == null) NOB();
 		}
         public DTX DrawGraph(int screen_pixel_x, int screen_pixel_y, Sprite Sp, bool flipx = false, bool flipy = false) {
             Rect srcrc = Sp.textureRect;

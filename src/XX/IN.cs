@@ -267,6 +267,10 @@ namespace XX
 			{
 				IN.mvC++;
 			}
+			if (IN.mvEsc != 0)
+			{
+				IN.mvEsc++;
+			}
 			if (IN.mvA != 0)
 			{
 				IN.mvA++;
