@@ -36,7 +36,7 @@ namespace XX
 		}
 		
 		public void Start () {
-            if (Mtr == null) NOB();
+            if (Mtr == null) Mtr = MaterialDTXNormal;
 		}
         public DTX DrawGraph(int screen_pixel_x, int screen_pixel_y, Sprite Sp, bool flipx = false, bool flipy = false) {
             Rect srcrc = Sp.textureRect;
