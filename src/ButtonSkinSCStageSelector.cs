@@ -61,6 +61,7 @@ public class ButtonSkinSCStageSelector : ButtonSkin
         if (hiscore > 0) rank = SCX.calcRank(num, hiscore);
 
         MdRank = makeMesh(MTRX.blend2Mtr(BLEND.NORMALBORDER8, MTRX.ARankStarChar[0]));
+        MfRank = MMRD.GetMeshRenderer(MdRank);
     }
 
     public override ButtonSkin Fine()
@@ -195,5 +196,6 @@ public class ButtonSkinSCStageSelector : ButtonSkin
     {
         this.Mf.enabled = f;
         this.MfChr.enabled = f;
+        this.MfRank.enabled = f;
     }
 }

@@ -876,8 +876,11 @@ public class SpineViewer : MonoBehaviour
 
 	private void OnDestroy()
 	{
-		Command.Destroy();
-		Selector.Destroy();
+		if (Command != null)
+		{
+			Command.Destroy();
+			Selector.Destroy();
+		}
 	}
 
 	public void Update()

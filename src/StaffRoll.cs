@@ -237,12 +237,12 @@ public class StaffRoll : MonoBehaviour
 				this.redrawAdComics();
 			}
 			this.t++;
-			if (IN.kettei3())
+			if (this.state == StaffRoll.STATE.AD && IN.kettei3())
 			{
 				SND.play("talk_progress");
 				BGM.fadeout(string.Empty, 180, 0f, true);
 				this.state = StaffRoll.STATE.TRANSPOSE;
-				// A confirm press during TRANSPOSE starts a fresh fader each time.
+				// Only the first confirm press starts the fader; later ones leave it running.
 				this.Tf = new TransFader(TFKEY.SD, 80, IN.w, IN.h, 1f);
 				this.Tf.resetAnim(TFANIM.T2B, false, 0f, 0);
 			}

@@ -58,7 +58,7 @@ public class StageSelector : MonoBehaviour
 	{
 		if (this.t >= 0)
 		{
-			float num = X.ZSIN((float)(this.t += 1), (float)30);
+			float num = X.ZSIN((float)this.t, (float)30);
 			if (this.t <= 35 && X.D)
 			{
 				global::StageSelector.DrawBgCurtain(num, this.MdBg);

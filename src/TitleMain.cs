@@ -73,11 +73,11 @@ public class TitleMain : MonoBehaviour
 			}
 			break;
 		case TitleMain.STATE.TRANSPOSE:
-			// After the fader ends, trans_t counts frames; the game scene loads only within 20
-			// frames and only once MTR.preparedG is true, so later frames never load it.
+			// After the fader ends, trans_t counts frames; the game scene loads from the 20th frame
+			// on, once MTR.preparedG is true.
 			if (!this.Tf.redrawDAF(this.MdTranspose, X.D, X.AF))
 			{
-				if ((this.trans_t += 1) <= 20 && MTR.preparedG)
+				if ((this.trans_t += 1) >= 20 && MTR.preparedG)
 				{
 					this.changeSceneToGameMain();
 					return;

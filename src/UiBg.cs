@@ -134,7 +134,7 @@ public class UiBg : MonoBehaviour
             MtrTop.SetColor("_Color2", MTRX.cola.HSV(X.NAIBUN_I(189, 337, morning_level), X.NAIBUN_I(17, 17, morning_level), X.NAIBUN_I(60, 68, morning_level)).blend(colc, fadein).C);
 
             MtrWakuAula.SetColor("_Tint", MTRX.cola.HSV(X.NAIBUN_I(360, 341, morning_level), X.NAIBUN_I(0, 26, morning_level), X.NAIBUN_I(73, 71, morning_level)).C);
-            SPRwaku_aula.materials[0] = MtrWakuAula;
+            SPRwaku_aula.material = MtrWakuAula;
             SPRwaku.color = MTRX.cola.HSV(X.NAIBUN_I(261, 326, morning_level), X.NAIBUN_I(15, 3, morning_level), X.NAIBUN_I(74, 88, morning_level)).setA(180f).C;
         }
         // Stores the current beat so that Update does not fire again on the same beat.

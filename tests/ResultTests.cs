@@ -120,6 +120,14 @@ public class ResultTests
 	}
 
 	[Fact]
+	public void TheStageFrameAuraDrawsWithTheTintedMaterial()
+	{
+		Session s = Steer.Stage(new Session(), 0);
+		s.Step(10);
+		Assert.Same(Kit.Field<Material>(Kit.Find<UiBg>(), "MtrWakuAula"), GameObject.Find("UiBgWakuAula").GetComponent<SpriteRenderer>().material);
+	}
+
+	[Fact]
 	public void TheBestScoreIsKeptAndEachUnlockIsAnnouncedOnce()
 	{
 		Session s = new Session().Start("Title");

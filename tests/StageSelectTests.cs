@@ -93,6 +93,32 @@ public class StageSelectTests
 	}
 
 	[Fact]
+	public void GameMainStillLoadsWhenTheGameAssetsAreReadyLongAfterTheFade()
+	{
+		Session s = new Session().Start();
+		OpenSelector(s);
+		Kit.Keys(s, "Z");
+		Sprite[] Tuto = MTR.AStageInitTuto;
+		MTR.AStageInitTuto = null;
+		s.Step(150);
+		Assert.False(s.Printed("scene GameMain"));
+		MTR.AStageInitTuto = Tuto;
+		Assert.True(s.RunUntil(() => s.Printed("scene GameMain"), 10));
+	}
+
+	[Fact]
+	public void AHiddenStageButtonHidesItsRankStarToo()
+	{
+		Session s = Kit.WithScores("1234,560,0,0,0,0,0,0,0,1").Start();
+		ButtonSkin Sk = OpenSelector(s).Get(1).get_Skin();
+		MeshRenderer Rank = Kit.Field<MultiMeshRenderer>(Sk, "MMRD").GetMeshRenderer(Kit.Field<MeshDrawer>(Sk, "MdRank"));
+		Assert.True(Rank.enabled);
+		Kit.Keys(s, "Z");
+		Assert.True(s.RunUntil(() => !Sk.isEnable(), 100));
+		Assert.False(Rank.enabled);
+	}
+
+	[Fact]
 	public void ThePlayerCharacterReadsCompletelyWithEveryPoseFacingBothWays()
 	{
 		new Session();
