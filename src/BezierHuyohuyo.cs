@@ -134,7 +134,7 @@ public class BezierHuyohuyo {
 					Md.Tri(-2).Tri(0).Tri(-1).Tri(0).Tri(1).Tri(-1);
 
 					float rty = X.BEZIER_I(byp, byc, eyc, eyp, st);
-					Md.Pos(curx, rty).Pos(prgx, prgy - dy);
+					Md.Pos(curx, rty).Pos(curx, rty - dy);
 					// Stops once past the right edge to avoid drawing off-screen geometry.
 					if (curx > pRight) break;
 

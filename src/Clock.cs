@@ -84,7 +84,7 @@ public class Clock : MonoBehaviour {
 			// A jump in the opposite direction discards the pending catch-up.
 			if (_val * cushion < 0) {
 				cushion = 0;
-				this.transform.position.Set(startx, starty, 0);
+				this.transform.position = new Vector3(startx, starty, 0);
 			}
 			cushion += _val;
 			if (cushion > 0) {
@@ -132,7 +132,7 @@ public class Clock : MonoBehaviour {
 			if (cushion <= cushion_minus)
 			{
 				cushion = 0;
-				this.transform.position.Set(startx, starty, 0);
+				this.transform.position = new Vector3(startx, starty, 0);
 				Md.clear(false);
 				Md.updateForMeshRenderer(false);
 			} else {
@@ -142,7 +142,7 @@ public class Clock : MonoBehaviour {
 				
 				// Odd frames shake the clock by up to 2 pixels.
 				if (GM.gamet % 2 == 1) {
-					this.transform.position.Set(startx + (-2 + X.XORSP() * 4), starty + (-2 + X.XORSP() * 4), 0);
+					this.transform.position = new Vector3(startx + (-2 + X.XORSP() * 4) / IN.ppu, starty + (-2 + X.XORSP() * 4) / IN.ppu, 0);
 				}
 				drawArc(sR, dR);
 			}
@@ -179,6 +179,7 @@ public class Clock : MonoBehaviour {
 			// Applies the pending jump at once so the value matches the time displayed.
 			this.val   -= cushion;
 			cushion    = 0;
+			this.transform.position = new Vector3(startx, starty, 0);
 			Md.clear(false);
 		}
 	}

@@ -90,14 +90,20 @@ public class DropObject : MonoBehaviour
 	{
 		set
 		{
-			// The incoming value is not used and the renderer is always turned on.
 			if (this.SPR != null)
 			{
-				this.SPR.enabled = true;
+				this.SPR.enabled = value;
 			}
 			if (this.MMRD != null)
 			{
-				this.MMRD.activate();
+				if (value)
+				{
+					this.MMRD.activate();
+				}
+				else
+				{
+					this.MMRD.deactivate();
+				}
 			}
 		}
 	}

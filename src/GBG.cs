@@ -271,7 +271,7 @@ public class GBG : MonoBehaviour
 			this.col.Set(array[0]);
 			if (this.morning_level > 0f)
 			{
-				this.col2 = array[1].blend(array[2], 0.5f + 0.07f * X.COSI((float)this.beatcount, 17.3f));
+				this.col2.Set(array[1]).blend(array[2], 0.5f + 0.07f * X.COSI((float)this.beatcount, 17.3f));
 				this.col.blend(this.col2, this.morning_level);
 			}
 			for (int j = 0; j < GBG.bmw; j++)

@@ -94,7 +94,7 @@ public class HpGage {
 			// -20.
 			if (cushion > 0 != f - value > 0)
 				cushion = 0;
-			float diff = f - (value - cushion);
+			float diff = f - value;
 			cushion += diff;
 			if (cushion > 0)
 			{

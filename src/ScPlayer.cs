@@ -508,7 +508,7 @@ public class ScPlayer : MonoBehaviour {
 		// jump that never lifted off.
 		if(col.gameObject.tag == "Ground" && this.is_on_ground == false){
 			this.is_on_ground = true;
-			SND.play ("foot_jump");
+			SND.play ("foot_fall");
 		}
 	}
 

@@ -206,6 +206,71 @@ public class StageTests
 		Assert.Equal(score + 100, GM.getScore());
 	}
 
+	[Fact]
+	public void ALostStarShakesTheClockWhileItCatchesUpThenPutsItBack()
+	{
+		Session s = Steer.Stage(new Session(), 0);
+		Clock clock = GM.UiClock;
+		Assert.True(s.RunUntil(() => Kit.Field<float>(clock, "cushion") > 0f, 1500));
+		Vector3 start = new Vector3(Kit.Field<float>(clock, "startx"), Kit.Field<float>(clock, "starty"), 0f);
+		// Past the 22 frames of the quake, only the catch-up shake moves the clock.
+		s.Step(24);
+		float moved = 0f;
+		for (int i = 0; i < 8; i++)
+		{
+			s.Step();
+			Vector3 d = clock.transform.position - start;
+			moved = System.Math.Max(moved, System.Math.Max(System.Math.Abs(d.x), System.Math.Abs(d.y)));
+		}
+		Assert.InRange(moved, 0.001f, 2f / IN.ppu);
+		Assert.True(s.RunUntil(() => Kit.Field<float>(clock, "cushion") == 0f, 300));
+		Assert.Equal(start.x, clock.transform.position.x, 4);
+		Assert.Equal(start.y, clock.transform.position.y, 4);
+	}
+
+	[Fact]
+	public void TwoHpChangesInARowLeaveTheGapFromTheFirstValueAsCushion()
+	{
+		Steer.Stage(new Session(), 0).Step(2);
+		GM.UiHpGage.setHp(80);
+		GM.UiHpGage.setHp(60);
+		Assert.Equal(-40f, Kit.Field<float>(GM.UiHpGage, "cushion"), 3);
+		GM.UiHpGage.setHp(70);
+		GM.UiHpGage.setHp(80);
+		Assert.Equal(20f, Kit.Field<float>(GM.UiHpGage, "cushion"), 3);
+	}
+
+	[Fact]
+	public void TheDawnRedrawKeepsEachRowsColours()
+	{
+		Session s = Steer.Stage(new Session(), 0);
+		C32[][] rows = Kit.Field<C32[][]>(GM.Gbg, "Acol");
+		Color32[][] before = System.Array.ConvertAll(rows, r => System.Array.ConvertAll(r, c => c.C));
+		Assert.True(s.RunUntil(() => Kit.Field<float>(GM.Gbg, "morning_level") > 0f, 3000));
+		s.Step(60);
+		for (int i = 0; i < rows.Length; i++)
+		{
+			Assert.Equal(before[i], System.Array.ConvertAll(rows[i], c => c.C));
+		}
+	}
+
+	[Fact]
+	public void TheWavyLinesOfThePanelHaveAnEvenThickness()
+	{
+		Session s = Steer.Stage(new Session(), 0);
+		s.Step(10);
+		foreach (string name in new[] { "MdHuyo1", "MdHuyo2" })
+		{
+			Vector3[] v = Kit.Field<Mesh>(Kit.Field<MeshDrawer>(Kit.Find<UiBg>(), name), "Ms").vertices;
+			Assert.True(v.Length >= 8);
+			for (int i = 0; i < v.Length; i += 2)
+			{
+				Assert.Equal(v[i].x, v[i + 1].x, 4);
+				Assert.Equal(1.3f / IN.ppu, v[i].y - v[i + 1].y, 4);
+			}
+		}
+	}
+
 	// The score of a star that is still waiting to fall when caught: low, the player waits beside
 	// it and walks into it near the ground; high, the player waits under it and jumps into it.
 	private static int CatchScore(Session s, bool high)
