@@ -181,6 +181,7 @@ public class Clock : MonoBehaviour {
 			cushion    = 0;
 			this.transform.position = new Vector3(startx, starty, 0);
 			Md.clear(false);
+			Md.updateForMeshRenderer(false);
 		}
 	}
 

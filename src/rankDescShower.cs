@@ -85,7 +85,7 @@ public class RankDescShower : MonoBehaviour
 	{
 		if (this.t >= 0)
 		{
-			float num = X.ZSIN((float)(this.t += 1), (float)30);
+			float num = X.ZSIN((float)this.t, (float)30);
 			// During the first frames the curtain and the text fade in together through setAlpha.
 			if (this.t <= 35 && X.D)
 			{
