@@ -396,10 +396,16 @@ public class StageInfo {
 		int len;
 		if (is_invert_EXP) {
 			len = this.EXP.Length - 1;
+			// A negative entry (V_EMPTY) first takes its predecessor's total, walking forward, so
+			// its own step becomes 0 and the step after it subtracts a real total.
+			for (int i = 1; i <= len; i++) {
+				if (this.EXP [i] < 0) {
+					this.EXP [i] = this.EXP [i - 1];
+				}
+			}
 			// Converts cumulative star counts into per-step counts, walking from the end so each
-			// step still subtracts the untouched previous total. A negative entry (V_EMPTY) first
-			// copies its predecessor, which makes that step 0. For stage 0, {3,7,11} becomes
-			// {3,4,4}.
+			// step still subtracts the untouched previous total. For stage 0, {3,7,11} becomes
+			// {3,4,4}; for stage 5, {23,43,V_EMPTY,59} becomes {23,20,0,16}.
 			while (len >= 1) {
 				if (this.EXP [len] < 0) {
 					this.EXP [len] = this.EXP [len - 1];

@@ -361,7 +361,7 @@ public class StageInfoAssist8 : StageInfoAssist
 				float stepY;
 				float cellX;
 				float cellY;
-				if (lv == this.LV.F)
+				if (lv <= this.LV.F)
 				{
 					originX = -396f;
 					stepX = 53f;
@@ -369,7 +369,7 @@ public class StageInfoAssist8 : StageInfoAssist
 					cellX = this.AAposF[dropCount, 0];
 					cellY = this.AAposF[dropCount, 1];
 				}
-				else if (lv == this.LV.I)
+				else if (lv <= this.LV.I)
 				{
 					originX = -81f;
 					stepX = 46f;

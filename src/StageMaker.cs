@@ -179,6 +179,10 @@ public class StageMaker
 		string text = "[";
 		for (int i = 0; i < _array.Length; i++)
 		{
+			if (_array[i] == null)
+			{
+				continue;
+			}
 			string text2 = text;
 			GM.OBJ objtype = _array[i].objtype;
 			text = text2 + objtype.ToString() + ", ";
@@ -191,8 +195,8 @@ public class StageMaker
 		foreach (KeyValuePair<GM.OBJ, DropItem[]> keyValuePair in StageMaker.Ostack)
 		{
 			string text2 = text;
-			// Throws on a type whose array was set to null by getByObjType or removeByObjType.
-			text = text2 + ((text == string.Empty) ? string.Empty : ", ") + keyValuePair.Key.ToString() + "::" + keyValuePair.Value.Length.ToString();
+			// A type whose array was set to null by getByObjType or removeByObjType counts 0.
+			text = text2 + ((text == string.Empty) ? string.Empty : ", ") + keyValuePair.Key.ToString() + "::" + ((keyValuePair.Value == null) ? 0 : X.countNotEmpty<DropItem>(keyValuePair.Value)).ToString();
 		}
 		return text;
 	}

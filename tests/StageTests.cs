@@ -11,6 +11,26 @@ public class StageTests
 	private const float floor = -2.4375f;
 
 	[Fact]
+	public void StageFiveReachesItsLastLevelAfterFiftyNineDrops()
+	{
+		Steer.Stage(new Session(), 5);
+		for (int i = 0; i < 59; i++)
+		{
+			GM.Stt.Info.fineValue();
+		}
+		Assert.Equal(4f, GM.Stt.level);
+	}
+
+	[Fact]
+	public void StageSevenLevelThirteenIsPlacedOnTheFLetter()
+	{
+		Steer.Stage(new Session(), 7);
+		DropItem d = new DropItem(GM.OBJ.BOMB);
+		Kit.Field<StageInfoAssist>(GM.Stt.Info, "SP").fnStarFall(GM.Stt, d, 13f);
+		Assert.Equal(-396f, d._x);
+	}
+
+	[Fact]
 	public void StageZeroLeftAloneDropsStarsOnTheGroundUntilMorning()
 	{
 		Session s = Steer.Stage(new Session(), 0);
