@@ -258,8 +258,8 @@ namespace PixelLiner
             for (int j = 0; j < c; j++)
             {
                 ret++;
-                var L = ALayChild[j];
-                if (L.isGroup())
+                var L = this[j];
+                if (L != null && L.isGroup())
                 {
                     ret += L.Group.countLayersWhole();
                 }

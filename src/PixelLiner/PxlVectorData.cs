@@ -65,7 +65,7 @@ namespace PixelLiner
 
         public void makeCollider(PolygonCollider2D Cld, float pixels_per_unit)
         {
-            if (APts == null)
+            if (APts == null || APts.Length == 0)
             {
                 // Empty data clears every path.
                 Cld.pathCount = 0;

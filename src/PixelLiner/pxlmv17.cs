@@ -841,7 +841,7 @@ namespace PixelLiner
         public bool readFromBytes(ByteArray Ba, int vers)
         {
             uint szid = Ba.readUnsignedInt();
-            double szid2 = (float)Ba.readDouble();
+            double szid2 = Ba.readDouble();
             String key;
 
             this.type = Ba.readByte();
@@ -1095,7 +1095,7 @@ namespace PixelLiner
         public PxlMeshDrawer Identity()
         {
             MatrixTransform = Matrix4x4.identity;
-            transformed = false;
+            transformed = flipped = false;
             return this;
         }
         // Matrixの画面座標変換
@@ -1165,7 +1165,7 @@ namespace PixelLiner
             // Untransformed layers skip the matrix and are placed directly at x, y.
             if (scalex == 1 && scaley == 1 && rotR == 0 && flip == false)
             {
-                return DrawScaleGraph2(x, y);
+                return Identity().DrawScaleGraph2(x, y);
             }
             // Each step premultiplies, so the order is: scale by magnitude, rotate, mirror by
             // sign, then translate. The matrix works in world units, hence x / ppu.

@@ -487,18 +487,19 @@ namespace PixelLiner.PixelLinerLib
                 Fs.Read(Abuf, 0, buffer_len);
                 cur_buffer_len = buffer_len;
                 buf_position = 0;
-                // A child refill overwrites the shared buffer, so every ancestor's buffered view
-                // is marked stale.
-                if (Parent != null) Parent.needFineBuffer();
+                // A child refill overwrites the shared buffer, so every ancestor's and sibling's
+                // buffered view is marked stale.
+                if (Parent != null) Parent.needFineBuffer(this);
             }
         }
 
-        void needFineBuffer()
+        void needFineBuffer(ByteReaderFS From)
         {
             // A value of -1 makes buffer_bytes_available 0, which forces a refill on the next
-            // read.
+            // read. From is the reader the walk came from, so each reader is reached once.
             cur_buffer_len = -1;
-            if (Parent != null) Parent.needFineBuffer();
+            if (AChild != null) foreach (var C in AChild) if (C != From) C.needFineBuffer(this);
+            if (Parent != null && Parent != From) Parent.needFineBuffer(this);
         }
 
         // bufferしているbyte数
@@ -507,7 +508,7 @@ namespace PixelLiner.PixelLinerLib
         {
             // Refills only once the buffer is used up.
             rebuffer(buffer_one_length);
-            if (this.bytesAvailable <= 0) throw new Exception(ERROR_EOF);
+            if (this.position >= this.Length) throw new Exception(ERROR_EOF);
             var ret = Abuf[buf_position];
             base.position++;
             buf_position++;
@@ -518,6 +519,7 @@ namespace PixelLiner.PixelLinerLib
         {
             // Forces a refill when the string runs past the buffer so that it decodes in one call.
             // The buffer grows to len if needed.
+            if ((ulong)len > bytesAvailable) throw new Exception(ERROR_EOF);
             if (buffer_bytes_available < len) rebuffer(Mathf.Max(len, buffer_one_length), true);
 
             string ret;
