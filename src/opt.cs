@@ -86,9 +86,9 @@ public class OPT : MonoBehaviour
 		// the fade-out.
 		if (this.t >= 0)
 		{
-			// t goes up by 2 per frame (here and below), so the 30-step fade-in lasts about 15
-			// frames and the curtain stops redrawing after t passes 35.
-			float num = X.ZSIN((float)(this.t += 1), (float)30);
+			// t goes up by 1 per frame (below), so the 30-step fade-in lasts 30 frames and the
+			// curtain stops redrawing after t passes 35.
+			float num = X.ZSIN((float)this.t, (float)30);
 			if (this.t <= 35 && X.D)
 			{
 				global::StageSelector.DrawBgCurtain(num, this.MdBg);
