@@ -72,9 +72,9 @@ namespace XX
 			// track to the new level over 90 frames.
 			Half = new Flagger(FnFineHalf, FnFineHalf);
 			bgmDataInit(Resources.Load<TextAsset>("Basic/Data/_bgm"));
-			AudioMixer obj = Resources.Load("MainAudioMixer") as AudioMixer;
-			OutputChannel0 = obj.FindMatchingGroups("Music0")[0];
-			OutputChannel1 = obj.FindMatchingGroups("Music1")[0];
+			AudioMixer Mixer = Resources.Load("MainAudioMixer") as AudioMixer;
+			OutputChannel0 = Mixer.FindMatchingGroups("Music0")[0];
+			OutputChannel1 = Mixer.FindMatchingGroups("Music1")[0];
 			// Two sources, one per mixer group, allow cross-fading and seamless loops by switching
 			// between them.
 			for (int i = 0; i < 2; i++)
@@ -100,28 +100,28 @@ namespace XX
 		public static void bgmDataInit(TextAsset _LT)
 		{
 			CsvReader csvReader = new CsvReader(_LT.text, CsvReader.RegSpace, true);
-			int num = 0;
+			int index = 0;
 			Regex regex = new Regex("^\\w+$");
 			BGMData bGMData = null;
-			string text = string.Empty;
+			string key = string.Empty;
 			while (csvReader.read())
 			{
 				if (csvReader.cmd == "/*" || csvReader.cmd == "/*___")
 				{
-					text = csvReader.getIndex(csvReader.cmd == "/*" ? 2 : 1);
-					if (!regex.Match(text).Success)
+					key = csvReader.getIndex(csvReader.cmd == "/*" ? 2 : 1);
+					if (!regex.Match(key).Success)
 					{
 						continue;
 					}
-					if (!OBgmData.ContainsKey(text))
+					if (!OBgmData.ContainsKey(key))
 					{
 						// Numbering counts unique tracks in file order. Repeated headers add
 						// values to the existing entry.
-						OBgmData[text] = (bGMData = new BGMData(text, num++));
+						OBgmData[key] = (bGMData = new BGMData(key, index++));
 					}
 					else
 					{
-						bGMData = OBgmData[text];
+						bGMData = OBgmData[key];
 					}
 				}
 				else if (bGMData != null)
@@ -129,7 +129,7 @@ namespace XX
 					bGMData.setValue(csvReader.cmd, csvReader.slice_join(1, " ", string.Empty));
 				}
 			}
-			text = string.Empty;
+			key = string.Empty;
 		}
 
 		public static BGMItem load(string name)
@@ -319,13 +319,13 @@ namespace XX
 				return;
 			}
 			BGMItem bGMItem = OMusic[__bgm];
-			fadeoutTime = ((fadeoutTime < 0) ? 120 : fadeoutTime);
+			fadeoutTime = ((fadeoutTime < 0) ? fadingTimeDefault : fadeoutTime);
 			bGMItem.fadeunload = false;
 			if (!bGMItem.isPlaying())
 			{
 				// A near-instant fade starts at the target level, with the half-volume factor
 				// applied. A longer one starts at 0.1 of the target and fades up from there.
-				playBgmInner(__bgm, (set_play_start_time < 0f) ? (-1f) : set_play_start_time, (fadeoutTime <= 1) ? (dep * (Half.isActive() ? 0.65f : 1f)) : (dep * 0.1f));
+				playBgmInner(__bgm, (set_play_start_time < 0f) ? (-1f) : set_play_start_time, (fadeoutTime <= 1) ? (dep * (Half.isActive() ? halfBgmLevel : 1f)) : (dep * 0.1f));
 			}
 			fadeout(__bgm, fadeoutTime, dep, false);
 		}
@@ -338,8 +338,8 @@ namespace XX
 				return;
 			}
 			BGMItem bGMItem = OMusic[__bgm];
-			fadeoutTime = ((fadeoutTime < 0) ? 120 : fadeoutTime);
-			dep *= ((Half.isActive() ? 0.65f : 1f));
+			fadeoutTime = ((fadeoutTime < 0) ? fadingTimeDefault : fadeoutTime);
+			dep *= ((Half.isActive() ? halfBgmLevel : 1f));
 			if (bGMItem.isPlaying())
 			{
 				bGMItem.fadef = 0;
@@ -460,7 +460,7 @@ namespace XX
 			{
 				return;
 			}
-			string[] array = null;
+			string[] AFinished = null;
 			foreach (KeyValuePair<string, BGMItem> oMusicFading in OMusicFading)
 			{
 				string key = oMusicFading.Key;
@@ -471,13 +471,13 @@ namespace XX
 				value.fadeouting = value.fadestart + X.ZLINE(value.fadef, value.fademaxt) * (value.fadedep - value.fadestart);
 				if (value.isFadeFinished())
 				{
-					if (array == null)
+					if (AFinished == null)
 					{
-						array = new string[1] { key };
+						AFinished = new string[1] { key };
 					}
 					else
 					{
-						X.push(ref array, key);
+						X.push(ref AFinished, key);
 					}
 					if (value.fadedep <= 0f)
 					{
@@ -491,24 +491,24 @@ namespace XX
 				}
 				value.fineVolume();
 			}
-			if (array != null)
+			if (AFinished != null)
 			{
-				int num = array.Length;
-				for (int i = 0; i < num; i++)
+				int n = AFinished.Length;
+				for (int i = 0; i < n; i++)
 				{
-					BGMItem bGMItem = OMusic[array[i]];
+					BGMItem bGMItem = OMusic[AFinished[i]];
 					// Checks again, because stop or an earlier unload in this pass may have
 					// changed the item.
 					if (bGMItem.isFadeFinished())
 					{
 						if (bGMItem.fadedep <= 0f && bGMItem.fadeunload)
 						{
-							UnloadBgm(array[i]);
+							UnloadBgm(AFinished[i]);
 						}
 						else
 						{
 							bGMItem.fadeunload = false;
-							OMusicFading.Remove(array[i]);
+							OMusicFading.Remove(AFinished[i]);
 						}
 					}
 				}
@@ -577,30 +577,30 @@ namespace XX
 				}
 				else if (CurMusic != null && CurMusic.isPlaying())
 				{
-					int num = getPos() + CurMusic.Data.shift;
-					if (num >= 0)
+					int pos = getPos() + CurMusic.Data.shift;
+					if (pos >= 0)
 					{
-						float num2 = 60000f / cur_bpm;
-						int num3 = (int)num2;
+						float beat_ms = 60000f / cur_bpm;
+						int beat_msi = (int)beat_ms;
 						// Rounds the position to the nearest beat, so the offset falls in about
 						// -half to +half a beat. With 150 bpm the beat is 400 ms; a position of
 						// 1150 gives (1150+200)%400-200 = -50, so 450 ms remain until the next
 						// beat.
-						int num4 = (num + num3 / 2) % num3 - num3 / 2;
-						float num5 = num2 - (float)num4;
+						int ofs = (pos + beat_msi / 2) % beat_msi - beat_msi / 2;
+						float rest_ms = beat_ms - (float)ofs;
 						// Turns milliseconds into frames at 60 per second: 450 ms becomes 27
 						// frames.
-						nextbeattiming = num5 * 60f / 1000f;
-						beatcount = X.IntR((float)num / num2);
+						nextbeattiming = rest_ms * 60f / 1000f;
+						beatcount = X.IntR((float)pos / beat_ms);
 						if (nextRefine < -1)
 						{
 							beatpos_remind_i = 0;
-							int num6 = 0;
-							num += (int)num5;
+							int queued = 0;
+							pos += (int)rest_ms;
 							// A nextRefine of -4 queues 3 beats. The loop fills ABeatPos with
 							// frame gaps between beat positions (start plus n beats).
 							nextRefine = -nextRefine - 1;
-							int num7 = num;
+							int beat_pos = pos;
 							beatpos_remind_max = 0;
 							if (ABeatPos.Length < nextRefine)
 							{
@@ -608,14 +608,14 @@ namespace XX
 							}
 							while (--nextRefine >= 0)
 							{
-								num7 += num3;
+								beat_pos += beat_msi;
 								// Rounding the total from the start each time, then taking the
 								// difference, keeps the queued gaps from drifting. At 400 ms, 60
 								// fps, the gaps are 24 frames each.
-								int num8 = (num7 - num) * 60 / 1000;
-								int num9 = num8 - num6;
-								ABeatPos[beatpos_remind_max] = (uint)num9;
-								num6 += num9;
+								int total = (beat_pos - pos) * 60 / 1000;
+								int gap = total - queued;
+								ABeatPos[beatpos_remind_max] = (uint)gap;
+								queued += gap;
 								beatpos_remind_max++;
 							}
 						}

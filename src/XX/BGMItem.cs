@@ -97,10 +97,10 @@ namespace XX
 			}
 			if (this.Src.isPlaying)
 			{
-				float num = this.Clip.length - this.Src.time;
-				if (num <= LOOP_PREPARE_SECOND)
+				float rest = this.Clip.length - this.Src.time;
+				if (rest <= LOOP_PREPARE_SECOND)
 				{
-					BGM.LoopInit(this, num);
+					BGM.LoopInit(this, rest);
 				}
 			}
 		}
@@ -214,10 +214,10 @@ namespace XX
 
 		private void own(AudioSource S)
 		{
-			BGMItem bGMItem;
-			if (BGMItem.OSourceOwner.TryGetValue(S, out bGMItem) && bGMItem != this)
+			BGMItem Owner;
+			if (BGMItem.OSourceOwner.TryGetValue(S, out Owner) && Owner != this)
 			{
-				bGMItem.lose(S);
+				Owner.lose(S);
 				S.Stop();
 			}
 			BGMItem.OSourceOwner[S] = this;
@@ -229,8 +229,8 @@ namespace XX
 
 		private void release(AudioSource S, bool stop)
 		{
-			BGMItem bGMItem;
-			if (BGMItem.OSourceOwner.TryGetValue(S, out bGMItem) && bGMItem == this)
+			BGMItem Owner;
+			if (BGMItem.OSourceOwner.TryGetValue(S, out Owner) && Owner == this)
 			{
 				BGMItem.OSourceOwner.Remove(S);
 				if (stop)
