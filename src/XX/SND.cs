@@ -40,7 +40,7 @@ namespace XX
                 AudioSource As = gameObject.AddComponent<AudioSource>();
 				// Channel i is routed to mixer group "Sound" plus i % 4 padded to two digits, so
 				// the 16 channels share four groups, four channels each.
-				SndChannel sndChannel = ASndChannel[i] = new SndChannel(gameObject, As, Lsn.FindMatchingGroups("Sound" + X.spr0(i % 4, 2, '0'))[0]);
+				ASndChannel[i] = new SndChannel(gameObject, As, Lsn.FindMatchingGroups("Sound" + X.spr0(i % SOUND_GROUP_MAX, 2, '0'))[0]);
 			}
 			LoadSoundInfo(Resources.Load<TextAsset>("Basic/Data/_snd"));
 			// Must run after LoadSoundInfo. Clips already listed in the table keep their settings,
@@ -51,52 +51,52 @@ namespace XX
 		{
             if (X.DEBUGNOSND) return;
 			CsvReader csvReader = new CsvReaderA(_LT.text, true);
-			string text = string.Empty;
+			string dir = string.Empty;
 			while (csvReader.read())
 			{
 				string cmd = csvReader.cmd;
 				if (csvReader.cmd == "/*" || csvReader.cmd == "/*___")
 				{
-					text = csvReader.getIndex((csvReader.cmd == "/*") ? 2 : 1);
+					dir = csvReader.getIndex((csvReader.cmd == "/*") ? 2 : 1);
 					// The directory is joined directly to the sound name, so it needs its "/". A
 					// rejected header makes the following rows log and skip until the next header.
-					if (text.IndexOf("/") == -1)
+					if (dir.IndexOf("/") == -1)
 					{
 						X.de("SND.LoadSoundInfo :: ディレクトリ名には/を含めて下さい");
-						text = string.Empty;
+						dir = string.Empty;
 					}
 				}
 				else
 				{
-					if (!(text != string.Empty))
+					if (dir == string.Empty)
 					{
 						X.de("SND.LoadSoundInfo :: ディレクトリ名を入力すること");
 						continue;
 					}
-					int num = (int)csvReader.Nm(1, 4f);
-					AudioClip audioClip = Resources.Load<AudioClip>(text + cmd);
+					int max = (int)csvReader.Nm(1, SOUND_ITEM_BUFFER_DEFAULT);
+					AudioClip audioClip = Resources.Load<AudioClip>(dir + cmd);
 					if (audioClip == null)
 					{
-						X.de("SND.LoadSoundInfo :: サウンドが見つかりません:" + text + cmd);
+						X.de("SND.LoadSoundInfo :: サウンドが見つかりません:" + dir + cmd);
 						continue;
 					}
 					// A duplicate name overwrites the earlier row.
-					ORes[cmd] = new SndItem(audioClip, num, csvReader.Nm(2, 0f) != 0f);
+					ORes[cmd] = new SndItem(audioClip, max, csvReader.Nm(2, 0f) != 0f);
 				}
 			}
 		}
 		public static void AssignSound(string dir_name)
 		{
             if (X.DEBUGNOSND) return;
-			AudioClip[] array = Resources.LoadAll<AudioClip>(dir_name);
+			AudioClip[] AClip = Resources.LoadAll<AudioClip>(dir_name);
 			int i = 0;
-			int num = array.Length;
-			while (i < num)
+			int n = AClip.Length;
+			while (i < n)
 			{
-				AudioClip audioClip = array[i];
+				AudioClip audioClip = AClip[i];
 				if (!ORes.ContainsKey(audioClip.name))
 				{
-					ORes[audioClip.name] = new SndItem(audioClip, 4, false);
+					ORes[audioClip.name] = new SndItem(audioClip, SOUND_ITEM_BUFFER_DEFAULT, false);
 				}
 				i++;
 			}
@@ -124,10 +124,10 @@ namespace XX
 				SND.stop(Snd, Snd.play_cnt - Snd.play_max + 1);
 			}
 			SndChannel sndChannel = null;
-			for (int i = 0; i < 16; i++)
+			for (int i = 0; i < SOUND_MAX; i++)
 			{
-				int num = 1 << i;
-				if ((SND.active_bit & num) == 0)
+				int bit = 1 << i;
+				if ((SND.active_bit & bit) == 0)
 				{
 					if ((SND.active_bit & 1 << SND.sound_cur) != 0)
 					{
@@ -150,20 +150,18 @@ namespace XX
 			}
 			// This matches the chosen channel, because the loop sets sound_cur to the index it
 			// picks.
-			int num2 = 1 << SND.sound_cur;
+			int bit_cur = 1 << SND.sound_cur;
 			if (sndChannel.Snd != null)
 			{
 				// The bit is cleared first, so the channel stays inactive if Play fails.
-				SND.active_bit &= ~num2;
+				SND.active_bit &= ~bit_cur;
 				sndChannel.Stop(false);
 			}
 			if (sndChannel.Play(Snd))
 			{
-				SND.active_bit |= num2;
+				SND.active_bit |= bit_cur;
 			}
-			int num3 = SND.sound_cur + 1;
-			SND.sound_cur = num3;
-			if (num3 >= 16)
+			if (++SND.sound_cur >= SOUND_MAX)
 			{
 				SND.sound_cur = 0;
 			}
@@ -176,18 +174,18 @@ namespace XX
 			{
 				return;
 			}
-			for (int i = 0; i < 16; i++)
+			for (int i = 0; i < SOUND_MAX; i++)
 			{
 				// The scan starts at the channel after the cursor and wraps modulo 16.
-				int num = (SND.sound_cur + 1 + i) % 16;
-				int num2 = 1 << num;
-				if ((SND.active_bit & num2) != 0)
+				int ch = (SND.sound_cur + 1 + i) % SOUND_MAX;
+				int bit = 1 << ch;
+				if ((SND.active_bit & bit) != 0)
 				{
-					SndChannel sndChannel = SND.ASndChannel[num];
+					SndChannel sndChannel = SND.ASndChannel[ch];
 					if (sndChannel.Snd == Snd)
 					{
 						sndChannel.Stop(false);
-						SND.active_bit &= ~num2;
+						SND.active_bit &= ~bit;
 						count--;
 						if (count == 0)
 						{
@@ -200,15 +198,15 @@ namespace XX
 		public static void runSound()
 		{
             if (X.DEBUGNOSND) return;
-			for (int i = 0; i < 16; i++)
+			for (int i = 0; i < SOUND_MAX; i++)
 			{
-				int num = 1 << i;
-				if ((SND.active_bit & num) != 0)
+				int bit = 1 << i;
+				if ((SND.active_bit & bit) != 0)
 				{
 					SndChannel sndChannel = SND.ASndChannel[i];
 					if (!sndChannel.run())
 					{
-						SND.active_bit &= ~num;
+						SND.active_bit &= ~bit;
 					}
 				}
 			}

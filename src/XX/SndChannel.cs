@@ -29,8 +29,7 @@ namespace XX
 			this.Channel.clip = this.Snd.Clip;
 			this.Channel.Play();
 			this.Channel.volume = SND.volume01;
-			SndItem snd = this.Snd;
-			snd.play_cnt += 1;
+			this.Snd.play_cnt++;
 			this.play_first = true;
 			return true;
 		}
@@ -44,8 +43,7 @@ namespace XX
 			this.Channel.enabled = false;
 			if (this.Snd != null)
 			{
-				SndItem snd = this.Snd;
-				snd.play_cnt -= 1;
+				this.Snd.play_cnt--;
 				this.Snd = null;
 			}
 		}
