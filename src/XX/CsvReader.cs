@@ -34,16 +34,16 @@ namespace XX
 		{
 			while (this.line_i < this.Alines.Length)
 			{
-				string text = this.Alines[this.line_i++];
+				string line = this.Alines[this.line_i++];
 				if (this.trim)
 				{
-					text = text.Trim();
+					line = line.Trim();
 				}
-				if (text.Length == 0)
+				if (line.Length == 0)
 				{
 					continue;
 				}
-				this.Afield = this.RegSplit.Split(text);
+				this.Afield = this.RegSplit.Split(line);
 				this.cmd = this.Afield[0];
 				return true;
 			}

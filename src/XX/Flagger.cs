@@ -22,14 +22,14 @@ namespace XX
             {
                 // Read before inserting so FnActivate fires only on the first request, not on
                 // later ones.
-                bool flag = this.isActive();
+                bool was_active = this.isActive();
                 if (this.str_i >= this.Astr.Length)
                 {
                     // Grows by 16 when full: a 17th name makes the array 32 long.
                     Array.Resize<string>(ref this.Astr, this.str_i + 16);
                 }
                 this.Astr[this.str_i++] = str;
-                if (!flag && this.FnActivate != null)
+                if (!was_active && this.FnActivate != null)
                 {
                     this.FnActivate(this);
                 }
@@ -39,11 +39,11 @@ namespace XX
 
         public Flagger Clear()
         {
-            bool flag = this.isActive();
+            bool was_active = this.isActive();
             this.Astr = new string[16];
             this.str_i = 0;
             // Fires only if requests existed, so clearing an idle flagger stays silent.
-            if (flag && this.FnDeactivate != null)
+            if (was_active && this.FnDeactivate != null)
             {
                 this.FnDeactivate(this);
             }
@@ -56,10 +56,10 @@ namespace XX
             {
                 return this;
             }
-            int num = X.isin<string>(this.Astr, str);
-            if (num != -1)
+            int index = X.isin<string>(this.Astr, str);
+            if (index != -1)
             {
-                X.shiftEmpty<string>(this.Astr, 1, num);
+                X.shiftEmpty<string>(this.Astr, 1, index);
                 this.str_i--;
                 // FnDeactivate fires only when the last request is removed.
                 if (!this.isActive() && this.FnDeactivate != null)

@@ -156,15 +156,15 @@ namespace XX
 			{
 				Trs = IN._stage.transform.root;
 			}
-			string text = string.Empty;
+			string rest = string.Empty;
 			// A "/" splits the name into path segments. Each segment matches only direct children,
 			// level by level. For example, "UI/Panel/Button" finds UI, then Panel inside it, then
 			// Button.
-			int num = name.IndexOf("/");
-			if (num >= 0)
+			int slash = name.IndexOf("/");
+			if (slash >= 0)
 			{
-				text = TX.slice(name, num + 1);
-				name = TX.slice(name, 0, num);
+				rest = TX.slice(name, slash + 1);
+				name = TX.slice(name, 0, slash);
 			}
 			foreach (Transform transform in Trs.transform)
 			{
@@ -174,7 +174,7 @@ namespace XX
 					// Only the first child with a matching name is followed. If its subtree does
 					// not contain the rest of the path, the result is null even if a sibling with
 					// the same name would match.
-					return (!(text != string.Empty)) ? gameObject : IN.Find(text, transform);
+					return (rest == string.Empty) ? gameObject : IN.Find(rest, transform);
 				}
 			}
 			return null;
