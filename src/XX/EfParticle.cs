@@ -42,7 +42,7 @@ namespace XX
 		public float slen_min;
 		public float slen_max;
 		public float agR;
-		public float agR_range = 6.2831855f;
+		public float agR_range = X.PI2;
 		public float size_min;
 		public float size_max;
 		public float size_end = 1f;
@@ -104,15 +104,15 @@ namespace XX
 			this.Md = E.GetMesh(this.blend);
 			for (int i = 0; i < this.cnt; i++)
 			{
-				uint num = X.GETRAN2((int)(E.ran & 65535U) + i * 13, i + 3);
-				this.t = E.af - ((this.delay > 0) ? (X.RAN(num, 11) * (float)this.delay) : 0f);
+				uint ran = X.GETRAN2((int)(E.ran & 65535U) + i * 13, i + 3);
+				this.t = E.af - ((this.delay > 0) ? (X.RAN(ran, 11) * (float)this.delay) : 0f);
 				if (this.t >= 0f && this.t < (float)this.maxt)
 				{
 					this.tz = this.t / (float)this.maxt;
-					float num2 = X.NAIBUN_I(this.slen_min, this.slen_max, X.RAN(num, 3)) * X.ZSIN(this.tz, 1f);
-					if (this.FnExpand(E, this, num2, num))
+					float slen = X.NAIBUN_I(this.slen_min, this.slen_max, X.RAN(ran, 3)) * X.ZSIN(this.tz, 1f);
+					if (this.FnExpand(E, this, slen, ran))
 					{
-						this.FnDraw(E, this, num);
+						this.FnDraw(E, this, ran);
 					}
 				}
 			}
@@ -150,26 +150,26 @@ namespace XX
 		}
 		public static bool fnDrawShape(EffectItem E, EfParticle P, uint ran)
 		{
-			float num = X.NAIBUN_I(P.size_min, P.size_max, X.RAN(ran, 7)) * X.NAIBUN_I(1f, P.size_end, P.tz);
-			float num2 = X.RAN(ran, 9) * 6.2831855f + P.rotspd * P.tz;
+			float size = X.NAIBUN_I(P.size_min, P.size_max, X.RAN(ran, 7)) * X.NAIBUN_I(1f, P.size_end, P.tz);
+			float rot = X.RAN(ran, 9) * X.PI2 + P.rotspd * P.tz;
 			MeshDrawer md = P.Md;
 			md.Col = P.getColor();
 			switch (P.shape)
 			{
 			case EfParticle.SHAPE.STAR:
-				md.Star(P.px, P.py, num, num2, 5, 0.5f, P.thick, false, 0f, 0f);
+				md.Star(P.px, P.py, size, rot, 5, 0.5f, P.thick, false, 0f, 0f);
 				break;
 			case EfParticle.SHAPE.CIRCLE:
-				md.Circle(P.px, P.py, num, P.thick, false, 0f, 0f);
+				md.Circle(P.px, P.py, size, P.thick, false, 0f, 0f);
 				break;
 			case EfParticle.SHAPE.RING:
-				md.Circle(P.px, P.py, num * X.ZSIN(P.tz, 1f), X.Mx<float>(0.5f, P.thick * (1f - P.tz)), false, 0f, 0f);
+				md.Circle(P.px, P.py, size * X.ZSIN(P.tz, 1f), X.Mx<float>(0.5f, P.thick * (1f - P.tz)), false, 0f, 0f);
 				break;
 			case EfParticle.SHAPE.SPARK:
 			{
-				float num3 = X.Cos(P.agR_cur) * num;
-				float num4 = X.Sin(P.agR_cur) * num;
-				md.Line(P.px - num3, P.py - num4, P.px + num3, P.py + num4, X.Mx<float>(1f, P.thick), false, 0f, 0f);
+				float dx = X.Cos(P.agR_cur) * size;
+				float dy = X.Sin(P.agR_cur) * size;
+				md.Line(P.px - dx, P.py - dy, P.px + dx, P.py + dy, X.Mx<float>(1f, P.thick), false, 0f, 0f);
 				break;
 			}
 			}

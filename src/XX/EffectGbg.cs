@@ -45,8 +45,8 @@ namespace XX
 			this.Pt = P;
 			if (this.auto_clear)
 			{
-				int num = this.bmw * this.bmh;
-				for (int i = 0; i < num; i++)
+				int len = this.bmw * this.bmh;
+				for (int i = 0; i < len; i++)
 				{
 					P[i] = default(Color32);
 				}

@@ -32,31 +32,31 @@ namespace XX
 		private static bool fnRunPrepareStar(EffectItem E)
 		{
 			EffectGbg effectGbg = (EffectGbg)E.EF;
-			int num = (int)E.z;
-			uint num2;
-			if (num >= 1000)
+			int kind = (int)E.z;
+			uint c;
+			if (kind >= 1000)
 			{
-				num2 = 0xFF80FFA0U;
+				c = 0xFF80FFA0U;
 			}
-			else if (num == 1 || num == 2)
+			else if (kind == 1 || kind == 2)
 			{
-				num2 = 0xFFFF5050U;
+				c = 0xFFFF5050U;
 			}
-			else if (num == 3)
+			else if (kind == 3)
 			{
-				num2 = 0xFFFFFFC0U;
+				c = 0xFFFFFFC0U;
 			}
 			else
 			{
-				num2 = 0xFFFFE066U;
+				c = 0xFFFFE066U;
 			}
-			Color32 color = EffectItemGbg.col(num2, ((int)E.af / 4 % 2 == 0) ? 1f : 0.5f);
-			int num3 = X.IntR(E.x);
-			int num4 = X.Mn<int>(X.IntR(E.y), effectGbg.bmh - 1);
-			int num5 = 1 + (int)(3f * E.tz);
-			for (int i = 0; i < num5; i++)
+			Color32 color = EffectItemGbg.col(c, ((int)E.af / 4 % 2 == 0) ? 1f : 0.5f);
+			int x = X.IntR(E.x);
+			int y = X.Mn<int>(X.IntR(E.y), effectGbg.bmh - 1);
+			int len = 1 + (int)(3f * E.tz);
+			for (int i = 0; i < len; i++)
 			{
-				effectGbg.Dot(num3, num4 - i, color);
+				effectGbg.Dot(x, y - i, color);
 			}
 			return true;
 		}
@@ -66,12 +66,12 @@ namespace XX
 		private static bool fnRunGetStarL(EffectItem E)
 		{
 			EffectGbg effectGbg = (EffectGbg)E.EF;
-			float num = 1f + 6f * X.ZSIN(E.tz, 1f);
+			float r = 1f + 6f * X.ZSIN(E.tz, 1f);
 			Color32 color = EffectItemGbg.col(0xFFFFF0A0U, 1f - E.tz);
 			for (int i = 0; i < 12; i++)
 			{
-				float num2 = 6.2831855f * (float)i / 12f;
-				effectGbg.Dot(X.IntR(E.x + X.Cos(num2) * num), X.IntR(E.y + X.Sin(num2) * num), color);
+				float agR = X.PI2 * (float)i / 12f;
+				effectGbg.Dot(X.IntR(E.x + X.Cos(agR) * r), X.IntR(E.y + X.Sin(agR) * r), color);
 			}
 			return true;
 		}
@@ -81,21 +81,21 @@ namespace XX
 		private static bool fnRunHanabi(EffectItem E)
 		{
 			EffectGbg effectGbg = (EffectGbg)E.EF;
-			uint[] array = new uint[] { 0xFFFF8080U, 0xFFFFE080U, 0xFF80C0FFU, 0xFFC0FF80U, 0xFFFF80FFU };
-			Color32 color = EffectItemGbg.col(array[(int)(E.ran % (uint)array.Length)], 1f);
-			int num = X.IntR(E.x);
-			int num2 = X.IntR(E.y);
+			uint[] Acol = new uint[] { 0xFFFF8080U, 0xFFFFE080U, 0xFF80C0FFU, 0xFFC0FF80U, 0xFFFF80FFU };
+			Color32 color = EffectItemGbg.col(Acol[(int)(E.ran % (uint)Acol.Length)], 1f);
+			int x = X.IntR(E.x);
+			int y = X.IntR(E.y);
 			if (E.af < 1f)
 			{
-				effectGbg.Dot(num, num2, color);
+				effectGbg.Dot(x, y, color);
 				return true;
 			}
-			float num3 = 1f + E.af * 1.2f;
-			float num4 = 6.2831855f * X.RAN(E.ran, 3);
+			float r = 1f + E.af * 1.2f;
+			float agR0 = X.PI2 * X.RAN(E.ran, 3);
 			for (int i = 0; i < 8; i++)
 			{
-				float num5 = num4 + 6.2831855f * (float)i / 8f;
-				effectGbg.Dot(X.IntR((float)num + X.Cos(num5) * num3), X.IntR((float)num2 + X.Sin(num5) * num3), color);
+				float agR = agR0 + X.PI2 * (float)i / 8f;
+				effectGbg.Dot(X.IntR((float)x + X.Cos(agR) * r), X.IntR((float)y + X.Sin(agR) * r), color);
 			}
 			return true;
 		}
@@ -106,25 +106,25 @@ namespace XX
 		private static bool fnRunEfbBasic(EffectItem E)
 		{
 			EffectGbg effectGbg = (EffectGbg)E.EF;
-			int num = (int)E.x;
-			int num2 = (int)E.y;
-			float num3 = 1f - E.z;
+			int w = (int)E.x;
+			int h = (int)E.y;
+			float night = 1f - E.z;
 			for (int i = 0; i < 14; i++)
 			{
-				uint num4 = X.GETRAN2((int)(E.ran & 65535U) + i * 7, 5 + i);
-				int num5 = (int)(X.RAN(num4, 1) * (float)num);
-				int num6 = num2 - 1 - (int)(X.RAN(num4, 2) * (float)num2 * 0.6f);
-				float num7 = 0.35f + 0.35f * X.Sin(E.af * 0.9f + (float)i * 2.1f);
-				effectGbg.Dot(num5, num6, EffectItemGbg.col(0xFFFFFFE0U, num7 * num3));
+				uint ran = X.GETRAN2((int)(E.ran & 65535U) + i * 7, 5 + i);
+				int x = (int)(X.RAN(ran, 1) * (float)w);
+				int y = h - 1 - (int)(X.RAN(ran, 2) * (float)h * 0.6f);
+				float lv = 0.35f + 0.35f * X.Sin(E.af * 0.9f + (float)i * 2.1f);
+				effectGbg.Dot(x, y, EffectItemGbg.col(0xFFFFFFE0U, lv * night));
 			}
-			float num8 = (float)E.time / 1024f;
-			int num9 = X.IntR(num8 * (float)(num + 3)) - 2;
-			int num10 = X.IntR((float)num2 * (0.55f + 0.3f * X.Sin(3.1415927f * num8)));
+			float prog = (float)E.time / 1024f;
+			int mx = X.IntR(prog * (float)(w + 3)) - 2;
+			int my = X.IntR((float)h * (0.55f + 0.3f * X.Sin(X.PI * prog)));
 			Color32 color = EffectItemGbg.col(0xFFFFF4C0U, 1f - 0.7f * E.z);
-			effectGbg.Dot(num9, num10, color);
-			effectGbg.Dot(num9 + 1, num10, color);
-			effectGbg.Dot(num9, num10 - 1, color);
-			effectGbg.Dot(num9 + 1, num10 - 1, color);
+			effectGbg.Dot(mx, my, color);
+			effectGbg.Dot(mx + 1, my, color);
+			effectGbg.Dot(mx, my - 1, color);
+			effectGbg.Dot(mx + 1, my - 1, color);
 			return true;
 		}
 	}

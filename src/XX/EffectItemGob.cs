@@ -18,7 +18,7 @@ namespace XX
 			EfParticle.Regist(new EfParticle("cr_stars_fill", 10, 120, 150f, 450f, 6f, 14f, 0xFFFFFFFFU, 0x0088AAFFU)
 			{
 				delay = 40,
-				agR = 3.1415927f,
+				agR = X.PI,
 				agR_range = 1.8849556f,
 				size_end = 0.5f,
 				rotspd = 3f,
@@ -27,7 +27,7 @@ namespace XX
 			EfParticle.Regist(new EfParticle("cr_stars_fill_s", 24, 100, 100f, 500f, 2f, 5f, 0xFFFFF8C0U, 0x00AACCFFU)
 			{
 				delay = 60,
-				agR = 3.1415927f,
+				agR = X.PI,
 				agR_range = 2.5132742f,
 				rotspd = 4f,
 				fadein = 6
@@ -35,7 +35,7 @@ namespace XX
 			EfParticle.Regist(new EfParticle("cr_stars_stroke", 8, 140, 120f, 400f, 8f, 16f, 0xFFD1CFFFU, 0x00FFFFFFU)
 			{
 				delay = 30,
-				agR = 3.1415927f,
+				agR = X.PI,
 				agR_range = 1.5707964f,
 				size_end = 1.4f,
 				thick = 1f,
@@ -135,7 +135,7 @@ namespace XX
 			EfParticle.Regist(new EfParticle("get_item_cure", 10, 30, 30f, 80f, 2f, 4f, 0xFFA0FFA0U, 0x00FF80C0U)
 			{
 				agR = 1.5707964f,
-				agR_range = 3.1415927f,
+				agR_range = X.PI,
 				shape = EfParticle.SHAPE.CIRCLE
 			});
 			// Vars: x, y, and the point (units) the sparks fly to.
@@ -231,9 +231,9 @@ namespace XX
 		/// </summary>
 		private static bool fnRunStageWhiteout(EffectItem E)
 		{
-			float num = (float)E.maxt * 0.2f;
-			float num2 = (E.af < num) ? X.ZSIN(E.af, num) : (1f - X.ZLINE(E.af - num, (float)E.maxt - num));
-			EffectItemGob.fullRect(E, BLEND.NORMAL, 0x00FFFFFFU, E.z / 255f * num2);
+			float peak = (float)E.maxt * 0.2f;
+			float lv = (E.af < peak) ? X.ZSIN(E.af, peak) : (1f - X.ZLINE(E.af - peak, (float)E.maxt - peak));
+			EffectItemGob.fullRect(E, BLEND.NORMAL, 0x00FFFFFFU, E.z / 255f * lv);
 			return true;
 		}
 		private static bool fnRunStageBlackin(EffectItem E)
@@ -282,8 +282,8 @@ namespace XX
 		/// </summary>
 		private static bool fnExpandReach(EffectItem E, EfParticle P, float slen, uint ran)
 		{
-			float num = E.z * (0.1f + 0.9f * X.RAN(ran, 13));
-			return EfParticle.fnExpandRadial(E, P, num * (0.3f + 0.7f * slen), ran);
+			float reach = E.z * (0.1f + 0.9f * X.RAN(ran, 13));
+			return EfParticle.fnExpandRadial(E, P, reach * (0.3f + 0.7f * slen), ran);
 		}
 		private static bool fnExpandZ(EffectItem E, EfParticle P, float slen, uint ran)
 		{
@@ -291,13 +291,13 @@ namespace XX
 		}
 		private static bool fnExpandToTarget(EffectItem E, EfParticle P, float slen, uint ran)
 		{
-			float num = X.ZSIN2(P.tz, 1f);
-			float num2 = P.Vars.Get(2) * IN.ppu;
-			float num3 = P.Vars.Get(3) * IN.ppu;
-			EfParticle.fnExpandRadial(E, P, slen * (1f - num), ran);
-			P.px += (num2 - E.px) * num;
-			P.py += (num3 - E.py) * num;
-			P.agR_cur = (float)Math.Atan2((double)(num3 - E.py), (double)(num2 - E.px));
+			float lv = X.ZSIN2(P.tz, 1f);
+			float tx = P.Vars.Get(2) * IN.ppu;
+			float ty = P.Vars.Get(3) * IN.ppu;
+			EfParticle.fnExpandRadial(E, P, slen * (1f - lv), ran);
+			P.px += (tx - E.px) * lv;
+			P.py += (ty - E.py) * lv;
+			P.agR_cur = (float)Math.Atan2((double)(ty - E.py), (double)(tx - E.px));
 			return true;
 		}
 		private static bool fnExpandGround(EffectItem E, EfParticle P, float slen, uint ran)
@@ -308,7 +308,7 @@ namespace XX
 		}
 		private static bool fnExpandRise(EffectItem E, EfParticle P, float slen, uint ran)
 		{
-			P.px = E.px + IN.w * (X.RAN(ran, 15) - 0.5f) + 20f * X.Sin(P.t * 0.05f + X.RAN(ran, 17) * 6.2831855f);
+			P.px = E.px + IN.w * (X.RAN(ran, 15) - 0.5f) + 20f * X.Sin(P.t * 0.05f + X.RAN(ran, 17) * X.PI2);
 			P.py = E.py + slen;
 			return true;
 		}
