@@ -128,7 +128,7 @@ namespace XX
 		public bool runDraw(int fcnt = 1){
 			if(this.enabled == false) return false;
             t -= fcnt;
-			bool flag = false;
+			bool drawing = false;
 			if(t <= 0){
 				while(t <= 0){
 					int next_t = t + fine_time;
@@ -139,15 +139,15 @@ namespace XX
 					this.enabled = false;
 					this.gameObject.SetActive(false);
 				}else{
-					flag = true;
+					drawing = true;
 				}
 			}else{
-				flag = true;
+				drawing = true;
 			}
-			if(flag){
+			if(drawing){
 				this.updateForMeshRenderer();
 			}
-			return flag;
+			return drawing;
 		}
 		public void OnDestroy(){
 			this.Clear();

@@ -5,9 +5,9 @@ namespace XX
 	public class PauseMemItemCharShower : PauseMemItem
 	{
 		private CharShower Csw;
-		public PauseMemItemCharShower(CharShower _Mr)
+		public PauseMemItemCharShower(CharShower _Csw)
 		{
-			this.Csw = _Mr;
+			this.Csw = _Csw;
 		}
 		/// <summary>
 		/// Pausing only disables the component; its GameObject stays active.

@@ -38,13 +38,14 @@ namespace XX
 		private const float STAR_W = 96f;
 
 		/// <summary>
-		/// Starts the transition: a2 (0..1) shuffles the order of the items, a3 is the starting frame.
+		/// Starts the transition: random_level (0..1) shuffles the order of the items, t is the
+		/// starting frame.
 		/// </summary>
-		public void resetAnim(TFANIM anim, bool a1 = false, float a2 = 0, int a3 = 0)
+		public void resetAnim(TFANIM anim, bool a1 = false, float random_level = 0, int t = 0)
 		{
 			this.anim = anim;
-			this.random_level = a2;
-			this.t = a3;
+			this.random_level = random_level;
+			this.t = t;
 		}
 
 		/// <summary>
@@ -240,7 +241,7 @@ namespace XX
 						Md.Rect(cx, cy, cell * lv, cell * lv, false);
 						continue;
 					}
-					Md.Star(cx, cy + (1f - lv) * cell, cell * 1.45f * lv, (1f - lv) * 3.1415927f, 5, 0.5f);
+					Md.Star(cx, cy + (1f - lv) * cell, cell * 1.45f * lv, (1f - lv) * X.PI, 5, 0.5f);
 				}
 			}
 		}
