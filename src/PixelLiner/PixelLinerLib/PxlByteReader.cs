@@ -166,8 +166,8 @@ namespace PixelLiner.PixelLinerLib
         public DateTime readDate()
         {
             // Counts seconds from a fixed base time, and a negative value gives an earlier time.
-            DateTime Type = new DateTime(2020, 8, 28, 8, 28, 0, 0); // できたてホヤホヤ
-            return Type.AddSeconds(readDouble());
+            DateTime Base = new DateTime(2020, 8, 28, 8, 28, 0, 0); // できたてホヤホヤ
+            return Base.AddSeconds(readDouble());
         }
 
         public Color32 readColor()
@@ -182,12 +182,12 @@ namespace PixelLiner.PixelLinerLib
             // The length is a ushort prefix. The array grows but never shrinks, so entries past
             // the length keep their old values.
             UInt16 al = this.readUShort();
-            if (Af == null) Af = new byte[(ulong)al];
+            if (Af == null) Af = new byte[al];
             else if ((ulong)Af.Length < (ulong)al) Array.Resize(ref Af, al);
 
             for (int i = 0; i < al; i++)
             {
-                if (unsigned_flag) Af[i] = (Byte)readUByte();
+                if (unsigned_flag) Af[i] = readUByte();
                 else Af[i] = (Byte)readByte();
             }
         }
@@ -200,7 +200,7 @@ namespace PixelLiner.PixelLinerLib
 
             for (int i = 0; i < al; i++)
             {
-                Af[i] = (float)readFloat();
+                Af[i] = readFloat();
             }
         }
 
@@ -211,7 +211,7 @@ namespace PixelLiner.PixelLinerLib
 
             for (int i = 0; i < al; i++)
             {
-                Af[i] = (int)readInt();
+                Af[i] = readInt();
             }
         }
 
@@ -222,7 +222,7 @@ namespace PixelLiner.PixelLinerLib
         {
             // With too few bytes left, this moves to the end and returns false. On a mismatch, the
             // position stays just past the differing byte.
-            if (this.bytesAvailable < (ulong)(uint)header.Length)
+            if (this.bytesAvailable < (ulong)header.Length)
             {
                 this.position = this.Length;
                 return false;
@@ -239,14 +239,14 @@ namespace PixelLiner.PixelLinerLib
         {
             // A one-byte prefix limits the string to 255 bytes. With no_create_sting, the bytes
             // are skipped and null is returned, but a zero length still returns "".
-            byte i = (byte)this.readUByte();
-            if (i == 0) return "";
+            byte len = this.readUByte();
+            if (len == 0) return "";
             if (no_create_sting)
             {
-                position = position + i;
+                position = position + len;
                 return null;
             }
-            return readMultiByte(i, encoding);
+            return readMultiByte(len, encoding);
         }
 
         /// <summary>
@@ -254,14 +254,14 @@ namespace PixelLiner.PixelLinerLib
         /// </summary>
         public string readString(string encoding = "utf-8", bool no_create_sting = false)
         {
-            UInt16 i = (UInt16)this.readUShort();
-            if (i == 0) return "";
+            UInt16 len = this.readUShort();
+            if (len == 0) return "";
             if (no_create_sting)
             {
-                position = position + i;
+                position = position + len;
                 return null;
             }
-            return readMultiByte(i, encoding);
+            return readMultiByte(len, encoding);
         }
 
         /// <summary>
@@ -270,9 +270,9 @@ namespace PixelLiner.PixelLinerLib
         public Dictionary<string, int> readDictionaryStrInt()
         {
             Dictionary<string, int> Ret = new Dictionary<string, int>();
-            int i = (int)readUShort();
+            int count = readUShort();
             string s;
-            for (int j = 0; j < i; j++)
+            for (int j = 0; j < count; j++)
             {
                 s = readString();
                 Ret[s] = readInt();
@@ -282,9 +282,9 @@ namespace PixelLiner.PixelLinerLib
         public Dictionary<string, byte> readDictionaryStrByte()
         {
             Dictionary<string, byte> Ret = new Dictionary<string, byte>();
-            int i = (int)readUShort();
+            int count = readUShort();
             string s;
-            for (int j = 0; j < i; j++)
+            for (int j = 0; j < count; j++)
             {
                 s = readString();
                 Ret[s] = (byte)rbyte();
@@ -295,8 +295,8 @@ namespace PixelLiner.PixelLinerLib
         public Dictionary<T, float> readDictionaryTFloat<T>(Func<int, T> FnConvertInt2T)
         {
             Dictionary<T, float> Ret = new Dictionary<T, float>();
-            int i = (int)readUShort();
-            for (int j = 0; j < i; j++)
+            int count = readUShort();
+            for (int j = 0; j < count; j++)
             {
                 T t = FnConvertInt2T(readInt());
                 Ret[t] = readFloat();
@@ -307,8 +307,8 @@ namespace PixelLiner.PixelLinerLib
         public Dictionary<T, int> readDictionaryTInt<T>(Func<int, T> FnConvertInt2T)
         {
             Dictionary<T, int> Ret = new Dictionary<T, int>();
-            int i = (int)readUShort();
-            for (int j = 0; j < i; j++)
+            int count = readUShort();
+            for (int j = 0; j < count; j++)
             {
                 T t = FnConvertInt2T(readInt());
                 Ret[t] = readInt();
