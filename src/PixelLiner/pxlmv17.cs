@@ -233,7 +233,7 @@ namespace PixelLiner
 
             try
             {
-                uint i;
+                uint len;
                 int cnt = 400;
             
                 // Each call runs at most 400 steps. Phases lower cnt to limit heavy work per call.
@@ -273,12 +273,12 @@ namespace PixelLiner
                                 case SEC_IMGS_PACKED:
                                 case SEC_IMGS:
                                     load_phase = seg_id == SEC_IMGS_PACKED ? LP.P_IMG_PACKED : LP.P_IMG;
-                                    i = LoadBytes.readUnsignedInt();
+                                    len = LoadBytes.readUnsignedInt();
                                     BaS = new ByteArray();
                                     // The section is length-prefixed and copied into BaS. Its
                                     // entries are parsed from BaS, while LoadBytes waits at the
                                     // next section marker.
-                                    LoadBytes.readBytes(BaS, 0, i);
+                                    LoadBytes.readBytes(BaS, 0, len);
                                     BaS.position = 0;
                                     load_image_i = 0;
                                     load_image_count = (int)BaS.readUnsignedInt();
@@ -294,9 +294,9 @@ namespace PixelLiner
                                         return true;
                                     }
                                     load_phase = LP.P_POSE;
-                                    i = LoadBytes.readUnsignedInt();
+                                    len = LoadBytes.readUnsignedInt();
                                     BaS = new ByteArray();
-                                    LoadBytes.readBytes(BaS, 0, i);
+                                    LoadBytes.readBytes(BaS, 0, len);
                                     BaS.position = 0;
                                     load_pose_count = (int)BaS.readUnsignedInt();
                                     break;
@@ -576,10 +576,10 @@ namespace PixelLiner
             int added = 0;
             for (int i = 0; i < count; i++)
             {
-                var data = new PxlLayer(this);
-                if (data.readFromBytes(BaBase, vers))
+                var Lay = new PxlLayer(this);
+                if (Lay.readFromBytes(BaBase, vers))
                 {
-                    ALay[added++] = data;
+                    ALay[added++] = Lay;
                 }
             }
             // Layers without a resolved image are left out, and the array shrinks to the kept
@@ -726,8 +726,7 @@ namespace PixelLiner
         }
         public static string getIdString(uint id, double id2)
         {
-            string s = "EDI"+ id.ToString("x") + "_" + id2.ToString();
-            return s;
+            return "EDI"+ id.ToString("x") + "_" + id2.ToString();
         }
 
         public int get_type()
@@ -866,20 +865,20 @@ namespace PixelLiner
 
         public PxlLayer cpFlip(PxlFrame tF, bool flip_x = true, bool flip_y = false)
         {
-            var Obj = new PxlLayer(tF);
-            Obj.Img = Img;
-            Obj.type = this.type;
-            Obj.name = this.name;
-            Obj.alpha = this.alpha;
+            var Lay = new PxlLayer(tF);
+            Lay.Img = Img;
+            Lay.type = this.type;
+            Lay.name = this.name;
+            Lay.alpha = this.alpha;
             // Mirroring negates position and zoom on each flipped axis and keeps rotation. The
             // mesh drawer turns the negative zoom into a mirror.
-            Obj.x = (flip_x ? -1 : 1) * this.x;
-            Obj.y = (flip_y ? -1 : 1) * this.y;
-            Obj.zmx = (flip_x ? -1 : 1) * this.zmx;
-            Obj.zmy = (flip_y ? -1 : 1) * this.zmy;
-            Obj.rotR = this.rotR;
-            Obj.blend_variable = this.blend_variable;
-            return Obj;
+            Lay.x = (flip_x ? -1 : 1) * this.x;
+            Lay.y = (flip_y ? -1 : 1) * this.y;
+            Lay.zmx = (flip_x ? -1 : 1) * this.zmx;
+            Lay.zmy = (flip_y ? -1 : 1) * this.zmy;
+            Lay.rotR = this.rotR;
+            Lay.blend_variable = this.blend_variable;
+            return Lay;
         }
 
         /// <summary>
@@ -991,13 +990,13 @@ namespace PixelLiner
             {
                 this.transformed = false;
 
-                var PxlLayer = F.getLayer(i);
-                RectUv = PxlLayer.Img.RectIUv;
+                var Lay = F.getLayer(i);
+                RectUv = Lay.Img.RectIUv;
                 // alpha is on a 0–100 scale: 100 gives 255 and 50 gives 127.
-                Col.a = (byte)(PxlLayer.alpha * 255 / 100);
+                Col.a = (byte)(Lay.alpha * 255 / 100);
                 // y and rotation are negated to mirror the stored vertical axis into the mesh's
                 // upward y, keeping the turn direction consistent with that mirror.
-                DrawRotaGraph(PxlLayer.x, -PxlLayer.y, PxlLayer.zmx, PxlLayer.zmy, -PxlLayer.rotR, false);
+                DrawRotaGraph(Lay.x, -Lay.y, Lay.zmx, Lay.zmy, -Lay.rotR, false);
             }
             Ms.vertices = AVertice;
             Ms.uv = AMeshUv;
@@ -1059,7 +1058,7 @@ namespace PixelLiner
 
         public PxlMeshDrawer Rect(float x, float y, float w, float h, bool no_divide_ppu = false)
         {
-            return this.RectBL(x - (float)w / 2, y - (float)h / 2, w, h, no_divide_ppu);
+            return this.RectBL(x - w / 2, y - h / 2, w, h, no_divide_ppu);
         }
 
         public PxlMeshDrawer RectBL(float x, float y, float w, float h, bool no_divide_ppu = false)
@@ -1086,9 +1085,8 @@ namespace PixelLiner
                     .Tri(0).Tri(2).Tri(3);
             }
 
-            // rx is the top edge and bx the right edge.
-            float rx = y + h, bx = x + w;
-            Pos(x, y).Pos(x, rx).Pos(bx, rx).Pos(bx, y);
+            float top = y + h, right = x + w;
+            Pos(x, y).Pos(x, top).Pos(right, top).Pos(right, y);
             return this;
         }
 
