@@ -235,10 +235,10 @@ namespace PixelLiner {
         /// True only for a slot that holds its own sequence rather than a borrowed reference.
         /// </summary>
         public bool isValidAim(int _a) {
-            return ASq[_a] != null && (copied & (1 << (int)_a))==0;
+            return ASq[_a] != null && (copied & (1 << _a))==0;
         }
         public bool isFlipped(int i) {
-            return (flip_maked & (1 << (int)i)) > 0 ? true : false;
+            return (flip_maked & (1 << i)) > 0;
         }
 
         /// <summary>

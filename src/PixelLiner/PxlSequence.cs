@@ -53,18 +53,18 @@ namespace PixelLiner {
         public PxlSequence cpFlip(bool flip_x = true, bool flip_y = false) {
             int count  = countFrames();
             PxlFrame[] Fcopied = new PxlFrame[count];
-            PxlSequence Src = new PxlSequence(this.pPose, Fcopied);
-            Src.width   = this.width; 
-            Src.height  = this.height; 
-            Src.loop_to = this.loop_to;
-            Src.bodyx   = (flip_x ? -1 : 1) * this.bodyx;
-            Src.bodyy   = (flip_y ? -1 : 1) * this.bodyy;
-            Src.shiftx  = (flip_x ? -1 : 1) * this.shiftx;
-            Src.shifty  = (flip_y ? -1 : 1) * this.shifty;
+            PxlSequence Sq = new PxlSequence(this.pPose, Fcopied);
+            Sq.width   = this.width; 
+            Sq.height  = this.height; 
+            Sq.loop_to = this.loop_to;
+            Sq.bodyx   = (flip_x ? -1 : 1) * this.bodyx;
+            Sq.bodyy   = (flip_y ? -1 : 1) * this.bodyy;
+            Sq.shiftx  = (flip_x ? -1 : 1) * this.shiftx;
+            Sq.shifty  = (flip_y ? -1 : 1) * this.shifty;
             for (int i = 0; i < count; i++) {
-                Fcopied[i] = AFrm[i].cpFlip(Src, flip_x, flip_y);
+                Fcopied[i] = AFrm[i].cpFlip(Sq, flip_x, flip_y);
             }
-            return Src;
+            return Sq;
         }
 
         /// <summary>

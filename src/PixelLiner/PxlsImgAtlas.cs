@@ -121,11 +121,11 @@ namespace PixelLiner {
             if (AStackedLoding==null) {
                 AStackedLoding = new PxlsImgAtlas[0];
             }
-            PxlsImgAtlas _Sh = new PxlsImgAtlas();
+            PxlsImgAtlas Atlas = new PxlsImgAtlas();
             int len = AStackedLoding.Length;
             Array.Resize<PxlsImgAtlas>(ref AStackedLoding, len + 1);
-            AStackedLoding[len] = _Sh;
-            _Sh.readFromBytes(Ba, _pChar);
+            AStackedLoding[len] = Atlas;
+            Atlas.readFromBytes(Ba, _pChar);
         }
         public static void clearLoadingStack() {
             AStackedLoding = null;
