@@ -83,14 +83,14 @@ namespace PixelLiner
                 inner_level = 0;
 
                 int basepos = pfrm.getIndex(L);
-                int num = X.Mn(basepos, preserve_contain_layers);
+                int rest = X.Mn(basepos, preserve_contain_layers);
                 // The group is marked resolved before linking, so from here on countLayers,
                 // ListUpInnerGroup and addL use the live list.
                 preserve_contain_layers = -1;
                 clearAllLayer(false);
 
                 i = basepos - 1;
-                while (--num >= 0 && i >= 0)
+                while (--rest >= 0 && i >= 0)
                 {
                     c = pfrm.getLayer(i);
 
@@ -105,7 +105,7 @@ namespace PixelLiner
                     ALayChild.Add(c);
                     if (c.isGroup())
                     {
-                        // A nested group counts as one of num. setInnerLevel returns how many
+                        // A nested group counts as one of rest. setInnerLevel returns how many
                         // layers it covers, and i jumps past them because they stay with that
                         // group.
                         i -= c.Group.setInnerLevel(inner_level + 1);
@@ -117,12 +117,12 @@ namespace PixelLiner
             else
             {
                 inner_level = 0;
-                int num = ALayChild.Count;
+                int count = ALayChild.Count;
                 PxlLayer lowest_layer = null;
                 int lowest_idx = -1;
                 int base_idx = L.pFrm.getIndex(L);
                 // Walks backwards so RemoveAt does not shift entries not yet visited.
-                for (i = num - 1; i >= 0; i--)
+                for (i = count - 1; i >= 0; i--)
                 {
                     c = ALayChild[i];
                     int _idx = c.pFrm.getIndex(c);

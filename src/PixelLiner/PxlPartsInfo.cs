@@ -35,11 +35,11 @@ namespace PixelLiner
             try
             {
                 Ba.readByte();
-                int num = Ba.readByte();
-                if (num > 0)
+                int count = Ba.readByte();
+                if (count > 0)
                 {
-                    APartsInfo = new PxlPartsInfo[num];
-                    for (int i = 0; i < num; i++)
+                    APartsInfo = new PxlPartsInfo[count];
+                    for (int i = 0; i < count; i++)
                     {
                         APartsInfo[i] = new PxlPartsInfo();
                         APartsInfo[i].readColorDataOne(Ba);
@@ -55,20 +55,20 @@ namespace PixelLiner
         {
             // The low nibble of each channel is masked off and alpha is forced to 0xff.
             topcolor = Ba.readUnsignedInt() & 0xf0f0f0 | 0xff000000;
-            // i gates the optional fields: 1 or more adds memo, and 2 or more adds the locked
+            // vers gates the optional fields: 1 or more adds memo, and 2 or more adds the locked
             // flag.
-            int i = Ba.readByte();
-            int num = Ba.readShort();
-            // Skips num entries of 4 bytes each.
-            Ba.position += (uint)(4 * num);
+            int vers = Ba.readByte();
+            int count = Ba.readShort();
+            // Skips count entries of 4 bytes each.
+            Ba.position += (uint)(4 * count);
             name = Ba.readString();
             Ba.readByte();
-            float num2 = X.IntC(20f / 32f);
-            Ba.position += (ulong)(num2 * 4f);
-            if (i >= 1)
+            float words = X.IntC(20f / 32f);
+            Ba.position += (ulong)(words * 4f);
+            if (vers >= 1)
             {
                 memo = Ba.readString();
-                if (i >= 2)
+                if (vers >= 2)
                 {
                     byte b = Ba.readUByte(); // locked
                     locked = (b & 1) > 0;

@@ -34,9 +34,9 @@ namespace PixelLiner
             uint nlen = Ba.readUnsignedInt();
             if (APts == null) APts = new Vector3[nlen];
             else Array.Resize(ref APts, (int)nlen);
-            for (uint num = 0u; num < nlen; num++)
+            for (uint i = 0u; i < nlen; i++)
             {
-                APts[num].Set(Ba.readFloat(), Ba.readFloat(), Ba.readFloat());
+                APts[i].Set(Ba.readFloat(), Ba.readFloat(), Ba.readFloat());
             }
         }
 
@@ -46,14 +46,14 @@ namespace PixelLiner
         /// </summary>
         public static bool progressVectorDataReading(PixelLiner.PixelLinerLib.ByteReader Ba, PxlCharacter Pc)
         {
-            uint n = Ba.readUnsignedInt();
+            uint id = Ba.readUnsignedInt();
             double hash = Ba.readDouble();
-            PxlImage.PxlImageId SrcImgId = new PxlImage.PxlImageId(n, hash);
+            PxlImage.PxlImageId SrcImgId = new PxlImage.PxlImageId(id, hash);
             var SrcImg = Pc.getImage(SrcImgId);
             if (SrcImg == null)
             {
                 SrcImg = new PxlImage(Pc, SrcImgId);
-                SrcImg.type = 2;
+                SrcImg.type = TYPE_VECTOR;
                 Pc.assignImage(SrcImg);
             }
             PxlVectorData _Vect = new PxlVectorData(SrcImg);
@@ -72,8 +72,8 @@ namespace PixelLiner
                 return;
             }
             int stt = 1;
-            int num = APts.Length;
-            for (int i = 1; i < num; i++)
+            int count = APts.Length;
+            for (int i = 1; i < count; i++)
             {
                 if (((int)APts[i].z & 1) != 0) stt++;
             }
@@ -82,12 +82,12 @@ namespace PixelLiner
             int cur = 0;
             stt = 0;
 
-            for (int i = 1; i <= num; i++)
+            for (int i = 1; i <= count; i++)
             {
                 // A point whose z has bit 0 set starts a new path, and point 0 always starts the
                 // first. For example, flags on points 3 and 5 of 7 give the paths 0-2, 3-4 and
                 // 5-6.
-                if (i == num || ((int)APts[i].z & 1) != 0)
+                if (i == count || ((int)APts[i].z & 1) != 0)
                 {
                     Vector2[] A = new Vector2[i - cur];
                     for (int j = cur; j < i; j++)

@@ -227,19 +227,19 @@ namespace PixelLiner
             return Image;
         }
 
-        public static string PxlsTexturePath(string pxls_path, int num)
+        public static string PxlsTexturePath(string pxls_path, int index)
         {
-            // A negative num drops the index. For example, ("a", 2) gives "a.bytes.texture_2", and
+            // A negative index drops it. For example, ("a", 2) gives "a.bytes.texture_2", and
             // ("a", -1) gives "a.bytes.texture_".
-            return pxls_path + ".bytes.texture_" + ((num < 0) ? "" : (num.ToString() ?? ""));
+            return pxls_path + ".bytes.texture_" + ((index < 0) ? "" : (index.ToString() ?? ""));
         }
 
         public static PxlsTexture[] ConvertTextureArray(Texture2D[] ATx)
         {
             if (ATx == null) return null;
-            int i = ATx.Length;
-            PxlsTexture[] Ret = new PxlsTexture[i];
-            for (int j = 0; j < i; j++)
+            int len = ATx.Length;
+            PxlsTexture[] Ret = new PxlsTexture[len];
+            for (int j = 0; j < len; j++)
             {
                 Ret[j] = new PxlsTexture(ATx[j]);
             }
