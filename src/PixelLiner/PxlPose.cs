@@ -67,19 +67,19 @@ namespace PixelLiner {
                 }
             } catch { }
 
-            int n        = 0;
+            int aim      = 0;
             bool success = false;
 
             // Sequences follow as (aim byte + AIM_BYTE_CAP, sequence) pairs until a zero byte; an
             // aim byte of 10 gives aim 0 (A_L).
-            while ((n = Cd.readByte()) != 0) {
-                n -= AIM_BYTE_CAP;
+            while ((aim = Cd.readByte()) != 0) {
+                aim -= AIM_BYTE_CAP;
                 PxlSequence Sq = new PxlSequence(this);
 
                 // The sequence is read even when the aim is invalid so the stream stays aligned;
                 // it is then dropped.
-                if (Sq.readFromBytes(Cd) && CAim.valid(n)) {
-                    ASq[n] = Sq;
+                if (Sq.readFromBytes(Cd) && CAim.valid(aim)) {
+                    ASq[aim] = Sq;
                     success = true;
                 }
             }

@@ -839,12 +839,12 @@ namespace PixelLiner
         }
         public bool readFromBytes(ByteArray Ba, int vers)
         {
-            uint szid = Ba.readUnsignedInt();
-            double szid2 = Ba.readDouble();
+            uint id = Ba.readUnsignedInt();
+            double id2 = Ba.readDouble();
             String key;
 
             this.type = Ba.readByte();
-            key = PxlImage.getIdString(szid, szid2);
+            key = PxlImage.getIdString(id, id2);
             this.Img = this.pChar.getImage(key);
             this.name = Ba.readString("utf-8");
             this.alpha = X.MMX(0, Ba.readShort() / 100, 100);
