@@ -29,9 +29,9 @@ public class ResultViewer
 		this.MdFilter.base_z -= 0.5f;
 		this.GobTitle = this.MMRD.GetGob(this.MdTitle);
 		this.GobTitleShadow = this.MMRD.GetGob(this.MdTitleShadow);
-		GameObject gameObject = GameObject.Find("ResultCSPIC");
-		this.Actv.AddM(gameObject);
-		this.CsPic = gameObject.GetComponent<CSPIC>();
+		GameObject GobCsPic = GameObject.Find("ResultCSPIC");
+		this.Actv.AddM(GobCsPic);
+		this.CsPic = GobCsPic.GetComponent<CSPIC>();
 		this.Actv.Add(this.CsPic);
 		this.Actv.AddM(this.MMRD);
 		this.KiraCon = new UiKirakiraContainer(this.MdKira, this.GobKira.transform, Screen.width);
@@ -76,7 +76,7 @@ public class ResultViewer
 		this.state = ResultViewer.STATE.START;
 		this.EF.setLayer(LayerMask.NameToLayer("CSPIC"));
 		this.t = 0;
-		this.rankt = -170;
+		this.rankt = -ResultViewer.T_STAR_APPEAR;
 		this.stage_num = GM.Stt.num;
 		this.clear_rank = SCX.calcRank(this.stage_num, GM.getScore());
 		this.MMRD.activate();
@@ -87,17 +87,17 @@ public class ResultViewer
 		this.MdBkg.updateForMeshRenderer(false);
 		this.cleared = GM.isStageCleared();
 		this.ChrMasterUp = MTRX.getChrs("ChrMasterUp");
-		Transform transform = this.GobTitleShadow.transform;
+		Transform TrsShadow = this.GobTitleShadow.transform;
 		// When cleared the shadow follows the title's transform so it scales with it; when failed
 		// it is moved independently in fineTitlePosition.
 		if (this.cleared)
 		{
 			SND.play("result_masterup");
-			transform.SetParent(this.GobTitle.transform);
+			TrsShadow.SetParent(this.GobTitle.transform);
 		}
 		else
 		{
-			transform.SetParent(this.GobBase.transform);
+			TrsShadow.SetParent(this.GobBase.transform);
 		}
 		// Saved once per results screen, at the start, before any button can change the stage
 		// number.
@@ -110,30 +110,30 @@ public class ResultViewer
 			this.MMRD.setMaterial(this.MdTitle, MTR.MtrMasterUp);
 			this.MMRD.setMaterial(this.MdTitleShadow, MTR.MtrMasterUpShadow);
 			this.MdTitleShadow.Col = new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, 0);
-			Vector3 localPosition = transform.localPosition;
+			Vector3 localPosition = TrsShadow.localPosition;
 			localPosition.Set(0f, 0f, 0f);
-			transform.localPosition = localPosition;
-			transform.localRotation = Quaternion.identity;
+			TrsShadow.localPosition = localPosition;
+			TrsShadow.localRotation = Quaternion.identity;
 			this.GobTitle.transform.localRotation = Quaternion.identity;
 			return;
 		}
 		this.kiracon_state = ResultViewer.KIRACON_STATE.WAITING;
 		this.GobTitle.transform.localScale = new Vector3(1f, 1f, 1f);
-		transform.localScale = new Vector3(1f, 1f, 1f);
+		TrsShadow.localScale = new Vector3(1f, 1f, 1f);
 	}
 
 	private void initResultAnimation()
 	{
-		bool flag = this.cleared;
+		bool success = this.cleared;
 		// In endless mode a rank of S or better is shown as a success animation even when the
 		// stage is not cleared.
 		if (GM.isEndless() && this.clear_rank >= SCX.getStringToRank("S"))
 		{
-			flag = true;
+			success = true;
 		}
 		this.CsPic.enabled = true;
 		this.CsPic.GetComponent<MeshRenderer>().enabled = true;
-		this.CsPic.initResultAnimation(flag, GM.Stt.kocount > 0);
+		this.CsPic.initResultAnimation(success, GM.Stt.kocount > 0);
 	}
 
 	public void stageRestartInit(bool progress_next = false)
@@ -238,49 +238,49 @@ public class ResultViewer
 		{
 			// Results timeline in frames of t: background circles at 80, title shrink from 80, row
 			// labels from 122, values from 132, the side animation at 115, buttons at 150.
-			if (this.t == 80)
+			if (this.t == ResultViewer.T_TITLE_SMALLER)
 			{
 				this.EF.PtcST("result_bg_circles", new float[]
 				{
 					-4.21875f
 				});
 			}
-			if (this.t >= 80)
+			if (this.t >= ResultViewer.T_TITLE_SMALLER)
 			{
 				// Shrink progress runs 0..1 over 50 frames when cleared and 140 when failed, e.g.
 				// t = 105 cleared gives 0.5.
-				float num = (float)(this.t - 80) / (float)((!this.cleared) ? 140 : 50);
-				if (X.BTWW(0f, num, 1f))
+				float tz = (float)(this.t - ResultViewer.T_TITLE_SMALLER) / (float)(this.cleared ? ResultViewer.T_TITLE_SMALL_ANIM : ResultViewer.T_TITLE_SMALL_ANIM_FAILED);
+				if (X.BTWW(0f, tz, 1f))
 				{
-					this.fineTitlePosition(num);
+					this.fineTitlePosition(tz);
 				}
 			}
-			if (this.t >= 122)
+			if (this.t >= ResultViewer.T_RESULT_TITLE_APPEAR)
 			{
-				int num2 = this.t - 122;
-				if (X.BTWW(0f, (float)num2, 180f))
+				int titlet = this.t - ResultViewer.T_RESULT_TITLE_APPEAR;
+				if (X.BTWW(0f, (float)titlet, ResultViewer.T_RESULT_TITLE_APPEAR_ANIM))
 				{
-					this.redrawResultRowTitle(num2);
+					this.redrawResultRowTitle(titlet);
 				}
 			}
-			if (this.t >= 132)
+			if (this.t >= ResultViewer.T_RESULT_ROW_APPEAR)
 			{
-				int num3 = this.t - 132;
-				if (X.BTWW(0f, (float)num3, 180f))
+				int rowt = this.t - ResultViewer.T_RESULT_ROW_APPEAR;
+				if (X.BTWW(0f, (float)rowt, 180f))
 				{
-					this.redrawResultRow(num3);
+					this.redrawResultRow(rowt);
 				}
 				// Once the first sparkles have scrolled past the left edge, the sparkle strip
 				// switches to its looping layout; the 6 is the enlarged scale those sparkles were
 				// set up with.
-				if (this.kiracon_state == ResultViewer.KIRACON_STATE.INIT && this.KiraCon.getLastStarX() / 6f < (float)(-(float)(Screen.width / 2 + 60)) / IN.ppu)
+				if (this.kiracon_state == ResultViewer.KIRACON_STATE.INIT && this.KiraCon.getLastStarX() / ResultViewer.kira_enlarge_scale < -(float)(Screen.width / 2 + 60) / IN.ppu)
 				{
 					this.initKiraCon(true);
 				}
 			}
 			// The side animation starts here; a failed result's sparkles were left WAITING in
 			// initResult and begin at this frame.
-			if (this.t == 115)
+			if (this.t == ResultViewer.T_CSPIC)
 			{
 				this.initResultAnimation();
 				if (this.kiracon_state == ResultViewer.KIRACON_STATE.WAITING)
@@ -292,8 +292,8 @@ public class ResultViewer
 			// 70 frames.
 			if (this.rankt >= 0)
 			{
-				float num4 = X.ZSIN((float)this.rankt, 70f);
-				this.Ranks.base_px_x = 720f - IN.wh - num4 * 150f;
+				float slide = X.ZSIN((float)this.rankt, 70f);
+				this.Ranks.base_px_x = 720f - IN.wh - slide * 150f;
 				if (this.rankt == 0)
 				{
 					this.Ranks.base_px_y = 261f - IN.hh;
@@ -314,19 +314,19 @@ public class ResultViewer
 			{
 				this.RankDesc = null;
 			}
-			if (this.t >= 150)
+			if (this.t >= ResultViewer.T_BTN_APPEAR)
 			{
-				int num5 = this.t - 150;
+				int btnt = this.t - ResultViewer.T_BTN_APPEAR;
 				if (this.state == ResultViewer.STATE.START || this.state == ResultViewer.STATE.RANKDESC)
 				{
 					// Buttons are built once, on the first frame of the button phase (t = 150);
 					// later frames and later states only drive their carrier animation.
-					if (num5 == 0 && this.Btns == null)
+					if (btnt == 0 && this.Btns == null)
 					{
 						this.btnsInit();
 					}
-					this.Btns.runCarrier(num5, null);
-					this.BtnsStar.runCarrier(num5, null);
+					this.Btns.runCarrier(btnt, null);
+					this.BtnsStar.runCarrier(btnt, null);
 					if (this.state == ResultViewer.STATE.START)
 					{
 						string clickedTitle = this.Btns.getClickedTitle(true);
@@ -334,14 +334,13 @@ public class ResultViewer
 						// frame, so one frame never starts both a transition and the rank panel.
 						if (clickedTitle != string.Empty)
 						{
-							string text = clickedTitle;
-							if (text != null)
+							if (clickedTitle != null)
 							{
-								if (text == "backtotitle")
+								if (clickedTitle == "backtotitle")
 								{
 									this.BackToTitleInit();
 								}
-								else if (text == "nextstage")
+								else if (clickedTitle == "nextstage")
 								{
 									// Pressing next on the final or endless stage does nothing
 									// here; those layouts build a staffroll button instead, so
@@ -351,11 +350,11 @@ public class ResultViewer
 										this.stageRestartInit(true);
 									}
 								}
-								else if (text == "retry")
+								else if (clickedTitle == "retry")
 								{
 									this.stageRestartInit(false);
 								}
-								else if (text == "staffroll")
+								else if (clickedTitle == "staffroll")
 								{
 									this.staffrollInit();
 								}
@@ -381,8 +380,8 @@ public class ResultViewer
 				{
 					if (this.Btns != null)
 					{
-						this.Btns.runCarrier(num5, null);
-						this.BtnsStar.runCarrier(num5, null);
+						this.Btns.runCarrier(btnt, null);
+						this.BtnsStar.runCarrier(btnt, null);
 					}
 					// The next scene loads only after the fader reports done and redraw clears Tf,
 					// so the transition always plays to the end first.
@@ -434,27 +433,27 @@ public class ResultViewer
 		this.Btns.default_w = 246f;
 		// Next/staffroll is unlocked if cleared, if the save allows skipping ahead, or always in
 		// endless; focus then defaults to it (index 1) rather than retry.
-		bool flag = this.cleared;
+		bool unlocked = this.cleared;
 		if (!this.cleared)
 		{
-			flag = SCX.canGoNext(this.stage_num);
+			unlocked = SCX.canGoNext(this.stage_num);
 		}
 		if (GM.isEndless())
 		{
-			flag = true;
+			unlocked = true;
 		}
-		this.Btns.default_focus = ((!flag) ? 0 : 1);
+		this.Btns.default_focus = ((!unlocked) ? 0 : 1);
 		this.Btns.Make("retry", string.Empty);
 		aBtn aBtn;
 		if (GM.isFinalStage() || GM.isEndless())
 		{
-			aBtn = this.Btns.Make("staffroll", (!flag) ? "normal" : "normal_hilighted");
+			aBtn = this.Btns.Make("staffroll", (!unlocked) ? "normal" : "normal_hilighted");
 		}
 		else
 		{
-			aBtn = this.Btns.Make("nextstage", (!flag) ? "normal" : "normal_hilighted");
+			aBtn = this.Btns.Make("nextstage", (!unlocked) ? "normal" : "normal_hilighted");
 		}
-		if (!flag)
+		if (!unlocked)
 		{
 			aBtn.SetLocked(true, true, false);
 			aBtn.get_Skin().meshicon_name = "lock";
@@ -482,61 +481,57 @@ public class ResultViewer
 	{
 		if (this.cleared)
 		{
-			Transform transform = this.GobTitle.transform;
-			float num = (float)(-Screen.width / 2 + 280) / IN.ppu;
-			float num2 = (float)(Screen.height / 2 - 70) / IN.ppu;
+			Transform Trs = this.GobTitle.transform;
+			float x = (float)(-Screen.width / 2 + 280) / IN.ppu;
+			float y = (float)(Screen.height / 2 - 70) / IN.ppu;
 			// Title bobs vertically by up to 90 px, scaled to world units by IN.ppu.
-			float num3 = X.SINI(tz - 0.08f, 1.84f) * 90f / IN.ppu;
-			float num4 = 0.5f;
+			float bob = X.SINI(tz - 0.08f, 1.84f) * 90f / IN.ppu;
 			// Squash and stretch on y only: a dip, an overshoot and a settle, added on top of the
 			// uniform shrink to 0.5.
-			float num5 = -0.18f * X.ZSINV(tz, 0.08f) + 0.4f * X.ZSIN(tz - 0.07f, 0.3f) - 0.22f * X.ZCOS(tz - 0.34f, 0.67f);
+			float stretch = -0.18f * X.ZSINV(tz, 0.08f) + 0.4f * X.ZSIN(tz - 0.07f, 0.3f) - 0.22f * X.ZCOS(tz - 0.34f, 0.67f);
 			float zsin = X.ZSIN(tz - 0.12f, 0.88f);
-			Vector3 localPosition = new Vector3(X.NAIBUN_I(0f, num, zsin), X.NAIBUN_I(0f, num2, zsin) + num3, 0f);
-			transform.localPosition = localPosition;
-			float num6 = X.NAIBUN_I(1f, num4, zsin);
-			Vector3 localScale = new Vector3(num6, num6 + num5, 1f);
-			transform.localScale = localScale;
+			Trs.localPosition = new Vector3(X.NAIBUN_I(0f, x, zsin), X.NAIBUN_I(0f, y, zsin) + bob, 0f);
+			float scale = X.NAIBUN_I(1f, 0.5f, zsin);
+			Trs.localScale = new Vector3(scale, scale + stretch, 1f);
 			return;
 		}
-		float num7 = (float)(-Screen.width / 2 + 300) / IN.ppu;
-		float num8 = (float)(Screen.height / 2 - 55) / IN.ppu;
-		Transform transform2 = this.GobTitleShadow.transform;
+		float sx = (float)(-Screen.width / 2 + 300) / IN.ppu;
+		float sy = (float)(Screen.height / 2 - 55) / IN.ppu;
+		Transform TrsShadow = this.GobTitleShadow.transform;
 		// Failed shadow drops 150 px into place, 85% on a delayed ease and 15% immediate.
-		float num9 = X.ZSIN(tz - 0.2f, 0.68f) * 0.85f + X.ZSIN(tz) * 0.15f;
-		Vector3 localPosition2 = new Vector3(num7, X.NAIBUN_I(num8 + 150f / IN.ppu, num8, num9), 0f);
-		transform2.localPosition = localPosition2;
+		float drop = X.ZSIN(tz - 0.2f, 0.68f) * 0.85f + X.ZSIN(tz) * 0.15f;
+		TrsShadow.localPosition = new Vector3(sx, X.NAIBUN_I(sy + 150f / IN.ppu, sy, drop), 0f);
 	}
 
 	private void redrawResultRowTitle(int t)
 	{
 		this.MdRowTitle.clear(false);
-		float num = (float)(-Screen.width / 2 + 150);
-		float num2 = (float)(Screen.height / 2 - 118);
-		float num3 = 2f;
+		float basex = (float)(-Screen.width / 2 + 150);
+		float y = (float)(Screen.height / 2 + ResultViewer.PX_ROW_SHIFT_Y_FROM_TOP);
+		float scale = 2f;
 		for (int i = 0; i < this.row_max; i++)
 		{
 			// Each row starts 4 frames after the one above; the first row with no time yet ends
 			// the loop, since later rows start even later.
-			float num4 = (float)t - 4f * (float)i;
-			if (num4 <= 0f)
+			float rt = (float)t - ResultViewer.T_ROW_DELAY * (float)i;
+			if (rt <= 0f)
 			{
 				break;
 			}
-			float num5 = X.ZLINE(num4, 22f);
-			float num6 = num + 400f * (1f - X.ZSIN3(num4, 48f));
+			float alpha = X.ZLINE(rt, 22f);
+			float x = basex + 400f * (1f - X.ZSIN3(rt, 48f));
 			Sprite dp = MTR.AResultTitle[i];
-			this.MdRowTitle.Col.a = (byte)(num5 * 255f);
-			this.MdRowTitle.DrawScaleGraph2(num6, num2, 0f, 1f, num3, num3, dp);
+			this.MdRowTitle.Col.a = (byte)(alpha * 255f);
+			this.MdRowTitle.DrawScaleGraph2(x, y, 0f, 1f, scale, scale, dp);
 			// The gap before the last row is 48 px instead of 32, setting the score row apart.
 			if (i == this.row_max - 2)
 			{
-				num2 -= 48f;
-				num3 = 2f;
+				y -= ResultViewer.PX_ROW_INTV_Y_LAST;
+				scale = 2f;
 			}
 			else
 			{
-				num2 -= 32f;
+				y -= ResultViewer.PX_ROW_INTV_Y;
 			}
 		}
 		this.MdRowTitle.updateForMeshRenderer(false);
@@ -545,95 +540,95 @@ public class ResultViewer
 	private void redrawResultRow(int t)
 	{
 		this.MdRow.clear(false);
-		float num = (float)(-Screen.width / 2 + 280 + 70);
-		float num2 = (float)(Screen.height / 2 - 118 - 36);
-		float num3 = 2f;
+		float basex = (float)(-Screen.width / 2 + 280 + 70);
+		float y = (float)(Screen.height / 2 + ResultViewer.PX_ROW_SHIFT_Y_FROM_TOP - 36);
+		float scale = 2f;
 		int starCount = GM.getStarCount();
-		int num4 = GM.DropCon.getLostCount(GM.OBJ.STAR) + GM.DropCon.getLostCount(GM.OBJ.STARL);
+		int lostCount = GM.DropCon.getLostCount(GM.OBJ.STAR) + GM.DropCon.getLostCount(GM.OBJ.STARL);
 		for (int i = 0; i < this.row_max; i++)
 		{
-			float num5 = (float)t - 4f * (float)i;
-			if (num5 <= 0f)
+			float rt = (float)t - ResultViewer.T_ROW_DELAY * (float)i;
+			if (rt <= 0f)
 			{
 				break;
 			}
-			float num6 = X.ZLINE(num5, 22f);
-			float num7 = num + 40f * (1f - X.ZSIN3(num5, 38f));
-			string text = string.Empty;
-			float num8 = 0f;
-			int num9 = 0;
-			float num10 = 40f;
-			string text2 = string.Empty;
+			float alpha = X.ZLINE(rt, 22f);
+			float x = basex + 40f * (1f - X.ZSIN3(rt, 38f));
+			string str = string.Empty;
+			float value = 0f;
+			int digits = 0;
+			float countt = 40f;
+			string unit = string.Empty;
 			ResultViewer.RSLT_ROW rslt_ROW = (ResultViewer.RSLT_ROW)i;
 			switch (rslt_ROW)
 			{
 			case ResultViewer.RSLT_ROW.STAGE:
-				text = ((!GM.isEndless()) ? (this.stage_num + 1).ToString() : "i");
+				str = ((!GM.isEndless()) ? (this.stage_num + 1).ToString() : "i");
 				break;
 			case ResultViewer.RSLT_ROW.GETSTAR:
-				num8 = (float)GM.getStarCount();
+				value = (float)GM.getStarCount();
 				break;
 			case ResultViewer.RSLT_ROW.DROPSTAR:
-				num8 = (float)num4;
+				value = (float)lostCount;
 				break;
 			case ResultViewer.RSLT_ROW.COLLECT:
 			{
-				float num11 = (float)num4 + (float)starCount;
+				float rate = (float)lostCount + (float)starCount;
 				// Collection rate is stars got over got plus dropped; with none of either it shows
 				// 0 rather than dividing by zero. E.g. 30 got and 10 dropped gives 75.0%.
-				num11 = ((num11 <= 0f) ? 0f : ((float)starCount / num11));
-				num9 = 1;
-				num8 = num11 * 100f;
-				text2 = "%";
+				rate = ((rate <= 0f) ? 0f : ((float)starCount / rate));
+				digits = 1;
+				value = rate * 100f;
+				unit = "%";
 				break;
 			}
 			case ResultViewer.RSLT_ROW.DAMAGED:
-				num8 = (float)GM.Stt.hitBombCount;
+				value = (float)GM.Stt.hitBombCount;
 				break;
 			case ResultViewer.RSLT_ROW.KNOCKEDOUT:
-				num8 = (float)GM.Stt.kocount;
+				value = (float)GM.Stt.kocount;
 				break;
 			case ResultViewer.RSLT_ROW.PLAYINGTIME:
 			{
 				int frame = GM.Stt.frame;
 				// Frames to minutes and seconds at 60 frames per second, e.g. 7385 frames gives
 				// "2m03s".
-				text = frame / 3600 + "m" + X.spr0(frame % 3600 / 60, 2, '0') + "s";
+				str = frame / 3600 + "m" + X.spr0(frame % 3600 / 60, 2, '0') + "s";
 				break;
 			}
 			default:
-				num8 = GM.getScore();
-				num10 = 50f;
+				value = GM.getScore();
+				countt = 50f;
 				break;
 			}
 			// Only numeric rows count up, reaching the final value after 40 frames (50 for the
 			// score) while flickering in alpha; text rows show at once.
-			if (text == string.Empty)
+			if (str == string.Empty)
 			{
-				if (num5 < num10)
+				if (rt < countt)
 				{
-					num6 *= 0.55f + 0.25f * X.COSI(num5 + (float)i * 1.7f, 5.3f);
+					alpha *= 0.55f + 0.25f * X.COSI(rt + (float)i * 1.7f, 5.3f);
 				}
-				num8 *= X.ZLINE(num5, num10);
-				if (num9 <= 0)
+				value *= X.ZLINE(rt, countt);
+				if (digits <= 0)
 				{
-					text = X.IntC(num8) + text2;
+					str = X.IntC(value) + unit;
 				}
 				else
 				{
-					text = X.spr_after(num8, num9) + text2;
+					str = X.spr_after(value, digits) + unit;
 				}
 			}
-			this.MdRow.Col.a = (byte)(num6 * 255f);
-			this.ChrData.DrawScaleStringTo(this.MdRow, text, num7, num2, num3, num3, ALIGN.LEFT, ALIGNY.BOTTOM, true, 0f, 0f, null);
+			this.MdRow.Col.a = (byte)(alpha * 255f);
+			this.ChrData.DrawScaleStringTo(this.MdRow, str, x, y, scale, scale, ALIGN.LEFT, ALIGNY.BOTTOM, true, 0f, 0f, null);
 			if (i == this.row_max - 2)
 			{
-				num2 -= 48f;
-				num3 = 2f;
+				y -= ResultViewer.PX_ROW_INTV_Y_LAST;
+				scale = 2f;
 			}
 			else
 			{
-				num2 -= 32f;
+				y -= ResultViewer.PX_ROW_INTV_Y;
 			}
 		}
 		this.MdRow.updateForMeshRenderer(false);
@@ -687,8 +682,8 @@ public class ResultViewer
 		{
 			// Fade-out opens a hole from the centre over 50 frames; at the end the filter is
 			// hidden and draw_flag clears so nothing more is drawn.
-			float num = (float)this.t / 50f;
-			if (num >= 1f)
+			float tz = (float)this.t / 50f;
+			if (tz >= 1f)
 			{
 				this.MdFilter.clear(false);
 				this.MMRD.GetMeshRenderer(this.MdFilter).enabled = false;
@@ -696,7 +691,7 @@ public class ResultViewer
 			}
 			else
 			{
-				this.MdFilter.RectDoughnut(0f, 0f, (float)Screen.width, (float)Screen.height, 0f, 0f, (float)Screen.width * num, (float)Screen.height * num, false);
+				this.MdFilter.RectDoughnut(0f, 0f, (float)Screen.width, (float)Screen.height, 0f, 0f, (float)Screen.width * tz, (float)Screen.height * tz, false);
 			}
 			this.MdFilter.updateForMeshRenderer(false);
 			this.t += fcnt;
@@ -717,82 +712,82 @@ public class ResultViewer
 		Sprite ch = Chr.getChar(the_char);
 		// Each letter starts 2.5 frames after the previous one and is revealed upward over 22
 		// frames by cropping its sprite height.
-		float num = (float)this.t - (float)index * 2.5f;
-		if (num <= 0f)
+		float ct = (float)this.t - (float)index * 2.5f;
+		if (ct <= 0f)
 		{
 			return null;
 		}
-		float num2 = X.ZLINE(num, 22f);
+		float tz = X.ZLINE(ct, 22f);
 		float width = ch.rect.width;
-		float num3 = X.Mn<float>(Chr.ch * num2, ch.rect.height);
-		_Md.initForImg(Chr.texture, ch.rect.x, ch.rect.y + ch.rect.height - num3, width, num3);
+		float h = X.Mn<float>(Chr.ch * tz, ch.rect.height);
+		_Md.initForImg(Chr.texture, ch.rect.x, ch.rect.y + ch.rect.height - h, width, h);
 		// Colour index cycles through the seven AMasterUpCol entries, shifted per letter; adding
 		// 112 keeps the value positive before the modulo for any realistic index.
 		_Md.Col = ResultViewer.AMasterUpCol[(X.ANM(this.t, 7, 10f) + 112 - index) % 7];
-		_Md.RectBL(Chr.curx - width * 0.5f, -24f + Chr.cury, width, num3, false);
-		this.MdTitleShadow.initForImg(Chr.texture, ch.rect.x, ch.rect.y + ch.rect.height - num3, width, num3);
+		_Md.RectBL(Chr.curx - width * 0.5f, -24f + Chr.cury, width, h, false);
+		this.MdTitleShadow.initForImg(Chr.texture, ch.rect.x, ch.rect.y + ch.rect.height - h, width, h);
 		// Shadow copies the same cropped letter, offset 6 px right and 5 px down.
-		this.MdTitleShadow.RectBL(Chr.curx - width * 0.5f + 6f, -24f + Chr.cury - 5f, width, num3, false);
+		this.MdTitleShadow.RectBL(Chr.curx - width * 0.5f + 6f, -24f + Chr.cury - 5f, width, h, false);
 		return null;
 	}
 
 	private void redrawFailedTitle0(int t)
 	{
-		MeshDrawer meshDrawer = this.MdTitle;
-		Material material = this.MtrFailed;
-		Transform transform = this.GobTitle.transform;
+		MeshDrawer Md = this.MdTitle;
+		Material Mtr = this.MtrFailed;
+		Transform Trs = this.GobTitle.transform;
 		// Frame 0 sets up the blurred material, the tilted shadow and the shaker; later frames
 		// depend on QuFailed made here.
 		if (t == 0)
 		{
-			material.SetTexture("_MainTex", MTR.ImgUiFailed.texture);
-			this.MMRD.setMaterial(meshDrawer, material);
-			meshDrawer.initForImg(MTR.ImgUiFailed);
+			Mtr.SetTexture("_MainTex", MTR.ImgUiFailed.texture);
+			this.MMRD.setMaterial(Md, Mtr);
+			Md.initForImg(MTR.ImgUiFailed);
 			this.MMRD.setMaterial(this.MdTitleShadow, MTRX.blend2Mtr(BLEND.MUL, MTR.ImgUiFailedH));
 			this.MdTitleShadow.clear(false);
 			this.MdTitleShadow.Col = new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, byte.MaxValue);
 			this.MdTitleShadow.DrawRotaGraph(0f, 0f, 1f, 0.013888889f * X.PI2, MTR.ImgUiFailedH, false);
 			this.MdTitleShadow.updateForMeshRenderer(false);
-			this.QuFailed = new Quaker(transform);
-			transform.localPosition = new Vector3(0f, 0f, 0f);
-			transform.localRotation = Quaternion.Euler(0f, 0f, 6f);
+			this.QuFailed = new Quaker(Trs);
+			Trs.localPosition = new Vector3(0f, 0f, 0f);
+			Trs.localRotation = Quaternion.Euler(0f, 0f, 6f);
 		}
 		// First 18 frames: the title zooms from 6x down to 1x while fading from white to black and
 		// the blur weakens.
-		if (t < 18)
+		if (t < ResultViewer.failed_anim_appear_t)
 		{
-			meshDrawer.Col = MTRX.cola.White().blend(4278190080u, X.ZLINE((float)t, 18f)).C;
-			float num = 1f + (1f - X.ZLINE((float)t, 18f)) * 5f;
-			material.SetFloat("_Blend", 1f - X.ZSINV((float)t, 18f) * 0.6f);
-			meshDrawer.DrawScaleGraph(0f, 0f, num, num, null);
-			meshDrawer.updateForMeshRenderer(false);
+			Md.Col = MTRX.cola.White().blend(4278190080u, X.ZLINE((float)t, ResultViewer.failed_anim_appear_t)).C;
+			float scale = 1f + (1f - X.ZLINE((float)t, ResultViewer.failed_anim_appear_t)) * 5f;
+			Mtr.SetFloat("_Blend", 1f - X.ZSINV((float)t, ResultViewer.failed_anim_appear_t) * 0.6f);
+			Md.DrawScaleGraph(0f, 0f, scale, scale, null);
+			Md.updateForMeshRenderer(false);
 			return;
 		}
-		if (t < 66)
+		if (t < ResultViewer.failed_fall_t)
 		{
-			if (t == 18)
+			if (t == ResultViewer.failed_anim_appear_t)
 			{
-				this.QuFailed.Vib(12f, 30f, 3f, 0);
-				meshDrawer.updateForMeshRenderer(false);
+				this.QuFailed.Vib(12f, ResultViewer.quake_t, 3f, 0);
+				Md.updateForMeshRenderer(false);
 				SND.play("result_failure");
 			}
 			// Shaking starts 3 frames after the impact at t = 18 and steps every 3 frames; the
 			// title is redrawn plainly once at t = 21.
-			int num2 = t - 18 - 3;
-			if (num2 % 3 == 0)
+			int qt = t - ResultViewer.failed_anim_appear_t - 3;
+			if (qt % 3 == 0)
 			{
 				this.QuFailed.run(3);
 			}
-			if (num2 < 0 || t > 48)
+			if (qt < 0 || t > ResultViewer.failed_anim_qt)
 			{
 				return;
 			}
-			if (num2 == 0)
+			if (qt == 0)
 			{
-				meshDrawer.Col = MTRX.cola.White().C;
-				this.MMRD.setMaterial(meshDrawer, MTRX.blend2Mtr(BLEND.MUL, MTR.ImgUiFailed));
-				meshDrawer.DrawScaleGraph(0f, 0f, 1f, 1f, null);
-				meshDrawer.updateForMeshRenderer(false);
+				Md.Col = MTRX.cola.White().C;
+				this.MMRD.setMaterial(Md, MTRX.blend2Mtr(BLEND.MUL, MTR.ImgUiFailed));
+				Md.DrawScaleGraph(0f, 0f, 1f, 1f, null);
+				Md.updateForMeshRenderer(false);
 				return;
 			}
 		}
@@ -800,15 +795,15 @@ public class ResultViewer
 		{
 			// From t = 66 the title swings and falls off the bottom of the screen over 70 frames,
 			// then stays put.
-			int num3 = t - 66;
-			if (num3 >= 70)
+			int ft = t - ResultViewer.failed_fall_t;
+			if (ft >= 70)
 			{
 				return;
 			}
-			transform.localRotation = Quaternion.Euler(0f, 0f, 0.06f * X.ZCOS((float)(num3 - 5), 50f) * 360f + 6f);
-			Vector3 localPosition = transform.localPosition;
-			localPosition.y = (float)(-(float)Screen.height) * (-0.1f * X.ZSIN((float)num3, 28f) + 1.2f * X.ZPOW((float)(num3 - 4), 49f)) / IN.ppu;
-			transform.localPosition = localPosition;
+			Trs.localRotation = Quaternion.Euler(0f, 0f, 0.06f * X.ZCOS((float)(ft - 5), 50f) * 360f + 6f);
+			Vector3 localPosition = Trs.localPosition;
+			localPosition.y = -(float)Screen.height * (-0.1f * X.ZSIN((float)ft, 28f) + 1.2f * X.ZPOW((float)(ft - 4), 49f)) / IN.ppu;
+			Trs.localPosition = localPosition;
 		}
 	}
 
@@ -844,17 +839,17 @@ public class ResultViewer
 		this.GobKira.transform.localPosition = new Vector3(0f, 0f, 0f);
 		// Before: sparkles are drawn 6x larger and scroll fast; after: normal size, higher up,
 		// slower and looping.
-		float num = (float)((!after) ? 6 : 1);
+		float scale = after ? 1f : ResultViewer.kira_enlarge_scale;
 		this.KiraCon.xmargin = ((!after) ? 0.6f : 1.4f);
 		this.KiraCon.base_y = ((!after) ? 0f : ((float)Screen.height / IN.ppu * 0.36f));
-		this.GobKira.transform.localScale = new Vector3(num, num, 1f);
+		this.GobKira.transform.localScale = new Vector3(scale, scale, 1f);
 		// The sparkle source from GM is reused only for the first layout, or for a failed result
 		// that never had one.
-		this.KiraCon.initResult((!after || this.kiracon_state == ResultViewer.KIRACON_STATE.WAITING) ? GM.UiKiraCon : null, (float)(Screen.width + 100) / IN.ppu / num / 2f, (!after) ? 0.6f : 0.35f);
+		this.KiraCon.initResult((!after || this.kiracon_state == ResultViewer.KIRACON_STATE.WAITING) ? GM.UiKiraCon : null, (float)(Screen.width + 100) / IN.ppu / scale / 2f, (!after) ? 0.6f : 0.35f);
 		this.KiraCon.loop_enable = after;
 		if (!after)
 		{
-			this.KiraCon.xspd = -4.8f * num / IN.ppu;
+			this.KiraCon.xspd = -4.8f * scale / IN.ppu;
 			// With no sparkles to show, the strip goes OFFLINE and redraw stops running it.
 			if (this.KiraCon.get_count() == 0)
 			{
@@ -866,7 +861,7 @@ public class ResultViewer
 		}
 		else
 		{
-			this.KiraCon.xspd = -2.2f * num / IN.ppu;
+			this.KiraCon.xspd = -2.2f * scale / IN.ppu;
 			if (this.KiraCon.get_count() == 0)
 			{
 				this.kiracon_state = ResultViewer.KIRACON_STATE.OFFLINE;
