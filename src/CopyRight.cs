@@ -6,20 +6,20 @@ public class CopyRight : MonoBehaviour
 {
 	public void Awake()
 	{
-		Camera component = GameObject.Find("Main Camera").GetComponent<Camera>();
+		Camera MainCam = GameObject.Find("Main Camera").GetComponent<Camera>();
 		this.MtrStars = new Material(Shader.Find("Renvatia/TitleTamakiGlowStar"));
 		this.MtrTopStars = new Material(Shader.Find("Renvatia/ShaderGDTAddGlow"));
 		this.ChrM = MTRX.getChrs("ChrM");
 		this.AMdTama = new MeshDrawer[3];
 		this.MMRD = base.gameObject.AddComponent<MultiMeshRenderer>();
-		this.AMdTama[0] = this.MMRD.Make(XX.BLEND.GDT_NORMALGLOW, MTR.ImgCrTamakiBase).setMtrFloat("_Level", 0.04f);
+		this.AMdTama[0] = this.MMRD.Make(XX.BLEND.GDT_NORMALGLOW, MTR.ImgCrTamakiBase).setMtrFloat("_Level", CopyRight.glow_t0_l0);
 		this.MdTamaEye = this.MMRD.Make(this.MtrStars);
-		this.AMdTama[1] = this.MMRD.Make(XX.BLEND.GDT_NORMALBLUR, MTR.ImgCrTamakiOver).setMtrFloat("_Level", 0.4f);
-		this.AMdTama[2] = this.MMRD.Make(XX.BLEND.GDT_ADDGLOW, MTR.AImgCrTamakiAdd[0]).setMtrFloat("_Level", 0.2f);
+		this.AMdTama[1] = this.MMRD.Make(XX.BLEND.GDT_NORMALBLUR, MTR.ImgCrTamakiOver).setMtrFloat("_Level", CopyRight.blur_t1_l0);
+		this.AMdTama[2] = this.MMRD.Make(XX.BLEND.GDT_ADDGLOW, MTR.AImgCrTamakiAdd[0]).setMtrFloat("_Level", CopyRight.glow_t2_l0);
 		this.MdTamaEyeBuf = this.MMRD.Make(MTRX.ColWhite, XX.BLEND.NORMAL, null);
 		// The eye stars are drawn into a 300×300 buffer, then shown through MdTamaEye as a
 		// texture.
-		this.CameraRB = this.MMRD.initForRenderBuffer(this.MdTamaEyeBuf, 300, 300, 12, MTRX.ColBlack, component);
+		this.CameraRB = this.MMRD.initForRenderBuffer(this.MdTamaEyeBuf, 300, 300, 12, MTRX.ColBlack, MainCam);
 		this.RBStar = this.CameraRB.targetTexture;
 		this.MdTamaEye.initForImgAndTexture("_MainTex", this.RBStar);
 		this.MdTopStars = this.MMRD.Make(this.MtrTopStars);
@@ -34,15 +34,15 @@ public class CopyRight : MonoBehaviour
 		this.EFTopStars.MaxCount = 8;
 		// The top-star buffer is half screen size; Point filtering keeps its pixels hard when
 		// scaled back up by 2.
-		this.CameraRBT = this.EFTopStars.initForRenderBufferAndCamera((int)(IN.w / 2f), (int)(IN.h / 2f), gob.layer, MTRX.ColBlack, component);
+		this.CameraRBT = this.EFTopStars.initForRenderBufferAndCamera((int)(IN.w / 2f), (int)(IN.h / 2f), gob.layer, MTRX.ColBlack, MainCam);
 		this.RBTStar = this.CameraRBT.targetTexture;
 		this.RBTStar.filterMode = FilterMode.Point;
-		this.MdTopStars.initForImgAndTexture("_MainTex", this.RBTStar).setMtrFloat("_Level", 0.045f);
+		this.MdTopStars.initForImgAndTexture("_MainTex", this.RBTStar).setMtrFloat("_Level", CopyRight.glow_rbt_l0);
 		this.initTopStarsRect();
 		this.EFOverLay = base.GetComponent<Effect>();
 		this.EFOverLay.MaxCount = 4;
-		this.EFOverLay.setLayer(0).initEffect(component);
-		this.EFOverLay.setE("copyright_brighter", 0f, 0f, 0f, 550, 0);
+		this.EFOverLay.setLayer(0).initEffect(MainCam);
+		this.EFOverLay.setE("copyright_brighter", 0f, 0f, 0f, CopyRight.maxt, 0);
 		this.ef_x = 0f;
 		this.DrawEyeStarsTexture();
 	}
@@ -57,15 +57,14 @@ public class CopyRight : MonoBehaviour
 			this.DrawTama(0);
 			this.DrawTama(1);
 		}
-		this.ef_x += -0.4f;
+		this.ef_x += CopyRight.xspd;
 		if (this.t % 8 == 0)
 		{
 			this.DrawTama(2);
 		}
 		if (X.D)
 		{
-			Vector3 vector = new Vector3(this.ef_x / IN.ppu, 0f, 0f);
-			base.transform.localPosition = vector;
+			base.transform.localPosition = new Vector3(this.ef_x / IN.ppu, 0f, 0f);
 			if (this.string_draw)
 			{
 				this.string_draw = false;
@@ -73,58 +72,56 @@ public class CopyRight : MonoBehaviour
 				// passes.
 				if (this.string_posx == 0)
 				{
-					this.string_posx = (int)this.ChrM.DrawStringTo(null, "Copyright (c) 2019 callevel.U / Welretro Presents", 0f, 0f, ALIGN.LEFT, ALIGNY.TOP, false, 0f, 0f, null);
+					this.string_posx = (int)this.ChrM.DrawStringTo(null, CopyRight.str_copyright, 0f, 0f, ALIGN.LEFT, ALIGNY.TOP, false, 0f, 0f, null);
 				}
-				this.ChrM.DrawStringTo(this.MdString, "Copyright (c) 2019 callevel.U / Welretro Presents", (float)(-this.string_posx / 2), 0f, ALIGN.LEFT, ALIGNY.BOTTOM, false, 0f, 0f, new fnDrawOneCharacterMd(this.fnDrawCopyrightString));
+				this.ChrM.DrawStringTo(this.MdString, CopyRight.str_copyright, (float)(-this.string_posx / 2), 0f, ALIGN.LEFT, ALIGNY.BOTTOM, false, 0f, 0f, new fnDrawOneCharacterMd(this.fnDrawCopyrightString));
 				this.MdString.updateForMeshRenderer(false);
 			}
 			this.DrawStars();
-			int num = this.t - 420;
+			int glowt = this.t - 420;
 			// From frame 420, glow levels ease over 130 frames from their starting values to their
 			// final ones.
-			if (num >= 0)
+			if (glowt >= 0)
 			{
-				float num2 = X.ZSINV((float)num, 130f);
-				this.AMdTama[0].setMtrFloat("_Level", X.NAIBUN_I(0.04f, 0.4f, num2));
-				this.AMdTama[1].setMtrFloat("_Level", X.NAIBUN_I(0.4f, 1f, num2));
-				this.AMdTama[2].setMtrFloat("_Level", X.NAIBUN_I(0.2f, 2.2f, num2));
-				this.MdTopStars.setMtrFloat("_Level", X.NAIBUN_I(0.045f, 0.7f, num2));
+				float tz = X.ZSINV((float)glowt, 130f);
+				this.AMdTama[0].setMtrFloat("_Level", X.NAIBUN_I(CopyRight.glow_t0_l0, 0.4f, tz));
+				this.AMdTama[1].setMtrFloat("_Level", X.NAIBUN_I(CopyRight.blur_t1_l0, 1f, tz));
+				this.AMdTama[2].setMtrFloat("_Level", X.NAIBUN_I(CopyRight.glow_t2_l0, 2.2f, tz));
+				this.MdTopStars.setMtrFloat("_Level", X.NAIBUN_I(CopyRight.glow_rbt_l0, 0.7f, tz));
 			}
 		}
 		// Effects do a full draw only on every X.AF-th frame and otherwise redraw the existing
 		// mesh.
-		bool flag = this.t % X.AF == 0;
-		this.EFOverLay.runDrawOrRedrawMesh(flag, X.AF);
-		this.EFTopStars.runDrawOrRedrawMesh(flag, X.AF);
-		int num3 = this.t;
-		this.t = num3 + 1;
-		return num3 < 550;
+		bool fulldraw = this.t % X.AF == 0;
+		this.EFOverLay.runDrawOrRedrawMesh(fulldraw, X.AF);
+		this.EFTopStars.runDrawOrRedrawMesh(fulldraw, X.AF);
+		return this.t++ < CopyRight.maxt;
 	}
 	private void DrawTama(int id)
 	{
 		Sprite sprite = null;
-		float num = -IN.wh;
-		float num2 = IN.hh;
+		float x = -IN.wh;
+		float y = IN.hh;
 		if (id != 0)
 		{
 			if (id != 1)
 			{
 				sprite = MTR.AImgCrTamakiAdd[X.ANM(this.t, 2, 8f)];
-				num += 318f;
-				num2 -= 185f;
+				x += 318f;
+				y -= 185f;
 			}
 		}
 		else
 		{
-			num += 174f;
-			num2 -= 111f;
+			x += 174f;
+			y -= 111f;
 		}
-		MeshDrawer meshDrawer = this.AMdTama[id];
+		MeshDrawer Md = this.AMdTama[id];
 		// Positions are measured from the top-left, so the image height is subtracted to get its
 		// bottom edge.
-		num2 -= ((sprite != null) ? sprite.rect.height : meshDrawer.texture_height);
-		meshDrawer.DrawGraph(num, num2, sprite);
-		meshDrawer.updateForMeshRenderer(false);
+		y -= ((sprite != null) ? sprite.rect.height : Md.texture_height);
+		Md.DrawGraph(x, y, sprite);
+		Md.updateForMeshRenderer(false);
 	}
 	private void initTopStarsRect()
 	{
@@ -138,75 +135,73 @@ public class CopyRight : MonoBehaviour
 	}
 	private MeshDrawer fnDrawCopyrightString(MeshDrawer _Md, BMListChars Chr, char the_char, int index, int line_index, int line_cnt)
 	{
-		Sprite @char = this.ChrM.getChar(the_char);
+		Sprite ch = this.ChrM.getChar(the_char);
 		// Each character starts 1.5 frames after the one before it and grows over 13 frames;
 		// string_draw stays set until every character is fully shown.
-		float num = (float)this.t - (float)index * 1.5f;
-		if (num <= 0f)
+		float ct = (float)this.t - (float)index * 1.5f;
+		if (ct <= 0f)
 		{
 			this.string_draw = true;
 			return null;
 		}
-		float num2 = X.ZLINE(num, 13f);
-		if (num2 < 1f)
+		float tz = X.ZLINE(ct, 13f);
+		if (tz < 1f)
 		{
 			this.string_draw = true;
 		}
-		float width = @char.rect.width;
-		float num3 = (float)X.IntR(X.Mn<float>((float)Chr.ch * num2, @char.rect.height));
+		float width = ch.rect.width;
+		float h = (float)X.IntR(X.Mn<float>(Chr.ch * tz, ch.rect.height));
 		// The glyph is cut from its top down to the current height, so it grows upward from the
 		// baseline.
-		_Md.initForImg(Chr.texture, @char.rect.x, @char.rect.y + @char.rect.height - num3, width, num3);
-		_Md.RectBL(Chr.curx, Chr.cury, width, num3, false);
+		_Md.initForImg(Chr.texture, ch.rect.x, ch.rect.y + ch.rect.height - h, width, h);
+		_Md.RectBL(Chr.curx, Chr.cury, width, h, false);
 		return null;
 	}
 	private void DrawStars()
 	{
-		int num = 5;
-		int num2 = 140;
+		int count = 5;
+		int cycle = 140;
 		this.MdTamaEyeBuf.ColGrd.Set(16316601).blend(12961150U, 0.3f + 0.15f * X.COSI(this.t, 4.54f) + 0.15f * X.COSI(this.t, 9.21f));
 		C32 cola = MTRX.cola;
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < count; i++)
 		{
 			// Five stars start 41 frames apart and each repeats on a 140-frame cycle with a new
 			// seed per cycle.
-			float num3 = (float)(this.t - 41 * i);
-			if (num3 >= 0f)
+			float st = (float)(this.t - 41 * i);
+			if (st >= 0f)
 			{
-				uint num4 = X.GETRAN2(i * 7 + (int)(num3 / (float)num2), 2 + i);
-				num3 %= (float)num2;
-				float num5 = X.ZLINE(num3, (float)num2);
-				float num6 = (-0.5f + X.RAN(num4, 1646)) * 90f;
-				float num7 = 4f + 18f * X.RAN(num4, 1748);
+				uint seed = X.GETRAN2(i * 7 + (int)(st / (float)cycle), 2 + i);
+				st %= (float)cycle;
+				float tz = X.ZLINE(st, (float)cycle);
+				float ofs = (-0.5f + X.RAN(seed, 1646)) * 90f;
+				float r = 4f + 18f * X.RAN(seed, 1748);
 				// Stars fade out over the last 52 frames of each cycle.
-				float num8 = (0.2f + 0.3f * X.RAN(num4, 829)) * (1f - X.ZLINE(num3 - 88f, (float)(num2 - 88)));
-				float num9 = 6.2831855f * X.RAN(num4, 1827);
-				float num10 = num9 + 3.1415927f * (0.3f + 0.53f * X.RAN(num4, 1557)) * num5 * X.MPF(i % 2 == 0);
+				float alpha = (0.2f + 0.3f * X.RAN(seed, 829)) * (1f - X.ZLINE(st - 88f, (float)(cycle - 88)));
+				float agR0 = X.PI2 * X.RAN(seed, 1827);
+				float agR = agR0 + X.PI * (0.3f + 0.53f * X.RAN(seed, 1557)) * tz * X.MPF(i % 2 == 0);
 				cola.Set(this.MdTamaEyeBuf.ColGrd.C);
-				float num11 = 1.25f * 3.1415927f + (-0.5f + X.RAN(num4, 1265)) * 0.07f * 3.1415927f;
-				float num12 = (150f + 200f * X.RAN(num4, 776)) * num5 - 180f;
-				float num13 = -num6 + num12 * X.Cos(num11);
-				float num14 = num6 + num12 * X.Sin(num11);
-				float num15 = num13;
-				float num16 = num14;
-				this.MdTamaEyeBuf.Col = cola.setA1(num8 * 0.5f).C;
-				this.MdTamaEyeBuf.Star(num15, num16, num7, num10, 5, 0.5f, 0f, false, 0f, 0f);
-				this.MdTamaEyeBuf.Col = cola.setA1(num8).C;
-				this.MdTamaEyeBuf.Line(num15 + num7 + 10f, num16 + num7 + 10f, num15 + 140f, num16 + 140f, 1f, false, 0f, 1f);
-				this.MdTamaEyeBuf.Star(num15, num16, num7, num10, 5, 0.5f, 1f, false, 0f, 0f);
+				float dirR = 1.25f * X.PI + (-0.5f + X.RAN(seed, 1265)) * 0.07f * X.PI;
+				float dist = (150f + 200f * X.RAN(seed, 776)) * tz - 180f;
+				float x = -ofs + dist * X.Cos(dirR);
+				float y = ofs + dist * X.Sin(dirR);
+				this.MdTamaEyeBuf.Col = cola.setA1(alpha * 0.5f).C;
+				this.MdTamaEyeBuf.Star(x, y, r, agR, 5, 0.5f, 0f, false, 0f, 0f);
+				this.MdTamaEyeBuf.Col = cola.setA1(alpha).C;
+				this.MdTamaEyeBuf.Line(x + r + 10f, y + r + 10f, x + 140f, y + 140f, 1f, false, 0f, 1f);
+				this.MdTamaEyeBuf.Star(x, y, r, agR, 5, 0.5f, 1f, false, 0f, 0f);
 			}
 		}
 		this.MdTamaEyeBuf.updateForMeshRenderer(false);
 	}
 	public void DrawEyeStarsTexture()
 	{
-		float num = -IN.wh;
-		float num2 = -IN.hh;
+		float basex = -IN.wh;
+		float basey = -IN.hh;
 		for (int i = 0; i < 2; i++)
 		{
-			float num3 = num + ((i == 0) ? 419f : 909f);
-			float num4 = num2 + ((i == 0) ? 196f : 236f);
-			this.MdTamaEye.DrawCen(num3, num4, null);
+			float x = basex + ((i == 0) ? 419f : 909f);
+			float y = basey + ((i == 0) ? 196f : 236f);
+			this.MdTamaEye.DrawCen(x, y, null);
 		}
 		this.MdTamaEye.updateForMeshRenderer(false);
 	}
