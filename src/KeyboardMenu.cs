@@ -336,7 +336,7 @@ public class UiKirakiraItem
 		index = _index;
 		starpos = _starpos;
 		// t starts at -54 (T_DELAY); while negative the item only slides left and does not draw.
-		t = -54;
+		t = T_DELAY;
 		scale = 1f + 0.2f * X.XORSP();
 		vertex_start_index = -1;
 		bezier_control_ratio = 0.74f;
@@ -394,7 +394,7 @@ public class UiKirakiraItem
 
 	public UiKirakiraItem initializeAnimDecline()
 	{
-		t = 80;
+		t = T_FADEIN_BRIGHT;
 		scalex = (scaley = 1f);
 		bright = 0f;
 		bezier_control_ratio = 0.2f;
@@ -424,31 +424,31 @@ public class UiKirakiraItem
 			{
 				appeared = true;
 			}
-			if (t <= 40 + fcnt)
+			if (t <= T_FADEIN + fcnt)
 			{
-				float tz = 1f - (float)t / 40f;
+				float tz = 1f - (float)t / T_FADEIN;
 				float fadein = X.ZSINV(tz);
 				scalex = 1f + 1.1f * fadein;
 				scaley = 1f + 1.5f * fadein;
 				bezier_control_ratio = 0.2f + 0.8f * fadein;
 			}
-			if (t <= 80 + fcnt)
+			if (t <= T_FADEIN_BRIGHT + fcnt)
 			{
 				// Brightness starts at 1.2 and falls over 80 ticks, clamped to 1 until about t =
 				// 13.
-				bright = X.ZLINE(1.2f * (1f - (float)t / 80f));
+				bright = X.ZLINE(1.2f * (1f - (float)t / T_FADEIN_BRIGHT));
 				reset_bezier_points = true;
 			}
 			if (hidden != 2)
 			{
 				if (t_xmove >= 0f)
 				{
-					float vmax = 0.0036000002f;
+					float vmax = vx_max;
 					float dist = X.Abs(x - dep_x);
 					// Speed is capped at 0.0036, or at 3% of the remaining distance when that is
 					// smaller, but never below 0.1 px; this eases the item into its target.
 					vmax = X.Mn<float>(vmax, X.Mx<float>(dist * 0.03f, 0.1f / IN.ppu));
-					vx = X.absmin(vx + X.MPF(x < dep_x) * 0.0003f, vmax) * (float)fcnt;
+					vx = X.absmin(vx + X.MPF(x < dep_x) * accel_x, vmax) * (float)fcnt;
 					// Snaps to dep_x when the next step would overshoot, ending the move.
 					if (dist < X.Abs(vx))
 					{
@@ -506,7 +506,7 @@ public class UiKirakiraItem
 			int full = 36;
 			// Each of the 9 bezier samples fills four mirrored points at once, one per quadrant,
 			// so the outline stays symmetric.
-			for (int i = 0; i < 9; i++)
+			for (int i = 0; i < kaisu; i++)
 			{
 				float tz = (float)(i + 1) / divide;
 				float bx = X.BEZIER_I(sx, cx1, cx2, dx, tz);
@@ -541,12 +541,12 @@ public class UiKirakiraItem
 			vertex_start_index = Base.get_last_vertex_count();
 			for (int j = 0; j < 4; j++)
 			{
-				for (int k = 0; k <= 9; k++)
+				for (int k = 0; k <= kaisu; k++)
 				{
 					// Each edge is a fan of 10 triangles from the centre: tip, nine curve points,
 					// then the next tip, with the last edge wrapping back to tip 1.
-					int v1 = ((k == 0) ? (j + 1) : (5 + j * 9 + k - 1));
-					int v2 = ((k != 9) ? (5 + j * 9 + k) : ((j + 1) % 4 + 1));
+					int v1 = ((k == 0) ? (j + 1) : (5 + j * kaisu + k - 1));
+					int v2 = ((k != kaisu) ? (5 + j * kaisu + k) : ((j + 1) % 4 + 1));
 					Md.Tri(0).Tri(v1).Tri(v2);
 				}
 			}
@@ -631,7 +631,7 @@ public class UiKirakiraItem
 
 	public bool isFirstFlash()
 	{
-		return t < 80;
+		return t < T_FADEIN_BRIGHT;
 	}
 
 	public void setBright(float f)
@@ -899,26 +899,26 @@ public class SpineViewer : MonoBehaviour
 			changeAnim(0);
 		}
 		Selector.runCarrier(t);
-		string text = Selector.getClickedTitle();
-		if (text != string.Empty)
+		string clicked = Selector.getClickedTitle();
+		if (clicked != string.Empty)
 		{
-			changeAnim(Selector.getTitleIndex(text));
+			changeAnim(Selector.getTitleIndex(clicked));
 		}
-		text = Command.getClickedTitle();
-		if (text == "close" || IN.cancel2())
+		clicked = Command.getClickedTitle();
+		if (clicked == "close" || IN.cancel2())
 		{
 			base.enabled = false;
 			return;
 		}
-		if (text != string.Empty)
+		if (clicked != string.Empty)
 		{
-			if (text == "play" || text == "pause")
+			if (clicked == "play" || clicked == "pause")
 			{
 				CsPic.PlayPause();
 				BtPlay.SetChecked(!CsPic.isPause());
 				BtPause.SetChecked(CsPic.isPause());
 			}
-			if (text == "repeat")
+			if (clicked == "repeat")
 			{
 				CsPic.repeating = !CsPic.repeating;
 				BtRepeat.SetChecked(CsPic.repeating);
