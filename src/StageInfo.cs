@@ -620,15 +620,15 @@ public class StageInfo {
 		return (level_i + mp);
 	}
 
-	public float setLvValue (float[] _array, float __level = -1000) {
+	public float setLvValue (float[] _array, float __level = V_RSH) {
 		// -1000 is the sign for "no level given", so an explicit level of -1000 cannot be asked
 		// for.
-		__level = (__level != -1000) ? __level : Stage.level;
+		__level = (__level != V_RSH) ? __level : Stage.level;
 		__level = this.getLvLevel (__level);
 		return X.getArrayRealNum (_array, __level);
 	}
-	private float setLvValue (int[] _array, float __level = -1000) {
-		__level = (__level != -1000) ? __level : this.Stage.level;
+	private float setLvValue (int[] _array, float __level = V_RSH) {
+		__level = (__level != V_RSH) ? __level : this.Stage.level;
 		__level = this.getLvLevel (__level);
 		return X.getArrayRealNum (_array, __level);
 	}

@@ -278,8 +278,8 @@ public class StageInfoAssistE : StageInfoAssist
 			FASTBOMB = 2
 		};
 		this.stack = new DropItem[512];
-		this.patternStack = new string[8];
-		this.levelStack = new float[8];
+		this.patternStack = new string[StageInfoAssistE.stackingMax];
+		this.levelStack = new float[StageInfoAssistE.stackingMax];
 		// Base values come from level 0 of Info.LV, and makeNext derives each following round from
 		// them.
 		this.LVsaved.S.count = this.Info.LV.count[0];
@@ -385,7 +385,7 @@ public class StageInfoAssistE : StageInfoAssist
 			{
 				// Each item kind appears in items_count[i] of the eight queued levels, chosen at
 				// random.
-				int[] order = X.makeCountUpArray(8, 0, 1);
+				int[] order = X.makeCountUpArray(StageInfoAssistE.stackingMax, 0, 1);
 				X.shuffle<int>(order, -1);
 				Array.Resize<int>(ref order, this.Drop.items_count[i]);
 				this.Drop.AItems[i] = order;
@@ -399,7 +399,7 @@ public class StageInfoAssistE : StageInfoAssist
 				Array.Resize<int>(ref this.Info.EXP, 9);
 			}
 			this.pat_i = 0;
-			for (int j = 0; j < 8; j++)
+			for (int j = 0; j < StageInfoAssistE.stackingMax; j++)
 			{
 				// With nine patterns and eight slots, one shuffled pattern is left out of each
 				// batch.
@@ -415,7 +415,7 @@ public class StageInfoAssistE : StageInfoAssist
 				{
 					if (X.isin<int>(this.Drop.AItems[k], j) >= 0)
 					{
-						StageMaker.stackAppend((GM.OBJ)(1000 + k), 1);
+						StageMaker.stackAppend(GM.OBJ._ITEM_BASE + k, 1);
 					}
 				}
 				StageMaker.getByObjType(items, GM.OBJ.DEF, -1000, false);
