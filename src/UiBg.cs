@@ -48,10 +48,10 @@ public class UiBg : MonoBehaviour
 
         MdGround.ColGrd.Set(0xFF000000);
         MdTop.ColGrd.Set(0xFF000000);
-        int num = MdGround.PosBezier(-5, 74f, 69f, 107f, uiw - 69, 107f, uiw + 5, 74f, 10f, false);
-        for (int xf = 0; xf < num; xf++)
+        int vcnt = MdGround.PosBezier(-5, 74f, 69f, 107f, uiw - 69, 107f, uiw + 5, 74f, 10f, false);
+        for (int xf = 0; xf < vcnt; xf++)
         {
-            MdGround.Tri(-num + xf).Tri(-num + xf + 1).Tri(0);
+            MdGround.Tri(-vcnt + xf).Tri(-vcnt + xf + 1).Tri(0);
         }
         MdGround.Tri(-1).Tri(1).Tri(0);
         MdGround.PosD(-5, -5, MdGround.ColGrd).PosD(uiw + 5, -5, MdGround.ColGrd);
@@ -243,11 +243,11 @@ public class UiCounterData : MonoBehaviour
         CntStars.initS(Stt);
         CntScore.initS();
 
-        int num = Stt.getStageNum();
-        CntHighScore.initS(num);
+        int stage_num = Stt.getStageNum();
+        CntHighScore.initS(stage_num);
 
         // Only the first digit of the one-based stage number is drawn, and endless mode uses 'i'.
-        char ch = GM.isEndless(num) ? 'i' : (num + 1).ToString().ToCharArray()[0];
+        char ch = GM.isEndless(stage_num) ? 'i' : (stage_num + 1).ToString().ToCharArray()[0];
         MdStage.clear(false);
         MdStage.DrawScaleGraph2(0f, 0f, 1f, 0.5f, 1f, 1f, MTRX.getChrs("ChrL").getChar(ch));
         MdStage.updateForMeshRenderer(false);
