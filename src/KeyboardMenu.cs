@@ -793,7 +793,7 @@ public class SpineViewer : MonoBehaviour
 		Vector3 localPosition;
 		// Horizontal placement centres a 920 px view on screen and sits 6 px in from its right
 		// edge.
-		float posx = (460f + ((float)Screen.width - 920f) / 2f - 6f) / IN.ppu;
+		float posx = (460f + ((float)Screen.width - view_w_px) / 2f - 6f) / IN.ppu;
 		localPosition = GobSpeed.transform.localPosition;
 		localPosition.x = posx;
 		localPosition.y = (float)(-Screen.height / 2 + 70) / IN.ppu;
@@ -808,7 +808,7 @@ public class SpineViewer : MonoBehaviour
 		Selector.default_focus = 0;
 		initSelectorButtons();
 		localPosition = SCR.transform.position;
-		localPosition.x = (-Screen.width / 2 + 8f + 460f) / IN.ppu;
+		localPosition.x = (-Screen.width / 2 + margin_px + 460f) / IN.ppu;
 		localPosition.y = 0f;
 		SCR.transform.position = localPosition;
 		SCR.enabled = false;
@@ -838,7 +838,7 @@ public class SpineViewer : MonoBehaviour
 		SelBtn("FAILED-K", CSPIC.ANM.FAILED, CSPIC.ATYPE.TO_KO);
 		ObjCarrierCon objCarrierCon = new ObjCarrierCon();
 		Selector.setCarrierContainer(objCarrierCon);
-		objCarrierCon.IntvPx(0f, -24f, 1).Delay(3f).StartShiftPx(40f, 0f, 14, string.Empty).BasePx(460f + ((float)Screen.width - 920f) / 2f - 6f, (float)(Screen.height / 2 - 46));
+		objCarrierCon.IntvPx(0f, -24f, 1).Delay(3f).StartShiftPx(40f, 0f, 14, string.Empty).BasePx(460f + ((float)Screen.width - view_w_px) / 2f - 6f, (float)(Screen.height / 2 - 46));
 	}
 
 	private void SelBtn(string name, CSPIC.ANM anm, CSPIC.ATYPE atype)
@@ -866,7 +866,7 @@ public class SpineViewer : MonoBehaviour
 		BtRepeat.SetChecked(CsPic.repeating);
 		ObjCarrierCon objCarrierCon = new ObjCarrierCon();
 		Command.setCarrierContainer(objCarrierCon);
-		objCarrierCon.BoundsPx(50f, -26f, 2).Delay(0f).StartShiftPx(40f, 0f, 0).BasePx(460f + ((float)Screen.width - 920f) / 2f - 6f, -Screen.height / 2 + 118);
+		objCarrierCon.BoundsPx(50f, -26f, 2).Delay(0f).StartShiftPx(40f, 0f, 0).BasePx(460f + ((float)Screen.width - view_w_px) / 2f - 6f, -Screen.height / 2 + 118);
 		Command.runCarrier(100);
 		Vector3 position = BtClose.transform.position;
 		position.x = (IN.wh - 28f) / IN.ppu;
@@ -1095,7 +1095,7 @@ public class SpineViewer : MonoBehaviour
 		SCR.pattern_w_px = (SCR.pattern_h_px = 80f * scale);
 		// The scroll content is twice the model size times scale, so the model can be panned
 		// around its centre.
-		SCR.WHAllPx(920f, (float)Screen.height - 8f - 2f, base_model_w * 2f * scale, base_model_h * 2f * scale);
+		SCR.WHAllPx(view_w_px, (float)Screen.height - margin_px - 2f, base_model_w * 2f * scale, base_model_h * 2f * scale);
 		SCR.AssignToInnerAt(CsPic.transform, SCR.getCenterPos());
 		SCR.enabled = true;
 	}
