@@ -457,7 +457,7 @@ public class ResultViewer
 		if (!flag)
 		{
 			aBtn.SetLocked(true, true, false);
-			aBtn.get_Skin().meshicon_name = "lock";
+			aBtn.Skin.meshicon_name = "lock";
 		}
 		this.Btns.Make("backtotitle", string.Empty);
 		ObjCarrierCon objCarrierCon = new ObjCarrierCon();

@@ -124,7 +124,7 @@ public class StageSelector : MonoBehaviour
 		else
 		{
 			int hiScore = SCX.getHiScore(index);
-			val = B.get_Skin().title + " -- C0High Score : C2 " + hiScore;
+			val = B.Skin.title + " -- C0High Score : C2 " + hiScore;
 			if (!GM.isEndless(index) && SCX.isStageCleared(index))
 			{
 				val += " (CLEARED!)";

@@ -385,7 +385,7 @@ public class TitleSelector : MonoBehaviour
         C.bind();
         aBtn Bt = C.Get(0);
         Bt.Fine();
-        Bt.get_Skin().setTitle(bt_title);
+        Bt.Skin.setTitle(bt_title);
     }
 
     private void DrawBasic()

@@ -39,8 +39,8 @@ public class StageSelectTests
 		BtnContainer<aBtnSc> Btns = OpenSelector(s);
 		Assert.Equal(9, Btns.Length);
 		Assert.Equal(new[] { "1st Stage", "2nd Stage", "3rd Stage", "4th Stage", "5th Stage", "6th Stage", "7th Stage", "8th Stage", "Endless" },
-			Enumerable.Range(0, 9).Select(i => Btns.Get(i).get_Skin().title).ToArray());
-		Assert.Equal(Enumerable.Range(0, 8).Select(i => false).Append(true), Enumerable.Range(0, 9).Select(i => Btns.Get(i).get_Skin().isLocked()));
+			Enumerable.Range(0, 9).Select(i => Btns.Get(i).Skin.title).ToArray());
+		Assert.Equal(Enumerable.Range(0, 8).Select(i => false).Append(true), Enumerable.Range(0, 9).Select(i => Btns.Get(i).Skin.isLocked()));
 		// down to "5th Stage", right to "6th Stage" and on to the endless button below the gap
 		Kit.Keys(s, "DownArrow", "RightArrow", "RightArrow");
 		Assert.Equal(LineVertices("C{ffE6C9BE}\\CLEAR STAGES 1-8 TO OPEN\\"), DescVertices());
@@ -51,7 +51,7 @@ public class StageSelectTests
 
 		s = Kit.WithScores("0,0,0,0,0,0,0,0,0,255").Start();
 		Btns = OpenSelector(s);
-		Assert.False(Btns.Get(8).get_Skin().isLocked());
+		Assert.False(Btns.Get(8).Skin.isLocked());
 		Kit.Keys(s, "DownArrow", "RightArrow", "RightArrow", "Z");
 		Assert.Equal(8, Kit.Find<TitleSelector>().clicked_stage);
 	}
@@ -76,7 +76,7 @@ public class StageSelectTests
 		s.Step(40);
 		aBtn Start = Kit.Field<BtnContainer<aBtn>>(Kit.Find<TitleSelector>(), "Btns").Get("start");
 		Assert.True(Kit.Field<bool>(Start, "binded"));
-		Assert.True(Start.get_Skin().isHovered());
+		Assert.True(Start.Skin.isHovered());
 		Assert.Equal(-1, Kit.Find<TitleSelector>().clicked_stage);
 	}
 
@@ -110,7 +110,7 @@ public class StageSelectTests
 	public void AHiddenStageButtonHidesItsRankStarToo()
 	{
 		Session s = Kit.WithScores("1234,560,0,0,0,0,0,0,0,1").Start();
-		ButtonSkin Sk = OpenSelector(s).Get(1).get_Skin();
+		ButtonSkin Sk = OpenSelector(s).Get(1).Skin;
 		MeshRenderer Rank = Kit.Field<MultiMeshRenderer>(Sk, "MMRD").GetMeshRenderer(Kit.Field<MeshDrawer>(Sk, "MdRank"));
 		Assert.True(Rank.enabled);
 		Kit.Keys(s, "Z");

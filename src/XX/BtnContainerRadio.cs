@@ -83,7 +83,7 @@ namespace XX
 			float x;
 			float y;
 			this.Lay.getPosPx(0, this.AB.Count, out x, out y);
-			Chr.DrawScaleStringTo(this.MdCaption, caption, x - this.AB[0].get_Skin().swidth * 0.5f - 16f, y, scale, scale, ALIGN.RIGHT, ALIGNY.MIDDLE, false, 0f, 0f, null);
+			Chr.DrawScaleStringTo(this.MdCaption, caption, x - this.AB[0].Skin.swidth * 0.5f - 16f, y, scale, scale, ALIGN.RIGHT, ALIGNY.MIDDLE, false, 0f, 0f, null);
 			this.MdCaption.updateForMeshRenderer(false);
 		}
 		public override void Destroy()

@@ -64,7 +64,7 @@ namespace XX
 			this.h_px = h;
 			this.inner_w_px = inner_w;
 			this.inner_h_px = inner_h;
-			ButtonSkin Skin = this.BView.get_Skin();
+			ButtonSkin Skin = this.BView.Skin;
 			Skin.w = w / IN.ppu;
 			Skin.h = h / IN.ppu;
 			Skin.makeCollider();

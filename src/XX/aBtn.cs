@@ -44,7 +44,7 @@ namespace XX
 		}
 		protected virtual void Update()
 		{
-			ButtonSkin S = this.get_Skin();
+			ButtonSkin S = this.Skin;
 			bool pre_hovered = this.is_hovered;
 			bool pre_pushed = this.is_pushed;
 			if (this.binded && this.shown)
@@ -145,13 +145,16 @@ namespace XX
 		internal bool hide_keep_shown;
 		internal FnBtnBindings FnConClick;
 
-		public ButtonSkin get_Skin()
+		public ButtonSkin Skin
 		{
-			if (this.Skn == null)
+			get
 			{
-				this.initializeSkin(null, null);
+				if (this.Skn == null)
+				{
+					this.initializeSkin(null, null);
+				}
+				return this.Skn;
 			}
-			return this.Skn;
 		}
 		/// <summary>
 		/// Makes the skin from skin_key (null: the skin field); a title that is not empty replaces
@@ -201,7 +204,7 @@ namespace XX
 			this.bind_frame = IN.totalframe;
 			this.af = 0;
 			this.setShown(true);
-			this.get_Skin().enabledCollider(true);
+			this.Skin.enabledCollider(true);
 			this.Skn.fine_flag = true;
 		}
 		/// <summary>
@@ -209,7 +212,7 @@ namespace XX
 		/// </summary>
 		public void Fine()
 		{
-			this.get_Skin().Fine();
+			this.Skin.Fine();
 		}
 		public void Select()
 		{
@@ -251,7 +254,7 @@ namespace XX
 
 		private void fineOrFlag(bool fine_now)
 		{
-			ButtonSkin S = this.get_Skin();
+			ButtonSkin S = this.Skin;
 			if (fine_now)
 			{
 				S.Fine();
