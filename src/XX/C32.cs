@@ -115,7 +115,7 @@ namespace XX
 
 		public C32 mulA(float a)
 		{
-			this.C.a = C32.toByte((float)this.C.a * a);
+			this.C.a = C32.toByte(this.C.a * a);
 			return this;
 		}
 
@@ -143,49 +143,49 @@ namespace XX
 			}
 			s = X.MMX(0f, s, 100f) / 100f;
 			v = X.MMX(0f, v, 100f) / 100f;
-			float num = h / 60f;
-			int num2 = X.Int(num) % 6;
-			float num3 = num - (float)X.Int(num);
-			float num4 = v * (1f - s);
-			float num5 = v * (1f - s * num3);
-			float num6 = v * (1f - s * (1f - num3));
-			float num7;
-			float num8;
-			float num9;
-			switch (num2)
+			float hh = h / 60f;
+			int i = X.Int(hh) % 6;
+			float f = hh - X.Int(hh);
+			float p = v * (1f - s);
+			float q = v * (1f - s * f);
+			float t = v * (1f - s * (1f - f));
+			float r;
+			float g;
+			float b;
+			switch (i)
 			{
 			case 0:
-				num7 = v;
-				num8 = num6;
-				num9 = num4;
+				r = v;
+				g = t;
+				b = p;
 				break;
 			case 1:
-				num7 = num5;
-				num8 = v;
-				num9 = num4;
+				r = q;
+				g = v;
+				b = p;
 				break;
 			case 2:
-				num7 = num4;
-				num8 = v;
-				num9 = num6;
+				r = p;
+				g = v;
+				b = t;
 				break;
 			case 3:
-				num7 = num4;
-				num8 = num5;
-				num9 = v;
+				r = p;
+				g = q;
+				b = v;
 				break;
 			case 4:
-				num7 = num6;
-				num8 = num4;
-				num9 = v;
+				r = t;
+				g = p;
+				b = v;
 				break;
 			default:
-				num7 = v;
-				num8 = num4;
-				num9 = num5;
+				r = v;
+				g = p;
+				b = q;
 				break;
 			}
-			return this.Set(num7 * 255f, num8 * 255f, num9 * 255f, (float)this.C.a);
+			return this.Set(r * 255f, g * 255f, b * 255f, this.C.a);
 		}
 
 		public C32 blend(C32 c, float level)
@@ -200,7 +200,7 @@ namespace XX
 
 		public C32 blend(Color32 c, float level)
 		{
-			return this.blend((float)c.r, (float)c.g, (float)c.b, (float)c.a, level);
+			return this.blend(c.r, c.g, c.b, c.a, level);
 		}
 
 		/// <summary>
@@ -208,7 +208,7 @@ namespace XX
 		/// </summary>
 		public C32 blend(float r, float g, float b, float a, float level)
 		{
-			return this.Set(X.NAIBUN_I((float)this.C.r, r, level), X.NAIBUN_I((float)this.C.g, g, level), X.NAIBUN_I((float)this.C.b, b, level), X.NAIBUN_I((float)this.C.a, a, level));
+			return this.Set(X.NAIBUN_I(this.C.r, r, level), X.NAIBUN_I(this.C.g, g, level), X.NAIBUN_I(this.C.b, b, level), X.NAIBUN_I(this.C.a, a, level));
 		}
 	}
 

@@ -72,17 +72,17 @@ namespace XX
 
 		public static int Int(float v)
 		{
-			return (int)Math.Floor((double)v);
+			return (int)Math.Floor(v);
 		}
 
 		public static int IntC(float v)
 		{
-			return (int)Math.Ceiling((double)v);
+			return (int)Math.Ceiling(v);
 		}
 
 		public static int IntR(float v)
 		{
-			return (int)Math.Floor((double)v + 0.5);
+			return (int)Math.Floor(v + 0.5);
 		}
 
 		public static T Mn<T>(T a, T b)
@@ -112,12 +112,12 @@ namespace XX
 
 		public static bool isCovering(int a0, int a1, int b0, int b1, float extend)
 		{
-			return (float)a0 - extend < (float)b1 && (float)b0 < (float)a1 + extend;
+			return a0 - extend < b1 && b0 < a1 + extend;
 		}
 
 		public static bool isContaining(int a0, int a1, int b0, int b1, float extend)
 		{
-			return (float)a0 - extend <= (float)b0 && (float)b1 <= (float)a1 + extend;
+			return a0 - extend <= b0 && b1 <= a1 + extend;
 		}
 
 		public static float MPF(bool f)
@@ -127,24 +127,24 @@ namespace XX
 
 		public static float Pow(float v, int n)
 		{
-			return (float)Math.Pow((double)v, (double)n);
+			return (float)Math.Pow(v, n);
 		}
 
 		public static float Nm(string s, float def)
 		{
-			float num;
-			return float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out num) ? num : def;
+			float v;
+			return float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : def;
 		}
 
 		public static float Nm(int v, float def)
 		{
-			return (float)v;
+			return v;
 		}
 
 		// interpolation
 		public static float NI(int n, float a, float t)
 		{
-			return X.NAIBUN_I((float)n, a, t);
+			return X.NAIBUN_I(n, a, t);
 		}
 
 		public static float NAIBUN_I(float a, float b, float t)
@@ -154,8 +154,8 @@ namespace XX
 
 		public static float BEZIER_I(float a, float b, float c, float d, float t)
 		{
-			float num = 1f - t;
-			return num * num * num * a + 3f * num * num * t * b + 3f * num * t * t * c + t * t * t * d;
+			float u = 1f - t;
+			return u * u * u * a + 3f * u * u * t * b + 3f * u * t * t * c + t * t * t * d;
 		}
 
 		public static float VALWALK(float v, float dep, float spd)
@@ -169,19 +169,19 @@ namespace XX
 
 		public static float GA01(float a, float b, float c, float d)
 		{
-			float num = (float)Math.Atan2((double)(d - b), (double)(c - a)) / X.PI2;
-			return (num < 0f) ? (num + 1f) : num;
+			float r = (float)Math.Atan2(d - b, c - a) / X.PI2;
+			return (r < 0f) ? (r + 1f) : r;
 		}
 
 		// trigonometry; SINI/COSI/Cos0 take the angle as a share of a period
 		public static float Sin(float r)
 		{
-			return (float)Math.Sin((double)r);
+			return (float)Math.Sin(r);
 		}
 
 		public static float Cos(float r)
 		{
-			return (float)Math.Cos((double)r);
+			return (float)Math.Cos(r);
 		}
 
 		public static float Cos0(float r)
@@ -201,39 +201,39 @@ namespace XX
 
 		public static int ANM(int t, int frames, float speed)
 		{
-			int num = X.Int((float)t / speed) % frames;
-			return (num < 0) ? (num + frames) : num;
+			int frame = X.Int(t / speed) % frames;
+			return (frame < 0) ? (frame + frames) : frame;
 		}
 
 		public static float ANMP(float t, int period, float max)
 		{
-			float num = t % (float)period;
-			if (num < 0f)
+			float pos = t % period;
+			if (pos < 0f)
 			{
-				num += (float)period;
+				pos += period;
 			}
-			return num / (float)period * max;
+			return pos / period * max;
 		}
 
 		public static Vector2 ROTV2e(Vector2 v, float r)
 		{
-			float num = X.Cos(r);
-			float num2 = X.Sin(r);
-			return new Vector2(v.x * num - v.y * num2, v.x * num2 + v.y * num);
+			float c = X.Cos(r);
+			float s = X.Sin(r);
+			return new Vector2(v.x * c - v.y * s, v.x * s + v.y * c);
 		}
 
 		public static Vector3 ROTV3e(Vector3 v, float r)
 		{
-			float num = X.Cos(r);
-			float num2 = X.Sin(r);
-			return new Vector3(v.x * num - v.y * num2, v.x * num2 + v.y * num, v.z);
+			float c = X.Cos(r);
+			float s = X.Sin(r);
+			return new Vector3(v.x * c - v.y * s, v.x * s + v.y * c, v.z);
 		}
 
 		// easing: t / max clamped to 0..1, then shaped; each gives 0 at 0 and 1 at 1
 		private static float Z01(float t, float max)
 		{
-			float num = (max == 0f) ? ((t >= 0f) ? 1f : 0f) : (t / max);
-			return (num < 0f) ? 0f : ((num > 1f) ? 1f : num);
+			float z = (max == 0f) ? ((t >= 0f) ? 1f : 0f) : (t / max);
+			return (z < 0f) ? 0f : ((z > 1f) ? 1f : z);
 		}
 
 		public static float Z0(float t)
@@ -278,24 +278,24 @@ namespace XX
 
 		public static float ZPOW(float t, float max = 1)
 		{
-			float num = X.Z01(t, max);
-			return num * num;
+			float z = X.Z01(t, max);
+			return z * z;
 		}
 
 		// random: xorshift128
 		public static uint xors()
 		{
-			uint num = X.xs_x ^ (X.xs_x << 11);
+			uint t = X.xs_x ^ (X.xs_x << 11);
 			X.xs_x = X.xs_y;
 			X.xs_y = X.xs_z;
 			X.xs_z = X.xs_w;
-			X.xs_w = X.xs_w ^ (X.xs_w >> 19) ^ (num ^ (num >> 8));
+			X.xs_w = X.xs_w ^ (X.xs_w >> 19) ^ (t ^ (t >> 8));
 			return X.xs_w;
 		}
 
 		public static float XORSP()
 		{
-			return (float)(X.xors() & 16777215U) / 16777216f;
+			return (X.xors() & 16777215U) / 16777216f;
 		}
 
 		public static float XORSPS()
@@ -325,7 +325,7 @@ namespace XX
 
 		public static float RAN(uint ran, int seed)
 		{
-			return (float)(X.mix32(ran ^ ((uint)seed * 2246822519U)) & 16777215U) / 16777216f;
+			return (X.mix32(ran ^ ((uint)seed * 2246822519U)) & 16777215U) / 16777216f;
 		}
 
 		// text
@@ -347,8 +347,8 @@ namespace XX
 		// arrays
 		public static float getArrayRealNum(float[] A, float level)
 		{
-			int num = A.Length;
-			if (num == 0)
+			int len = A.Length;
+			if (len == 0)
 			{
 				return 0f;
 			}
@@ -356,12 +356,12 @@ namespace XX
 			{
 				return A[0];
 			}
-			int num2 = X.Int(level);
-			if (num2 >= num - 1)
+			int i = X.Int(level);
+			if (i >= len - 1)
 			{
-				return A[num - 1];
+				return A[len - 1];
 			}
-			return X.NAIBUN_I(A[num2], A[num2 + 1], level - (float)num2);
+			return X.NAIBUN_I(A[i], A[i + 1], level - i);
 		}
 
 		public static float getArrayRealNum(int[] A, float level)
@@ -371,12 +371,12 @@ namespace XX
 
 		public static int sum(int[] A)
 		{
-			int num = 0;
+			int total = 0;
 			for (int i = 0; i < A.Length; i++)
 			{
-				num += A[i];
+				total += A[i];
 			}
-			return num;
+			return total;
 		}
 
 		public static void ALLM1(int[] A)
@@ -386,19 +386,19 @@ namespace XX
 
 		public static int[] makeCountUpArray(int len, int start, int step)
 		{
-			int[] array = new int[len];
+			int[] Ret = new int[len];
 			for (int i = 0; i < len; i++)
 			{
-				array[i] = start + step * i;
+				Ret[i] = start + step * i;
 			}
-			return array;
+			return Ret;
 		}
 
 		public static T[] makeEmptyArray<T>(int len, T a, T fill)
 		{
-			T[] array = new T[len];
-			Array.Fill(array, a);
-			return array;
+			T[] Ret = new T[len];
+			Array.Fill(Ret, a);
+			return Ret;
 		}
 
 		private static bool isEmpty<T>(T v)
@@ -421,15 +421,15 @@ namespace XX
 
 		public static int countNotEmpty<T>(T[] A)
 		{
-			int num = 0;
+			int cnt = 0;
 			for (int i = 0; i < A.Length; i++)
 			{
 				if (!X.isEmpty(A[i]))
 				{
-					num++;
+					cnt++;
 				}
 			}
-			return num;
+			return cnt;
 		}
 
 		public static int isin<T>(T[] A, T v)
@@ -445,21 +445,21 @@ namespace XX
 
 		public static void pushToEmpty<T>(T[] A, T v, int count)
 		{
-			int num = X.emptyIndex(A);
-			while (count-- > 0 && num < A.Length)
+			int at = X.emptyIndex(A);
+			while (count-- > 0 && at < A.Length)
 			{
-				A[num++] = v;
+				A[at++] = v;
 			}
 		}
 
 		public static void pushToEmptyA<T>(T[] A, T[] B)
 		{
-			int num = X.emptyIndex(A);
-			for (int i = 0; i < B.Length && num < A.Length; i++)
+			int at = X.emptyIndex(A);
+			for (int i = 0; i < B.Length && at < A.Length; i++)
 			{
 				if (!X.isEmpty(B[i]))
 				{
-					A[num++] = B[i];
+					A[at++] = B[i];
 				}
 			}
 		}
@@ -490,10 +490,10 @@ namespace XX
 			len = ((len < 0 || len > A.Length) ? A.Length : len);
 			for (int i = len - 1; i > 0; i--)
 			{
-				int num = X.Mn((int)(X.XORSP() * (float)(i + 1)), i);
+				int j = X.Mn((int)(X.XORSP() * (i + 1)), i);
 				T t = A[i];
-				A[i] = A[num];
-				A[num] = t;
+				A[i] = A[j];
+				A[j] = t;
 			}
 		}
 
@@ -504,18 +504,18 @@ namespace XX
 
 		public static void splice<T>(ref T[] A, int start, int count)
 		{
-			T[] array = new T[A.Length - count];
-			Array.Copy(A, 0, array, 0, start);
-			Array.Copy(A, start + count, array, start, array.Length - start);
-			A = array;
+			T[] Anew = new T[A.Length - count];
+			Array.Copy(A, 0, Anew, 0, start);
+			Array.Copy(A, start + count, Anew, start, Anew.Length - start);
+			A = Anew;
 		}
 
 		public static void unshift<T>(ref T[] A, T v)
 		{
-			T[] array = new T[A.Length + 1];
-			Array.Copy(A, 0, array, 1, A.Length);
-			array[0] = v;
-			A = array;
+			T[] Anew = new T[A.Length + 1];
+			Array.Copy(A, 0, Anew, 1, A.Length);
+			Anew[0] = v;
+			A = Anew;
 		}
 
 		public static void unshiftEmpty<T>(T[] A, T v, int i)
@@ -524,31 +524,31 @@ namespace XX
 			{
 				return;
 			}
-			int num = X.MMX(0, i, X.Mn(X.emptyIndex(A), A.Length - 1));
-			for (int j = A.Length - 1; j > num; j--)
+			int at = X.MMX(0, i, X.Mn(X.emptyIndex(A), A.Length - 1));
+			for (int j = A.Length - 1; j > at; j--)
 			{
 				A[j] = A[j - 1];
 			}
-			A[num] = v;
+			A[at] = v;
 		}
 
 		public static void unshiftToEmptyA<T>(T[] A, T[] B)
 		{
-			int num = X.Mn(X.countNotEmpty(B), A.Length);
-			if (num == 0)
+			int cnt = X.Mn(X.countNotEmpty(B), A.Length);
+			if (cnt == 0)
 			{
 				return;
 			}
-			for (int i = A.Length - 1; i >= num; i--)
+			for (int i = A.Length - 1; i >= cnt; i--)
 			{
-				A[i] = A[i - num];
+				A[i] = A[i - cnt];
 			}
-			int num2 = 0;
-			for (int j = 0; j < B.Length && num2 < num; j++)
+			int at = 0;
+			for (int j = 0; j < B.Length && at < cnt; j++)
 			{
 				if (!X.isEmpty(B[j]))
 				{
-					A[num2++] = B[j];
+					A[at++] = B[j];
 				}
 			}
 		}
