@@ -44,17 +44,17 @@ namespace XX
 			MTRX.AMtrMesh = new Material[(int)BLEND._MAX];
 			MTRX.MtrMeshNormal = MTRX.blend2MtrMesh(BLEND.NORMAL);
 			MTRX.MtrMeshZW = MTRX.blend2MtrMesh(BLEND.MESHZW);
-			string text = string.Empty;
+			string chars = string.Empty;
 			for (int i = 32; i <= 126; i++)
 			{
-				text += ((char)i).ToString();
+				chars += ((char)i).ToString();
 			}
-			BMListChars bMListChars = new BMListChars(10, 16);
-			bMListChars.addResourceA("Basic/Font/chrm", text);
-			MTRX.addChrs("ChrM", bMListChars);
-			bMListChars = new BMListChars(16, 24);
-			bMListChars.addResourceA("Basic/Font/chrl", text);
-			MTRX.addChrs("ChrL", bMListChars);
+			BMListChars Chr = new BMListChars(10, 16);
+			Chr.addResourceA("Basic/Font/chrm", chars);
+			MTRX.addChrs("ChrM", Chr);
+			Chr = new BMListChars(16, 24);
+			Chr.addResourceA("Basic/Font/chrl", chars);
+			MTRX.addChrs("ChrL", Chr);
 			MTRX.ImgStellaLogoL = Resources.Load<Sprite>("Basic/stella_logo_l");
 			MTRX.ImgMadeByUnity = Resources.Load<Sprite>("Basic/made_by_unity");
 			MTRX.AImgAdComics = Resources.LoadAll<Sprite>("Basic/ad_comics");
@@ -77,19 +77,19 @@ namespace XX
 		/// </summary>
 		public static Material blend2Mtr(BLEND blend, Texture Tx)
 		{
-			Dictionary<Texture, Material> dictionary = MTRX.AOMtrBlend[(int)blend];
-			if (dictionary == null)
+			Dictionary<Texture, Material> OMtr = MTRX.AOMtrBlend[(int)blend];
+			if (OMtr == null)
 			{
-				dictionary = (MTRX.AOMtrBlend[(int)blend] = new Dictionary<Texture, Material>());
+				OMtr = (MTRX.AOMtrBlend[(int)blend] = new Dictionary<Texture, Material>());
 			}
-			Material material;
-			if (!dictionary.TryGetValue(Tx, out material))
+			Material Mtr;
+			if (!OMtr.TryGetValue(Tx, out Mtr))
 			{
-				material = new Material(MTRX.blendShader(blend, false));
-				material.mainTexture = Tx;
-				dictionary[Tx] = material;
+				Mtr = new Material(MTRX.blendShader(blend, false));
+				Mtr.mainTexture = Tx;
+				OMtr[Tx] = Mtr;
 			}
-			return material;
+			return Mtr;
 		}
 
 		public static Material blend2Mtr(BLEND blend, Sprite Img)
@@ -107,12 +107,12 @@ namespace XX
 		/// </summary>
 		public static Material blend2MtrMesh(BLEND blend)
 		{
-			Material material = MTRX.AMtrMesh[(int)blend];
-			if (material == null)
+			Material Mtr = MTRX.AMtrMesh[(int)blend];
+			if (Mtr == null)
 			{
-				material = (MTRX.AMtrMesh[(int)blend] = new Material(MTRX.blendShader(blend, true)));
+				Mtr = (MTRX.AMtrMesh[(int)blend] = new Material(MTRX.blendShader(blend, true)));
 			}
-			return material;
+			return Mtr;
 		}
 
 		public static Sprite getButtonTitleSprite(string key)
@@ -129,9 +129,9 @@ namespace XX
 
 		public static BMListChars getChrs(string key)
 		{
-			BMListChars bMListChars;
-			MTRX.OChrs.TryGetValue(key, out bMListChars);
-			return bMListChars;
+			BMListChars Chr;
+			MTRX.OChrs.TryGetValue(key, out Chr);
+			return Chr;
 		}
 
 		public static void addChrs(string key, BMListChars Chr)

@@ -61,36 +61,36 @@ namespace XX
 
 		public void run(int fcnt = 1)
 		{
-			float num = 0f;
-			float num2 = 0f;
+			float x = 0f;
+			float y = 0f;
 			for (int i = this.AItem.Count - 1; i >= 0; i--)
 			{
 				QuakeItem quakeItem = this.AItem[i];
 				if (quakeItem.delay > 0f)
 				{
-					quakeItem.delay -= (float)fcnt;
+					quakeItem.delay -= fcnt;
 					continue;
 				}
-				quakeItem.t += (float)fcnt;
+				quakeItem.t += fcnt;
 				if (quakeItem.t >= quakeItem.time)
 				{
 					this.AItem.RemoveAt(i);
 					continue;
 				}
-				float num3 = X.NAIBUN_I(quakeItem.level, quakeItem.end_level, X.ZLINE(quakeItem.t, quakeItem.time)) / IN.ppu;
+				float lvl = X.NAIBUN_I(quakeItem.level, quakeItem.end_level, X.ZLINE(quakeItem.t, quakeItem.time)) / IN.ppu;
 				if (quakeItem.sin)
 				{
-					num2 += num3 * X.SINI(quakeItem.t, SINV_PERIOD);
+					y += lvl * X.SINI(quakeItem.t, SINV_PERIOD);
 				}
 				else
 				{
-					num += num3 * X.XORSPS();
-					num2 += num3 * X.XORSPS();
+					x += lvl * X.XORSPS();
+					y += lvl * X.XORSPS();
 				}
 			}
-			this.applyOffset(num - this.x, num2 - this.y);
-			this.x = num;
-			this.y = num2;
+			this.applyOffset(x - this.x, y - this.y);
+			this.x = x;
+			this.y = y;
 		}
 
 		private Quaker add(bool sin, float level, float time, float a2, int a3)
@@ -101,7 +101,7 @@ namespace XX
 				level = level,
 				end_level = ((a2 < 0f) ? 0f : a2),
 				time = time,
-				delay = (float)a3
+				delay = a3
 			});
 			return this;
 		}
@@ -120,7 +120,7 @@ namespace XX
 		/// </summary>
 		public void SinV(float level, int time, float a2, int a3)
 		{
-			this.add(true, level, (float)time, a2, a3);
+			this.add(true, level, time, a2, a3);
 		}
 	}
 }
