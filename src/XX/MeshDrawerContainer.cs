@@ -14,31 +14,30 @@ namespace XX
 
 		public MeshDrawer Get(Material Mtr, bool is_bottom, Color32 _Col, C32 ColForGrd = null, bool _colorassign2mtr = false)
 		{
-			int num = this.AMd.Length;
-			for (int i = 0; i < num; i++)
+			int len = this.AMd.Length;
+			for (int i = 0; i < len; i++)
 			{
-				MeshDrawer meshDrawer = this.AMd[i];
-				if (meshDrawer == null)
+				MeshDrawer Md = this.AMd[i];
+				if (Md == null)
 				{
-					meshDrawer = (this.AMd[i] = new MeshDrawer().activate(Mtr, is_bottom, _Col, ColForGrd, _colorassign2mtr));
+					Md = (this.AMd[i] = new MeshDrawer().activate(Mtr, is_bottom, _Col, ColForGrd, _colorassign2mtr));
 					this.draw_max = i + 1;
-					return meshDrawer;
+					return Md;
 				}
-				if (meshDrawer.activateIf(Mtr, is_bottom, _Col, ColForGrd, _colorassign2mtr))
+				if (Md.activateIf(Mtr, is_bottom, _Col, ColForGrd, _colorassign2mtr))
 				{
 					// Take the max so reusing an earlier slot never shrinks the range drawn this
 					// frame.
 					this.draw_max = X.Mx<int>(i + 1, this.draw_max);
-					return meshDrawer;
+					return Md;
 				}
 			}
 			// Every slot is taken and none accepted the request, so the pool doubles and the first
 			// new slot is used.
-			Array.Resize<MeshDrawer>(ref this.AMd, num * 2);
-			MeshDrawer meshDrawer2;
-			this.AMd[num] = (meshDrawer2 = new MeshDrawer().activate(Mtr, is_bottom, _Col, ColForGrd, _colorassign2mtr));
-			this.draw_max = num + 1;
-			return meshDrawer2;
+			Array.Resize<MeshDrawer>(ref this.AMd, len * 2);
+			this.AMd[len] = new MeshDrawer().activate(Mtr, is_bottom, _Col, ColForGrd, _colorassign2mtr);
+			this.draw_max = len + 1;
+			return this.AMd[len];
 		}
 
 		public void Draw(int top_layer, int bottom_layer, bool temporary = false, Camera CameraForMesh = null)
@@ -51,8 +50,7 @@ namespace XX
 			}
 			for (int i = 0; i < this.draw_max; i++)
 			{
-				MeshDrawer meshDrawer = this.AMd[i];
-				meshDrawer.Draw(top_layer, bottom_layer, temporary, CameraForMesh);
+				this.AMd[i].Draw(top_layer, bottom_layer, temporary, CameraForMesh);
 			}
 			this.pre_draw_max = this.draw_max;
 			// Reset so the next frame's Get calls rebuild the active range; pre_draw_max keeps it
@@ -68,15 +66,14 @@ namespace XX
 			}
 			for (int i = 0; i < this.pre_draw_max; i++)
 			{
-				MeshDrawer meshDrawer = this.AMd[i];
-				meshDrawer.RedrawSameMesh(top_layer, bottom_layer, CameraForMesh);
+				this.AMd[i].RedrawSameMesh(top_layer, bottom_layer, CameraForMesh);
 			}
 		}
 
 		public void clear()
 		{
-			int num = this.AMd.Length;
-			for (int i = 0; i < num; i++)
+			int len = this.AMd.Length;
+			for (int i = 0; i < len; i++)
 			{
 				this.AMd[i] = null;
 			}
