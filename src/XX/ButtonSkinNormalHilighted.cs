@@ -21,9 +21,9 @@ namespace XX
 			float base_x = this.Md.base_x;
 			float base_y = this.Md.base_y;
 			this.base_color = ((X.ANM(IN.totalframe, 2, 15f) == 1) ? 4293519849U : 4291097087U);
-			float num = 0.5f;
-			float num2 = this.h * IN.ppu + num;
-			float d = this.w * IN.ppu + num;
+			float pad = 0.5f;
+			float hpx = this.h * IN.ppu + pad;
+			float wpx = this.w * IN.ppu + pad;
 			if (!this.isPushed() || !this.isHovered())
 			{
 				this.Md.base_x -= this.shadow_shift;
@@ -35,11 +35,11 @@ namespace XX
 				this.Md.base_y -= this.shadow_shift;
 				// Pushed while hovered, the shadow moves the other way and the outline grows by 8
 				// px.
-				d += 8f;
-				num2 += 8f;
+				wpx += 8f;
+				hpx += 8f;
 			}
 			this.Md.Col = C32.codeToColor32((this.isHovered() && !this.isPushed()) ? 4287151359U : (this.isPushed() ? 4286216826U : 4288317183U));
-			this.Md.ButtonKadomaruDashed(0f, 0f, d, num2, X.ANMP(IN.totalframe, 30, 1f), 16, 2f);
+			this.Md.ButtonKadomaruDashed(0f, 0f, wpx, hpx, X.ANMP(IN.totalframe, 30, 1f), 16, 2f);
 			this.Md.base_x = base_x;
 			this.Md.base_y = base_y;
 			this.Md.updateForMeshRenderer(false);
@@ -158,26 +158,25 @@ namespace XX
 			// Only the upper bound is applied here; `min_value` is not used to clamp. A sign or
 			// decimal point in the value counts toward the digit width.
 			this.counter_value = X.Mn<float>(this.max_value, this.counter_value);
-			string text = this.counter_value.ToString();
-			int length = text.Length;
+			string val = this.counter_value.ToString();
 			// For example, digit 4 and value 42 give "42" with two pad characters, drawn as
 			// prefix, then faded "00" in `ColorOut`, then "42" in `ColorIn`, then suffix.
-			int num = this.digit - text.Length;
-			string text2 = this.prefix;
-			if (num > 0)
+			int pad = this.digit - val.Length;
+			string str = this.prefix;
+			if (pad > 0)
 			{
-				text2 = text2 + "C{" + C32.Color32ToCodeText(this.ColorOut) + "}";
-				for (int i = 0; i < num; i++)
+				str = str + "C{" + C32.Color32ToCodeText(this.ColorOut) + "}";
+				for (int i = 0; i < pad; i++)
 				{
-					text2 += this.character_for_outdigit.ToString();
+					str += this.character_for_outdigit.ToString();
 				}
 			}
-			text2 = text2 + "C{" + C32.Color32ToCodeText(this.ColorIn) + "}";
-			text2 = text2 + text + "C0" + this.suffix;
+			str = str + "C{" + C32.Color32ToCodeText(this.ColorIn) + "}";
+			str = str + val + "C0" + this.suffix;
 			// This must be cleared so that `rewriteValue` below draws the text instead of calling
 			// `fineCounter` again. The field is set directly, since the setter would draw too.
 			this.fine_flag = false;
-			this.text_ = text2;
+			this.text_ = str;
 			if (!no_rewrite)
 			{
 				this.rewriteValue();
@@ -269,7 +268,7 @@ namespace XX
 			{
 				this.Md.White();
 			}
-			this.swidth_ = (float)this.Chr.DrawScaleStringTo(this.Md, this.text_, this.base_px_x, this.base_px_y, this.scale, this.scale, this.alignX, this.alignY, this.useColor, this.bounds_w, this.bounds_h, this.fnDrawOnBMList);
+			this.swidth_ = this.Chr.DrawScaleStringTo(this.Md, this.text_, this.base_px_x, this.base_px_y, this.scale, this.scale, this.alignX, this.alignY, this.useColor, this.bounds_w, this.bounds_h, this.fnDrawOnBMList);
 			if (!this.no_clear_on_rewrite)
 			{
 				this.Md.updateForMeshRenderer(true);
@@ -373,7 +372,7 @@ namespace XX
 		{
 			get
 			{
-				return (float)this.Chr.ch * this.scale;
+				return this.Chr.ch * this.scale;
 			}
 		}
 		public ALIGN alignX;
