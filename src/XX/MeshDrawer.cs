@@ -258,7 +258,7 @@ namespace XX
 
 		private void initForImg(Texture Tx)
 		{
-			this.initForImg(Tx, 0f, 0f, (float)Tx.width, (float)Tx.height);
+			this.initForImg(Tx, 0f, 0f, Tx.width, Tx.height);
 		}
 
 		public void initForImg(Sprite Img)
@@ -272,8 +272,8 @@ namespace XX
 		/// </summary>
 		public void initForImg(Texture Tx, float x, float y, float w, float h)
 		{
-			this.texture_width = (float)Tx.width;
-			this.texture_height = (float)Tx.height;
+			this.texture_width = Tx.width;
+			this.texture_height = Tx.height;
 			this.uvRect(x / this.texture_width, y / this.texture_height, w / this.texture_width, h / this.texture_height, false);
 		}
 
@@ -333,7 +333,7 @@ namespace XX
 
 		public void Rotate01(float r)
 		{
-			this.Rotate(r * 6.2831855f);
+			this.Rotate(r * X.PI2);
 		}
 
 		public void Scale(float sx, float sy)
@@ -424,7 +424,7 @@ namespace XX
 			int div = (int)a8;
 			for (int i = 0; i <= div; i++)
 			{
-				float t = (float)i / (float)div;
+				float t = (float)i / div;
 				float it = 1f - t;
 				float b0 = it * it * it;
 				float b1 = 3f * it * it * t;
@@ -526,7 +526,7 @@ namespace XX
 		// segments of about 4 pixels, 12 to 96 for a whole turn
 		private static int segCount(float r_px, float angle)
 		{
-			float turn = Math.Abs(angle) / 6.2831855f;
+			float turn = Math.Abs(angle) / X.PI2;
 			int n = (int)Math.Ceiling(r_px * Math.Abs(angle) / 4f);
 			n = Math.Max(n, (int)Math.Ceiling(12f * turn));
 			n = Math.Min(n, (int)Math.Ceiling(96f * turn));
@@ -564,7 +564,7 @@ namespace XX
 		public void Circle(float x, float y, float r, float thick = 0, bool f = false, float a5 = 0, float a6 = 0)
 		{
 			float d = this.ppu;
-			this.radial(x / d, y / d, r / d, r / d, (thick < r) ? (thick / d) : 0f, 0f, 6.2831855f, MeshDrawer.segCount(r, 6.2831855f), this.Col, this.Col);
+			this.radial(x / d, y / d, r / d, r / d, (thick < r) ? (thick / d) : 0f, 0f, X.PI2, MeshDrawer.segCount(r, X.PI2), this.Col, this.Col);
 		}
 
 		/// <summary>
@@ -574,9 +574,9 @@ namespace XX
 		public void CircleB(int x, int y, float r, int a3, int a4, float a5)
 		{
 			float d = this.ppu;
-			int n = (a3 > 0) ? a3 : MeshDrawer.segCount(r, 6.2831855f);
+			int n = (a3 > 0) ? a3 : MeshDrawer.segCount(r, X.PI2);
 			float a0 = a4 * 0.017453292f;
-			this.radial(x / d, y / d, r / d, r / d, (a5 > 0f) ? (r * (1f - a5) / d) : 0f, a0, a0 + 6.2831855f, n, this.Col, this.Col);
+			this.radial(x / d, y / d, r / d, r / d, (a5 > 0f) ? (r * (1f - a5) / d) : 0f, a0, a0 + X.PI2, n, this.Col, this.Col);
 		}
 
 		/// <summary>
@@ -616,7 +616,7 @@ namespace XX
 		{
 			float d = this.ppu;
 			float a0 = 1.5707964f + r2;
-			this.radial(x / d, y / d, r / d, r * a5 / d, a6 / d, a0, a0 + 6.2831855f, count * 2, this.ColGrd.C, this.Col);
+			this.radial(x / d, y / d, r / d, r * a5 / d, a6 / d, a0, a0 + X.PI2, count * 2, this.ColGrd.C, this.Col);
 		}
 
 		/// <summary>
@@ -719,7 +719,7 @@ namespace XX
 			}
 			float cx = (k == 1 || k == 3) ? (hw - rad) : (-hw + rad);
 			float cy = (k == 1 || k == 7) ? (-hh + rad) : (hh - rad);
-			float st = (k == 1) ? -1.5707964f : ((k == 3) ? 0f : ((k == 5) ? 1.5707964f : 3.1415927f));
+			float st = (k == 1) ? -1.5707964f : ((k == 3) ? 0f : ((k == 5) ? 1.5707964f : X.PI));
 			a = st + s / rad;
 			nx = (float)Math.Cos(a);
 			ny = (float)Math.Sin(a);
@@ -742,7 +742,7 @@ namespace XX
 				this.RectBL(x - ro, bb + bh, th, cy - bb - bh, false);
 				this.RectBL(x + ro - th, bb + bh, th, cy - bb - bh, false);
 				float d = this.ppu;
-				this.radial(x / d, cy / d, ro / d, ro / d, th / d, 0f, 3.1415927f, MeshDrawer.segCount(ro, 3.1415927f), this.Col, this.Col);
+				this.radial(x / d, cy / d, ro / d, ro / d, th / d, 0f, X.PI, MeshDrawer.segCount(ro, X.PI), this.Col, this.Col);
 			}
 		}
 		#endregion
@@ -790,7 +790,7 @@ namespace XX
 		/// </summary>
 		public void DrawRotaGraph2(int x, int y, float a2, float a3, float a4, float a5, Sprite Img)
 		{
-			this.rotaGraph((float)x, (float)y, a2, a3, a4, a5, Img);
+			this.rotaGraph(x, y, a2, a3, a4, a5, Img);
 		}
 
 		public void DrawRotaGraphSP(float x, float y, float scale, float rot, Sprite Img, bool f)
