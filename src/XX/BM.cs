@@ -43,7 +43,7 @@ namespace XX
 			C32 Cb = new C32();
 			for (int j = y; j < y + h; j++)
 			{
-				Color32 C = Cb.Set(C0).blend(C1, Math.Min(1f, (float)(top - j) / (float)(a1 - 1))).C;
+				Color32 C = Cb.Set(C0).blend(C1, Math.Min(1f, (float)(top - j) / (a1 - 1))).C;
 				Color32* Q = this.P + j * this.w + x;
 				for (int i = 0; i < w; i++)
 				{

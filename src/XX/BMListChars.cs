@@ -12,8 +12,8 @@ namespace XX
 	{
 		public BMListChars(int a0, int a1)
 		{
-			this.cw = (float)a0;
-			this.ch = (float)a1;
+			this.cw = a0;
+			this.ch = a1;
 		}
 
 		public Texture2D texture;
@@ -56,7 +56,7 @@ namespace XX
 
 		private float advance
 		{
-			get { return this.cw * this.frexible + (float)this.marginw; }
+			get { return this.cw * this.frexible + this.marginw; }
 		}
 
 		public float DrawStringTo(MeshDrawer Md, string str, float x, float y, ALIGN align, ALIGNY aligny, bool a6, float a7, float a8, fnDrawOneCharacterMd fnDraw)
@@ -106,7 +106,7 @@ namespace XX
 				return width;
 			}
 			float bw = ((a9 > 0f) ? a9 : width) * sx;
-			float bh = ((a10 > 0f) ? a10 : (this.ch * (float)line_cnt)) * sy;
+			float bh = ((a10 > 0f) ? a10 : (this.ch * line_cnt)) * sy;
 			float left = (align == ALIGN.LEFT) ? x : ((align == ALIGN.CENTER) ? (x - bw / 2f) : (x - bw));
 			float top = (aligny == ALIGNY.TOP) ? y : ((aligny == ALIGNY.MIDDLE) ? (y + bh / 2f) : (y + bh));
 			// draw
@@ -194,7 +194,7 @@ namespace XX
 
 		private float lineWidth(int chars, float adv)
 		{
-			return (chars == 0) ? 0f : (adv * (float)chars - (float)this.marginw);
+			return (chars == 0) ? 0f : (adv * chars - this.marginw);
 		}
 
 		private static Color32 mulAlpha(Color32 C, byte a)

@@ -242,7 +242,7 @@ namespace XX
 				{
 					this.carr_t0 = fcnt;
 				}
-				float t = (float)(fcnt - this.carr_t0);
+				float t = fcnt - this.carr_t0;
 				for (int i = 0; i < this.AB.Count; i++)
 				{
 					T B = this.AB[i];
@@ -261,7 +261,7 @@ namespace XX
 			{
 				this.carr_th0 = fcnt;
 			}
-			float th = (float)(fcnt - this.carr_th0);
+			float th = fcnt - this.carr_th0;
 			for (int i = 0; i < this.AB.Count; i++)
 			{
 				T B = this.AB[i];
@@ -314,9 +314,9 @@ namespace XX
 		private static void setLayer(Transform Tr, int layer)
 		{
 			Tr.gameObject.layer = layer;
-			foreach (object obj in Tr)
+			foreach (Transform Child in Tr)
 			{
-				BtnContainer<T>.setLayer((Transform)obj, layer);
+				BtnContainer<T>.setLayer(Child, layer);
 			}
 		}
 		public virtual void Destroy()

@@ -55,7 +55,7 @@ namespace XX
 				int count = this.Meter.getStepCount();
 				for (int i = 0; i < count; i++)
 				{
-					float val = minval + this.Meter.valintv * (float)i;
+					float val = minval + this.Meter.valintv * i;
 					float ratio = (this.Meter.fnBtnMeterLine != null) ? this.Meter.fnBtnMeterLine(this.Meter, i, val) : ((i == 0 || i == count - 1) ? 1f : 0.5f);
 					if (ratio > 0f)
 					{

@@ -58,7 +58,7 @@ namespace XX
 				this.Md.Rect(0f, 0f, wpx, hpx, false);
 				if (this.isHovered())
 				{
-					this.Md.Col = this.colA(0xFF88BCFFU, 0.6f + 0.4f * X.COSI((float)IN.totalframe, 40f));
+					this.Md.Col = this.colA(0xFF88BCFFU, 0.6f + 0.4f * X.COSI(IN.totalframe, 40f));
 					this.Md.Box(0f, 0f, wpx, hpx, 2f, false);
 				}
 				else

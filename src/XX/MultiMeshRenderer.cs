@@ -114,7 +114,7 @@ namespace XX
 			Vector3 pos = Gob.transform.position;
 			GobCam.transform.position = new Vector3(pos.x, pos.y, Cam.transform.position.z);
 			Camera RCam = GobCam.AddComponent<Camera>();
-			RCam.orthographicSize = (float)h / 2f / Md.get_ppu();
+			RCam.orthographicSize = h / 2f / Md.get_ppu();
 			RCam.backgroundColor = bg;
 			RenderTexture Rt = new RenderTexture();
 			Rt.width = w;

@@ -61,7 +61,7 @@ namespace XX
 		/// </summary>
 		internal float getTz(float t, int index)
 		{
-			return X.ZSIN(t - this.delay * (float)index, (float)this.shift_t);
+			return X.ZSIN(t - this.delay * index, this.shift_t);
 		}
 		/// <summary>
 		/// Place of the button at index among count slots, in pixels.
@@ -77,17 +77,17 @@ namespace XX
 				int rows = (count + this.lay_count - 1) / this.lay_count;
 				if (this.lay_count > 1)
 				{
-					x += -this.lay_x * 0.5f + this.lay_x * (float)col / (float)(this.lay_count - 1);
+					x += -this.lay_x * 0.5f + this.lay_x * col / (this.lay_count - 1);
 				}
 				if (rows > 1)
 				{
-					y += this.lay_y * (float)row / (float)(rows - 1);
+					y += this.lay_y * row / (rows - 1);
 				}
 			}
 			else if (this.layout == ObjCarrierCon.LAYOUT_INTV)
 			{
-				x += this.lay_x * ((float)col - (float)(this.lay_count - 1) * 0.5f);
-				y += this.lay_y * (float)row;
+				x += this.lay_x * (col - (this.lay_count - 1) * 0.5f);
+				y += this.lay_y * row;
 			}
 		}
 		internal float shiftPxX(float tz)

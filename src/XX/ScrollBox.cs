@@ -126,7 +126,7 @@ namespace XX
 				MultiMeshRenderer MMRD = base.gameObject.AddComponent<MultiMeshRenderer>();
 				MMRD.base_z = 0.01f;
 				this.MdPattern = MMRD.Make(BLEND.NORMAL, this.PatternSprite);
-				this.MdPattern.setMtrFloat("_StencilRef", (float)this.stencil_ref);
+				this.MdPattern.setMtrFloat("_StencilRef", this.stencil_ref);
 			}
 			this.MdPattern.clear(false, false);
 			float sw = this.PatternSprite.rect.width;

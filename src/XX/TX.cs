@@ -54,7 +54,7 @@ namespace XX
 
 		public static void InputE(int a0)
 		{
-			TX.eval_value = (float)a0;
+			TX.eval_value = a0;
 		}
 	}
 }

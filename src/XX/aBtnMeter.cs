@@ -108,7 +108,7 @@ namespace XX
 		}
 		private float snap(float v)
 		{
-			return this.clamp(this.minval + (float)X.IntR((v - this.minval) / this.valintv) * this.valintv);
+			return this.clamp(this.minval + X.IntR((v - this.minval) / this.valintv) * this.valintv);
 		}
 		private void changeValue(float v)
 		{
