@@ -72,8 +72,8 @@ namespace XX
             Rect srcrc = Sp.textureRect;
             if (flipx) scalex *= -1;
             if (flipy) scaley *= -1;
-            screen_pixel_x -= (int)((float)srcrc.width * X.Abs(scalex) * 0.5f);
-            screen_pixel_y -= (int)((float)srcrc.height* X.Abs(scaley) * 0.5f);
+            screen_pixel_x -= (int)(srcrc.width * X.Abs(scalex) * 0.5f);
+            screen_pixel_y -= (int)(srcrc.height* X.Abs(scaley) * 0.5f);
             return this.DrawGraph(screen_pixel_x, screen_pixel_y, Sp.texture, (int)srcrc.x, (int)srcrc.y, (int)srcrc.width, (int)srcrc.height, scalex, scaley);
         }
         public DTX DrawCen(int screen_pixel_x, int screen_pixel_y, Sprite Sp, bool flipx = false, bool flipy = false) {
@@ -141,7 +141,7 @@ namespace XX
 			Vector3 pos = transform.position;
 			pos.x = Screen.width / 2;
 			pos.y = Screen.height / 2;
-			transform.position = (Vector3)pos;
+			transform.position = pos;
 			var camera = GetComponent<Camera>();
 			camera.orthographicSize = Screen.height / 2;
 
