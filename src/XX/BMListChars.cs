@@ -10,10 +10,10 @@ namespace XX
 	/// </summary>
 	public class BMListChars
 	{
-		public BMListChars(int a0, int a1)
+		public BMListChars(int cw, int ch)
 		{
-			this.cw = a0;
-			this.ch = a1;
+			this.cw = cw;
+			this.ch = ch;
 		}
 
 		public Texture2D texture;
@@ -42,14 +42,14 @@ namespace XX
 		}
 
 		/// <summary>
-		/// Maps the sprites of the sheet at a0, in order, to the characters of a1.
+		/// Maps the sprites of the sheet at path, in order, to the characters of chars.
 		/// </summary>
-		public void addResourceA(string a0, string a1)
+		public void addResourceA(string path, string chars)
 		{
-			Sprite[] AImg = Resources.LoadAll<Sprite>(a0);
-			for (int i = 0; i < a1.Length; i++)
+			Sprite[] AImg = Resources.LoadAll<Sprite>(path);
+			for (int i = 0; i < chars.Length; i++)
 			{
-				this.OChar[a1[i]] = AImg[i];
+				this.OChar[chars[i]] = AImg[i];
 			}
 			this.texture = AImg[0].texture;
 		}

@@ -182,10 +182,10 @@ namespace XX
 		}
 
 		/// <summary>
-		/// Writes the buffer into the mesh. The buffer then starts empty again unless a0 asks to
-		/// keep it (vertices are then rewritten in place with PosReset).
+		/// Writes the buffer into the mesh. The buffer then starts empty again unless keep_buffer
+		/// asks to keep it (vertices are then rewritten in place with PosReset).
 		/// </summary>
-		public void updateForMeshRenderer(bool a0 = false)
+		public void updateForMeshRenderer(bool keep_buffer = false)
 		{
 			if (this.Ms == null)
 			{
@@ -197,7 +197,7 @@ namespace XX
 			this.AColUploaded = this.ACol.ToArray();
 			this.Ms.colors32 = this.alphaApplied(this.AColUploaded);
 			this.Ms.triangles = this.ATri.ToArray();
-			if (!a0)
+			if (!keep_buffer)
 			{
 				this.clearBuffer();
 			}

@@ -159,16 +159,16 @@ namespace XX
 		}
 
 		/// <summary>
-		/// Destroys the meshes from index a0 on, keeping the first a0.
+		/// Destroys the meshes from index keep on, keeping the first keep.
 		/// </summary>
-		public void Clear(int a0)
+		public void Clear(int keep)
 		{
-			for (int i = a0; i < this.AGob.Count; i++)
+			for (int i = keep; i < this.AGob.Count; i++)
 			{
 				UnityEngine.Object.Destroy(this.AGob[i]);
 			}
-			this.AGob.RemoveRange(a0, this.AGob.Count - a0);
-			this.AMd.RemoveRange(a0, this.AMd.Count - a0);
+			this.AGob.RemoveRange(keep, this.AGob.Count - keep);
+			this.AMd.RemoveRange(keep, this.AMd.Count - keep);
 		}
 
 		private void OnDestroy()

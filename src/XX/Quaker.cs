@@ -93,34 +93,34 @@ namespace XX
 			this.y = y;
 		}
 
-		private Quaker add(bool sin, float level, float time, float a2, int a3)
+		private Quaker add(bool sin, float level, float time, float end_level, int delay)
 		{
 			this.AItem.Add(new QuakeItem
 			{
 				sin = sin,
 				level = level,
-				end_level = ((a2 < 0f) ? 0f : a2),
+				end_level = ((end_level < 0f) ? 0f : end_level),
 				time = time,
-				delay = a3
+				delay = delay
 			});
 			return this;
 		}
 
 		/// <summary>
-		/// A random shake of level pixels for time frames, weakening to a2 (0 when negative), after
-		/// a3 frames of delay.
+		/// A random shake of level pixels for time frames, weakening to end_level (0 when
+		/// negative), after delay frames.
 		/// </summary>
-		public Quaker Vib(float level, float time, float a2 = -1, int a3 = 0)
+		public Quaker Vib(float level, float time, float end_level = -1, int delay = 0)
 		{
-			return this.add(false, level, time, a2, a3);
+			return this.add(false, level, time, end_level, delay);
 		}
 
 		/// <summary>
 		/// A vertical sine swing, otherwise as Vib.
 		/// </summary>
-		public void SinV(float level, int time, float a2, int a3)
+		public void SinV(float level, int time, float end_level, int delay)
 		{
-			this.add(true, level, time, a2, a3);
+			this.add(true, level, time, end_level, delay);
 		}
 	}
 }

@@ -52,9 +52,9 @@ namespace XX
 			}
 		}
 
-		public static void InputE(int a0)
+		public static void InputE(int v)
 		{
-			TX.eval_value = a0;
+			TX.eval_value = v;
 		}
 	}
 }
