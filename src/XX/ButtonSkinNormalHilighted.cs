@@ -7,7 +7,7 @@ namespace XX
 	{
 		public ButtonSkinNormalHilighted(aBtn _B, float _w = 0f, float _h = 0f) : base(_B, _w, _h)
 		{
-			this.fine_continue_flags |= 28U;
+			this.fine_continue_flags |= ButtonSkin.FINE_NORMAL | ButtonSkin.FINE_CHECKED | ButtonSkin.FINE_LOCKED;
 			this.auto_update = false;
 		}
 		public override ButtonSkin Fine()
