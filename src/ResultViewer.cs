@@ -456,7 +456,7 @@ public class ResultViewer
 		if (!unlocked)
 		{
 			aBtn.SetLocked(true, true, false);
-			aBtn.get_Skin().meshicon_name = "lock";
+			aBtn.Skin.meshicon_name = "lock";
 		}
 		this.Btns.Make("backtotitle", string.Empty);
 		ObjCarrierCon objCarrierCon = new ObjCarrierCon();

@@ -64,7 +64,7 @@ namespace XX
 			this.h_px = h;
 			this.inner_w_px = inner_w;
 			this.inner_h_px = inner_h;
-			ButtonSkin Skin = this.BView.get_Skin();
+			ButtonSkin Skin = this.BView.Skin;
 			Skin.w = w / IN.ppu;
 			Skin.h = h / IN.ppu;
 			Skin.makeCollider();
@@ -126,7 +126,7 @@ namespace XX
 				MultiMeshRenderer MMRD = base.gameObject.AddComponent<MultiMeshRenderer>();
 				MMRD.base_z = 0.01f;
 				this.MdPattern = MMRD.Make(BLEND.NORMAL, this.PatternSprite);
-				this.MdPattern.setMtrFloat("_StencilRef", (float)this.stencil_ref);
+				this.MdPattern.setMtrFloat("_StencilRef", this.stencil_ref);
 			}
 			this.MdPattern.clear(false, false);
 			float sw = this.PatternSprite.rect.width;
