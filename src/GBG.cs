@@ -17,9 +17,9 @@ public class GBG : MonoBehaviour
 		this.col2 = new C32();
 		this.col_reduce = new C32();
 		this.col_reduce_dep = new C32();
-		GameObject gameObject = GameObject.Find("EffectGbg");
+		GameObject GobEf = GameObject.Find("EffectGbg");
 		this.SPR = base.GetComponent<SpriteRenderer>();
-		this.SPREf = gameObject.GetComponent<SpriteRenderer>();
+		this.SPREf = GobEf.GetComponent<SpriteRenderer>();
 		base.transform.position = new Vector3(0f, 0.890625f, 4f);
 		// 45 by 23 pixels at 3.2 pixels per unit; the grid cells are 20/64 units wide, so one cell
 		// maps to one background pixel.
@@ -33,34 +33,34 @@ public class GBG : MonoBehaviour
 		this.Acol = new C32[GBG.bmh][];
 		for (int i = 0; i < GBG.bmh; i++)
 		{
-			C32[] array = (this.Acol[i] = new C32[3]);
+			C32[] Arow = (this.Acol[i] = new C32[3]);
 			// Row fraction from 0 at the bottom row to 1 at the top, used to blend each row's
 			// night and dawn colours.
-			float num = (float)i / (float)(GBG.bmh - 1);
-			array[0] = new C32().HSV(245f, 63f + 33f * num, 17f + 53f * num);
-			array[1] = new C32().HSV(343f * num + 221f * (1f - num), 53f * (1f - num) + 70f * num, 90f * (1f - num) + 97f * num);
-			array[2] = new C32().HSV(218f * (1f - num) + 365f * num, 47f * (1f - num) + 59f * num, 100f);
+			float r = (float)i / (float)(GBG.bmh - 1);
+			Arow[0] = new C32().HSV(245f, 63f + 33f * r, 17f + 53f * r);
+			Arow[1] = new C32().HSV(343f * r + 221f * (1f - r), 53f * (1f - r) + 70f * r, 90f * (1f - r) + 97f * r);
+			Arow[2] = new C32().HSV(218f * (1f - r) + 365f * r, 47f * (1f - r) + 59f * r, 100f);
 		}
 		this.Abits = new NativeArray<Color32>(this.bits_max, Allocator.Persistent, NativeArrayOptions.ClearMemory);
 		this.TxEffect = new Texture2D(GBG.bmw, GBG.bmh, TextureFormat.ARGB32, false);
 		this.TxEffect.filterMode = FilterMode.Point;
 		this.Abitsef = new NativeArray<Color32>(this.bits_max, Allocator.Persistent, NativeArrayOptions.ClearMemory);
-		this.EFb = gameObject.GetComponent<EffectGbg>();
+		this.EFb = GobEf.GetComponent<EffectGbg>();
 		this.EFb.initEffect(null);
 		this.EFt = base.gameObject.AddComponent<EffectGbg>();
 		this.EFt.MaxCount = 24;
 		this.EFt.initEffect(null);
 		this.SprTxEf = Sprite.Create(this.TxEffect, new Rect(0f, 0f, (float)GBG.bmw, (float)GBG.bmh), new Vector2(0.5f, 0.5f), 3.2f);
 		this.SPREf.sprite = this.SprTxEf;
-		this.TxGrid = new Texture2D(20, 20);
+		this.TxGrid = new Texture2D(GBG.meshw, GBG.meshw);
 		this.TxGrid.wrapMode = TextureWrapMode.Repeat;
 		this.TxGrid.filterMode = FilterMode.Point;
-		GameObject gameObject2 = GameObject.Find("GbgGrid");
-		this.Grid = gameObject2.GetComponent<RawImage>();
+		GameObject GobGrid = GameObject.Find("GbgGrid");
+		this.Grid = GobGrid.GetComponent<RawImage>();
 		this.Grid.uvRect = new Rect(0f, 0f, (float)GBG.bmw, (float)GBG.bmh);
 		this.Grid.texture = this.TxGrid;
-		RectTransform component = gameObject2.GetComponent<RectTransform>();
-		component.sizeDelta = new Vector2((float)(GBG.bmw * 20) / 64f, (float)(GBG.bmh * 20) / 64f);
+		RectTransform Rtf = GobGrid.GetComponent<RectTransform>();
+		Rtf.sizeDelta = new Vector2((float)(GBG.bmw * 20) / 64f, (float)(GBG.bmh * 20) / 64f);
 		this.redrawGrid();
 		this.Ascm_h = new int[GBG.bmw];
 		this.SpriteMorning = Resources.Load<Sprite>("GameOther/gbg_morning");
@@ -111,10 +111,10 @@ public class GBG : MonoBehaviour
 		{
 		case GBG.ST.NORMAL:
 		{
-			int num = -1;
+			int ef_step = -1;
 			if (this.redraw_flag)
 			{
-				this.redraw((this.t_beatmod == 0) ? true : false);
+				this.redraw(this.t_beatmod == 0);
 			}
 			this.t_beatmod += fcnt;
 			this.t_reduce += fcnt;
@@ -125,13 +125,13 @@ public class GBG : MonoBehaviour
 				this.t_ef++;
 			}
 			// Top effects are redrawn every fourth counted frame, advancing them by 4 times fcnt.
-			if (this.t_ef % 4 == 0)
+			if (this.t_ef % GBG.TOPEFFECT_REFLESH_FRAME == 0)
 			{
-				num = 4;
+				ef_step = GBG.TOPEFFECT_REFLESH_FRAME;
 			}
-			if (num >= 0)
+			if (ef_step >= 0)
 			{
-				this.redrawEffect(num * fcnt);
+				this.redrawEffect(ef_step * fcnt);
 				if (!this.EFt.isActive())
 				{
 					this.t_ef = -123;
@@ -143,9 +143,9 @@ public class GBG : MonoBehaviour
 			}
 			// Every 2 frames the sprite tint moves from white toward the dawn-dependent tint, in
 			// proportion to how far into the beat interval it is.
-			while (this.t_reduce >= 2)
+			while (this.t_reduce >= this.red_intv)
 			{
-				this.t_reduce -= 2;
+				this.t_reduce -= this.red_intv;
 				this.SPR.color = this.col_reduce.blend(this.col_reduce_dep, (float)this.t_beatmod / (float)this.beat_intv).C;
 			}
 			break;
@@ -178,7 +178,7 @@ public class GBG : MonoBehaviour
 				this.t_reduce -= 20;
 				// Fireworks start every 20 frames at a random column and a height between 30% and
 				// 70% of the rows.
-				this.EFt.setEGbg("hanabi", (long)((ulong)X.xors()) % GBG.bmw, X.IntR((float)GBG.bmh * (0.7f - X.XORSP() * 0.4f)), 0f, 3, 0, false);
+				this.EFt.setEGbg("hanabi", X.xors() % GBG.bmw, X.IntR((float)GBG.bmh * (0.7f - X.XORSP() * 0.4f)), 0f, 3, 0, false);
 			}
 			this.t_beatmod += fcnt;
 			// At single-frame steps the clear effect redraws on even counts only; larger steps
@@ -234,11 +234,11 @@ public class GBG : MonoBehaviour
 		this.SPR.color = this.col_reduce.C;
 		// Dawn level is 0 until the clock passes 0.6 and reaches 1 at 1.0, e.g. a clock of 0.8
 		// gives 0.5.
-		float num = X.ZLINE((GM.getClockValue(false) - 0.6f) / 0.4f);
+		float lv = X.ZLINE((GM.getClockValue(false) - 0.6f) / 0.4f);
 		// Colours and the dawn effect are only recomputed when the dawn level changes.
-		if (this.morning_level != num)
+		if (this.morning_level != lv)
 		{
-			this.morning_level = num;
+			this.morning_level = lv;
 			this.col_reduce_dep.Set2((float)(255 - X.IntR(X.NAIBUN_I(0f, 70f, this.morning_level))), (float)(255 - X.IntR(X.NAIBUN_I(30f, 40f, this.morning_level))), (float)(255 - X.IntR(X.NAIBUN_I(60f, 20f, this.morning_level))), 255f);
 			this.col.Set(0f, 0f, 0f, 255f);
 			if (this.morning_level > 0f)
@@ -248,7 +248,7 @@ public class GBG : MonoBehaviour
 			this.Grid.color = this.col.C;
 			if (this.EfbBasic == null)
 			{
-				this.EfbBasic = this.EFb.setEGbg("efb_basic", GBG.bmw, GBG.bmh, num, 0, 0, false);
+				this.EfbBasic = this.EFb.setEGbg("efb_basic", GBG.bmw, GBG.bmh, lv, 0, 0, false);
 			}
 			else
 			{
@@ -264,14 +264,14 @@ public class GBG : MonoBehaviour
 	{
 		this.redraw_flag = false;
 		Color32* ptr = (Color32*)NativeArrayUnsafeUtility.GetUnsafePtr<Color32>(this.Abits);
-		Color32* ptr2 = ptr;
+		Color32* ptr0 = ptr;
 		for (int i = 0; i < GBG.bmh; i++)
 		{
-			C32[] array = this.Acol[i];
-			this.col.Set(array[0]);
+			C32[] Arow = this.Acol[i];
+			this.col.Set(Arow[0]);
 			if (this.morning_level > 0f)
 			{
-				this.col2.Set(array[1]).blend(array[2], 0.5f + 0.07f * X.COSI((float)this.beatcount, 17.3f));
+				this.col2.Set(Arow[1]).blend(Arow[2], 0.5f + 0.07f * X.COSI((float)this.beatcount, 17.3f));
 				this.col.blend(this.col2, this.morning_level);
 			}
 			for (int j = 0; j < GBG.bmw; j++)
@@ -280,7 +280,7 @@ public class GBG : MonoBehaviour
 				ptr++;
 			}
 		}
-		this.EFb.runDrawPointer(ptr2, progress_effect ? 1 : 0);
+		this.EFb.runDrawPointer(ptr0, progress_effect ? 1 : 0);
 		this.col2.Set(25f, 11f, 43f, 200f);
 		if (this.morning_level > 0f)
 		{
@@ -289,39 +289,39 @@ public class GBG : MonoBehaviour
 		// Mountains are blended upward from the bottom row, clamped to one row short of the top.
 		for (int k = 0; k < GBG.bmw; k++)
 		{
-			ptr = ptr2 + k;
-			int num = this.Ascm_h[k];
-			if (num >= GBG.bmh)
+			ptr = ptr0 + k;
+			int h = this.Ascm_h[k];
+			if (h >= GBG.bmh)
 			{
-				num = GBG.bmh - 1;
+				h = GBG.bmh - 1;
 			}
-			for (int l = 0; l < num; l++)
+			for (int l = 0; l < h; l++)
 			{
 				BM.blendPixel(ptr, this.col2.C, false);
 				ptr += GBG.bmw;
 			}
 		}
-		int num2 = -1;
+		int row = -1;
 		// Beats 5, 6 and 7 of each 8 put a faint stripe on one fixed row.
 		switch (this.beatcount % 8)
 		{
 		case 5:
-			num2 = 7;
+			row = GBG.starline_draw_middle;
 			this.col.Set(10940632U);
 			break;
 		case 6:
-			num2 = 12;
+			row = GBG.starline_draw_top;
 			this.col.Set(10865904U);
 			break;
 		case 7:
-			num2 = 1;
+			row = GBG.starline_draw_under;
 			this.col.Set(16238241U);
 			break;
 		}
-		if (num2 >= 0)
+		if (row >= 0)
 		{
 			this.col.setA1(0.2f);
-			ptr = ptr2 + num2 * GBG.bmw;
+			ptr = ptr0 + row * GBG.bmw;
 			for (int m = 0; m < GBG.bmw; m++)
 			{
 				BM.blendPixel(ptr, this.col.C, false);
@@ -370,15 +370,15 @@ public class GBG : MonoBehaviour
 		NativeArray<Color32> nativeArray = new NativeArray<Color32>(400, Allocator.Temp, NativeArrayOptions.ClearMemory);
 		this.col.White();
 		Color32* ptr = (Color32*)NativeArrayUnsafeUtility.GetUnsafePtr<Color32>(nativeArray);
-		for (int i = 0; i < 20; i++)
+		for (int i = 0; i < GBG.meshw; i++)
 		{
 			*ptr = this.col.C;
 			ptr++;
 		}
-		for (int j = 1; j < 20; j++)
+		for (int j = 1; j < GBG.meshw; j++)
 		{
 			*ptr = this.col.C;
-			ptr += 20;
+			ptr += GBG.meshw;
 		}
 		this.TxGrid.SetPixels32(nativeArray.ToArray());
 		this.TxGrid.Apply();
@@ -388,7 +388,7 @@ public class GBG : MonoBehaviour
 	public void addMountain(bool is_first = false)
 	{
 		// First call fills every column; later calls shift left and fill only the last column.
-		int num = (is_first ? 0 : (GBG.bmw - 1));
+		int x = (is_first ? 0 : (GBG.bmw - 1));
 		if (is_first)
 		{
 			this.scm_xi = 1;
@@ -401,7 +401,7 @@ public class GBG : MonoBehaviour
 		{
 			Array.Copy(this.Ascm_h, 1, this.Ascm_h, 0, GBG.bmw - 1);
 		}
-		while (num < GBG.bmw)
+		while (x < GBG.bmw)
 		{
 			// Starts a new segment 8 to 15 columns wide whose end height is pulled toward the
 			// middle, so peaks stay between rows 2 and bmh-2.
@@ -410,51 +410,51 @@ public class GBG : MonoBehaviour
 				this.scm_xi = 0;
 				this.scm_w = X.IntR(8f + X.XORSP() * 7f);
 				this.scm_sy += this.scm_shift_y;
-				float num2 = this.scm_sy / (float)GBG.bmh;
-				float num3 = X.XORSP() * 2f;
-				num3 = ((num3 > 1f) ? X.ZSINV(num3 - 1f) : (-X.ZSINV(num3)));
-				if (num2 > 0.45f)
+				float ty = this.scm_sy / (float)GBG.bmh;
+				float d = X.XORSP() * 2f;
+				d = ((d > 1f) ? X.ZSINV(d - 1f) : (-X.ZSINV(d)));
+				if (ty > 0.45f)
 				{
-					num2 = num2 - 0.3f + num3 * (0.85f - num2 + 0.2f);
+					ty = ty - 0.3f + d * (0.85f - ty + 0.2f);
 				}
-				else if (num2 < 0.25f)
+				else if (ty < 0.25f)
 				{
-					num2 = num2 + 0.2f + num3 * (num2 + 0.2f - 0.07f);
+					ty = ty + 0.2f + d * (ty + 0.2f - 0.07f);
 				}
 				else
 				{
-					num2 += num3 * 0.32f;
+					ty += d * 0.32f;
 				}
-				this.scm_shift_y = (float)X.MMX(2, X.IntR((float)GBG.bmh * num2), GBG.bmh - 2) - this.scm_sy;
+				this.scm_shift_y = (float)X.MMX(2, X.IntR((float)GBG.bmh * ty), GBG.bmh - 2) - this.scm_sy;
 				this.scm_pat = (int)(X.xors() % 100U);
 			}
 			// Progress through the segment stays strictly between 0 and 1, and the easing curve is
 			// picked by scm_pat in bands of about 20.
-			float num4 = (float)(1 + this.scm_xi) / (float)(this.scm_w + 2);
-			float num5;
+			float t = (float)(1 + this.scm_xi) / (float)(this.scm_w + 2);
+			float z;
 			if (this.scm_pat <= 20)
 			{
-				num5 = X.ZCOS(num4);
+				z = X.ZCOS(t);
 			}
 			else if (this.scm_pat <= 40)
 			{
-				num5 = X.ZSINV(num4);
+				z = X.ZSINV(t);
 			}
 			else if (this.scm_pat <= 60)
 			{
-				num5 = X.ZPOW(num4);
+				z = X.ZPOW(t);
 			}
 			else if (this.scm_pat <= 80)
 			{
-				num5 = X.ZSIN(num4);
+				z = X.ZSIN(t);
 			}
 			else
 			{
-				num5 = X.ZSIN2(num4);
+				z = X.ZSIN2(t);
 			}
-			this.Ascm_h[num] = X.IntR(this.scm_sy + this.scm_shift_y * num5);
+			this.Ascm_h[x] = X.IntR(this.scm_sy + this.scm_shift_y * z);
 			this.scm_xi++;
-			num++;
+			x++;
 		}
 	}
 
