@@ -21,9 +21,9 @@ public class StageMaker
 		StageMaker.stackAppend(GM.OBJ.STAR, SInfo.norma + SInfo.miss);
 		// Fast bombs are taken out of the bomb total, e.g. bomb 10 and fastbombrate 0.25 give
 		// RoundToInt(2.5) = 2 fast and 8 slow (Mathf rounds halves to even).
-		int num = Mathf.RoundToInt((float)SInfo.bomb * SInfo.fastbombrate);
-		StageMaker.stackAppend(GM.OBJ.BOMB, SInfo.bomb - num);
-		StageMaker.stackAppend(GM.OBJ.FASTBOMB, num);
+		int fastcnt = Mathf.RoundToInt((float)SInfo.bomb * SInfo.fastbombrate);
+		StageMaker.stackAppend(GM.OBJ.BOMB, SInfo.bomb - fastcnt);
+		StageMaker.stackAppend(GM.OBJ.FASTBOMB, fastcnt);
 		for (int i = 0; i < SInfo.gitems.Length; i++)
 		{
 			// Types from gitems get keys 1000 + index, so index 0 maps to (GM.OBJ)1000.
@@ -37,9 +37,9 @@ public class StageMaker
 	{
 		if (objtype != GM.OBJ.DEF)
 		{
-			Dictionary<GM.OBJ, int> dictionary = new Dictionary<GM.OBJ, int>();
-			dictionary[objtype] = count;
-			StageMaker.getByObjType(Aret, objtype, dictionary, unshift);
+			Dictionary<GM.OBJ, int> OCnt = new Dictionary<GM.OBJ, int>();
+			OCnt[objtype] = count;
+			StageMaker.getByObjType(Aret, objtype, OCnt, unshift);
 			return;
 		}
 		if (count == -1000)
@@ -55,53 +55,52 @@ public class StageMaker
 	public static void getByObjType(DropItem[] Aret, GM.OBJ objtype, Dictionary<GM.OBJ, int> OCnt, bool unshift = false)
 	{
 		List<GM.OBJ> list = new List<GM.OBJ>(StageMaker.Ostack.Keys);
-		foreach (GM.OBJ nLv in list)
+		foreach (GM.OBJ key in list)
 		{
-			DropItem[] array = StageMaker.Ostack[nLv];
-			if (array != null && (nLv == objtype || objtype == GM.OBJ.DEF))
+			DropItem[] Aitem = StageMaker.Ostack[key];
+			if (Aitem != null && (key == objtype || objtype == GM.OBJ.DEF))
 			{
 				// The count is always read under objtype, so with DEF a non-null OCnt has to hold
 				// a DEF key or the lookup throws.
-				int num = ((OCnt == null) ? -1000 : OCnt[objtype]);
-				if (num != -1000)
+				int cnt = ((OCnt == null) ? -1000 : OCnt[objtype]);
+				if (cnt != -1000)
 				{
 					// A negative count means "all but that many": with 7 left and -2, 5 are moved;
 					// with 2 left, none are.
-					if (num < 0)
+					if (cnt < 0)
 					{
-						num = X.countNotEmpty<DropItem>(StageMaker.Ostack[nLv]) + num;
-						if (num <= 0)
+						cnt = X.countNotEmpty<DropItem>(StageMaker.Ostack[key]) + cnt;
+						if (cnt <= 0)
 						{
 							continue;
 						}
 					}
 					if (unshift)
 					{
-						// The moved items are copies of array[0], so every slot of one type is
+						// The moved items are copies of Aitem[0], so every slot of one type is
 						// taken to hold the same item.
-						DropItem[] array2 = X.makeEmptyArray<DropItem>(X.Mn<int>(X.countNotEmpty<DropItem>(array), num), array[0], null);
-						X.unshiftToEmptyA<DropItem>(Aret, array2);
+						X.unshiftToEmptyA<DropItem>(Aret, X.makeEmptyArray<DropItem>(X.Mn<int>(X.countNotEmpty<DropItem>(Aitem), cnt), Aitem[0], null));
 					}
 					else
 					{
-						X.pushToEmptyA<DropItem>(Aret, X.makeEmptyArray<DropItem>(X.Mn<int>(X.countNotEmpty<DropItem>(array), num), array[0], null));
+						X.pushToEmptyA<DropItem>(Aret, X.makeEmptyArray<DropItem>(X.Mn<int>(X.countNotEmpty<DropItem>(Aitem), cnt), Aitem[0], null));
 					}
-					X.shiftEmpty<DropItem>(array, num, 0);
-					StageMaker.Ostack[nLv] = array;
+					X.shiftEmpty<DropItem>(Aitem, cnt, 0);
+					StageMaker.Ostack[key] = Aitem;
 				}
 				else
 				{
 					if (unshift)
 					{
-						X.unshiftToEmptyA<DropItem>(Aret, array);
+						X.unshiftToEmptyA<DropItem>(Aret, Aitem);
 					}
 					else
 					{
-						X.pushToEmptyA<DropItem>(Aret, array);
+						X.pushToEmptyA<DropItem>(Aret, Aitem);
 					}
 					// With no count the whole array goes to Aret and the slot becomes null;
 					// stackAppend makes a new array for that type later.
-					StageMaker.Ostack[nLv] = null;
+					StageMaker.Ostack[key] = null;
 				}
 			}
 		}
@@ -114,8 +113,8 @@ public class StageMaker
 			while (enumerator.MoveNext())
 			{
 				GM.OBJ key = enumerator.Current;
-				DropItem[] array = StageMaker.Ostack[key];
-				if (array != null && (key == objtype || objtype == GM.OBJ.DEF))
+				DropItem[] Aitem = StageMaker.Ostack[key];
+				if (Aitem != null && (key == objtype || objtype == GM.OBJ.DEF))
 				{
 					StageMaker.Ostack[key] = null;
 				}
@@ -127,23 +126,22 @@ public class StageMaker
 	}
 	public static int get_rest_item(GM.OBJ objtype = GM.OBJ.DEF)
 	{
-		int num = 0;
+		int cnt = 0;
 		foreach (KeyValuePair<GM.OBJ, DropItem[]> keyValuePair in StageMaker.Ostack)
 		{
 			GM.OBJ key = keyValuePair.Key;
 			DropItem[] value = keyValuePair.Value;
 			if (value != null && (key == objtype || objtype == GM.OBJ.DEF))
 			{
-				num += X.countNotEmpty<DropItem>(value);
+				cnt += X.countNotEmpty<DropItem>(value);
 			}
 		}
-		return num;
+		return cnt;
 	}
 	public static bool exists_rest_item()
 	{
 		foreach (KeyValuePair<GM.OBJ, DropItem[]> keyValuePair in StageMaker.Ostack)
 		{
-			_ = keyValuePair.Key;
 			DropItem[] value = keyValuePair.Value;
 			// Items are packed from index 0, so a null first slot means the type is empty.
 			if (value != null && value.Length != 0 && value[0] != null)
@@ -155,20 +153,19 @@ public class StageMaker
 	}
 	public static void stackAppend(GM.OBJ objtype, int kaisu = 1)
 	{
-		DropItem[] array = (StageMaker.Ostack.ContainsKey(objtype) ? StageMaker.Ostack[objtype] : null);
-		if (array == null)
+		DropItem[] Aitem = (StageMaker.Ostack.ContainsKey(objtype) ? StageMaker.Ostack[objtype] : null);
+		if (Aitem == null)
 		{
 			// New arrays hold 1000 slots; appends past that depend on X.pushToEmpty.
-			DropItem[] array2 = new DropItem[1000];
-			array = array2;
-			StageMaker.Ostack[objtype] = array2;
+			Aitem = new DropItem[1000];
+			StageMaker.Ostack[objtype] = Aitem;
 		}
 		DropItem dropItem = new DropItem(objtype);
 		if (objtype == GM.OBJ.FASTBOMB)
 		{
 			dropItem.fast = true;
 		}
-		X.pushToEmpty<DropItem>(array, dropItem, kaisu);
+		X.pushToEmpty<DropItem>(Aitem, dropItem, kaisu);
 	}
 	public static string printStack(DropItem[] _array = null)
 	{
@@ -176,29 +173,26 @@ public class StageMaker
 		{
 			return string.Empty;
 		}
-		string text = "[";
+		string ret = "[";
 		for (int i = 0; i < _array.Length; i++)
 		{
 			if (_array[i] == null)
 			{
 				continue;
 			}
-			string text2 = text;
-			GM.OBJ objtype = _array[i].objtype;
-			text = text2 + objtype.ToString() + ", ";
+			ret = ret + _array[i].objtype.ToString() + ", ";
 		}
-		return text + " /]";
+		return ret + " /]";
 	}
 	public static string printStackAll()
 	{
-		string text = string.Empty;
+		string ret = string.Empty;
 		foreach (KeyValuePair<GM.OBJ, DropItem[]> keyValuePair in StageMaker.Ostack)
 		{
-			string text2 = text;
 			// A type whose array was set to null by getByObjType or removeByObjType counts 0.
-			text = text2 + ((text == string.Empty) ? string.Empty : ", ") + keyValuePair.Key.ToString() + "::" + ((keyValuePair.Value == null) ? 0 : X.countNotEmpty<DropItem>(keyValuePair.Value)).ToString();
+			ret = ret + ((ret == string.Empty) ? string.Empty : ", ") + keyValuePair.Key.ToString() + "::" + ((keyValuePair.Value == null) ? 0 : X.countNotEmpty<DropItem>(keyValuePair.Value)).ToString();
 		}
-		return text;
+		return ret;
 	}
 	private static Dictionary<GM.OBJ, DropItem[]> Ostack;
 }
