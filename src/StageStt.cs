@@ -102,8 +102,8 @@ public class StageStt
 			}
 			if (this.endless)
 			{
-				float num = GM.CS.isKOendStage();
-				if (num > 0f && num == 1f)
+				float ko = GM.CS.isKOendStage();
+				if (ko > 0f && ko == 1f)
 				{
 					GM.gameEndInit();
 				}
@@ -144,60 +144,58 @@ public class StageStt
 	{
 		this.endcount = -60;
 		this.starsIndex++;
-		int num = this.starsIndex % 100;
 		DropItem dropItem = this.Astack[0];
 		X.shiftEmpty<DropItem>(this.Astack, 1, 0);
 		this.prexpos = this.xpos;
 		dropItem.xspd = 0f;
 		dropItem.yspd = this.LV.yspd;
 		// Sideways step is a random share of xyrg, at least xyrgmin of it.
-		float num2 = this.LV.xyrg * (this.LV.xyrgmin + (1f - this.LV.xyrgmin) * X.XORSP());
+		float dx = this.LV.xyrg * (this.LV.xyrgmin + (1f - this.LV.xyrgmin) * X.XORSP());
 		if (X.XORSP() < this.LV.xjump)
 		{
-			num2 *= X.Mx(1f, this.LV.xjumprate);
+			dx *= X.Mx(1f, this.LV.xjumprate);
 		}
 		else if (this.xpos >= 340f || this.xpos < -340f)
 		{
-			num2 *= 1.2f;
+			dx *= 1.2f;
 		}
-		float num3 = X.MMX(-410f, this.xpos - num2, 410f);
-		float num4 = X.MMX(-410f, this.xpos + num2, 410f);
+		float xl = X.MMX(-410f, this.xpos - dx, 410f);
+		float xr = X.MMX(-410f, this.xpos + dx, 410f);
 		// Steps toward the side with more room inside the ±410 bounds.
-		num2 *= ((X.Abs(this.xpos - num3) > X.Abs(this.xpos - num4)) ? (-1f) : 1f);
+		dx *= ((X.Abs(this.xpos - xl) > X.Abs(this.xpos - xr)) ? (-1f) : 1f);
 		if (X.XORSP() < this.LV.allowTodokoori / this.todokoori)
 		{
 			this.todokoori += 1f;
 			if (this.LV.allowTodokooriShuffle >= 1f)
 			{
-				float num5 = (num4 - num3) * X.XORSP() + num3;
-				num2 = num5 - this.xpos;
+				dx = (xr - xl) * X.XORSP() + xl - this.xpos;
 			}
 			else
 			{
-				num2 *= -1f;
+				dx *= -1f;
 			}
 		}
 		else
 		{
 			this.todokoori = X.Mx(1f, this.todokoori - 1.6f);
 		}
-		this.xpos = X.MMX(-410f, this.xpos + num2, 410f);
+		this.xpos = X.MMX(-410f, this.xpos + dx, 410f);
 		if (X.XORSP() < this.LV.shotxprob)
 		{
-			float num6 = this.LV.shotxmin + (this.LV.shotxmax - this.LV.shotxmin) * X.XORSP();
-			float num8 = 536f;
+			float sx = this.LV.shotxmin + (this.LV.shotxmax - this.LV.shotxmin) * X.XORSP();
+			float dy = 536f;
 			// Angled shots keep the drop time of a vertical 536-unit fall: the path length is
 			// divided by yspd to get frames, and both speeds are derived from that.
-			float num9 = Mathf.Sqrt(num8 * num8 + num6 * num6) / dropItem.yspd;
-			float num10 = num8 / num9;
-			num6 *= ((X.XORSP() < 0.5) ? 1f : (-1f));
-			if ((this.xpos + num6 >= 410f || this.xpos + num6 < -410f) && X.XORSP() >= this.LV.shotxbounce)
+			float fr = Mathf.Sqrt(dy * dy + sx * sx) / dropItem.yspd;
+			float vy = dy / fr;
+			sx *= ((X.XORSP() < 0.5) ? 1f : (-1f));
+			if ((this.xpos + sx >= 410f || this.xpos + sx < -410f) && X.XORSP() >= this.LV.shotxbounce)
 			{
-				num6 *= -1f;
+				sx *= -1f;
 			}
-			dropItem.xspd = num6 / num9;
-			dropItem.yspd = num10;
-			dropItem._rotation01 = X.GA01(0f, 0f, num8, -num6);
+			dropItem.xspd = sx / fr;
+			dropItem.yspd = vy;
+			dropItem._rotation01 = X.GA01(0f, 0f, dy, -sx);
 		}
 		dropItem._x = this.xpos;
 		dropItem._y = 380f;
@@ -216,16 +214,16 @@ public class StageStt
 		dropItem._x /= 64f;
 		dropItem._y /= 64f;
 		DropObject dropObject = GM.DropCon.Make(this, dropItem, this.level);
-		float num11 = this.level;
+		float prelevel = this.level;
 		this.Info.fineValue(dropObject.objtype == GM.OBJ.STAR);
 		// Each whole level crossed by fineValue adds that level's levelDelay to the wait; missing
 		// entries add 0.
-		if (Mathf.Floor(num11) < Mathf.Floor(this.level))
+		if (Mathf.Floor(prelevel) < Mathf.Floor(this.level))
 		{
-			for (float num12 = num11; num12 < this.level; num12 += 1f)
+			for (float lv = prelevel; lv < this.level; lv += 1f)
 			{
-				int num13 = X.Int(num12);
-				this.nowcount += X.Int(X.Nm((num13 >= this.Info.levelDelay.Length) ? 0 : this.Info.levelDelay[num13], 0f));
+				int li = X.Int(lv);
+				this.nowcount += X.Int(X.Nm((li >= this.Info.levelDelay.Length) ? 0 : this.Info.levelDelay[li], 0f));
 			}
 			this.nowcount = X.Mx<int>(this.nowcount, 0);
 		}
@@ -252,9 +250,9 @@ public class StageStt
 	/// </summary>
 	public bool shieldInit()
 	{
-		bool flag = this.shieldTime <= 0;
+		bool ret = this.shieldTime <= 0;
 		this.shieldTime = 400;
-		return flag;
+		return ret;
 	}
 	public bool isShieldActive()
 	{
