@@ -70,28 +70,28 @@ public class CSPIC : MonoBehaviour
 		CSPIC.ASpDataAsset = new SkeletonDataAsset[16];
 		for (int i = 15; i >= 0; i--)
 		{
-			int num;
-			string text;
+			int fi;
+			string path;
 			if (i >= 9)
 			{
-				text = "SpineAnim/for_viewer/tama_cspic";
-				num = i - 9;
+				path = "SpineAnim/for_viewer/tama_cspic";
+				fi = i - 9;
 			}
 			else
 			{
-				text = "SpineAnim/tama_cspic";
+				path = "SpineAnim/tama_cspic";
 				if (i >= 7)
 				{
-					num = 80 + i - 7;
+					fi = 80 + i - 7;
 				}
 				else
 				{
-					num = i;
+					fi = i;
 				}
 			}
-			CSPIC.ATextures[i] = Resources.Load<Texture2D>(text + X.spr0(num, 2, '0') + "_00");
-			CSPIC.ATxAtlas[i] = Resources.Load<TextAsset>(text + X.spr0(num, 2, '0') + "_00.atlas");
-			CSPIC.ATxJson[i] = Resources.Load<TextAsset>(text + X.spr0(num, 2, '0') + "_00");
+			CSPIC.ATextures[i] = Resources.Load<Texture2D>(path + X.spr0(fi, 2, '0') + "_00");
+			CSPIC.ATxAtlas[i] = Resources.Load<TextAsset>(path + X.spr0(fi, 2, '0') + "_00.atlas");
+			CSPIC.ATxJson[i] = Resources.Load<TextAsset>(path + X.spr0(fi, 2, '0') + "_00");
 			SpineAtlasAsset spineAtlasAsset = CSPIC.ASpAtlasAsset[i] = ScriptableObject.CreateInstance<SpineAtlasAsset>();
 			spineAtlasAsset.Clear();
 			spineAtlasAsset.atlasFile = CSPIC.ATxAtlas[i];
@@ -134,10 +134,10 @@ public class CSPIC : MonoBehaviour
 		this.charaAnim.initialSkinName = "default";
 		this.charaAnim.loop = true;
 		this.charaAnim.timeScale = 1f;
-		string text = "main";
-		string text2 = string.Empty;
-		bool flag = false;
-		bool flag2 = false;
+		string anim = "main";
+		string emo = string.Empty;
+		bool loop = false;
+		bool emoloop = false;
 		this.anm_normal_rep_cnt = 0;
 		this.anm_fade_color_level_max = 0.7f;
 		// A positive mabataki_dryeye is a running countdown and a negative one is a stopped
@@ -149,30 +149,30 @@ public class CSPIC : MonoBehaviour
 		switch (this.anm_id)
 		{
 		case CSPIC.ANM.NORMAL:
-			text = "yokoyure";
+			anim = "yokoyure";
 			this.anm_t_fade = 8;
-			flag = true;
+			loop = true;
 			this.Mtr.SetColor("_FillColor", MTRX.ColWhite);
 			if (type == CSPIC.ATYPE.FORCE_DMG)
 			{
 				this.anm_normal_rep_cnt = 3;
-				text = "after_damage";
+				anim = "after_damage";
 			}
 			else if (type == CSPIC.ATYPE.TO_KO)
 			{
 				this.anm_normal_rep_cnt = 3;
-				text = "after_ko";
+				anim = "after_ko";
 			}
 			else if (type != CSPIC.ATYPE.INITS)
 			{
 				this.anm_normal_rep_cnt = 3;
 				if (anm == CSPIC.ANM.DAMAGE)
 				{
-					text = "after_damage";
+					anim = "after_damage";
 				}
 				else if (anm == CSPIC.ANM.KO)
 				{
-					text = "after_ko";
+					anim = "after_ko";
 				}
 				else
 				{
@@ -216,11 +216,11 @@ public class CSPIC : MonoBehaviour
 			this.anm_fade_color_level_max = 0.7f;
 			this.Mtr.SetColor("_FillColor", MTRX.cola.Set(4290014337u).C);
 			this.anm_t_fade = 50;
-			text = ((type == CSPIC.ATYPE.TO_KO) ? "main_ko" : text);
-			text2 = ((type == CSPIC.ATYPE.TO_KO) ? "dmg_emo2" : "dmg_emo1");
+			anim = ((type == CSPIC.ATYPE.TO_KO) ? "main_ko" : anim);
+			emo = ((type == CSPIC.ATYPE.TO_KO) ? "dmg_emo2" : "dmg_emo1");
 			break;
 		case CSPIC.ANM.KO:
-			flag = true;
+			loop = true;
 			this.anm_fade_color_level_max = 0.6f;
 			this.anm_t_fade = 70;
 			this.Mtr.SetColor("_FillColor", MTRX.cola.Set(4286938753u).C);
@@ -228,30 +228,29 @@ public class CSPIC : MonoBehaviour
 			this.mabataki_dryeye = (float)(100u + X.xors() % 40u);
 			break;
 		case CSPIC.ANM.CLEAR:
-			flag = true;
+			loop = true;
 			this.anm_fade_color_level_max = 1f;
 			this.mabataki_dryeye = (float)(140u + X.xors() % 40u);
 			this.Mtr.SetColor("_FillColor", MTRX.ColWhite);
 			break;
 		case CSPIC.ANM.FAILED:
-			flag = true;
+			loop = true;
 			this.anm_fade_color_level_max = 1f;
 			this.Mtr.SetColor("_FillColor", MTRX.ColWhite);
-			text2 = ((type == CSPIC.ATYPE.TO_KO) ? "emotion_damaged" : "emotion");
-			flag2 = true;
+			emo = ((type == CSPIC.ATYPE.TO_KO) ? "emotion_damaged" : "emotion");
+			emoloop = true;
 			this.mabataki_dryeye = 0f;
 			break;
 		}
 		this.anm_type = type;
 		this.charaAnim.Initialize(true);
 		this.charaState = this.charaAnim.state;
-		this.charaState.SetAnimation(0, text, flag);
+		this.charaState.SetAnimation(0, anim, loop);
 		// Track 2 holds the emotion overlay, and it starts at once without blending.
-		if (text2 != string.Empty)
+		if (emo != string.Empty)
 		{
-			this.charaState.SetAnimation(2, text2, flag2);
-			TrackEntry current = this.charaState.GetCurrent(2);
-			current.MixTime = 0f;
+			this.charaState.SetAnimation(2, emo, emoloop);
+			this.charaState.GetCurrent(2).MixTime = 0f;
 		}
 		// Initialize resets the speed, so a running pause has to be applied again.
 		if (this.isPause())
@@ -398,9 +397,7 @@ public class CSPIC : MonoBehaviour
 			}
 			if (this.anm_normal_rep_cnt > 0)
 			{
-				int num = this.anm_normal_rep_cnt - 1;
-				this.anm_normal_rep_cnt = num;
-				if (num == 0)
+				if (--this.anm_normal_rep_cnt == 0)
 				{
 					this.charaState.SetAnimation(0, "yokoyure", true);
 				}
