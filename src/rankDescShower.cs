@@ -29,45 +29,44 @@ public class RankDescShower : MonoBehaviour
 
 	public RankDescShower redrawRanks(int stage, int cur_rank)
 	{
-		int num = 6;
-		int num2 = 0;
+		int last = 6;
+		int pre = 0;
 		// Runs to i == 6; SCX.AArankScores is read only for i 0..5, and rank 6 gets -1, which
 		// prints an open-ended "n -" line.
-		for (int i = 0; i <= num; i++)
+		for (int i = 0; i <= last; i++)
 		{
-			int num3 = (i == num) ? (-1) : SCX.AArankScores[stage, i];
-			int num4;
+			int score = (i == last) ? (-1) : SCX.AArankScores[stage, i];
+			int col;
 			// Ranks 0..3 go in the left column, 4..6 in the right; rows are spaced 73.3px apart
 			// from y=110 down to y=-110.
 			if (i >= 4)
 			{
-				num4 = 1;
+				col = 1;
 			}
 			else
 			{
-				num4 = 0;
+				col = 0;
 			}
-			int num5 = num4;
-			int num6 = i % 4;
-			float num7 = -210f + 340f * (-0.5f + (float)num5);
-			float num8 = (float)(-220) * (-0.5f + (float)num6 / 3f);
+			int row = i % 4;
+			float x = -210f + 340f * (-0.5f + (float)col);
+			float y = -220f * (-0.5f + (float)row / 3f);
 			this.MdC.Col = MTRX.ColWhite;
 			if (i == cur_rank)
 			{
-				this.kadomaru_posx = num7;
-				this.kadomaru_posy = num8;
+				this.kadomaru_posx = x;
+				this.kadomaru_posy = y;
 				this.MdC.Col = (this.MdB.Col = C32.d2c(4294705041U));
 			}
 			// Each line reads from the previous threshold up to this threshold minus one; example:
 			// previous 0, threshold 500 gives "0 -\n   499".
-			this.Chr.DrawScaleStringTo(this.MdC, (num3 >= 0) ? (string.Concat(new string[]
+			this.Chr.DrawScaleStringTo(this.MdC, (score >= 0) ? (string.Concat(new string[]
 			{
-				num2.ToString(),
+				pre.ToString(),
 				" -\n   ",
-				((int)(num3 - 1)).ToString()
-			})) : (num2 + " -"), num7 + 30f, num8, 2f, 2f, ALIGN.CENTER, ALIGNY.MIDDLE, false, 0f, 0f, null);
-			this.MdR.DrawRotaGraph(num7 - 90f, num8, 2f, 0f, MTRX.ARankStarChar[i], false);
-			num2 = num3;
+				(score - 1).ToString()
+			})) : (pre + " -"), x + 30f, y, 2f, 2f, ALIGN.CENTER, ALIGNY.MIDDLE, false, 0f, 0f, null);
+			this.MdR.DrawRotaGraph(x - 90f, y, 2f, 0f, MTRX.ARankStarChar[i], false);
+			pre = score;
 		}
 		this.MdC.updateForMeshRenderer(false);
 		this.MdR.updateForMeshRenderer(false);
@@ -85,12 +84,12 @@ public class RankDescShower : MonoBehaviour
 	{
 		if (this.t >= 0)
 		{
-			float num = X.ZSIN((float)this.t, (float)30);
+			float tz = X.ZSIN((float)this.t, 30f);
 			// During the first frames the curtain and the text fade in together through setAlpha.
 			if (this.t <= 35 && X.D)
 			{
-				global::StageSelector.DrawBgCurtain(num, this.MdBg);
-				this.setAlpha(num);
+				global::StageSelector.DrawBgCurtain(tz, this.MdBg);
+				this.setAlpha(tz);
 			}
 			if (X.D)
 			{
@@ -109,16 +108,16 @@ public class RankDescShower : MonoBehaviour
 		}
 		else
 		{
-			float num2 = X.ZSIN((float)(-this.t--), (float)30);
-			if (num2 >= 1f)
+			float tz = X.ZSIN((float)(-this.t--), 30f);
+			if (tz >= 1f)
 			{
 				global::UnityEngine.Object.Destroy(base.gameObject);
 				return false;
 			}
 			if (X.D)
 			{
-				global::StageSelector.DrawBgCurtain(1f - num2, this.MdBg);
-				this.setAlpha(1f - num2);
+				global::StageSelector.DrawBgCurtain(1f - tz, this.MdBg);
+				this.setAlpha(1f - tz);
 			}
 		}
 		return true;
