@@ -121,12 +121,12 @@ public class SCX {
 		}
 	}
 	/** スコアルックアップ */
-	public static int calcRank(int num, int score) {
+	public static int calcRank(int stagenum, int score) {
 		// Walks thresholds from SSS down, e.g. 8600 on stage 0 fails 9000, passes 8500, giving 5
 		// (SS).
 		int rt = 6;
 		for (int i = rt - 1; i >= 0; i--) {
-			if (SCX.AArankScores [num, i] > score) {
+			if (SCX.AArankScores [stagenum, i] > score) {
 				rt--;
 			} else break;
 		}
