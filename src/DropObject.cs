@@ -24,7 +24,7 @@ public class DropObject : MonoBehaviour
 	{
 		// -1000 is the starting value of prepare and means this object has never been set up, so
 		// the pauseable drawers are registered only once.
-		bool flag = this.prepare == -1000;
+		bool first = this.prepare == -1000;
 		this.Di = _Di;
 		this.xspd = this.Di.xspd;
 		this.yspd = this.Di.yspd;
@@ -58,7 +58,7 @@ public class DropObject : MonoBehaviour
 				this.CollisionMain.radius = DropObject.bomb_collision_r0;
 			}
 		}
-		if (flag)
+		if (first)
 		{
 			if (this.Di.objtype == GM.OBJ._ITEM_BASE || this.Di.objtype == GM.OBJ.ITEM_SHIELD || this.Di.objtype == GM.OBJ.ITEM_SPEEDUP)
 			{
@@ -121,7 +121,7 @@ public class DropObject : MonoBehaviour
 	}
 	public bool run()
 	{
-		bool flag = false;
+		bool remove = false;
 		if (this.prepare > 0)
 		{
 			this.prepare--;
@@ -133,10 +133,10 @@ public class DropObject : MonoBehaviour
 		}
 		else
 		{
-			Vector2 vector = base.transform.position;
+			Vector2 pos = base.transform.position;
 			// The object bounces off the side walls at ±6.40625, and the speed flips only when it
 			// moves outward, so it cannot stick at the wall.
-			if ((vector.x >= 6.40625f && this.xspd > 0f) || (vector.x <= -6.40625f && this.xspd < 0f))
+			if ((pos.x >= 6.40625f && this.xspd > 0f) || (pos.x <= -6.40625f && this.xspd < 0f))
 			{
 				this.xspd *= -1f;
 				this.fineSpeed();
@@ -145,24 +145,24 @@ public class DropObject : MonoBehaviour
 			{
 				// A bomb explodes on reaching the floor line, on contact with the player, or on
 				// its first frame after the explosion started.
-				if (this.shielded == 1 || vector.y <= -2.4375f)
+				if (this.shielded == 1 || pos.y <= -2.4375f)
 				{
-					flag = true;
+					remove = true;
 				}
-				if (this.hitted_pr && (!X.DEBUG || !IN.isDebugOn()) && GM.CS.initDamage(vector.x, this.hpplus))
+				if (this.hitted_pr && (!X.DEBUG || !IN.isDebugOn()) && GM.CS.initDamage(pos.x, this.hpplus))
 				{
-					flag = true;
+					remove = true;
 				}
-				if (flag && this.shielded == 0)
+				if (remove && this.shielded == 0)
 				{
 					this.shielded = 1;
-					GM.EF.setE("mesh_bomb_explode", vector.x, vector.y, 0f, 4, 0);
-					GM.EF.PtcN("bomb_explode_circle", vector.x, vector.y, DropObject.bomb_collision_extend * IN.ppu, 0, 0);
-					GM.EF.PtcN("bomb_explode_rest", vector.x, vector.y, DropObject.bomb_collision_extend * IN.ppu - 5f, 0, 3);
+					GM.EF.setE("mesh_bomb_explode", pos.x, pos.y, 0f, 4, 0);
+					GM.EF.PtcN("bomb_explode_circle", pos.x, pos.y, DropObject.bomb_collision_extend * IN.ppu, 0, 0);
+					GM.EF.PtcN("bomb_explode_rest", pos.x, pos.y, DropObject.bomb_collision_extend * IN.ppu - 5f, 0, 3);
 					SND.play("dropbomb");
 					// The explosion keeps the object alive one more frame with a wider collider;
 					// shielded is 1, so it is removed on the next run.
-					flag = false;
+					remove = false;
 					if (!this.hitted_pr)
 					{
 						this.spr_enabled = false;
@@ -174,12 +174,12 @@ public class DropObject : MonoBehaviour
 			}
 			else
 			{
-				bool flag2 = this.objtype == GM.OBJ.STAR || this.objtype == GM.OBJ.STARL;
+				bool is_star = this.objtype == GM.OBJ.STAR || this.objtype == GM.OBJ.STARL;
 				if ((this.hitted_pr || (X.DEBUG && IN.isDebugOn())) && this.getStar())
 				{
-					flag = true;
+					remove = true;
 				}
-				else if (vector.y <= -2.4375f || this.shielded > 0)
+				else if (pos.y <= -2.4375f || this.shielded > 0)
 				{
 					// With a shield up, an item rests on the floor for up to 160 frames and blinks
 					// faster in the last 60 before it counts as lost.
@@ -200,13 +200,13 @@ public class DropObject : MonoBehaviour
 					else
 					{
 						GM.DropCon.AddLostCount(this.objtype);
-						flag = true;
-						GM.EF.PtcST(flag2 ? "drop_star" : "drop_item", new float[]
+						remove = true;
+						GM.EF.PtcST(is_star ? "drop_star" : "drop_item", new float[]
 						{
-							vector.x,
+							pos.x,
 							GM.underpos
 						});
-						if (flag2)
+						if (is_star)
 						{
 							if (GM.isEndless())
 							{
@@ -222,7 +222,7 @@ public class DropObject : MonoBehaviour
 			this.hitted_pr = false;
 		}
 		// Returns false when the object should be removed.
-		return !flag;
+		return !remove;
 	}
 	public void WakeUpFromPause()
 	{

@@ -51,12 +51,12 @@ public class DropObjectContainer
 	/// </summary>
 	public bool run()
 	{
-		bool flag = false;
+		bool active = false;
 		foreach (KeyValuePair<GM.OBJ, DropObjectPool> keyValuePair in OPool)
 		{
-			flag = keyValuePair.Value.run() || flag;
+			active = keyValuePair.Value.run() || active;
 		}
-		return flag;
+		return active;
 	}
 
 	public void initS()
@@ -98,14 +98,14 @@ public class DropObjectContainer
 	{
 		if (objtype == GM.OBJ.DEF)
 		{
-			int num = 0;
+			int cnt = 0;
 			{
 				foreach (KeyValuePair<GM.OBJ, DropObjectPool> keyValuePair in OPool)
 				{
-					num += keyValuePair.Value.getDropCount(level);
+					cnt += keyValuePair.Value.getDropCount(level);
 				}
 			}
-			return num;
+			return cnt;
 		}
 		GM.OBJ objcat = ((objtype != GM.OBJ.FASTBOMB) ? objtype : GM.OBJ.BOMB);
 		DropObjectPool dropObjectPool = this.OPool[objcat];

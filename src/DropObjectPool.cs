@@ -48,37 +48,36 @@ public class DropObjectPool : ObjPool<DropObject>
 	/// </summary>
 	public bool run()
 	{
-		int num = 0;
-		int num2 = 0;
+		int ti = 0;
+		int removed = 0;
 		for (int i = 0; i < this.LEN_ACT; i++)
 		{
 			DropObject dropObject;
-			if (num2 == 0)
+			if (removed == 0)
 			{
 				dropObject = this.AItem[i];
 			}
 			else
 			{
-				// num2 items have been removed before i, so each survivor shifts back by that many
+				// removed counts the items pooled before i, so each survivor shifts back by that many
 				// slots.
-				dropObject = (this.AItem[i - num2] = this.AItem[i]);
+				dropObject = (this.AItem[i - removed] = this.AItem[i]);
 			}
-			DropObject dropObject2 = dropObject;
-			if (!dropObject2.run())
+			if (!dropObject.run())
 			{
-				this.Pool(1, dropObject2);
-				num2++;
+				this.Pool(1, dropObject);
+				removed++;
 			}
 		}
-		if (num2 > 0)
+		if (removed > 0)
 		{
 			// Nulls the now-unused tail so pooled items are not also held in the active range.
-			num = this.LEN_ACT - num2;
-			while (num < this.LEN_ACT)
+			ti = this.LEN_ACT - removed;
+			while (ti < this.LEN_ACT)
 			{
-				this.AItem[num++] = null;
+				this.AItem[ti++] = null;
 			}
-			this.LEN_ACT -= num2;
+			this.LEN_ACT -= removed;
 		}
 		return this.LEN_ACT > 0;
 	}
@@ -89,15 +88,15 @@ public class DropObjectPool : ObjPool<DropObject>
 		{
 			return this.drop_cnt;
 		}
-		int num = 0;
+		int cnt = 0;
 		for (int i = 0; i < this.drop_cnt; i++)
 		{
 			if (this.Adrop[i] == level)
 			{
-				num++;
+				cnt++;
 			}
 		}
-		return num;
+		return cnt;
 	}
 
 	public int getLostCount()
