@@ -58,10 +58,10 @@ public class StageSelector : MonoBehaviour
 	{
 		if (this.t >= 0)
 		{
-			float num = X.ZSIN((float)this.t, (float)30);
+			float tz = X.ZSIN((float)this.t, 30f);
 			if (this.t <= 35 && X.D)
 			{
-				global::StageSelector.DrawBgCurtain(num, this.MdBg);
+				global::StageSelector.DrawBgCurtain(tz, this.MdBg);
 			}
 			if (IN.cancel2())
 			{
@@ -74,15 +74,15 @@ public class StageSelector : MonoBehaviour
 		}
 		else
 		{
-			float num2 = X.ZSIN((float)(-this.t--), (float)30);
-			if (num2 >= 1f)
+			float tz = X.ZSIN((float)(-this.t--), 30f);
+			if (tz >= 1f)
 			{
 				global::UnityEngine.Object.Destroy(base.gameObject);
 				return;
 			}
 			if (X.D)
 			{
-				global::StageSelector.DrawBgCurtain(1f - num2, this.MdBg);
+				global::StageSelector.DrawBgCurtain(1f - tz, this.MdBg);
 			}
 		}
 		// Runs in both phases so the buttons keep animating while the curtain closes.
@@ -98,8 +98,8 @@ public class StageSelector : MonoBehaviour
 		}
 		// Titles are always the numbers given in Awake, so int.Parse cannot fail here; a locked
 		// endless click is reported as empty, the same as no click.
-		int num = int.Parse(clickedTitle);
-		if (GM.isEndless(num) && !SCX.endlessOpened())
+		int stagenum = int.Parse(clickedTitle);
+		if (GM.isEndless(stagenum) && !SCX.endlessOpened())
 		{
 			clickedTitle = string.Empty;
 		}
@@ -157,12 +157,12 @@ public class StageSelector : MonoBehaviour
 	{
 		// Curtain height grows with tz up to 280px, with a blur of a third of that; example: tz
 		// 0.5 gives height 140 and blur 46.2.
-		float num = 280f * tz;
-		float num2 = num * 0.33f;
+		float h = 280f * tz;
+		float blur = h * 0.33f;
 		C32 c = MTRX.cola.Set(2852126720U).mulA(tz);
 		MdBg.ColGrd.Set(c).setA(0f);
 		MdBg.Col = c.C;
-		MdBg.BluredCurtain(0f, 0f, IN.w, num, num2, true, false);
+		MdBg.BluredCurtain(0f, 0f, IN.w, h, blur, true, false);
 		MdBg.updateForMeshRenderer(false);
 	}
 

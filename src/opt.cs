@@ -88,10 +88,10 @@ public class OPT : MonoBehaviour
 		{
 			// t goes up by 1 per frame (below), so the 30-step fade-in lasts 30 frames and the
 			// curtain stops redrawing after t passes 35.
-			float num = X.ZSIN((float)this.t, (float)30);
+			float tz = X.ZSIN((float)this.t, 30f);
 			if (this.t <= 35 && X.D)
 			{
-				global::StageSelector.DrawBgCurtain(num, this.MdBg);
+				global::StageSelector.DrawBgCurtain(tz, this.MdBg);
 			}
 			if (IN.cancel2())
 			{
@@ -105,15 +105,15 @@ public class OPT : MonoBehaviour
 		{
 			// -t-- reads 1, 2, 3... as t falls, so the curtain closes over 30 frames and then the
 			// object is destroyed.
-			float num2 = X.ZSIN((float)(-this.t--), (float)30);
-			if (num2 >= 1f)
+			float tz = X.ZSIN((float)(-this.t--), 30f);
+			if (tz >= 1f)
 			{
 				global::UnityEngine.Object.Destroy(base.gameObject);
 				return;
 			}
 			if (X.D)
 			{
-				global::StageSelector.DrawBgCurtain(1f - num2, this.MdBg);
+				global::StageSelector.DrawBgCurtain(1f - tz, this.MdBg);
 			}
 			return;
 		}
@@ -196,19 +196,19 @@ public class OPT : MonoBehaviour
 	{
 		try
 		{
-			string[] array = str.Split(new char[]
+			string[] A = str.Split(new char[]
 			{
 				','
 			});
 			// Each value is clamped: AF to 1..4, volumes to 0..100, with 1 or 80 when a field does
 			// not parse.
-			X.AF = (int)X.MMX(1f, X.Nm(array[0], 1f), 4f);
-			SND.volume_int = (int)X.MMX(0f, X.Nm(array[1], 80f), 100f);
-			BGM.volume = (int)X.MMX(0f, X.Nm(array[2], 80f), 100f);
-			GM.ui_left = X.Nm(array[3], 0f) == 0f;
+			X.AF = (int)X.MMX(1f, X.Nm(A[0], 1f), 4f);
+			SND.volume_int = (int)X.MMX(0f, X.Nm(A[1], 80f), 100f);
+			BGM.volume = (int)X.MMX(0f, X.Nm(A[2], 80f), 100f);
+			GM.ui_left = X.Nm(A[3], 0f) == 0f;
 			// A short or null string throws inside the try; the catch stops there, so earlier
 			// fields keep their parsed values and later ones keep what they had.
-			OPT.window_mode = array[4] == "1";
+			OPT.window_mode = A[4] == "1";
 		}
 		catch
 		{
