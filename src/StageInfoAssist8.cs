@@ -278,7 +278,7 @@ public class StageInfoAssist8 : StageInfoAssist
 				float amplitude = 8f + 13f * ((lv > this.LV.snake0) ? 1f : lvRatio);
 				this.snakeang += angSpeed * stage.LV.count;
 				Vector2 baseVel = new Vector2(0f, stack.yspd);
-				Vector2 rotated = X.ROTV2e(baseVel, (X.Sin(this.snakeang / 180f * 3.1415927f) * amplitude + this.snakeas) * 3.1415927f / 180f);
+				Vector2 rotated = X.ROTV2e(baseVel, (X.Sin(this.snakeang / 180f * X.PI) * amplitude + this.snakeas) * X.PI / 180f);
 				stack.xspd = rotated.x;
 				stack.yspd = rotated.y;
 				// stage.xpos and snakeas ease toward their targets by snakedepxspd per drop,
@@ -333,7 +333,7 @@ public class StageInfoAssist8 : StageInfoAssist
 						this.curtainprepareplus = 0f;
 					}
 					Vector2 baseVel = new Vector2(0f, this.curtainyspd * 0.7f);
-					Vector2 rotated = X.ROTV2e(baseVel, angle * 3.1415927f / 180f);
+					Vector2 rotated = X.ROTV2e(baseVel, angle * X.PI / 180f);
 					stack.xspd = rotated.x;
 					stack.yspd = rotated.y;
 					return;

@@ -36,17 +36,17 @@ public class StarLargeDrawer : MonoBehaviour
 	{
 		int totalframe = IN.totalframe;
 		C32 cola = MTRX.cola.White();
-		float num2 = 0.7f;
+		float scale = 0.7f;
 		// Base alpha pulses between 0.4 and 1.0 every 130 frames, and the base turns backwards
 		// once per 660 frames.
-		this.MdBase.Col = cola.setA1(0.7f + 0.3f * X.Cos((float)totalframe / 130f * 3.1415927f * 2f)).C;
-		this.MdBase.DrawRotaGraphSP(0f, 0f, num2, -(float)totalframe / 660f * 6.2831855f, StarLargeDrawer.AImg[0], false);
+		this.MdBase.Col = cola.setA1(0.7f + 0.3f * X.Cos((float)totalframe / 130f * X.PI * 2f)).C;
+		this.MdBase.DrawRotaGraphSP(0f, 0f, scale, -(float)totalframe / 660f * X.PI2, StarLargeDrawer.AImg[0], false);
 		this.MdBase.updateForMeshRenderer(false);
-		this.MdS.DrawRotaGraphSP(0f, 0f, num2, (float)totalframe / 440f * 6.2831855f, StarLargeDrawer.AImg[2], false);
+		this.MdS.DrawRotaGraphSP(0f, 0f, scale, (float)totalframe / 440f * X.PI2, StarLargeDrawer.AImg[2], false);
 		this.MdS.updateForMeshRenderer(false);
 		// Aura alpha swings between 0 and 0.4 in step with the base pulse.
-		this.MdAula.Col = cola.setA1(0.2f + 0.2f * X.Cos((float)totalframe / 130f * 3.1415927f * 2f)).C;
-		this.MdAula.DrawRotaGraphSP(0f, 0f, num2, -(float)totalframe / 520f * 6.2831855f, StarLargeDrawer.AImg[1], false);
+		this.MdAula.Col = cola.setA1(0.2f + 0.2f * X.Cos((float)totalframe / 130f * X.PI * 2f)).C;
+		this.MdAula.DrawRotaGraphSP(0f, 0f, scale, -(float)totalframe / 520f * X.PI2, StarLargeDrawer.AImg[1], false);
 		this.MdAula.updateForMeshRenderer(false);
 	}
 	private MultiMeshRenderer MMRD;
