@@ -38,9 +38,9 @@ public class ButtonSkinSCStageSelector : ButtonSkin
         MfChr = MMRD.GetMeshRenderer(MdChr);
 
         // The button title must hold a stage index as digits; int.Parse throws on anything else.
-        int num = int.Parse(_B.title);
-        cleared = SCX.isStageCleared(num);
-        if (GM.isEndless(num))
+        int stagenum = int.Parse(_B.title);
+        cleared = SCX.isStageCleared(stagenum);
+        if (GM.isEndless(stagenum))
         {
             title = "Endless";
             title_align = ALIGN.CENTER;
@@ -48,7 +48,7 @@ public class ButtonSkinSCStageSelector : ButtonSkin
         }
         else
         {
-            title = num + 1 + "";
+            title = stagenum + 1 + "";
             // The stage index is zero-based, so index 0 reads "1st Stage" and index 11 reads "12th
             // Stage". Only "1", "2" and "3" get a special suffix.
             title = title + (title == "1" ? "st" : (title == "2" ? "nd" : (title == "3" ? "rd" : "th"))) + " Stage";
@@ -56,9 +56,9 @@ public class ButtonSkinSCStageSelector : ButtonSkin
 
         fine_continue_flags = 1u;
 
-        int hiscore = SCX.getHiScore(num);
+        int hiscore = SCX.getHiScore(stagenum);
         // rank stays -1 when there is no high score, and Fine then draws no rank star.
-        if (hiscore > 0) rank = SCX.calcRank(num, hiscore);
+        if (hiscore > 0) rank = SCX.calcRank(stagenum, hiscore);
 
         MdRank = makeMesh(MTRX.blend2Mtr(BLEND.NORMALBORDER8, MTRX.ARankStarChar[0]));
         MfRank = MMRD.GetMeshRenderer(MdRank);

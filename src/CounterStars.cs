@@ -24,18 +24,18 @@ public class CounterStars : CharCounter
 			// out-of-range characters in ColorOut and then the number in yellow.
 			this.norma_ = value;
 			this.suffix = "C7/";
-			string text = this.norma_.ToString();
-			int num = this.digit - text.Length;
-			if (num > 0)
+			string str = this.norma_.ToString();
+			int pad = this.digit - str.Length;
+			if (pad > 0)
 			{
 				this.suffix = this.suffix + "C{" + C32.Color32ToCodeText(this.ColorOut) + "}";
-				for (int i = 0; i < num; i++)
+				for (int i = 0; i < pad; i++)
 				{
 					this.suffix += this.character_for_outdigit;
 				}
 			}
 			this.suffix = this.suffix + "C{" + C32.Color32ToCodeText(this.color_yellow) + "}";
-			this.suffix += text;
+			this.suffix += str;
 			this.fine_flag = true;
 		}
 	}
@@ -54,10 +54,10 @@ public class CounterStars : CharCounter
 	public void addStarCount(int val = 1)
 	{
 		this.counter_value += (float)val;
-		int num = (int)this.counter_value;
+		int cnt = (int)this.counter_value;
 		// The blink starts only when the count exactly reaches the quota, so going past it does
 		// not start it again.
-		if (num == this.norma)
+		if (cnt == this.norma)
 		{
 			this.ColorIn = this.color_blink;
 			this.t_blink = 180;

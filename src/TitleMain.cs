@@ -117,10 +117,10 @@ public class TitleMain : MonoBehaviour
 		}
 		try
 		{
-			Camera component = GameObject.Find("Main Camera").GetComponent<Camera>();
-			if (component != null)
+			Camera Cam = GameObject.Find("Main Camera").GetComponent<Camera>();
+			if (Cam != null)
 			{
-				component.backgroundColor = MTRX.ColWhite;
+				Cam.backgroundColor = MTRX.ColWhite;
 			}
 		}
 		catch
