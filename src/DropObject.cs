@@ -264,7 +264,7 @@ public class DropObject : MonoBehaviour
 	{
 		return this.Di;
 	}
-	public Rigidbody2D get_R2D()
+	public Rigidbody2D getR2D()
 	{
 		return this.R2D;
 	}

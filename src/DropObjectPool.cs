@@ -118,7 +118,7 @@ public class DropObjectPool : ObjPool<DropObject>
 		for (int i = 0; i < this.LEN_ACT; i++)
 		{
 			DropObject dropObject = this.AItem[i];
-			Rigidbody2D r2D = dropObject.get_R2D();
+			Rigidbody2D r2D = dropObject.getR2D();
 			if (f)
 			{
 				r2D.isKinematic = false;

@@ -313,7 +313,7 @@ public class StageTests
 			{
 				Steer.Toward(s, star.transform.position.x);
 				// At the top of the jump, 35 frames on, the star is to be 3.9 over the floor.
-				if (!jumped && sy + star.get_R2D().velocity.y * 35f / 60f < floor + 3.9f)
+				if (!jumped && sy + star.getR2D().velocity.y * 35f / 60f < floor + 3.9f)
 				{
 					s.Hold("UpArrow", 40);
 					jumped = true;
