@@ -268,7 +268,6 @@ public class CSPIC : MonoBehaviour
 		{
 			CSPIC.prepareSpineData();
 		}
-		GameObject gameObject = base.gameObject;
 		this.charaAnim = gameObject.AddComponent<SkeletonAnimation>();
 		this.meshRenderer = gameObject.GetComponent<MeshRenderer>();
 		this.meshRenderer.sortingLayerName = "UI2";
