@@ -117,11 +117,11 @@ public class Clock : MonoBehaviour {
 
 	public void runDraw() {
 		// Fast mode advances up to 3 frames of time per frame.
-		float _alltime = move_fast ? X.Mn(3, alltime) : 1;
+		float fcnt = move_fast ? X.Mn(3, alltime) : 1;
 		if (alltime > 0) {
-			val += timeLevelPerFrame * _alltime;
+			val += timeLevelPerFrame * fcnt;
 			// In endless mode the time budget is never used up.
-			if (!GM.isEndless()) alltime -= _alltime;
+			if (!GM.isEndless()) alltime -= fcnt;
 		}
 		float sR = cushion_sangR;
 		float dR = cushion_dangR;
