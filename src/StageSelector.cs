@@ -42,12 +42,12 @@ public class StageSelector : MonoBehaviour
 				}
 			}
 		}
-		ObjCarrierCon objCarrierCon = new ObjCarrierCon();
+		ObjCarrierCon Cc = new ObjCarrierCon();
 		this.Btns.carr_alpha_tz = true;
-		this.Btns.setCarrierContainer(objCarrierCon, true);
+		this.Btns.setCarrierContainer(Cc, true);
 		// Carrier lays buttons out in a 780px-wide grid of 4 per row, rows 148px apart, sliding in
 		// over 22 frames after a 2-frame delay.
-		objCarrierCon.Delay(2f).BoundsPx(780f, -148f, 4).StartShiftPx(0f, 0f, 22, string.Empty).BasePx(0f, 60f);
+		Cc.Delay(2f).BoundsPx(780f, -148f, 4).StartShiftPx(0f, 0f, 22, string.Empty).BasePx(0f, 60f);
 	}
 
 	private int t;
