@@ -58,7 +58,7 @@ public class OPT : MonoBehaviour
 		this.RadioFps.Make("30fps", string.Empty);
 		this.RadioFps.Make("20fps", string.Empty);
 		this.RadioFps.Make("15fps", string.Empty);
-		this.RadioFps.BasePx((float)0, (float)(100 + add_y)).BoundsPx((float)180, (float)-40, 2, true).MakeCaption(this.MMRD, "Effect FPS", 2f);
+		this.RadioFps.BasePx(0f, (float)(100 + add_y)).BoundsPx(180f, -40f, 2, true).MakeCaption(this.MMRD, "Effect FPS", 2f);
 		// Index 0 is "left", so ui_left true selects row 0; writeOptString keeps the same 0/1
 		// mapping.
 		this.RadioUiPos = new BtnContainerRadio<aBtn>(base.gameObject, GM.ui_left ? 0 : 1, 4);
@@ -67,17 +67,17 @@ public class OPT : MonoBehaviour
 		this.RadioUiPos.addChangedFn(new BtnContainerRadio<aBtn>.FnRadioBindings(this.fnChangedRadio));
 		this.RadioUiPos.Make("left", string.Empty);
 		this.RadioUiPos.Make("right", string.Empty);
-		this.RadioUiPos.BasePx((float)0, (float)(30 + add_y)).BoundsPx((float)180, (float)-40, 2, true).MakeCaption(this.MMRD, "UI Position", 2f);
-		aBtnMeter aBtnMeter = this.Btns.Make("SE volume", string.Empty);
-		aBtnMeter.addChangedFn(new aBtnMeter.FnMeterBindings(this.fnChangedMeter));
-		aBtnMeter.initMeter((float)0, (float)100, (float)10, (float)SND.volume_int, 0f);
-		IN.Scl(aBtnMeter, 2f, 2f, 1f);
-		IN.PosP(aBtnMeter, 0f, (float)(-40 + add_y), 0f);
-		aBtnMeter = this.Btns.Make("Bgm volume", string.Empty);
-		aBtnMeter.addChangedFn(new aBtnMeter.FnMeterBindings(this.fnChangedMeter));
-		aBtnMeter.initMeter((float)0, (float)100, (float)10, (float)BGM.volume, 0f);
-		IN.PosP(aBtnMeter, 0f, (float)(-110 + add_y), 0f);
-		IN.Scl(aBtnMeter, 2f, 2f, 1f);
+		this.RadioUiPos.BasePx(0f, (float)(30 + add_y)).BoundsPx(180f, -40f, 2, true).MakeCaption(this.MMRD, "UI Position", 2f);
+		aBtnMeter B = this.Btns.Make("SE volume", string.Empty);
+		B.addChangedFn(new aBtnMeter.FnMeterBindings(this.fnChangedMeter));
+		B.initMeter(0f, 100f, 10f, (float)SND.volume_int, 0f);
+		IN.Scl(B, 2f, 2f, 1f);
+		IN.PosP(B, 0f, (float)(-40 + add_y), 0f);
+		B = this.Btns.Make("Bgm volume", string.Empty);
+		B.addChangedFn(new aBtnMeter.FnMeterBindings(this.fnChangedMeter));
+		B.initMeter(0f, 100f, 10f, (float)BGM.volume, 0f);
+		IN.PosP(B, 0f, (float)(-110 + add_y), 0f);
+		IN.Scl(B, 2f, 2f, 1f);
 	}
 
 	public void Update()
