@@ -165,7 +165,7 @@ public class HpGage {
 
         if (cushion != 0)
         {
-            MtrCushion.SetColor("_Color", MTRX.cola.Set(col_cushion_a).blend(col_cushion_b, GM.gamet % 18 / (float)18).C);
+            MtrCushion.SetColor("_Color", MTRX.cola.Set(col_cushion_a).blend(col_cushion_b, GM.gamet % 18 / 18f).C);
 			MdBarCushion.clear();
 			if (cushion < 0)
 			{

@@ -164,7 +164,7 @@ public class ScPlayer : MonoBehaviour {
 		case CSST.DAMAGE:
 			// Keeps invulnerability at 130 - 30 = 100 frames for as long as the damage state
 			// lasts.
-			this.t_nodamage = (int)CSMAX.T_DAMAGE - (int)30;
+			this.t_nodamage = (int)CSMAX.T_DAMAGE - 30;
 			if (X.Abs (velo.x) > 0.046875f) {
 				velo.x *= 0.87f;
 			}
