@@ -118,16 +118,16 @@ public class DropObjectPool : ObjPool<DropObject>
 		for (int i = 0; i < this.LEN_ACT; i++)
 		{
 			DropObject dropObject = this.AItem[i];
-			Rigidbody2D r2D = dropObject.getR2D();
+			Rigidbody2D R2D = dropObject.getR2D();
 			if (f)
 			{
-				r2D.isKinematic = false;
+				R2D.isKinematic = false;
 				dropObject.WakeUpFromPause();
 			}
 			else
 			{
-				r2D.isKinematic = true;
-				r2D.Sleep();
+				R2D.isKinematic = true;
+				R2D.Sleep();
 			}
 		}
 	}
