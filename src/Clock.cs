@@ -79,8 +79,8 @@ public class Clock : MonoBehaviour {
 	/// Jumps the clock by _val; with the cushion on, the shown time catches up over frames while a
 	/// coloured arc marks the gap.
 	/// </summary>
-	public void addval(float _val, bool _useCushuion=true) {
-		if (_useCushuion) {
+	public void addval(float _val, bool _useCushion=true) {
+		if (_useCushion) {
 			// A jump in the opposite direction discards the pending catch-up.
 			if (_val * cushion < 0) {
 				cushion = 0;
