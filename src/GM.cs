@@ -655,7 +655,7 @@ public class GM : MonoBehaviour
 	/// </summary>
 	public static bool isEndless()
 	{
-		return Stt != null && Stt.num == 8 /* 固定で良し 仕様 */;
+		return Stt != null && Stt.stagenum == 8 /* 固定で良し 仕様 */;
 	}
 	public static bool isEndless(int i)
 	{
@@ -663,7 +663,7 @@ public class GM : MonoBehaviour
 	}
 	public static bool isFinalStage()
 	{
-		return Stt != null && Stt.num == 7 /* 固定で良し */ ;
+		return Stt != null && Stt.stagenum == 7 /* 固定で良し */ ;
 	}
 	public static bool isShieldActive()
 	{

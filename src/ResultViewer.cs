@@ -77,7 +77,7 @@ public class ResultViewer
 		this.EF.setLayer(LayerMask.NameToLayer("CSPIC"));
 		this.t = 0;
 		this.rankt = -ResultViewer.T_STAR_APPEAR;
-		this.stage_num = GM.Stt.num;
+		this.stage_num = GM.Stt.stagenum;
 		this.clear_rank = SCX.calcRank(this.stage_num, GM.getScore());
 		this.MMRD.activate();
 		this.MdFilter.clear(false);
@@ -161,7 +161,7 @@ public class ResultViewer
 			}
 			// Advances the stage before the fader finishes, so the later initS call loads the next
 			// stage rather than the one just played.
-			GM.Stt.num++;
+			GM.Stt.stagenum++;
 			this.Tf.resetAnim(TFANIM.ARROW_R, false, 0f, 0);
 		}
 		else
@@ -223,7 +223,7 @@ public class ResultViewer
 			case ResultViewer.STATE.PAUSING_RETRY:
 				if (this.Tf == null)
 				{
-					GM.Instance.initS(GM.Stt.num);
+					GM.Instance.initS(GM.Stt.stagenum);
 				}
 				break;
 			case ResultViewer.STATE.PAUSING_BACK_TO_TITLE_TRANSPOSE:
@@ -389,7 +389,7 @@ public class ResultViewer
 					{
 						if (this.state == ResultViewer.STATE.QUITING)
 						{
-							GM.Instance.initS(GM.Stt.num);
+							GM.Instance.initS(GM.Stt.stagenum);
 						}
 						if (this.state == ResultViewer.STATE.BACK_TO_TITLE_TRANSPOSE)
 						{

@@ -92,12 +92,12 @@ public class StageInfo {
 
 		this.levelDelay = new int[0];
 
-		this.norma = StageInfo.stageNormas [this.Stage.num];
-		this.miss = StageInfo.stageMisses [this.Stage.num];
+		this.norma = StageInfo.stageNormas [this.Stage.stagenum];
+		this.miss = StageInfo.stageMisses [this.Stage.stagenum];
 		this.endless = false;
 
 		bool is_invert_EXP = true;
-		switch (this.Stage.num) {
+		switch (this.Stage.stagenum) {
 		case 0:
 			this.bomb = 0;
 			this.fastbombrate = 0;
@@ -671,6 +671,6 @@ public class StageInfo {
 		return (int)(ftm + 150 + preparetime + fin_clear_time + this.endWait + 30 + X.sum(this.levelDelay)+this.allcountplus);
 	}
 	public int getStageNum () {
-		return this.Stage.num;
+		return this.Stage.stagenum;
 	}
 }

@@ -11,7 +11,7 @@ public class StageStt
 	{
 		GM.btnReset(true);
 		this.deleteAllStar(effflag);
-		this.num = _stagenum;
+		this.stagenum = _stagenum;
 		this.prexpos = (this.xpos = 0f);
 		this.level = 0f;
 		this.fastmiss = -1;
@@ -44,7 +44,7 @@ public class StageStt
 		this.shieldTime = 0;
 		this.starsIndex = 0;
 		this.active_dropobject_exists = true;
-		X.dl("stagenum:" + this.num, false);
+		X.dl("stagenum:" + this.stagenum, false);
 		this.frame = 0;
 		this.hitBombCount = 0;
 	}
@@ -263,7 +263,7 @@ public class StageStt
 		// Progress on a 0..1024 scale, e.g. frame 300 of alltime 600 gives 512.
 		return X.IntR((float)this.frame / this.alltime * 1024f);
 	}
-	public int num;
+	public int stagenum;
 	public float level;
 	private GM.SSTATE state;
 	public StageSttLv LV;

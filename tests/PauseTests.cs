@@ -71,7 +71,7 @@ public class PauseTests
 		s.Press("Z");
 		Assert.True(s.RunUntil(() => !GM.isPause(), 100));
 		Assert.True(s.Printed("play gameinit"));
-		Assert.Equal(0, GM.Stt.num);
+		Assert.Equal(0, GM.Stt.stagenum);
 		Assert.Equal(0, GM.getScore());
 		Assert.Equal(0, GM.getStarCount());
 		Assert.Equal(GM.Stt.Info.firsttimelevel, GM.getClockValue(true));

@@ -38,7 +38,7 @@ public class ResultTests
 		Assert.Equal("nextstage", Kit.Focused());
 		s.Press("Z");
 		Assert.True(s.RunUntil(() => s.Printed("stagenum:1"), 200));
-		Assert.Equal(1, GM.Stt.num);
+		Assert.Equal(1, GM.Stt.stagenum);
 		Assert.Equal(0, GM.getScore());
 		Assert.Equal(0, GM.getStarCount());
 		Assert.Equal(GM.Stt.Info.firsttimelevel, GM.getClockValue(true));
@@ -86,7 +86,7 @@ public class ResultTests
 		Assert.Equal("retry", Kit.Focused());
 		s.Press("Z");
 		Assert.True(s.RunUntil(() => !GM.ResView.isActive(), 200));
-		Assert.Equal(0, GM.Stt.num);
+		Assert.Equal(0, GM.Stt.stagenum);
 		Assert.Equal(0, GM.Stt.frame);
 		Assert.Equal(0, GM.getScore());
 	}
