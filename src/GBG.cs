@@ -354,7 +354,7 @@ public class GBG : MonoBehaviour
 		this.redraw_flag = false;
 		if (first)
 		{
-			new BM().setPointer((Color32*)NativeArrayUnsafeUtility.GetUnsafePtr<Color32>(this.Abits), GBG.bmw, GBG.bmh).drawGradationC(GRD.TOP2BOTTOM, GBG.bmh, 0, 0, GBG.bmw, GBG.bmh, this.col.Set(4278540521U).C, this.col2.Set(4281335958U).C, GRDSHT.NO_COLORSHIFT);
+			new BM().setPointer((Color32*)NativeArrayUnsafeUtility.GetUnsafePtr<Color32>(this.Abits), GBG.bmw, GBG.bmh).drawGradationC(GRD.TOP2BOTTOM, GBG.bmh, 0, 0, GBG.bmw, GBG.bmh, this.col.Set(0xFF0558E9U).C, this.col2.Set(0xFF300096U).C, GRDSHT.NO_COLORSHIFT);
 			this.Tx.SetPixels32(this.Abits.ToArray());
 			this.Tx.Apply();
 			return;

@@ -442,16 +442,16 @@ public class ResultViewer
 		{
 			unlocked = true;
 		}
-		this.Btns.default_focus = ((!unlocked) ? 0 : 1);
+		this.Btns.default_focus = (unlocked ? 1 : 0);
 		this.Btns.Make("retry", string.Empty);
 		aBtn aBtn;
 		if (GM.isFinalStage() || GM.isEndless())
 		{
-			aBtn = this.Btns.Make("staffroll", (!unlocked) ? "normal" : "normal_hilighted");
+			aBtn = this.Btns.Make("staffroll", unlocked ? "normal_hilighted" : "normal");
 		}
 		else
 		{
-			aBtn = this.Btns.Make("nextstage", (!unlocked) ? "normal" : "normal_hilighted");
+			aBtn = this.Btns.Make("nextstage", unlocked ? "normal_hilighted" : "normal");
 		}
 		if (!unlocked)
 		{
@@ -840,12 +840,12 @@ public class ResultViewer
 		// Before: sparkles are drawn 6x larger and scroll fast; after: normal size, higher up,
 		// slower and looping.
 		float scale = after ? 1f : ResultViewer.kira_enlarge_scale;
-		this.KiraCon.xmargin = ((!after) ? 0.6f : 1.4f);
-		this.KiraCon.base_y = ((!after) ? 0f : ((float)Screen.height / IN.ppu * 0.36f));
+		this.KiraCon.xmargin = (after ? 1.4f : 0.6f);
+		this.KiraCon.base_y = (after ? ((float)Screen.height / IN.ppu * 0.36f) : 0f);
 		this.GobKira.transform.localScale = new Vector3(scale, scale, 1f);
 		// The sparkle source from GM is reused only for the first layout, or for a failed result
 		// that never had one.
-		this.KiraCon.initResult((!after || this.kiracon_state == ResultViewer.KIRACON_STATE.WAITING) ? GM.UiKiraCon : null, (float)(Screen.width + 100) / IN.ppu / scale / 2f, (!after) ? 0.6f : 0.35f);
+		this.KiraCon.initResult((!after || this.kiracon_state == ResultViewer.KIRACON_STATE.WAITING) ? GM.UiKiraCon : null, (float)(Screen.width + 100) / IN.ppu / scale / 2f, after ? 0.35f : 0.6f);
 		this.KiraCon.loop_enable = after;
 		if (!after)
 		{

@@ -17,7 +17,7 @@ public class StageSelector : MonoBehaviour
 		this.Chr = MTRX.getChrs("ChrM");
 		this.MMRD = base.gameObject.AddComponent<MultiMeshRenderer>();
 		this.MdBg = this.MMRD.Make(MTRX.ColWhite, BLEND.NORMAL, null);
-		this.MdDesc = this.MMRD.Make(BLEND.NORMALBORDER8, this.Chr.texture).setMtrColor("_Color", C32.d2c(2852126720U));
+		this.MdDesc = this.MMRD.Make(BLEND.NORMALBORDER8, this.Chr.texture).setMtrColor("_Color", C32.d2c(0xAA000000U));
 		this.Btns = new BtnContainer<aBtnSc>(base.gameObject, 0);
 		this.Btns.layer = LayerMask.NameToLayer("UIG");
 		this.Btns.hiding_layer = 0;
@@ -159,7 +159,7 @@ public class StageSelector : MonoBehaviour
 		// 0.5 gives height 140 and blur 46.2.
 		float h = 280f * tz;
 		float blur = h * 0.33f;
-		C32 c = MTRX.cola.Set(2852126720U).mulA(tz);
+		C32 c = MTRX.cola.Set(0xAA000000U).mulA(tz);
 		MdBg.ColGrd.Set(c).setA(0f);
 		MdBg.Col = c.C;
 		MdBg.BluredCurtain(0f, 0f, IN.w, h, blur, true, false);

@@ -23,7 +23,7 @@ public class RankDescShower : MonoBehaviour
 		this.MdBg = this.MMRD.Make(MTRX.ColWhite, BLEND.NORMAL, null);
 		this.Chr = MTRX.getChrs("ChrM");
 		this.MdB = this.MMRD.Make(MTRX.ColWhite, BLEND.NORMAL, null);
-		this.MdR = this.MMRD.Make(BLEND.NORMALBORDER8, MTRX.ARankStarChar[0]).setMtrColor("_Color", C32.d2c(2868903935U));
+		this.MdR = this.MMRD.Make(BLEND.NORMALBORDER8, MTRX.ARankStarChar[0]).setMtrColor("_Color", C32.d2c(0xAAFFFFFFU));
 		this.MdC = this.MMRD.Make(BLEND.NORMAL, this.Chr.texture);
 	}
 
@@ -55,16 +55,11 @@ public class RankDescShower : MonoBehaviour
 			{
 				this.kadomaru_posx = x;
 				this.kadomaru_posy = y;
-				this.MdC.Col = (this.MdB.Col = C32.d2c(4294705041U));
+				this.MdC.Col = (this.MdB.Col = C32.d2c(0xFFFBFF91U));
 			}
 			// Each line reads from the previous threshold up to this threshold minus one; example:
 			// previous 0, threshold 500 gives "0 -\n   499".
-			this.Chr.DrawScaleStringTo(this.MdC, (score >= 0) ? (string.Concat(new string[]
-			{
-				pre.ToString(),
-				" -\n   ",
-				(score - 1).ToString()
-			})) : (pre + " -"), x + 30f, y, 2f, 2f, ALIGN.CENTER, ALIGNY.MIDDLE, false, 0f, 0f, null);
+			this.Chr.DrawScaleStringTo(this.MdC, (score >= 0) ? (pre + " -\n   " + (score - 1)) : (pre + " -"), x + 30f, y, 2f, 2f, ALIGN.CENTER, ALIGNY.MIDDLE, false, 0f, 0f, null);
 			this.MdR.DrawRotaGraph(x - 90f, y, 2f, 0f, MTRX.ARankStarChar[i], false);
 			pre = score;
 		}

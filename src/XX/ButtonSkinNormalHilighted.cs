@@ -20,7 +20,7 @@ namespace XX
 			// `Md` offsets are shifted for the shadow and restored after drawing.
 			float base_x = this.Md.base_x;
 			float base_y = this.Md.base_y;
-			this.base_color = ((X.ANM(IN.totalframe, 2, 15f) == 1) ? 4293519849U : 4291097087U);
+			this.base_color = ((X.ANM(IN.totalframe, 2, 15f) == 1) ? 0xFFE9E9E9U : 0xFFC4F1FFU);
 			float pad = 0.5f;
 			float hpx = this.h * IN.ppu + pad;
 			float wpx = this.w * IN.ppu + pad;
@@ -38,7 +38,7 @@ namespace XX
 				wpx += 8f;
 				hpx += 8f;
 			}
-			this.Md.Col = C32.codeToColor32((this.isHovered() && !this.isPushed()) ? 4287151359U : (this.isPushed() ? 4286216826U : 4288317183U));
+			this.Md.Col = C32.codeToColor32((this.isHovered() && !this.isPushed()) ? 0xFF88BCFFU : (this.isPushed() ? 0xFF7A7A7AU : 0xFF9A86FFU));
 			this.Md.ButtonKadomaruDashed(0f, 0f, wpx, hpx, X.ANMP(IN.totalframe, 30, 1f), 16, 2f);
 			this.Md.base_x = base_x;
 			this.Md.base_y = base_y;
