@@ -102,7 +102,7 @@ namespace XX
 			CsvReader csvReader = new CsvReader(_LT.text, CsvReader.RegSpace, true);
 			int index = 0;
 			Regex regex = new Regex("^\\w+$");
-			BGMData bGMData = null;
+			BGMData Data = null;
 			string key = string.Empty;
 			while (csvReader.read())
 			{
@@ -117,16 +117,16 @@ namespace XX
 					{
 						// Numbering counts unique tracks in file order. Repeated headers add
 						// values to the existing entry.
-						OBgmData[key] = (bGMData = new BGMData(key, index++));
+						OBgmData[key] = (Data = new BGMData(key, index++));
 					}
 					else
 					{
-						bGMData = OBgmData[key];
+						Data = OBgmData[key];
 					}
 				}
-				else if (bGMData != null)
+				else if (Data != null)
 				{
-					bGMData.setValue(csvReader.cmd, csvReader.slice_join(1, " ", string.Empty));
+					Data.setValue(csvReader.cmd, csvReader.slice_join(1, " ", string.Empty));
 				}
 			}
 			key = string.Empty;
@@ -144,7 +144,7 @@ namespace XX
 				return null;
 			}
 			BGMData dat = OBgmData[name];
-			BGMItem bGMItem;
+			BGMItem Music;
 			if (!OMusic.ContainsKey(name))
 			{
 				AudioClip audioClip = Resources.Load<AudioClip>("Music/" + name);
@@ -153,13 +153,13 @@ namespace XX
 					X.de("BGMファイルがありません Music/" + name);
 					return null;
 				}
-				OMusic[name] = (bGMItem = new BGMItem(dat, audioClip));
+				OMusic[name] = (Music = new BGMItem(dat, audioClip));
 			}
 			else
 			{
-				bGMItem = OMusic[name];
+				Music = OMusic[name];
 				// A reused item drops any fade in progress and comes back at full level.
-				bGMItem.clearFade(1f);
+				Music.clearFade(1f);
 			}
 			// Only one track is kept pending. The earlier pending track is dropped unless it is
 			// the one currently playing.
@@ -171,7 +171,7 @@ namespace XX
 				}
 				next_bgm = name;
 			}
-			return bGMItem;
+			return Music;
 		}
 
 		public static void replace(int fadeoutTime = 1, int fadeinTime = -1, bool _unload = true)
@@ -211,20 +211,20 @@ namespace XX
 			{
 				return;
 			}
-			BGMItem bGMItem = OMusic[__bgm];
+			BGMItem Music = OMusic[__bgm];
 			if (next_bgm == __bgm)
 			{
 				next_bgm = string.Empty;
 			}
 			if (pos_reset)
 			{
-				bGMItem.Stop();
+				Music.Stop();
 			}
 			else
 			{
-				bGMItem.PlayPause();
+				Music.PlayPause();
 			}
-			if (BGMForLoop == bGMItem)
+			if (BGMForLoop == Music)
 			{
 				BGMForLoop = null;
 			}
@@ -247,11 +247,11 @@ namespace XX
 			{
 				__bgm = cur_bgm;
 			}
-			BGMItem value;
+			BGMItem Music;
 			if (!OMusic.ContainsKey(__bgm))
 			{
-				value = load(__bgm);
-				if (value == null)
+				Music = load(__bgm);
+				if (Music == null)
 				{
 					// Without audio, the bpm is still taken, so the fallback beat timing keeps
 					// going.
@@ -265,38 +265,38 @@ namespace XX
 			}
 			else
 			{
-				value = OMusic[__bgm];
+				Music = OMusic[__bgm];
 			}
 			try
 			{
-				BGMData bGMData = OBgmData[__bgm];
-				value.fadeouting = fadeoutTo;
-				value.fadeunload = false;
+				BGMData Data = OBgmData[__bgm];
+				Music.fadeouting = fadeoutTo;
+				Music.fadeunload = false;
 				// The item uses the free channel, then cur_channel flips, so the next track can
 				// cross-fade on the other mixer group.
-				value.setOutputGroup((cur_channel == 0) ? Source0 : Source1);
-				value.fineVolume();
+				Music.setOutputGroup((cur_channel == 0) ? Source0 : Source1);
+				Music.fineVolume();
 				BGMForLoop = null;
 				cur_channel = 1 - cur_channel;
 				// A positive value seeks to that time. Zero restarts from the beginning. A
 				// negative value resumes from where the item was paused.
 				if (starting_second > 0f)
 				{
-					value.setPlayingHead(starting_second);
+					Music.setPlayingHead(starting_second);
 				}
 				else
 				{
 					if (starting_second == 0f)
 					{
-						value.Stop();
+						Music.Stop();
 					}
-					value.UnPauseOrPlay();
+					Music.UnPauseOrPlay();
 				}
 				cur_bgm = __bgm;
-				cur_bpm = bGMData.bpm;
+				cur_bpm = Data.bpm;
 				next_bgm = string.Empty;
-				CurMusic = value;
-				if (bGMData.check_beat)
+				CurMusic = Music;
+				if (Data.check_beat)
 				{
 					// Forces beatCheck on the next frame to realign with the audio position.
 					// beatRefine with false skips the immediate check.
@@ -318,10 +318,10 @@ namespace XX
 			{
 				return;
 			}
-			BGMItem bGMItem = OMusic[__bgm];
+			BGMItem Music = OMusic[__bgm];
 			fadeoutTime = ((fadeoutTime < 0) ? fadingTimeDefault : fadeoutTime);
-			bGMItem.fadeunload = false;
-			if (!bGMItem.isPlaying())
+			Music.fadeunload = false;
+			if (!Music.isPlaying())
 			{
 				// A near-instant fade starts at the target level, with the half-volume factor
 				// applied. A longer one starts at 0.1 of the target and fades up from there.
@@ -337,36 +337,36 @@ namespace XX
 			{
 				return;
 			}
-			BGMItem bGMItem = OMusic[__bgm];
+			BGMItem Music = OMusic[__bgm];
 			fadeoutTime = ((fadeoutTime < 0) ? fadingTimeDefault : fadeoutTime);
 			dep *= ((Half.isActive() ? halfBgmLevel : 1f));
-			if (bGMItem.isPlaying())
+			if (Music.isPlaying())
 			{
-				bGMItem.fadef = 0;
-				bGMItem.fadedep = dep;
+				Music.fadef = 0;
+				Music.fadedep = dep;
 				// Zero time applies the target level at once and never enters OMusicFading.
 				if (fadeoutTime == 0)
 				{
-					bGMItem.fadeouting = bGMItem.fadedep;
-					bGMItem.fineVolume();
+					Music.fadeouting = Music.fadedep;
+					Music.fineVolume();
 				}
 				else
 				{
-					bGMItem.fademaxt = X.Mx(fadeoutTime, 1);
+					Music.fademaxt = X.Mx(fadeoutTime, 1);
 					// A NaN fadeouting has no defined level, so the fade starts from silence.
-					bGMItem.fadestart = ((!float.IsNaN(bGMItem.fadeouting)) ? bGMItem.fadeouting : 0f);
-					OMusicFading[bGMItem.key] = bGMItem;
+					Music.fadestart = ((!float.IsNaN(Music.fadeouting)) ? Music.fadeouting : 0f);
+					OMusicFading[Music.key] = Music;
 				}
 			}
 			else
 			{
 				// An item that is not playing just takes the target level, so it starts there when
 				// it plays.
-				bGMItem.fadeouting = (bGMItem.fadedep = dep);
+				Music.fadeouting = (Music.fadedep = dep);
 			}
 			if (_unload)
 			{
-				bGMItem.fadeunload = true;
+				Music.fadeunload = true;
 			}
 		}
 
@@ -385,7 +385,7 @@ namespace XX
 			{
 				return;
 			}
-			BGMItem bGMItem = OMusic[__bgm];
+			BGMItem Music = OMusic[__bgm];
 			if (next_bgm == __bgm)
 			{
 				next_bgm = string.Empty;
@@ -395,11 +395,11 @@ namespace XX
 				cur_bgm = string.Empty;
 				CurMusic = null;
 			}
-			if (BGMForLoop == bGMItem)
+			if (BGMForLoop == Music)
 			{
 				BGMForLoop = null;
 			}
-			bGMItem.Unload();
+			Music.Unload();
 			OMusic.Remove(__bgm);
 			OMusicFading.Remove(__bgm);
 		}
@@ -440,10 +440,10 @@ namespace XX
 		{
 			foreach (KeyValuePair<string, BGMItem> oMusic in OMusic)
 			{
-				BGMItem value = oMusic.Value;
-				if (value.isPlaying())
+				BGMItem Music = oMusic.Value;
+				if (Music.isPlaying())
 				{
-					value.fineVolume();
+					Music.fineVolume();
 				}
 			}
 		}
@@ -464,12 +464,12 @@ namespace XX
 			foreach (KeyValuePair<string, BGMItem> oMusicFading in OMusicFading)
 			{
 				string key = oMusicFading.Key;
-				BGMItem value = oMusicFading.Value;
-				value.fadef += 4;
+				BGMItem Music = oMusicFading.Value;
+				Music.fadef += 4;
 				// Linear step from fadestart to fadedep. For example, fadestart 0, fadedep 1,
 				// fademaxt 120 and fadef 60 give 0.5.
-				value.fadeouting = value.fadestart + X.ZLINE(value.fadef, value.fademaxt) * (value.fadedep - value.fadestart);
-				if (value.isFadeFinished())
+				Music.fadeouting = Music.fadestart + X.ZLINE(Music.fadef, Music.fademaxt) * (Music.fadedep - Music.fadestart);
+				if (Music.isFadeFinished())
 				{
 					if (AFinished == null)
 					{
@@ -479,35 +479,35 @@ namespace XX
 					{
 						X.push(ref AFinished, key);
 					}
-					if (value.fadedep <= 0f)
+					if (Music.fadedep <= 0f)
 					{
 						// Runs with do_not_remove_from_fading, because removing from OMusicFading
 						// here would change the dictionary while it is being iterated. Removal
 						// happens in the second pass.
-						stop(value.key, value.fadeunload, value.fadeunload, do_not_remove_from_fading: true);
+						stop(Music.key, Music.fadeunload, Music.fadeunload, do_not_remove_from_fading: true);
 						continue;
 					}
-					value.clearFade(value.fadeouting);
+					Music.clearFade(Music.fadeouting);
 				}
-				value.fineVolume();
+				Music.fineVolume();
 			}
 			if (AFinished != null)
 			{
 				int n = AFinished.Length;
 				for (int i = 0; i < n; i++)
 				{
-					BGMItem bGMItem = OMusic[AFinished[i]];
+					BGMItem Music = OMusic[AFinished[i]];
 					// Checks again, because stop or an earlier unload in this pass may have
 					// changed the item.
-					if (bGMItem.isFadeFinished())
+					if (Music.isFadeFinished())
 					{
-						if (bGMItem.fadedep <= 0f && bGMItem.fadeunload)
+						if (Music.fadedep <= 0f && Music.fadeunload)
 						{
 							UnloadBgm(AFinished[i]);
 						}
 						else
 						{
-							bGMItem.fadeunload = false;
+							Music.fadeunload = false;
 							OMusicFading.Remove(AFinished[i]);
 						}
 					}
