@@ -944,11 +944,11 @@ public class SpineViewer : MonoBehaviour
 			{
 				// Wheel steps are 0.05 below scale 1 and 0.1 above it, clamped to the meter's min
 				// and max.
-				scale = ((!(scale <= 1f)) ? X.Mx(scale - 0.1f, 1f) : X.Mx(scale - 0.05f, min_scale));
+				scale = (scale <= 1f) ? X.Mx(scale - 0.05f, min_scale) : X.Mx(scale - 0.1f, 1f);
 			}
 			else
 			{
-				scale = ((!(scale < 1f)) ? X.Mn(scale + 0.1f, max_scale) : X.Mn(scale + 0.05f, 1f));
+				scale = (scale < 1f) ? X.Mn(scale + 0.05f, 1f) : X.Mn(scale + 0.1f, max_scale);
 			}
 			BtnScaler.setValue(scaleToScalerMem(scale));
 			FineBox();
