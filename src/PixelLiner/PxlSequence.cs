@@ -121,7 +121,7 @@ namespace PixelLiner {
             this.loop_to = X.Mn(Wframe-1, this.loop_to);
 
             // A sequence with no readable frames counts as failed.
-            return Wframe > 0 ? true : false;
+            return Wframe > 0;
         }
     }
 }
