@@ -161,7 +161,7 @@ public class CopyRight : MonoBehaviour
 	{
 		int count = 5;
 		int cycle = 140;
-		this.MdTamaEyeBuf.ColGrd.Set(16316601).blend(12961150U, 0.3f + 0.15f * X.COSI(this.t, 4.54f) + 0.15f * X.COSI(this.t, 9.21f));
+		this.MdTamaEyeBuf.ColGrd.Set(0xF8F8B9).blend(0xC5C57EU, 0.3f + 0.15f * X.COSI(this.t, 4.54f) + 0.15f * X.COSI(this.t, 9.21f));
 		C32 cola = MTRX.cola;
 		for (int i = 0; i < count; i++)
 		{

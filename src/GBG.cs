@@ -307,15 +307,15 @@ public class GBG : MonoBehaviour
 		{
 		case 5:
 			row = GBG.starline_draw_middle;
-			this.col.Set(10940632U);
+			this.col.Set(0xA6F0D8U);
 			break;
 		case 6:
 			row = GBG.starline_draw_top;
-			this.col.Set(10865904U);
+			this.col.Set(0xA5CCF0U);
 			break;
 		case 7:
 			row = GBG.starline_draw_under;
-			this.col.Set(16238241U);
+			this.col.Set(0xF7C6A1U);
 			break;
 		}
 		if (row >= 0)

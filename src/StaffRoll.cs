@@ -301,7 +301,7 @@ public class StaffRoll : MonoBehaviour
 				float sw0 = sh0 / (riseh * shr) * 44f + sprite.rect.width / 2f;
 				float sw1 = sh1 / (riseh * shr) * 44f + sprite.rect.width / 2f;
 				C32 c = MTRX.cola.White().setA1(0.7f);
-				C32 c2 = this.MdAd.ColGrd.Set(16777215).setA1(0.7f);
+				C32 c2 = this.MdAd.ColGrd.Set(0xFFFFFF).setA1(0.7f);
 				c2.blend(4278190080u, 0.2f + 0.8f * X.ZSIN(sh0, riseh * shr));
 				c.blend(4278190080u, 0.2f + 0.8f * X.ZSIN(sh1, riseh * shr));
 				this.MdAd.Tri(0).Tri(2).Tri(1).Tri(0).Tri(3).Tri(2);
