@@ -34,16 +34,16 @@ namespace XX
 		}
 
 		/// <summary>
-		/// Fills the rect x, y, w, h with a gradation from C0 to C1 over a1 rows (TOP2BOTTOM: C0 on
+		/// Fills the rect x, y, w, h with a gradation from C0 to C1 over span rows (TOP2BOTTOM: C0 on
 		/// the top row).
 		/// </summary>
-		public void drawGradationC(GRD grd, int a1, int x, int y, int w, int h, Color32 C0, Color32 C1, GRDSHT sht)
+		public void drawGradationC(GRD grd, int span, int x, int y, int w, int h, Color32 C0, Color32 C1, GRDSHT sht)
 		{
 			int top = y + h - 1;
 			C32 Cb = new C32();
 			for (int j = y; j < y + h; j++)
 			{
-				Color32 C = Cb.Set(C0).blend(C1, Math.Min(1f, (float)(top - j) / (a1 - 1))).C;
+				Color32 C = Cb.Set(C0).blend(C1, Math.Min(1f, (float)(top - j) / (span - 1))).C;
 				Color32* Q = this.P + j * this.w + x;
 				for (int i = 0; i < w; i++)
 				{
@@ -54,18 +54,18 @@ namespace XX
 		}
 
 		/// <summary>
-		/// Every pixel becomes channel * a0..a3 / 255 + a4..a7 (r, g, b, a), clamped to 0..255.
+		/// Every pixel becomes channel * mulr..mula / 255 + addr..adda (r, g, b, a), clamped to 0..255.
 		/// </summary>
-		public void colorShift255(float a0, float a1, float a2, float a3, float a4, float a5, float a6, float a7)
+		public void colorShift255(float mulr, float mulg, float mulb, float mula, float addr, float addg, float addb, float adda)
 		{
 			int n = this.w * this.h;
 			Color32* Q = this.P;
 			for (int i = 0; i < n; i++)
 			{
-				Q->r = BM.clamp255(Q->r * a0 / 255f + a4);
-				Q->g = BM.clamp255(Q->g * a1 / 255f + a5);
-				Q->b = BM.clamp255(Q->b * a2 / 255f + a6);
-				Q->a = BM.clamp255(Q->a * a3 / 255f + a7);
+				Q->r = BM.clamp255(Q->r * mulr / 255f + addr);
+				Q->g = BM.clamp255(Q->g * mulg / 255f + addg);
+				Q->b = BM.clamp255(Q->b * mulb / 255f + addb);
+				Q->a = BM.clamp255(Q->a * mula / 255f + adda);
 				Q++;
 			}
 		}
