@@ -5,7 +5,7 @@ using UnityEngine;
 namespace XX
 {
 	/// <summary>
-	/// Bitmap font: one sprite per character, cells a0 x a1 pixels. Every character advances the
+	/// Bitmap font: one sprite per character, cells cw x ch pixels. Every character advances the
 	/// cursor by the cell width times frexible plus marginw; one the font lacks draws nothing.
 	/// </summary>
 	public class BMListChars
@@ -59,19 +59,19 @@ namespace XX
 			get { return this.cw * this.frexible + this.marginw; }
 		}
 
-		public float DrawStringTo(MeshDrawer Md, string str, float x, float y, ALIGN align, ALIGNY aligny, bool a6, float a7, float a8, fnDrawOneCharacterMd fnDraw)
+		public float DrawStringTo(MeshDrawer Md, string str, float x, float y, ALIGN align, ALIGNY aligny, bool use_color, float bounds_w, float bounds_h, fnDrawOneCharacterMd fnDraw)
 		{
-			return this.DrawScaleStringTo(Md, str, x, y, 1f, 1f, align, aligny, a6, a7, a8, fnDraw);
+			return this.DrawScaleStringTo(Md, str, x, y, 1f, 1f, align, aligny, use_color, bounds_w, bounds_h, fnDraw);
 		}
 
 		/// <summary>
 		/// Draws str into Md at sx, sy times the font size, or only measures it when Md is null;
-		/// returns the unscaled width of its widest line. a8: read the colour markup (C0..C9,
-		/// C{AARRGGBB}; text between two '\' is taken as it is). a9, a10: the block's unscaled width
-		/// and height for the alignment when known (0: measured). fnDraw may move the cursor, give
-		/// another MeshDrawer to draw the character in, or return null to skip it.
+		/// returns the unscaled width of its widest line. use_color: read the colour markup (C0..C9,
+		/// C{AARRGGBB}; text between two '\' is taken as it is). bounds_w, bounds_h: the block's
+		/// unscaled width and height for the alignment when known (0: measured). fnDraw may move the
+		/// cursor, give another MeshDrawer to draw the character in, or return null to skip it.
 		/// </summary>
-		public float DrawScaleStringTo(MeshDrawer Md, string str, float x, float y, float sx, float sy, ALIGN align, ALIGNY aligny, bool a8 = false, float a9 = 0, float a10 = 0, fnDrawOneCharacterMd fnDraw = null)
+		public float DrawScaleStringTo(MeshDrawer Md, string str, float x, float y, float sx, float sy, ALIGN align, ALIGNY aligny, bool use_color = false, float bounds_w = 0, float bounds_h = 0, fnDrawOneCharacterMd fnDraw = null)
 		{
 			if (str == null)
 			{
@@ -85,7 +85,7 @@ namespace XX
 			bool literal = false;
 			for (int i = 0; i < str.Length; i++)
 			{
-				int skip = this.markupLength(str, i, a8, ref literal);
+				int skip = this.markupLength(str, i, use_color, ref literal);
 				if (skip > 0)
 				{
 					i += skip - 1;
@@ -105,8 +105,8 @@ namespace XX
 			{
 				return width;
 			}
-			float bw = ((a9 > 0f) ? a9 : width) * sx;
-			float bh = ((a10 > 0f) ? a10 : (this.ch * line_cnt)) * sy;
+			float bw = ((bounds_w > 0f) ? bounds_w : width) * sx;
+			float bh = ((bounds_h > 0f) ? bounds_h : (this.ch * line_cnt)) * sy;
 			float left = (align == ALIGN.LEFT) ? x : ((align == ALIGN.CENTER) ? (x - bw / 2f) : (x - bw));
 			float top = (aligny == ALIGNY.TOP) ? y : ((aligny == ALIGNY.MIDDLE) ? (y + bh / 2f) : (y + bh));
 			// draw
@@ -118,7 +118,7 @@ namespace XX
 			literal = false;
 			for (int i = 0; i < str.Length; i++)
 			{
-				int skip = this.markupLength(str, i, a8, ref literal);
+				int skip = this.markupLength(str, i, use_color, ref literal);
 				if (skip > 0)
 				{
 					if (skip > 1)
