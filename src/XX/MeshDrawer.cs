@@ -416,12 +416,12 @@ namespace XX
 		}
 
 		/// <summary>
-		/// Adds the points of a cubic bezier (pixels) divided into a8 steps; returns how many
-		/// vertices were added.
+		/// Adds the points of a cubic bezier (pixels) from x0, y0 to x3, y3 with the control points
+		/// x1, y1 and x2, y2, divided into steps parts; returns how many vertices were added.
 		/// </summary>
-		public int PosBezier(int a0, float a1, float a2, float a3, int a4, float a5, int a6, float a7, float a8, bool a9)
+		public int PosBezier(int x0, float y0, float x1, float y1, int x2, float y2, int x3, float y3, float steps, bool a9)
 		{
-			int div = (int)a8;
+			int div = (int)steps;
 			for (int i = 0; i <= div; i++)
 			{
 				float t = (float)i / div;
@@ -430,8 +430,8 @@ namespace XX
 				float b1 = 3f * it * it * t;
 				float b2 = 3f * it * t * t;
 				float b3 = t * t * t;
-				float x = b0 * a0 + b1 * a2 + b2 * a4 + b3 * a6;
-				float y = b0 * a1 + b1 * a3 + b2 * a5 + b3 * a7;
+				float x = b0 * x0 + b1 * x1 + b2 * x2 + b3 * x3;
+				float y = b0 * y0 + b1 * y1 + b2 * y2 + b3 * y3;
 				this.addV(x / this.ppu, y / this.ppu, this.Col);
 			}
 			return div + 1;
@@ -506,14 +506,14 @@ namespace XX
 		}
 
 		/// <summary>
-		/// Rect a2 x a3 centred on a0, a1 with a hole a6 x a7 centred on a4, a5; pixels (units when
-		/// a8).
+		/// Rect w x h centred on x, y with a hole hole_w x hole_h centred on hole_x, hole_y; pixels
+		/// (units when f).
 		/// </summary>
-		public void RectDoughnut(float a0, float a1, float a2, float a3, float a4, float a5, float a6, float a7, bool a8)
+		public void RectDoughnut(float x, float y, float w, float h, float hole_x, float hole_y, float hole_w, float hole_h, bool f)
 		{
-			float d = a8 ? 1f : this.ppu;
-			float ol = (a0 - a2 / 2f) / d, ob = (a1 - a3 / 2f) / d, or = (a0 + a2 / 2f) / d, ot = (a1 + a3 / 2f) / d;
-			float il = (a4 - a6 / 2f) / d, ib = (a5 - a7 / 2f) / d, ir = (a4 + a6 / 2f) / d, it = (a5 + a7 / 2f) / d;
+			float d = f ? 1f : this.ppu;
+			float ol = (x - w / 2f) / d, ob = (y - h / 2f) / d, or = (x + w / 2f) / d, ot = (y + h / 2f) / d;
+			float il = (hole_x - hole_w / 2f) / d, ib = (hole_y - hole_h / 2f) / d, ir = (hole_x + hole_w / 2f) / d, it = (hole_y + hole_h / 2f) / d;
 			// corners counterclockwise from bottom-left, outer and inner by pairs
 			float[] A = new float[] { ol, ob, il, ib, or, ob, ir, ib, or, ot, ir, it, ol, ot, il, it };
 			for (int k = 0; k <= 4; k++)
@@ -533,15 +533,15 @@ namespace XX
 			return Math.Max(1, n);
 		}
 
-		// Outline around cx, cy (units) from angle a0 to a1 in n steps, the radius of step i ro0
+		// Outline around cx, cy (units) from angle start to end in n steps, the radius of step i ro0
 		// when i is even and ro1 when odd: filled from the centre (in Col, the outline points in ce0
 		// and ce1 likewise) when thick is 0, else a band thick wide inside the outline.
-		private void radial(float cx, float cy, float ro0, float ro1, float thick, float a0, float a1, int n, Color32 ce0, Color32 ce1)
+		private void radial(float cx, float cy, float ro0, float ro1, float thick, float start, float end, int n, Color32 ce0, Color32 ce1)
 		{
 			int c = (thick > 0f) ? -1 : this.addV(cx, cy, this.Col);
 			for (int i = 0; i <= n; i++)
 			{
-				float a = a0 + (a1 - a0) * i / n;
+				float a = start + (end - start) * i / n;
 				float cs = (float)Math.Cos(a), sn = (float)Math.Sin(a);
 				float ro = (i % 2 == 0) ? ro0 : ro1;
 				if (c < 0)
@@ -568,15 +568,15 @@ namespace XX
 		}
 
 		/// <summary>
-		/// Circle of radius r (pixels), a ring when a5 (inner radius / r) is above 0; a3 segments (0:
-		/// by size), a4 the start angle in degrees.
+		/// Circle of radius r (pixels), a ring when inner_ratio (inner radius / r) is above 0;
+		/// segments: how many segments (0: by size), start_deg the start angle in degrees.
 		/// </summary>
-		public void CircleB(int x, int y, float r, int a3, int a4, float a5)
+		public void CircleB(int x, int y, float r, int segments, int start_deg, float inner_ratio)
 		{
 			float d = this.ppu;
-			int n = (a3 > 0) ? a3 : MeshDrawer.segCount(r, X.PI2);
-			float a0 = a4 * 0.017453292f;
-			this.radial(x / d, y / d, r / d, r / d, (a5 > 0f) ? (r * (1f - a5) / d) : 0f, a0, a0 + X.PI2, n, this.Col, this.Col);
+			int n = (segments > 0) ? segments : MeshDrawer.segCount(r, X.PI2);
+			float start = start_deg * 0.017453292f;
+			this.radial(x / d, y / d, r / d, r / d, (inner_ratio > 0f) ? (r * (1f - inner_ratio) / d) : 0f, start, start + X.PI2, n, this.Col, this.Col);
 		}
 
 		/// <summary>
@@ -608,15 +608,15 @@ namespace XX
 		}
 
 		/// <summary>
-		/// Star of count points (pixels): outer radius r, inner radius r * a5, turned by r2 radians
-		/// (0: a point upward). Filled (centre and inner corners in Col, points in ColGrd), or its
-		/// outline a6 wide when a6 is above 0.
+		/// Star of count points (pixels): outer radius r, inner radius r * inner_ratio, turned by r2
+		/// radians (0: a point upward). Filled (centre and inner corners in Col, points in ColGrd), or
+		/// its outline thick wide when thick is above 0.
 		/// </summary>
-		public void Star(float x, float y, float r, float r2, int count, float a5, float a6 = 0, bool a7 = false, float a8 = 0, float a9 = 0)
+		public void Star(float x, float y, float r, float r2, int count, float inner_ratio, float thick = 0, bool a7 = false, float a8 = 0, float a9 = 0)
 		{
 			float d = this.ppu;
-			float a0 = 1.5707964f + r2;
-			this.radial(x / d, y / d, r / d, r * a5 / d, a6 / d, a0, a0 + X.PI2, count * 2, this.ColGrd.C, this.Col);
+			float start = 1.5707964f + r2;
+			this.radial(x / d, y / d, r / d, r * inner_ratio / d, thick / d, start, start + X.PI2, count * 2, this.ColGrd.C, this.Col);
 		}
 
 		/// <summary>
@@ -651,15 +651,15 @@ namespace XX
 		}
 
 		/// <summary>
-		/// a2 x a3 band centred on a0, a1 in Col, its upper and lower edges (a5) fading to ColGrd over
-		/// a4 pixels; callers never ask for the left and right ones (a6).
+		/// w x h band centred on x, y in Col, its upper and lower edges (blur_tb) fading to ColGrd
+		/// over blur pixels; callers never ask for the left and right ones (blur_lr).
 		/// </summary>
-		public void BluredCurtain(float a0, float a1, float a2, float a3, float a4, bool a5, bool a6)
+		public void BluredCurtain(float x, float y, float w, float h, float blur, bool blur_tb, bool blur_lr)
 		{
 			float d = this.ppu;
-			float l = (a0 - a2 / 2f) / d, r = (a0 + a2 / 2f) / d;
-			float b = (a1 - a3 / 2f) / d, t = (a1 + a3 / 2f) / d;
-			float by = Math.Min(a4 / d, (t - b) / 2f);
+			float l = (x - w / 2f) / d, r = (x + w / 2f) / d;
+			float b = (y - h / 2f) / d, t = (y + h / 2f) / d;
+			float by = Math.Min(blur / d, (t - b) / 2f);
 			float[] AY = new float[] { b, b + by, t - by, t };
 			for (int j = 0; j < 4; j++)
 			{
@@ -786,11 +786,11 @@ namespace XX
 		}
 
 		/// <summary>
-		/// Image turned by a5 radians around its point a2, a3 (0..1), which lies on x, y; scale a4.
+		/// Image turned by rot radians around its point px, py (0..1), which lies on x, y, scaled by scale.
 		/// </summary>
-		public void DrawRotaGraph2(int x, int y, float a2, float a3, float a4, float a5, Sprite Img)
+		public void DrawRotaGraph2(int x, int y, float px, float py, float scale, float rot, Sprite Img)
 		{
-			this.rotaGraph(x, y, a2, a3, a4, a5, Img);
+			this.rotaGraph(x, y, px, py, scale, rot, Img);
 		}
 
 		public void DrawRotaGraphSP(float x, float y, float scale, float rot, Sprite Img, bool f)
