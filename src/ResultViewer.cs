@@ -642,6 +642,16 @@ public class ResultViewer
 		case ResultViewer.STATE.FADEIN:
 			if (!this.Tf.redraw(this.MdFilter, fcnt))
 			{
+				// A pause opened during the fade is taken down as GM.initS does, and the results
+				// start from the game's next frame, as they do without it.
+				if (GM.isPause())
+				{
+					GM.pauseDeactivate();
+					GM.PauseInstance.deactivate(true);
+					GM.pauseInit();
+					GM.UiBtnPause.hide();
+					break;
+				}
 				GM.initResult();
 				this.initResult();
 			}

@@ -92,4 +92,17 @@ public class PauseTests
 		s.Press("Z");
 		Assert.True(s.RunUntil(() => s.Printed("scene Title"), 200));
 	}
+
+	[Fact]
+	public void EscWhileALostStageFadesToItsResultsGivesThePauseUpToTheResults()
+	{
+		Session s = new Session();
+		s.LoadKeyScript("10 Z 1\n100 Z 1\n160 Z 1\n1900 Escape 1");
+		s.Start().Step(2100);
+		Assert.True(s.Printed("play cancel"));
+		Assert.True(s.Printed("play result_failure"));
+		Assert.False(GM.isPause());
+		Assert.False(GM.PauseInstance.isActive());
+		Assert.False(GM.UiBtnPause.isChecked());
+	}
 }
